@@ -1,0 +1,20 @@
+using System;
+using Velraren.Net.Console.Common;
+using Velraren.Net.Console.Common.Models;
+using Velraren.Net.Console.Infrastructure.Commands;
+using Velraren.Net.Console.Infrastructure.Common;
+using Velraren.Net.Console.Network.Model;
+
+namespace Velraren.Net.Console.Network.ViewModels
+{
+    /// <summary>
+    /// How the product should behave when updates are available.
+    /// </summary>
+    public enum UpdateType
+    {
+        Automatic,
+        Ask,
+        Manual
+    }
+
+}

@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+using Velraren.Net.Console.Network.ViewModels;
+
+namespace Velraren.Net.Console.Network.Views
+{
+    public partial class StatusBarSettingsView : UserControl
+    {
+        /// <summary>
+        /// No code-behind logic; the constructor only loads the XAML.
+        /// </summary>
+        public StatusBarSettingsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+using Velraren.Net.Console.Shell.ViewModels;
+
+namespace Velraren.Net.Console.Shell.Views
+{
+    public partial class MainPage : Page
+    {
+        public MainPage()
+        {
+            InitializeComponent();
+            // Each new page builds a fresh view model as its binding source.
+            DataContext = new MainViewModel();
+        }
+    }
+}

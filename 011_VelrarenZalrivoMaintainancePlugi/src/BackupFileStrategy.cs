@@ -1,0 +1,12 @@
+namespace Velraren.Zalrivo.MaintainancePlugin.Iface
+{
+    /// <summary>
+    /// Chooses between writing a new backup file and replacing an existing one.
+    /// </summary>
+    public enum BackupFileStrategy
+    {
+        CreateNew,
+
+        Overwrite
+    }
+}

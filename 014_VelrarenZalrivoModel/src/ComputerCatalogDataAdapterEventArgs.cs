@@ -1,0 +1,50 @@
+using System;
+
+namespace Velraren.Zalrivo.Model
+{
+
+    /// <summary>
+    /// Carries one change kind applied to a whole batch of nodes, so listeners get a single notice
+    /// instead of one per node.
+    /// </summary>
+    public class ComputerCatalogMultipleNodesChangedArgs : EventArgs
+    {
+        public ComputerCatalogMultipleNodesChangedArgs(ComputerCatalogChange change, Node[] nodes)
+        {
+            Change = change;
+            Nodes = nodes;
+        }
+        public Node[] Nodes { get; set; }
+        public ComputerCatalogChange Change { get; set; }
+    }
+
+    /// <summary>
+    /// Notice for a change to a single computer node.
+    /// </summary>
+    public class ComputerCatalogNodeChangedArgs : EventArgs
+    {
+        public ComputerCatalogNodeChangedArgs(ComputerCatalogChange change, Node sourceNode)
+        {
+            Change = change;
+            SourceNode = sourceNode;
+        }
+        public Node SourceNode { get; set; }
+        public ComputerCatalogChange Change { get; set; }
+    }
+
+
+    /// <summary>
+    /// Notice for a change to a single node group.
+    /// </summary>
+    public class ComputerCatalogNodeGroupChangedEventArgs : EventArgs
+    {
+        public ComputerCatalogNodeGroupChangedEventArgs(ComputerCatalogChange change, NodeGroup sourceNodeGroup)
+        {
+            Change = change;
+            SourceNodeGroup = sourceNodeGroup;
+        }
+        public NodeGroup SourceNodeGroup { get; set; }
+        public ComputerCatalogChange Change { get; set; }
+    }
+
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Velraren.Zalrivo.Model
+{
+    [DataContract]
+    public class MirrorInfo
+    {
+        [DataMember]
+        public DateTime ProgramAndVpsTimestamp;
+
+        [DataMember]
+        public string ProgramVersion;
+
+        [DataMember]
+        public string VpsVersion;
+
+        [DataMember]
+        public DateTime MirrorStateCheckUtc;
+        /// <summary>
+        /// MirrorStateCheckUtc in local time zone
+        /// </summary>
+        public DateTime MirrorStateCheck
+        {
+            // Not a DataMember, so the receiver computes it from its own time zone.
+            get
+            {
+                // The offset is taken for the current moment, not for MirrorStateCheckUtc. A check
+                // stored before a daylight-saving change is shifted by today's offset.
+                TimeSpan timeSpan = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.UtcNow);
+				return MirrorStateCheckUtc.Add(timeSpan);
+            }
+        }
+        [DataMember]
+        public int MirrorState;
+
+        [DataMember]
+        public int MirrorError;
+    }
+}

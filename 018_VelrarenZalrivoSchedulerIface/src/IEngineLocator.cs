@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using Velraren.Zalrivo.Model;
+using Velraren.Zalrivo.Service.Iface;
+
+namespace Velraren.Zalrivo.Scheduler.Iface
+{
+    /// <summary>
+    /// Interface of class that finds appropriate ZALRIVO engine services based on given node list.
+    /// </summary>
+    public interface IEngineLocator
+    {
+        /// <summary>
+        /// Finds ZALRIVO engines for given nodes.
+        /// </summary>
+        /// <param name="nodes">Node list.</param>
+        /// <returns>Returns list of appropriate ZALRIVO engines for given nodes.</returns>
+        IEnumerable<IContextZalrivoEngine> FindEnginesForNodes(IEnumerable<Node> nodes);
+
+        /// <summary>
+        /// Finds ZALRIVO engines for given node.
+        /// </summary>
+        /// <param name="node"></param>
+        /// <returns>Returns appropriate ZALRIVO engine for given node.</returns>
+        IContextZalrivoEngine FindEngineForNode(Node node);
+    }
+}

@@ -1,0 +1,30 @@
+using Velraren.Zalrivo.Management.Iface;
+using System.IO;
+using System.Security;
+using Velraren.Zalrivo.Util;
+using System.Reflection;
+
+namespace Velraren.Zalrivo.UpdateEngine.Iface
+{
+    [ConfigurationClass("Unattended deployment configuration")]
+    public class UnattendedDeploymentConfiguration : IConfigurationClass
+	{
+        [ConfigurationItem("Executable folder")]
+        public string ExecutableFolder;
+
+        [ConfigurationItem("Data folder")]
+        public string DataFolder;
+
+        [ConfigurationItem("Install result check interval (ms)")]
+        public int InstallResultCheckInterval = 250;
+
+        [ConfigurationItem("Maximum allowed delay between updates (s)")]
+        public int MaximumProgressDelay = 60;
+
+        public UnattendedDeploymentConfiguration()
+        {
+            ExecutableFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            DataFolder = ZalrivoPaths.ProgramData;
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System.IO;
+using System.Reflection;
+
+namespace Velraren.Zalrivo.Util
+{
+    /// <summary>
+    /// This opens a config file next to an assembly, trying "&lt;codebase&gt;.cfg" first and then
+    /// "&lt;codebase&gt;.ini".
+    /// </summary>
+    public class IniStream : System.IDisposable
+    {
+        private const string filePrefix = "file:///";
+        private const string defaultExt = ".cfg";
+        private const string alternativeExt = ".ini";
+
+        /// <summary>
+        /// This is for the AnC provider to initalize it's properties...
+        /// </summary>
+        /// <param name="assembly"></param>
+        public IniStream(Assembly assembly)
+            : this(assembly, System.IO.FileMode.Open, System.IO.FileAccess.Read)
+        {
+        }
+
+        public IniStream(Assembly assembly, System.IO.FileMode fileMode, System.IO.FileAccess fileAccess)
+        {
+            // With a null assembly, no file is opened and Data stays null.
+            if (assembly == null)
+            {
+                return;
+            }
+
+            Data = OpenStream(assembly.CodeBase + defaultExt, fileMode, fileAccess) ??
+                   OpenStream(assembly.CodeBase + alternativeExt, fileMode, fileAccess);
+        }
+
+        private static Stream OpenStream(string fileName, System.IO.FileMode fileMode, System.IO.FileAccess fileAccess)
+        {
+            try
+            {
+                return new System.IO.FileStream(ToName(fileName), fileMode, fileAccess);
+            }
+            catch (System.Exception e)
+            {
+                // A missing .cfg is logged as an error even when the .ini fallback then succeeds.
+                _log.Error($"Unable to open file stream {ToName(fileName)} in mode {fileMode}.", e);
+                return null;
+            }
+        }
+
+        private static string ToName(string fileName)
+        {
+            if (!fileName.StartsWith(filePrefix))
+            {
+                return fileName;
+            }
+
+            return fileName.Substring(filePrefix.Length);
+        }
+
+        public Stream Data { get; private set; }
+
+        public void Dispose()
+        {
+            if (Data != null)
+            {
+                Data.Dispose();
+            }
+        }
+
+        protected static log4net.ILog _log = log4net.LogManager.GetLogger(typeof(IniStream));
+    }
+}

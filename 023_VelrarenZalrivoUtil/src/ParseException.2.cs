@@ -1,0 +1,19 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Velraren.Zalrivo.Util
+{
+    [Serializable]
+    public class ParseException : Exception
+    {
+        public ParseException() { }
+        public ParseException(string message) : base(message) { }
+        public ParseException(string message, Exception inner) : base(message, inner) { }
+        /// <summary>
+        /// Needed so the [Serializable] exception can be rebuilt from serialized data.
+        /// </summary>
+        protected ParseException(
+          SerializationInfo info,
+          StreamingContext context) : base(info, context) { }
+    }
+}

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Resources;
 using System.Text;
+using Velraren.Net.Console.Iface;
 
 
 namespace Velraren.Zalrivo.Util

@@ -12,5 +12,9 @@ namespace Velraren.Zalrivo.Util
         Single,
         [EnumMember]
         All,
+        [EnumMember]
+        Specified,
+        [EnumMember]
+        Active,
     }
 }

@@ -16,7 +16,7 @@ namespace Velraren.Zalrivo.Util
 
 		public static string[] GetSystemServiceDependencies()
 		{
-			var services = ServiceController.GetServices();
+			var services = System.ServiceProcess.ServiceController.GetServices();
 			// Lists every installed service at debug level, one per line.
 			_log.DebugFormat("Installed services:\n {0}", string.Join(Environment.NewLine, services.Select( x => x.ServiceName)));
 

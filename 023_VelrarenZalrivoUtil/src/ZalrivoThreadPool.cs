@@ -9,7 +9,7 @@ namespace Velraren.Zalrivo.Util
         /// <summary>
         /// Adapts an inner factory to IThreadFactory; thread creation is passed through unchanged.
         /// </summary>
-        public class ZalrivoThreadFactory : IThreadFactory
+        public class ZalrivoThreadFactory : Amib.Threading.IThreadFactory
         {
             private readonly IThreadFactory _innerThreadFactory;
 

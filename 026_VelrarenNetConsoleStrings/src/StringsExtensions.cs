@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Resources;
 
+using Velraren.Net.Console.Iface;
 using Velraren.Zalrivo.Util;
 
 public static class StringsExtensions

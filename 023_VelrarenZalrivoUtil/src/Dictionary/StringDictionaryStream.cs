@@ -53,8 +53,8 @@ namespace Velraren.Zalrivo.Util.Dictionary
 
         private void ParseLine(string line)
         {
-            // A line whose first non-blank character is a separator is ignored.
-            if (_options.KVSeparators.Contains(line.Trim()[0]))
+            // A line whose first non-blank character is a comment character is ignored.
+            if (_options.CommentDenoteCharacters.Contains(line.Trim()[0]))
             {
                 return;
             }

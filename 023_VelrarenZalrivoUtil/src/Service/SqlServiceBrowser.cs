@@ -28,7 +28,7 @@ namespace Velraren.Zalrivo.Util.Service
             // Only display names containing "SQL" are kept, then agents, browsers, writers,
             // reporting, OLAP and other non-engine services are filtered out by name. The match is
             // case-sensitive.
-            var servicesColletion = ServiceController.GetServices().
+            var servicesColletion = System.ServiceProcess.ServiceController.GetServices().
                 Where( ctl =>
                        ctl.DisplayName.Contains("SQL") &&
                        !ctl.DisplayName.Contains("Agent") &&

@@ -4,9 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Velraren.Zalrivo.Model;
 using Velraren.Zalrivo.Model.Validation;
-using Velraren.Zalrivo.ObjectFactory;
 using Velraren.Zalrivo.Service.Database;
-using Velraren.Zalrivo.Service.Database.Shared;
 using log4net;
 
 namespace Velraren.Zalrivo.ComputerCatalog.Iface
@@ -83,7 +81,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
         /// </summary>
         public virtual IEnumerable<Node> Nodes
         {
-            get { return _database.Nodes; }
+            get { return _database.GetNodes(); }
         }
 
         /// <summary>
@@ -91,7 +89,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
         /// </summary>
         public virtual IEnumerable<Node> NodeStatusCache
         {
-            get { return _database.Nodes; }
+            get { return _database.GetNodes(); }
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Velraren.Zalrivo.Management.Iface {
 	    /// <param name="name">The name of item.</param>
 	    /// <param name="allowEmpty">If true, the value can be NULL.</param>
         public ConfigurationItemAttribute(string name, bool allowEmpty)
-            : this(name, allowEmpty, Util.StringEncodeAlgorithm.NONE)
+            : this(name, allowEmpty, Util.StringEncodeAlgorithm.None)
         {
 		}
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Velraren.Zalrivo.Model;
-using System.Data.Objects.SqlClient;
+using System.Data.Entity.SqlServer;
 using log4net;
 using System.Reflection;
 using Velraren.Zalrivo.Util;

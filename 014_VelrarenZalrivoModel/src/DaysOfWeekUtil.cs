@@ -2,7 +2,7 @@ using System;
 
 namespace Velraren.Zalrivo.Model
 {
-    public class DaysOfWeekUtil
+    public static class DaysOfWeekUtil
     {
         /// <summary>
         /// Taken from the UTC date, so near midnight it can differ from the local weekday.
@@ -41,7 +41,7 @@ namespace Velraren.Zalrivo.Model
         /// example, on a Monday with a mask of Wednesday the result is 2. The result is 7 when the
         /// mask holds only today's day or is empty.
         /// </summary>
-        public static int TillNext(DaysOfWeek mask)
+        public static int TillNext(this DaysOfWeek mask)
         {
             DaysOfWeek now = Today;
             int dayCounter = 0;

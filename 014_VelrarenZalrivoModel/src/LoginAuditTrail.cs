@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Velraren.Zalrivo.Resources;
 using Velraren.Zalrivo.Util;
 using System.Runtime.Serialization;
 using System.ComponentModel;

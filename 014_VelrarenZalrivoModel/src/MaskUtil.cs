@@ -1,6 +1,6 @@
 namespace Velraren.Zalrivo.Model
 {
-    public class MaskUtil
+    public static class MaskUtil
     {
         /// <summary>
         /// Days use bits 0-6 and months bits 7-18, so one long holds both. A month flag of 1 is
@@ -19,7 +19,7 @@ namespace Velraren.Zalrivo.Model
             return mask | (int)value;
         }
 
-        public static DaysOfWeek GetDaysOfWeek(long mask)
+        public static DaysOfWeek GetDaysOfWeek(this long mask)
         {
             return (DaysOfWeek)((int)(mask & DayMask));
         }
@@ -29,7 +29,7 @@ namespace Velraren.Zalrivo.Model
             return mask | ((int)months << MonthShift);
         }
 
-        public static MonthsEnum GetMonths(long mask)
+        public static MonthsEnum GetMonths(this long mask)
         {
             // Shift the months back down first, then keep only their 12 bits so the day bits are
             // dropped.

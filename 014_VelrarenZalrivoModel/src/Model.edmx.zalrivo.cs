@@ -5,8 +5,8 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Data;
-using System.Data.Objects.DataClasses;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Data.Entity.Core.Objects;
 using System.Runtime.Serialization;
 using Velraren.Zalrivo.Model.Validation;
 namespace Velraren.Zalrivo.Model

@@ -2,7 +2,7 @@ using System;
 
 namespace Velraren.Zalrivo.Model
 {
-    public class MonthsUtil
+    public static class MonthsUtil
     {
         public static MonthsEnum Today
         {
@@ -31,7 +31,7 @@ namespace Velraren.Zalrivo.Model
         /// January it returns 2. The current month is never matched, so a mask holding only it, or
         /// an empty mask, returns 0.
         /// </summary>
-        public static int TillNext(MonthsEnum mask)
+        public static int TillNext(this MonthsEnum mask)
         {
             MonthsEnum currentMonth = Today;
             int ret = 0;

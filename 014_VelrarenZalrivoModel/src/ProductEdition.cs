@@ -7,5 +7,33 @@ namespace Velraren.Zalrivo.Model
         /// </summary>
         public const string BusinessProtection = "BP";
         public const string BusinessProtectionPlus = "BPP";
+
+        public static readonly ProductEdition EP = new ProductEdition("EP");
+        public static readonly ProductEdition EPP = new ProductEdition("EPP");
+        public static readonly ProductEdition EPS = new ProductEdition("EPS");
+        public static readonly ProductEdition EPSP = new ProductEdition("EPSP");
+
+        private ProductEdition(string productCode)
+        {
+            ProductCode = productCode;
+        }
+
+        /// <summary>
+        /// The code the licence and the database store for this edition.
+        /// </summary>
+        public string ProductCode { get; private set; }
+
+        /// <summary>
+        /// Gives the one instance of the edition with this code, ignoring case.
+        /// </summary>
+        public static ProductEdition FromProductCode(string productCode)
+        {
+            foreach (var edition in new[] { EP, EPP, EPS, EPSP })
+            {
+                if (string.Equals(edition.ProductCode, productCode, System.StringComparison.OrdinalIgnoreCase))
+                    return edition;
+            }
+            throw new System.ArgumentException("Unknown product code: " + productCode, "productCode");
+        }
     }
 }

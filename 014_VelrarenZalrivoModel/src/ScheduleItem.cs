@@ -4,7 +4,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Reflection;
-using Velraren.Zalrivo.Resources;
 using System.Runtime.Serialization;
 
 namespace Velraren.Zalrivo.Model
@@ -547,7 +546,7 @@ namespace Velraren.Zalrivo.Model
 			{
 				if (value.HasValue)
 				{
-					this.SystemTime = value == Model.TimePreference.Server;
+					this.SystemTime = value == Model.TimePreference.System;
 				}
 				else
 				{

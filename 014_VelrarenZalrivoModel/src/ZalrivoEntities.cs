@@ -1,5 +1,5 @@
-using System.Data.EntityClient;
-using System.Data.Objects;
+using System.Data.Entity.Core.EntityClient;
+using System.Data.Entity.Core.Objects;
 
 namespace Velraren.Zalrivo.Model
 {
@@ -282,6 +282,30 @@ namespace Velraren.Zalrivo.Model
         public ObjectSet<QueuedMessage> QueuedMessages
         {
             get { return  _queuedMessages ?? (_queuedMessages = CreateObjectSet<QueuedMessage>("QueuedMessages")); }
+        }
+        
+        private ObjectSet<ComputerAuditTrail> _computerAuditTrails;
+        public ObjectSet<ComputerAuditTrail> ComputerAuditTrails
+        {
+            get { return  _computerAuditTrails ?? (_computerAuditTrails = CreateObjectSet<ComputerAuditTrail>("ComputerAuditTrails")); }
+        }
+        
+        private ObjectSet<NodeLoginRequest> _nodeLoginRequests;
+        public ObjectSet<NodeLoginRequest> NodeLoginRequests
+        {
+            get { return  _nodeLoginRequests ?? (_nodeLoginRequests = CreateObjectSet<NodeLoginRequest>("NodeLoginRequests")); }
+        }
+        
+        private ObjectSet<ProviderStatusSnapshot> _providerStatusSnapshots;
+        public ObjectSet<ProviderStatusSnapshot> ProviderStatusSnapshots
+        {
+            get { return  _providerStatusSnapshots ?? (_providerStatusSnapshots = CreateObjectSet<ProviderStatusSnapshot>("ProviderStatusSnapshots")); }
+        }
+        
+        private ObjectSet<VelrarenComponent> _velrarenComponents;
+        public ObjectSet<VelrarenComponent> VelrarenComponents
+        {
+            get { return  _velrarenComponents ?? (_velrarenComponents = CreateObjectSet<VelrarenComponent>("VelrarenComponents")); }
         }
         #endregion
     }

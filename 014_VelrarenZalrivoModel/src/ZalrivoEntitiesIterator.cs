@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using Velraren.Zalrivo.Util;
 using System.Runtime.Serialization;
 

@@ -8,10 +8,10 @@ namespace Velraren.Zalrivo.Reports.Iface
     /// Settings shown under the "Reports" section; each field is one configurable item.
     /// </summary>
     [ConfigurationClass("Reports")]
-    public class ReportsConfiguration : IConfigurationClass
+    public class ReportsConfiguration : AbstractConfiguration
     {
         [ConfigurationItem("Reports directory")]
-        public string ReportsDirectory = ZalrivoPaths.ProgramData + @"Reports\";
+        public string ReportsDirectory = Velraren.Net.Util.ProductPaths.Instance.ProgramData + @"Reports\";
 
         [ConfigurationItem("Reports templates directory")]
         public string ReportsTemplatesDirectory = @"templates\";

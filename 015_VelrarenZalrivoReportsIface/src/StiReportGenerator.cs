@@ -61,7 +61,7 @@ namespace Velraren.Zalrivo.Reports.Iface
 
             // The template folder is resolved against the current directory, so the result depends
             // on the working directory of the process.
-            sti.Load(Path.Combine(Directory.GetCurrentDirectory(), Path.Combine(reportsConfiguration.ReportsTemplatesDirectory, report.TemplatePath)));
+            sti.Load(System.IO.Path.Combine(Directory.GetCurrentDirectory(), System.IO.Path.Combine(reportsConfiguration.ReportsTemplatesDirectory, report.TemplatePath)));
 
             string reportFileName = ReportFilePathGenerator.GetFilename(report.Name, timestamp, GetExtension(reportFormat));
             string fileSaveName = ReportFilePathGenerator.GetFullPath(reportsConfiguration.ReportsDirectory, reportFileName);

@@ -4,6 +4,7 @@ using System.Linq;
 using Velraren.Zalrivo.Model;
 using Velraren.Zalrivo.Service.Database;
 using Velraren.Zalrivo.Util;
+using Velraren.Net.Console.Iface;
 using log4net;
 
 namespace Velraren.Zalrivo.Scheduler.Iface

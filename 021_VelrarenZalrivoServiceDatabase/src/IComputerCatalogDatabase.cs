@@ -101,5 +101,17 @@ namespace Velraren.Zalrivo.Service.Database
         /// purge methods, so the purges can run together.
         /// </summary>
         void DeleteOldNodeLoginRequests(TimeSpan timeSpan, IContextTransaction tx);
+
+        IEnumerable<NodeGroup> GetActiveGroups();
+
+        NodeGroup GetNodeGroup(Guid ownerGroupId, IContextTransaction tx);
+
+        NodeGroup GetNodeGroupByName(string name, IContextTransaction tx);
+
+        NodeGroup GetNodeGroupWithNodesAndPropertiesAndShields(Guid nodeGroupId);
+
+        void MergeNodeGroup(NodeGroup nodeGroup, IContextTransaction tx = null);
+
+        Node GetNodeWithNodeGroupAndAllJobs(Guid nodeId);
     }
 }

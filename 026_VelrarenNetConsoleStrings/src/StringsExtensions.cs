@@ -20,7 +20,7 @@ public static class StringsExtensions
     return string.Format("[{0}] {1}", key, manager.GetString(key, cultureInfo));
   }
 
-  public static string Lookup(string value)
+  public static string Lookup(this string value)
   {
     if (value == null) return string.Empty;
 

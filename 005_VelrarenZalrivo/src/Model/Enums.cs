@@ -15,10 +15,13 @@ namespace Velraren.Zalrivo.Model
         [EnumMember] NodeUpdated,
         [EnumMember] NodeRemoved,
 
-        [EnumMember] GroupAdded,
-        [EnumMember] GroupUpdated,
-        [EnumMember] GroupRemoved,
+        [EnumMember] NodeGroupAdded,
+        [EnumMember] NodeGroupUpdated,
+        [EnumMember] NodeGroupDeleted,
         [EnumMember] NodeStatusUpdated,
+        [EnumMember] NodeMergedToDefaultGroup,
+        [EnumMember] NodeSynchronizationStatusChanged,
+        [EnumMember] MultipleNodesDeleted,
     }
 
     /// <summary>
@@ -87,6 +90,7 @@ namespace Velraren.Zalrivo.Model
         [Localization("L0135")] NodeAmber,
         [Localization("L0136")] NodeRed,
         [Localization("L0133")] Unknown,
+        Invisible,
     }
 
     public enum NodeSessionResult
@@ -129,7 +133,7 @@ namespace Velraren.Zalrivo.Model
 
     public enum TimePreference
     {
-        Local,
+        System,
         Server
     }
 
@@ -140,7 +144,10 @@ namespace Velraren.Zalrivo.Model
         [Localization("L0656")] Excel,
         [Localization("L0657")] PowerPoint,
         [Localization("L0658")] Html,
-        [Localization("L0659")] Rtf
+        [Localization("L0659")] Rtf,
+        Docx = Word,
+        Xlsx = Excel,
+        Pptx = PowerPoint
     }
 
     public enum SubscriptionStatus
@@ -152,6 +159,9 @@ namespace Velraren.Zalrivo.Model
         [Localization("L0682")] ActiveLowLicenseCount,
         [Localization("L0683")] Expired,
         [Localization("L0684")] Blacklisted,
+        Undefined,
+        InsufficientClients,
+        InsufficientClientsWarning,
     }
 
     public enum SystemMessageLevel

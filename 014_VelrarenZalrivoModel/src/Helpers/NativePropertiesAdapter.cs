@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Velraren.Zalrivo.Model.Entity;
 
 namespace Velraren.Zalrivo.Model.Helpers
 {

@@ -21,7 +21,7 @@ namespace Velraren.Zalrivo.Model.Queries
                 if (expr is EditableConstantExpression)
                 {
                     var expr2 = (EditableConstantExpression)expr;
-                    if (queryTarget.IsAssignableFrom(expr2.Value.GetType()))
+                    if (expr2.Value != null && queryTarget.IsAssignableFrom(expr2.Value.GetType()))
                     {
                         expr2.Value = new QueryTargetBase();
                     }
@@ -44,7 +44,7 @@ namespace Velraren.Zalrivo.Model.Queries
                 if (expr2 is EditableConstantExpression)
                 {
                     var constExpr = (EditableConstantExpression)expr2;
-                    if (typeof(IQueryTarget).IsAssignableFrom(constExpr.Value.GetType()))
+                    if (constExpr.Value != null && typeof(IQueryTarget).IsAssignableFrom(constExpr.Value.GetType()))
                     {
                         constExpr.Value = target.AsQueryable();
                     }

@@ -231,16 +231,6 @@ namespace Velraren.Zalrivo.Model
             return SetState(trackingItem, ObjectState.Deleted);
         }
 
-        public static T MarkAsAdded<T>(this T trackingItem) where T : IObjectWithChangeTracker
-        {
-            return SetState(trackingItem, ObjectState.Added);
-        }
-
-        public static T MarkAsModified<T>(this T trackingItem) where T : IObjectWithChangeTracker
-        {
-            return SetState(trackingItem, ObjectState.Modified);
-        }
-
         public static T MarkAsUnchanged<T>(this T trackingItem) where T : IObjectWithChangeTracker
         {
             return SetState(trackingItem, ObjectState.Unchanged);

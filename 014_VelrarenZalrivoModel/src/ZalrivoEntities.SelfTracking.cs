@@ -61,7 +61,6 @@ namespace Velraren.Zalrivo.Model
                     {
                         entry.ChangeState(EntityState.Unchanged);
                     }
-                    RestoreReferenceKeys(workspace, entry, e.ChangeTracker);
                     if (state == ObjectState.Modified || state == ObjectState.Deleted)
                     {
                         SetOriginalValues(entry, e.ChangeTracker.OriginalValues);
@@ -148,42 +147,6 @@ namespace Velraren.Zalrivo.Model
                     foreach (var member in key.EntityKeyValues)
                     {
                         entity.ChangeTracker.ExtendedProperties[reference.Item1 + "." + member.Key] = member.Value;
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// For an independent reference that was not sent along with the entity, gives the
-        /// relationship the key stored by StoreReferenceKeyValues.
-        /// </summary>
-        private static void RestoreReferenceKeys(MetadataWorkspace workspace, ObjectStateEntry entry, ObjectChangeTracker tracker)
-        {
-            if (tracker.ExtendedProperties.Count == 0)
-            {
-                return;
-            }
-            foreach (var reference in IndependentReferences(workspace, entry))
-            {
-                var end = reference.Item2;
-                if (end.EntityKey != null)
-                {
-                    continue;
-                }
-                var target = ((AssociationSet)end.RelationshipSet).AssociationSetEnds[end.TargetRoleName].EntitySet;
-                object value;
-                var keyValues = target.ElementType.KeyMembers
-                    .Select(k => new KeyValuePair<string, object>(k.Name,
-                        tracker.ExtendedProperties.TryGetValue(reference.Item1 + "." + k.Name, out value) ? value : null))
-                    .ToList();
-                if (keyValues.All(k => k.Value != null))
-                {
-                    end.EntityKey = new EntityKey(target.EntityContainer.Name + "." + target.Name, keyValues);
-                    // The key creates the link as Added, but the stored row already has it.
-                    foreach (var link in entry.ObjectStateManager.GetObjectStateEntries(EntityState.Added)
-                        .Where(r => r.IsRelationship && r.EntitySet == end.RelationshipSet && Ends(r).Contains(entry.EntityKey)).ToList())
-                    {
-                        link.AcceptChanges();
                     }
                 }
             }

@@ -12,8 +12,6 @@ namespace Velraren.ExpressionBuilder.Expressions
     /// </summary>
     [DataContract]
     [KnownType(typeof(EditableMemberAssignment))]
-    [KnownType(typeof(EditableMemberMemberBinding))]
-    [KnownType(typeof(EditableMemberListBinding))]
     public abstract class EditableMemberBinding
     {
         protected EditableMemberBinding()
@@ -34,10 +32,6 @@ namespace Velraren.ExpressionBuilder.Expressions
             {
                 case MemberBindingType.Assignment:
                     return new EditableMemberAssignment((MemberAssignment)binding);
-                case MemberBindingType.MemberBinding:
-                    return new EditableMemberMemberBinding((MemberMemberBinding)binding);
-                case MemberBindingType.ListBinding:
-                    return new EditableMemberListBinding((MemberListBinding)binding);
                 default:
                     throw new NotSupportedException(string.Format("Member binding '{0}' is not supported.", binding.BindingType));
             }
@@ -46,7 +40,7 @@ namespace Velraren.ExpressionBuilder.Expressions
         internal abstract MemberBinding ToMemberBinding(ParameterScope scope);
 
         /// <summary>
-        /// The expressions the binding holds, directly or in nested bindings.
+        /// The expressions the binding holds.
         /// </summary>
         internal abstract IEnumerable<EditableExpression> GetExpressions();
 
@@ -98,78 +92,6 @@ namespace Velraren.ExpressionBuilder.Expressions
         internal override IEnumerable<EditableExpression> GetExpressions()
         {
             yield return Expression;
-        }
-    }
-
-    /// <summary>
-    /// Member = { Inner = expression }: bindings applied to the member's own value.
-    /// </summary>
-    [DataContract]
-    public class EditableMemberMemberBinding : EditableMemberBinding
-    {
-        public EditableMemberMemberBinding()
-        {
-        }
-
-        public EditableMemberMemberBinding(MemberMemberBinding binding)
-            : base(binding)
-        {
-            Bindings = CreateList(binding.Bindings);
-        }
-
-        [DataMember]
-        public List<EditableMemberBinding> Bindings { get; set; }
-
-        internal override MemberBinding ToMemberBinding(ParameterScope scope)
-        {
-            return Expression.MemberBind(Member.ToMemberInfo(), ToMemberBindings(Bindings, scope));
-        }
-
-        internal override IEnumerable<EditableExpression> GetExpressions()
-        {
-            foreach (var binding in Bindings)
-            {
-                foreach (var expression in binding.GetExpressions())
-                {
-                    yield return expression;
-                }
-            }
-        }
-    }
-
-    /// <summary>
-    /// Member = { a, b }: items added to the member's collection.
-    /// </summary>
-    [DataContract]
-    public class EditableMemberListBinding : EditableMemberBinding
-    {
-        public EditableMemberListBinding()
-        {
-        }
-
-        public EditableMemberListBinding(MemberListBinding binding)
-            : base(binding)
-        {
-            Initializers = EditableElementInit.CreateList(binding.Initializers);
-        }
-
-        [DataMember]
-        public List<EditableElementInit> Initializers { get; set; }
-
-        internal override MemberBinding ToMemberBinding(ParameterScope scope)
-        {
-            return Expression.ListBind(Member.ToMemberInfo(), EditableElementInit.ToElementInits(Initializers, scope));
-        }
-
-        internal override IEnumerable<EditableExpression> GetExpressions()
-        {
-            foreach (var initializer in Initializers)
-            {
-                foreach (var argument in initializer.Arguments)
-                {
-                    yield return argument;
-                }
-            }
         }
     }
 

@@ -5,7 +5,7 @@ using Velraren.Zalrivo.Util;
 namespace Velraren.Messaging
 {
   [ConfigurationClass("Server messaging configuration")]
-  public class ZalrivoServerMessagingConfiguration : IConfigurationClass
+  public class ZalrivoServerMessagingConfiguration : AbstractConfiguration
   {
     [ConfigurationItem("require.ssl")]
     public bool RequireSsl;
@@ -54,7 +54,7 @@ namespace Velraren.Messaging
     {
       // The constructor overwrites the "localhost" initializer, so a new instance starts with this
       // host's fully qualified domain name as the primary address.
-      PrimaryServerAddress = Net.FullyQualifiedDomainName;
+      PrimaryServerAddress = Velraren.Zalrivo.Util.Net.FullyQualifiedDomainName;
     }
   }
 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using Velraren.Messaging;
 using Velraren.Zalrivo.Management.Iface;
+using Velraren.Zalrivo.Service.Iface;
 
 namespace Velraren.Zalrivo.Service.Iface
 {
@@ -183,7 +184,10 @@ namespace Velraren.Zalrivo.Service.Iface
 			SendMessage(msg);
 		}
 	}
+}
 
+namespace Velraren.Zalrivo.Management.Iface
+{
 	/// <summary>
 	/// Every message type in this file keeps one wire layout. The message name string comes first,
 	/// then the fields in declaration order. The reading constructor must consume the fields in

@@ -1,0 +1,27 @@
+using System.Net.NetworkInformation;
+
+namespace Velraren.Zalrivo.Util
+{
+    /// <summary>
+    /// Names of this machine on the network.
+    /// </summary>
+    public static class Net
+    {
+        /// <summary>
+        /// The host name with the domain the machine belongs to, or the host name alone when it
+        /// has no domain.
+        /// </summary>
+        public static string FullyQualifiedDomainName
+        {
+            get
+            {
+                var properties = IPGlobalProperties.GetIPGlobalProperties();
+                var hostName = properties.HostName;
+                var domainName = properties.DomainName;
+                if (string.IsNullOrEmpty(domainName) || hostName.EndsWith("." + domainName))
+                    return hostName;
+                return hostName + "." + domainName;
+            }
+        }
+    }
+}

@@ -87,11 +87,6 @@ namespace Velraren.Messaging
             _rawBody = new byte[raw.Length - MessageHeader.Size];
             Buffer.BlockCopy(raw, MessageHeader.Size, _rawBody, 0, _rawBody.Length);
         }
-
-        public override string ToString()
-        {
-            return Header == null ? GetType().Name : Header.MessageName;
-        }
     }
 
     /// <summary>

@@ -112,6 +112,21 @@ namespace Velraren.Zalrivo.Model
         }
         private Nullable<int> _progress;
     
+        [DataMember]
+        public string ErrorMessage
+        {
+            get { return _errorMessage; }
+            set
+            {
+                if (_errorMessage != value)
+                {
+                    _errorMessage = value;
+                    OnPropertyChanged("ErrorMessage");
+                }
+            }
+        }
+        private string _errorMessage;
+    
         /// <summary>
         /// Raw storage for ResultStatus. This int is what gets persisted and serialized.
         /// </summary>
@@ -597,5 +612,8 @@ namespace Velraren.Zalrivo.Model
         /// </summary>
         [DataMember]
         public bool HasNodeSessions { get; set; }
+
+        [DataMember]
+        public string ErrorMessage { get; set; }
     }
 }

@@ -21,6 +21,8 @@ namespace Velraren.Zalrivo.Model
         private byte[] _fileContent;
         private System.DateTime _insertTimestamp;
         private Nullable<System.DateTime> _lowLicenseHit;
+        private byte[] _fileContentHash;
+        private Nullable<System.DateTime> _firstInsertTimestamp;
         [DataMember]
         public System.Guid LicenseId
         {
@@ -65,6 +67,32 @@ namespace Velraren.Zalrivo.Model
                 {
                     _insertTimestamp = value;
                     OnPropertyChanged("InsertTimestamp");
+                }
+            }
+        }
+        [DataMember]
+        public byte[] FileContentHash
+        {
+            get { return _fileContentHash; }
+            set
+            {
+                if(_fileContentHash != value)
+                {
+                    _fileContentHash = value;
+                    OnPropertyChanged("FileContentHash");
+                }
+            }
+        }
+        [DataMember]
+        public Nullable<System.DateTime> FirstInsertTimestamp
+        {
+            get { return _firstInsertTimestamp; }
+            set
+            {
+                if(_firstInsertTimestamp != value)
+                {
+                    _firstInsertTimestamp = value;
+                    OnPropertyChanged("FirstInsertTimestamp");
                 }
             }
         }

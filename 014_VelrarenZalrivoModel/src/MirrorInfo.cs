@@ -37,4 +37,20 @@ namespace Velraren.Zalrivo.Model
         [DataMember]
         public int MirrorError;
     }
+
+    /// <summary>
+    /// Values of MirrorInfo.MirrorState; the update engine gives 0 when it cannot be asked.
+    /// </summary>
+    public enum UpdateEngineStatus
+    {
+        Ready = 0
+    }
+
+    /// <summary>
+    /// Values of MirrorInfo.MirrorError; the update engine gives 0 when it cannot be asked.
+    /// </summary>
+    public enum UpdateEngineError
+    {
+        FreshUpdateUnknown = 0
+    }
 }

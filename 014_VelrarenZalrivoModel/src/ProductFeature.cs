@@ -54,5 +54,7 @@ namespace Velraren.Zalrivo.Model
         public Int32 Type { get; set; }
         [DataMember]
         public SubscriptionStatus FeatureSubscriptionStatus { get; set; }
+        [DataMember]
+        public Guid LicenseId { get; set; }
     }
 }

@@ -861,6 +861,15 @@ namespace Velraren.Zalrivo.Model
             }
         }
 
+        public static void Cleanup(this Velraren.Zalrivo.Model.ProviderStatusSnapshot entity)
+        {
+            entity.Shield = null;
+            if(entity.ChangeTracker.OriginalValues.ContainsKey("Shield"))
+            {
+                entity.ChangeTracker.OriginalValues.Remove("Shield");
+            }
+        }
+
         public static void Cleanup(this Velraren.Zalrivo.Model.QueuedMessage entity)
         {
             entity.Node = null;

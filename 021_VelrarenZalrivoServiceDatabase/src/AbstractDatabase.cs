@@ -1,8 +1,7 @@
 using System.Data;
 using System.Data.Common;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using Velraren.Zalrivo.Model;
-using Velraren.Zalrivo.Model.Constants;
 using Velraren.Zalrivo.Util;
 using log4net;
 using System.Runtime.Caching;
@@ -86,12 +85,12 @@ namespace Velraren.Zalrivo.Service.Database
         }
 
         /// <summary>
-        /// A null isolation level is passed through to ZalrivoDataContext as given.
+        /// A null isolation level gives ZalrivoDataContext's default.
         /// </summary>
         public IContextTransaction OpenTransaction(IsolationLevel? isolationLevel)
         {
             var dc = new ZalrivoEntities(_entityConnectionString);
-            var txn = new ZalrivoDataContext(dc, isolationLevel);
+            var txn = isolationLevel.HasValue ? new ZalrivoDataContext(dc, isolationLevel.Value) : new ZalrivoDataContext(dc);
             return txn;
         }
     }

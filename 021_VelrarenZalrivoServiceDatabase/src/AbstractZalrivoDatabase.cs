@@ -6,7 +6,7 @@ namespace Velraren.Zalrivo.Service.Database
     using System.Configuration;
     using System.Data;
     using System.Data.Common;
-    using System.Data.EntityClient;
+    using System.Data.Entity.Core.EntityClient;
     using System.Diagnostics;
     using System.Globalization;
     using System.IO.Compression;
@@ -14,15 +14,12 @@ namespace Velraren.Zalrivo.Service.Database
     using System.Reflection;
     using System.Xml;
 
+    using Velraren.Net.Console.Common;
     using Velraren.Zalrivo.Model;
-    using Velraren.Zalrivo.Service.Database.Extensions;
-    using Velraren.Zalrivo.Service.Database.ReportRepository;
-    using Velraren.Zalrivo.Service.Reports;
     using Velraren.Zalrivo.Util;
 
     using log4net;
 
-    using DataObjectFactory = Velraren.Zalrivo.Management.Iface.DataObjectFactory;
     using IReportsRepository = Velraren.Zalrivo.Reports.Iface.IReportsRepository;
 
     /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using Velraren.Zalrivo.Model;
 using Velraren.Zalrivo.Util;
 using System.Reflection;
@@ -417,6 +417,17 @@ namespace Velraren.Zalrivo.Service.Database
             }
         }
 
+        /// <summary>
+        /// The node with its group, the jobs that target it and the jobs that target its group.
+        /// </summary>
+        public Node GetNodeWithNodeGroupAndAllJobs(Guid nodeId)
+        {
+            using (var ctx = new ZalrivoEntities(_entityConnectionString))
+            {
+                return ctx.Nodes.Include("NodeGroup.Jobs").Include("Jobs").SingleOrDefault(x => x.NodeId == nodeId);
+            }
+        }
+
 		public virtual IEnumerable<Node> GetNodesWithOperatingSystemAndGroup(IEnumerable<Guid> ids, IContextTransaction tx = null)
         {
             using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
@@ -603,10 +614,9 @@ namespace Velraren.Zalrivo.Service.Database
 		{
 			using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
 			{
-				// Predefined groups are excluded; a null PredefinedNodeGroup makes Value throw
-				// when the rows are read.
+				// Predefined (system) groups are excluded.
 				IEnumerable<NodeGroup> result = (from x in ctx.DataContext.NodeGroups
-												 where x.Deleted && !x.PredefinedNodeGroup.Value
+												 where x.Deleted && !x.System
 												 select x).ToList<NodeGroup>();
 				return result;
 			}

@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Objects;
-using System.Data.Objects.SqlClient;
+using System.Data.Entity.Core;
+using System.Data.Entity.Core.Objects;
+using System.Data.Entity.SqlServer;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -13,7 +14,6 @@ using System.Text;
 using Velraren.LinqExtensions;
 using Velraren.Zalrivo.Management.Iface;
 using Velraren.Zalrivo.Model;
-using Velraren.Zalrivo.Model.Defines;
 using Velraren.Zalrivo.Util;
 using Velraren.Zalrivo.Util.Converters;
 using log4net;
@@ -71,7 +71,7 @@ namespace Velraren.Zalrivo.Service.Database
 		/// Compiled once and reused. Soft-deleted rows (Deleted true) are left out, while a null
 		/// Deleted counts as live.
 		/// </summary>
-		private static readonly Func<ZalrivoEntities, Guid, IEnumerable<NativeProperty>> GetNativePropertiesForNodeGroupQuery = System.Data.Objects.CompiledQuery.Compile((ZalrivoEntities ctx, Guid nodeGroupId) => ctx.NativeProperties
+		private static readonly Func<ZalrivoEntities, Guid, IEnumerable<NativeProperty>> GetNativePropertiesForNodeGroupQuery = System.Data.Entity.Core.Objects.CompiledQuery.Compile((ZalrivoEntities ctx, Guid nodeGroupId) => ctx.NativeProperties
 				.Where(p => (p.Deleted == null || p.Deleted == false) && p.NodeGroupId == nodeGroupId));
 
 		public class NodeGroupPropertiesLookup : CacheLookup<string>
@@ -166,7 +166,7 @@ namespace Velraren.Zalrivo.Service.Database
 		/// <summary>
 		/// A global property is one bound to no node group, job or task type.
 		/// </summary>
-		private static readonly Func<ZalrivoEntities, IEnumerable<NativeProperty>> GetGlobalNativeProperties = System.Data.Objects.CompiledQuery.Compile((ZalrivoEntities ctx) => ctx.NativeProperties
+		private static readonly Func<ZalrivoEntities, IEnumerable<NativeProperty>> GetGlobalNativeProperties = System.Data.Entity.Core.Objects.CompiledQuery.Compile((ZalrivoEntities ctx) => ctx.NativeProperties
 				.Where(p => (p.Deleted == null || p.Deleted == false) && p.NodeGroupId == null && p.JobId == null && p.TaskTypeId == null));
 
 		private IList<NativeProperty> GetGlobalPropertiesInternal()
@@ -329,7 +329,7 @@ namespace Velraren.Zalrivo.Service.Database
 		/// node belongs to. Contains works as a substring match, so a short provider name can also
 		/// match other paths.
 		/// </summary>
-		private static readonly Func<ZalrivoEntities, Guid, string, IEnumerable<NativeProperty>> GetProviderPropertiesForNodeQuery = System.Data.Objects.CompiledQuery.Compile((
+		private static readonly Func<ZalrivoEntities, Guid, string, IEnumerable<NativeProperty>> GetProviderPropertiesForNodeQuery = System.Data.Entity.Core.Objects.CompiledQuery.Compile((
 				ZalrivoEntities ctx, Guid nodeId, string providerName) => ctx.NativeProperties
 						.Where(p => 
 							(p.Deleted == null || p.Deleted == false) 
@@ -868,20 +868,20 @@ namespace Velraren.Zalrivo.Service.Database
 
 				try
 				{
-					retVal.MirrorError = (UpdateEngineError)int.Parse(LoadMirrorInfo(context, LastUpdateError));
+					retVal.MirrorError = int.Parse(LoadMirrorInfo(context, LastUpdateError));
 				}
 				catch
 				{
-					retVal.MirrorError = UpdateEngineError.FreshUpdateUnknown;
+					retVal.MirrorError = (int)UpdateEngineError.FreshUpdateUnknown;
 				}
 
 				try
 				{
-					retVal.MirrorState = (UpdateEngineStatus)int.Parse(LoadMirrorInfo(context, LastUpdateStatus));
+					retVal.MirrorState = int.Parse(LoadMirrorInfo(context, LastUpdateStatus));
 				}
 				catch (Exception)
 				{
-					retVal.MirrorState = UpdateEngineStatus.Ready;
+					retVal.MirrorState = (int)UpdateEngineStatus.Ready;
 				}
 
 				var programVersionQuery = new ObjectQuery<ProgramVersion>(LastProgramVersionESql, context);
@@ -1089,6 +1089,11 @@ namespace Velraren.Zalrivo.Service.Database
 		public void ResetStatistics()
 		{
             _log.Debug("Reset statistics not implemented yet...");
+		}
+
+		public void AuditOperation(int operation)
+		{
+            _log.DebugFormat("Audit of operation {0} not implemented yet...", operation);
 		}
 
 		private const string LoadLicenseFileEsql = @"SELECT VALUE l FROM LicenseHistories AS l WHERE l.FileContentHash == @contentHash";

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using Velraren.Zalrivo.Management.Iface;
 using System.Reflection;
 using Velraren.Zalrivo.Model;
@@ -1113,7 +1113,7 @@ namespace Velraren.Zalrivo.Service.Database
                 // Only snapshots of nodes that are not marked deleted are loaded, so statuses of
                 // deleted nodes drop out of the cache on every reload.
                 providerStatusSnapshots =
-                    dcw.DataContext.Nodes.SelectMany(n => n.ProviderStatusSnapshots, (n, ps) => new {n, ps}).Where(
+                    dcw.DataContext.Nodes.Join(dcw.DataContext.ProviderStatusSnapshots, n => n.NodeId, ps => ps.NodeId, (n, ps) => new {n, ps}).Where(
                         x => !x.n.Deleted).Select(x => x.ps);
                 
 

@@ -2,15 +2,13 @@ namespace Velraren.Zalrivo.Service.Database
 {
     using System;
     using System.Data.Common;
-    using System.Data.EntityClient;
+    using System.Data.Entity.Core.EntityClient;
     using System.Data.SqlServerCe;
     using System.Diagnostics;
     using System.IO;
     using System.Threading;
 
     using Velraren.Zalrivo.Model;
-    using Velraren.Zalrivo.Service.Database.Extensions;
-    using Velraren.Zalrivo.Service.Database.Reports;
     using Velraren.Zalrivo.Util;
 
     using log4net;
@@ -133,7 +131,7 @@ namespace Velraren.Zalrivo.Service.Database
 
         public override DbType GetDatabaseType()
         {
-            return DbType.MsSqlCe;
+            return DbType.MsSqlServerCe;
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using System.Data.EntityClient;
+using System.Data.Entity.Core.EntityClient;
 using System.Data.SqlClient;
 using log4net;
 
@@ -138,7 +138,7 @@ namespace Velraren.Zalrivo.Service.Database
 
         public override Util.DbType GetDatabaseType()
         {
-            return Util.DbType.MsSql;
+            return Util.DbType.MsSqlServerFull;
         }
     }
 }

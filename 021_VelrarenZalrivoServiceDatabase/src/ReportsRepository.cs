@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
@@ -122,7 +122,7 @@ namespace Velraren.Zalrivo.Service.Database
                     report.Name = name;
                     report.Description = description;
                     report.TemplatePath = template;
-                    report.Lifetime1 = lifetime;
+                    report.Lifetime = lifetime;
                     report.DataSourceKey = dataSourceKey;
 
                     db.Reports.ApplyChanges(report);

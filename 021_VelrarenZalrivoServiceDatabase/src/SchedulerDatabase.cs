@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using System.Reflection;
 using Velraren.LinqExtensions;
@@ -404,9 +404,9 @@ namespace Velraren.Zalrivo.Service.Database
         {
             using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
             {
-                // Predefined jobs are kept. A job whose PredefinedJob value is null does not match
-                // either.
-                var query = ctx.DataContext.Jobs.Where(j => j.Deleted && j.PredefinedJob.Value == false);
+                // Predefined jobs, the built-in ones of VelrarenJobGuids, are kept.
+                var predefinedJobIds = typeof(Velraren.Zalrivo.Scheduler.Iface.VelrarenJobGuids).GetFields().Select(f => (Guid)f.GetValue(null)).ToList();
+                var query = ctx.DataContext.Jobs.Where(j => j.Deleted && !predefinedJobIds.Contains(j.JobId));
                 return query.ToList();
             }
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Caching;
@@ -221,7 +221,6 @@ namespace Velraren.Zalrivo.Service.Database
                 {
                     var auditEntry = new LoginAuditTrail()
                     {
-                        Id = Guid.NewGuid(),
                         AttemptDateTime = DateTime.UtcNow,
                         Success = success,
                         UserName = userName

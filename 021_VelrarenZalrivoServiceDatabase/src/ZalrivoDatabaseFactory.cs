@@ -24,11 +24,11 @@ namespace Velraren.Zalrivo.Service.Database
 
             switch (_iniStreamData.DatabaseType)
             {
-                case Util.DbType.MsSqlCe:
+                case Util.DbType.MsSqlServerCe:
                     factory = () => new MsSqlCeZalrivoDatabase(new MsSqlCeDlFactory(),
                                                            new MsSqlCeDatabase());
                     break;
-                case Util.DbType.MsSql:
+                case Util.DbType.MsSqlServerFull:
                     factory = () => new MsSqlZalrivoDatabase(new MsSqlDlFactory(),
                                                          new MsSqlDatabase(new InfoMessageParser()));
                     break;

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Linq;
 
 namespace Velraren.Net.Console.Common
 {
@@ -26,6 +29,14 @@ namespace Velraren.Net.Console.Common
 			result.Add( new Language() { LanguageCode = "zh-TW", Name = "zh-TW" } );
 
 			return result;
+		}
+
+		/// <summary>
+		/// The cultures of the languages above.
+		/// </summary>
+		public static IEnumerable< CultureInfo > GetSupportedCultures()
+		{
+			return GetLanguages().Select( l => new CultureInfo( l.LanguageCode ) ).ToList();
 		}
 	}
 }

@@ -162,6 +162,10 @@ namespace Velraren.Zalrivo.Model
         Undefined,
         InsufficientClients,
         InsufficientClientsWarning,
+        Ok,
+        ToBeExpired,
+        RenewalPending,
+        UpgradePending,
     }
 
     public enum SystemMessageLevel

@@ -114,6 +114,21 @@ namespace Velraren.Zalrivo.Model
             }
         }
         private Nullable<System.TimeSpan> _lifetime;
+    
+        [DataMember]
+        public string DataSourceKey
+        {
+            get { return _dataSourceKey; }
+            set
+            {
+                if (_dataSourceKey != value)
+                {
+                    _dataSourceKey = value;
+                    OnPropertyChanged("DataSourceKey");
+                }
+            }
+        }
+        private string _dataSourceKey;
 
         #endregion
 

@@ -1,6 +1,6 @@
 // Stand-in for SqlCeBulkCopy of ErikEJ's SQL Server Compact bulk copy library (ErikEJ.SqlCe40), which
 // no registry serves. It inserts every row of a DataTable with one parameterized INSERT per row, all
-// inside one transaction on the given connection.
+// inside one transaction on the given open connection.
 using System;
 using System.Data;
 using System.Data.SqlServerCe;
@@ -26,7 +26,7 @@ namespace ErikEJ.SqlCe
 
         /// <summary>
         /// Inserts the rows into DestinationTableName, each column of the table into the column of the
-        /// same name. Opens the connection for the copy if it is closed. Nothing is kept if a row fails.
+        /// same name. Nothing is kept if a row fails.
         /// </summary>
         public void WriteToServer(DataTable table)
         {
@@ -53,40 +53,20 @@ namespace ErikEJ.SqlCe
             }
             string sql = string.Format("INSERT INTO {0} ({1}) VALUES ({2})", Quote(DestinationTableName), columns, values);
 
-            bool opened = false;
-            if (_connection.State != ConnectionState.Open)
+            using (SqlCeTransaction transaction = _connection.BeginTransaction())
             {
-                _connection.Open();
-                opened = true;
-            }
-            try
-            {
-                using (SqlCeTransaction transaction = _connection.BeginTransaction())
+                foreach (DataRow row in table.Rows)
                 {
-                    foreach (DataRow row in table.Rows)
+                    using (SqlCeCommand command = new SqlCeCommand(sql, _connection, transaction))
                     {
-                        if (row.RowState == DataRowState.Deleted)
+                        for (int i = 0; i < table.Columns.Count; i++)
                         {
-                            continue;
+                            command.Parameters.AddWithValue(ParameterName(i), row[i]);
                         }
-                        using (SqlCeCommand command = new SqlCeCommand(sql, _connection, transaction))
-                        {
-                            for (int i = 0; i < table.Columns.Count; i++)
-                            {
-                                command.Parameters.AddWithValue(ParameterName(i), row[i]);
-                            }
-                            command.ExecuteNonQuery();
-                        }
+                        command.ExecuteNonQuery();
                     }
-                    transaction.Commit();
                 }
-            }
-            finally
-            {
-                if (opened)
-                {
-                    _connection.Close();
-                }
+                transaction.Commit();
             }
         }
 

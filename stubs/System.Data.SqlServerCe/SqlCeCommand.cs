@@ -11,21 +11,9 @@ namespace System.Data.SqlServerCe
         private readonly SqlCeParameterCollection _parameters = new SqlCeParameterCollection();
         private string _commandText = "";
         private CommandType _commandType = CommandType.Text;
-        private volatile SqliteCommand _running;
 
         public SqlCeCommand()
         {
-        }
-
-        public SqlCeCommand(string commandText)
-        {
-            CommandText = commandText;
-        }
-
-        public SqlCeCommand(string commandText, SqlCeConnection connection)
-        {
-            CommandText = commandText;
-            Connection = connection;
         }
 
         public SqlCeCommand(string commandText, SqlCeConnection connection, SqlCeTransaction transaction)
@@ -87,13 +75,9 @@ namespace System.Data.SqlServerCe
 
         public override UpdateRowSource UpdatedRowSource { get; set; }
 
+        /// <summary>Compact runs each command to its end on the calling thread: nothing to cancel.</summary>
         public override void Cancel()
         {
-            SqliteCommand running = _running;
-            if (running != null)
-            {
-                running.Cancel();
-            }
         }
 
         /// <summary>Checks that the command could run; SQLite prepares at each execution.</summary>
@@ -118,16 +102,11 @@ namespace System.Data.SqlServerCe
             {
                 try
                 {
-                    _running = command;
                     return command.ExecuteNonQuery();
                 }
                 catch (SqliteException e)
                 {
                     throw SqlCeException.Wrap(e);
-                }
-                finally
-                {
-                    _running = null;
                 }
             }
         }
@@ -138,16 +117,11 @@ namespace System.Data.SqlServerCe
             {
                 try
                 {
-                    _running = command;
                     return command.ExecuteScalar();
                 }
                 catch (SqliteException e)
                 {
                     throw SqlCeException.Wrap(e);
-                }
-                finally
-                {
-                    _running = null;
                 }
             }
         }

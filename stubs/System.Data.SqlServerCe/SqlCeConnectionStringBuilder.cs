@@ -4,16 +4,13 @@
 using System;
 using System.Data.Common;
 using System.Globalization;
-using System.IO;
 
 namespace System.Data.SqlServerCe
 {
     public sealed class SqlCeConnectionStringBuilder : DbConnectionStringBuilder
     {
         private const string DataSourceKey = "Data Source";
-        private const string PasswordKey = "Password";
         private const string LockTimeoutKey = "Default Lock Timeout";
-        private const string DataDirectoryMacro = "|DataDirectory|";
 
         public SqlCeConnectionStringBuilder()
         {
@@ -30,16 +27,10 @@ namespace System.Data.SqlServerCe
             set { SetString(DataSourceKey, value); }
         }
 
-        public string Password
-        {
-            get { return GetString(PasswordKey); }
-            set { SetString(PasswordKey, value); }
-        }
-
-        /// <summary>The database file path, with a leading |DataDirectory| expanded.</summary>
+        /// <summary>The database file path.</summary>
         internal string FilePath
         {
-            get { return ExpandDataDirectory(DataSource); }
+            get { return DataSource; }
         }
 
         /// <summary>
@@ -60,21 +51,6 @@ namespace System.Data.SqlServerCe
                 sqlite["Default Timeout"] = ((milliseconds + 999) / 1000).ToString(CultureInfo.InvariantCulture);
             }
             return sqlite.ConnectionString;
-        }
-
-        private static string ExpandDataDirectory(string dataSource)
-        {
-            if (!dataSource.StartsWith(DataDirectoryMacro, StringComparison.OrdinalIgnoreCase))
-            {
-                return dataSource;
-            }
-            string directory = AppDomain.CurrentDomain.GetData("DataDirectory") as string;
-            if (string.IsNullOrEmpty(directory))
-            {
-                directory = AppDomain.CurrentDomain.BaseDirectory;
-            }
-            string rest = dataSource.Substring(DataDirectoryMacro.Length).TrimStart('\\', '/');
-            return Path.Combine(directory, rest);
         }
 
         private string GetString(string key)

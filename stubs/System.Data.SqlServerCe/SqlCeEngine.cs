@@ -14,16 +14,12 @@ namespace System.Data.SqlServerCe
 
     public sealed class SqlCeEngine
     {
-        public SqlCeEngine()
-        {
-        }
+        private readonly string _connectionString;
 
         public SqlCeEngine(string connectionString)
         {
-            LocalConnectionString = connectionString;
+            _connectionString = connectionString;
         }
-
-        public string LocalConnectionString { get; set; }
 
         /// <summary>Creates a new empty database file; an existing file is an error.</summary>
         public void CreateDatabase()
@@ -37,11 +33,6 @@ namespace System.Data.SqlServerCe
             // SQLite creates the file on opening; VACUUM writes its header, so the file is a database
             // and not an empty file.
             Run(builder, false, "VACUUM", null);
-        }
-
-        public bool Verify()
-        {
-            return Verify(VerifyOption.Default);
         }
 
         /// <summary>
@@ -111,10 +102,10 @@ namespace System.Data.SqlServerCe
 
         private SqlCeConnectionStringBuilder Local()
         {
-            SqlCeConnectionStringBuilder builder = new SqlCeConnectionStringBuilder(LocalConnectionString ?? "");
+            SqlCeConnectionStringBuilder builder = new SqlCeConnectionStringBuilder(_connectionString ?? "");
             if (builder.FilePath.Length == 0)
             {
-                throw new InvalidOperationException("The LocalConnectionString property names no data source.");
+                throw new InvalidOperationException("The connection string names no data source.");
             }
             return builder;
         }

@@ -137,18 +137,6 @@ namespace System.Data.SqlServerCe
         {
         }
 
-        public new SqlCeParameter this[int index]
-        {
-            get { return _items[index]; }
-            set { _items[index] = Own(value); }
-        }
-
-        public new SqlCeParameter this[string parameterName]
-        {
-            get { return _items[Find(parameterName)]; }
-            set { _items[Find(parameterName)] = Own(value); }
-        }
-
         public override int Count
         {
             get { return _items.Count; }

@@ -771,6 +771,16 @@ namespace Velraren.Zalrivo.Service.Database
         bool IsValid(string userName, string passwordHash);
 
         /// <summary>
+        /// Gets the user of the given name, or null.
+        /// </summary>
+        User GetUser(string username);
+
+        /// <summary>
+        /// Saves the changes of a tracked user.
+        /// </summary>
+        bool UpdateUser(User user);
+
+        /// <summary>
         /// Computers the audit trail.
         /// </summary>
         /// <param name="fullName">The full name.</param>

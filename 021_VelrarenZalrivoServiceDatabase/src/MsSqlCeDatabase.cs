@@ -38,7 +38,8 @@ namespace Velraren.Zalrivo.Service.Database
 
                 // Lock the database file from writes only and prepare stream to it
                 // All other writers will fail and exception will throw in that case
-                using (FileStream readStream = new FileStream(databaseName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                // (Mono locks a range only on a stream opened for writing; nothing is written to it)
+                using (FileStream readStream = new FileStream(databaseName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
                 {
                     try
                     {

@@ -151,7 +151,7 @@ namespace Velraren.Zalrivo.Service.Database
                 /* Awaiting for most recent changes to be persisted on the disk.. */
                 var difference = DateTime.Now.Subtract(fileInfo.LastWriteTime);
 
-                while (difference.CompareTo(TimeSpan.FromSeconds(2)) >= 0)
+                while (difference.CompareTo(TimeSpan.FromSeconds(2)) < 0)
                 {
                     if (stopwatch.Elapsed.CompareTo(timeOut) > 0)
                     {

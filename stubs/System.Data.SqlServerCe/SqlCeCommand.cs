@@ -1,6 +1,7 @@
 // Stand-in for SqlCeCommand of SQL Server Compact 4.0 (System.Data.SqlServerCe), which no registry
-// serves. Each execution runs the text as a SQLite command on the connection's SQLite connection,
-// in the command's transaction, with the parameters bound by name as @name.
+// serves. Each execution runs the text, turned into SQLite (SqlCeDialect), as a SQLite command on the
+// connection's SQLite connection, in the command's transaction, with the parameters bound by name
+// as @name.
 using System.Data.Common;
 using Mono.Data.Sqlite;
 
@@ -70,6 +71,9 @@ namespace System.Data.SqlServerCe
         {
             get { return _parameters; }
         }
+
+        /// <summary>The type of each result column, set for the commands of Entity Framework.</summary>
+        internal Type[] ResultTypes { get; set; }
 
         public override bool DesignTimeVisible { get; set; }
 
@@ -141,7 +145,8 @@ namespace System.Data.SqlServerCe
             {
                 try
                 {
-                    return command.ExecuteReader(behavior);
+                    DbDataReader reader = command.ExecuteReader(behavior);
+                    return ResultTypes == null ? reader : new SqlCeDataReader(reader, ResultTypes);
                 }
                 catch (SqliteException e)
                 {
@@ -157,7 +162,7 @@ namespace System.Data.SqlServerCe
                 throw new InvalidOperationException("The Connection property has not been set.");
             }
             SqliteCommand command = Connection.OpenInner().CreateCommand();
-            command.CommandText = _commandText;
+            command.CommandText = SqlCeDialect.ToSqlite(_commandText);
             if (Transaction != null)
             {
                 if (Transaction.Connection != Connection)

@@ -9,6 +9,11 @@ namespace System.Data.SqlServerCe
 {
     public sealed class SqlCeConnection : DbConnection
     {
+        static SqlCeConnection()
+        {
+            SqlCeDialect.RegisterFunctions();
+        }
+
         private string _connectionString = "";
         private SqliteConnection _inner;
 

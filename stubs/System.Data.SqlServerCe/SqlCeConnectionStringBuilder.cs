@@ -44,6 +44,8 @@ namespace System.Data.SqlServerCe
             sqlite["Data Source"] = FilePath;
             sqlite["Version"] = "3";
             sqlite["FailIfMissing"] = failIfMissing ? "True" : "False";
+            // Guids are kept as text, as Compact's SQL writes them ('…' literals, newid()).
+            sqlite["BinaryGUID"] = "False";
             string lockTimeout = GetString(LockTimeoutKey);
             int milliseconds;
             if (int.TryParse(lockTimeout, NumberStyles.Integer, CultureInfo.InvariantCulture, out milliseconds) && milliseconds > 0)

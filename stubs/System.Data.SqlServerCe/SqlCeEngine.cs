@@ -30,9 +30,9 @@ namespace System.Data.SqlServerCe
             {
                 throw new SqlCeException(string.Format("The database file already exists. [ Data Source = {0} ]", path));
             }
-            // SQLite creates the file on opening; VACUUM writes its header, so the file is a database
-            // and not an empty file.
-            Run(builder, false, "VACUUM", null);
+            // SQLite creates the file on opening; setting the user version writes its first page, so
+            // the file is a database and not an empty file.
+            Run(builder, false, "PRAGMA user_version = 1", null);
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace System.Data.SqlServerCe
 
         /// <summary>
         /// The same parameter for SQLite, named @name. Its type is handed on only when it was set;
-        /// otherwise SQLite binds by the value's own type (Guid as a 16-byte blob, DateTime as text).
+        /// otherwise SQLite binds by the value's own type (Guid and DateTime as text).
         /// </summary>
         internal SqliteParameter ToSqlite()
         {
@@ -79,9 +79,15 @@ namespace System.Data.SqlServerCe
             parameter.ParameterName = _parameterName.Length == 0 ? "" : "@" + BareName(_parameterName);
             if (_dbType.HasValue)
             {
-                parameter.DbType = _dbType.Value;
+                parameter.DbType = _dbType.Value == DbType.DateTime2 ? DbType.DateTime : _dbType.Value;
             }
             parameter.Value = Value ?? DBNull.Value;
+            if (Value is TimeSpan)
+            {
+                // SQLite has no time type: a TimeSpan is kept as its ticks.
+                parameter.DbType = DbType.Int64;
+                parameter.Value = ((TimeSpan)Value).Ticks;
+            }
             return parameter;
         }
 

@@ -29,7 +29,7 @@ namespace System.Data.SqlServerCe
             }
             if (type == typeof(Guid))
             {
-                return value is byte[] ? new Guid((byte[])value) : new Guid(Convert.ToString(value, CultureInfo.InvariantCulture));
+                return new Guid(Convert.ToString(value, CultureInfo.InvariantCulture));
             }
             if (type == typeof(TimeSpan))
             {
@@ -46,11 +46,6 @@ namespace System.Data.SqlServerCe
                 values[i] = GetValue(i);
             }
             return count;
-        }
-
-        public override T GetFieldValue<T>(int ordinal)
-        {
-            return (T)GetValue(ordinal);
         }
 
         public override Type GetFieldType(int ordinal)

@@ -9,7 +9,7 @@ namespace System.Data.SqlServerCe
 {
     internal static class SqlCeDialect
     {
-        private static readonly Regex Top = new Regex(@"\bSELECT\s+(DISTINCT\s+)?TOP\s*(\(\s*(?<n>[@\w]+)\s*\)|(?<n>\d+))\s*", RegexOptions.IgnoreCase);
+        private static readonly Regex Top = new Regex(@"\bSELECT\s+(DISTINCT\s+)?TOP\s*\(\s*(?<n>[@\w]+)\s*\)\s*", RegexOptions.IgnoreCase);
 
         private static readonly string[][] Replacements =
         {

@@ -29,6 +29,13 @@ namespace Velraren.Messaging
     MessagingChannel<TClient, TServerConnectionPoint> Accept(object context);
 
     /// <summary>
+    /// Closes the connection of the given channel and raises ChannelError for it. A channel
+    /// this monitor does not hold is ignored, so a caller can offer it to every monitor.
+    /// </summary>
+    /// <param name="channel">Channel to close.</param>
+    void CloseChannel(IMessagingChannel channel);
+
+    /// <summary>
     /// Fires when an error has been occurred.
     /// </summary>
     event MonitorChannelErrorDelegate ChannelError;

@@ -13,5 +13,15 @@ namespace Velraren.Messaging
       // Read-only: a plugin reports its protocol but never changes it.
       get;
     }
+
+    /// <summary>
+    /// How long a client connection may stay silent before the monitor treats it as inactive and
+    /// closes it. The server widens or narrows it with the load balancing level.
+    /// </summary>
+    System.TimeSpan ActivityWindow
+    {
+      get;
+      set;
+    }
   }
 }

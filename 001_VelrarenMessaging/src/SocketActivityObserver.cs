@@ -22,7 +22,8 @@ namespace Velraren.Messaging
     {
         private readonly object _sync = new object();
         private readonly Dictionary<ISocket, int> _lastActivity = new Dictionary<ISocket, int>();
-        private readonly Timer _timer;
+        private Timer _timer;
+        private TimeSpan _generationSpan;
         private int _generation;
         private bool _disposed;
 
@@ -30,8 +31,42 @@ namespace Velraren.Messaging
 
         public SocketActivityObserver(TimeSpan generationSpan)
         {
-            if (generationSpan > TimeSpan.Zero)
-                _timer = new Timer(OnTimer, null, generationSpan, generationSpan);
+            GenerationSpan = generationSpan;
+        }
+
+        /// <summary>
+        /// The length of one generation. A new span restarts the timer, so the next generation
+        /// begins one new span later; a span of zero stops counting.
+        /// </summary>
+        public TimeSpan GenerationSpan
+        {
+            get
+            {
+                lock (this)
+                {
+                    return _generationSpan;
+                }
+            }
+            set
+            {
+                lock (this)
+                {
+                    if (_disposed)
+                        return;
+                    _generationSpan = value;
+                    if (value > TimeSpan.Zero)
+                    {
+                        if (_timer == null)
+                            _timer = new Timer(OnTimer, null, value, value);
+                        else
+                            _timer.Change(value, value);
+                    }
+                    else if (_timer != null)
+                    {
+                        _timer.Change(Timeout.Infinite, Timeout.Infinite);
+                    }
+                }
+            }
         }
 
         public IEnumerable<ISocket> InactiveSockets

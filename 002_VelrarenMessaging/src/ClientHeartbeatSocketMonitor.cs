@@ -376,6 +376,25 @@ namespace Velraren.Messaging
         {
             get { return "tcp://"; }
         }
+
+        /// <summary>
+        /// The generation span of the socket observer: a socket with no activity during a whole
+        /// generation is closed. Zero once the monitor has stopped.
+        /// </summary>
+        public TimeSpan ActivityWindow
+        {
+            get
+            {
+                var observer = _socketGenerationObserver;
+                return observer == null ? TimeSpan.Zero : observer.GenerationSpan;
+            }
+            set
+            {
+                var observer = _socketGenerationObserver;
+                if (observer != null)
+                    observer.GenerationSpan = value;
+            }
+        }
         #endregion
 
         #region "Unimplemented"
@@ -406,6 +425,35 @@ namespace Velraren.Messaging
         #endregion
 
         public event MonitorChannelErrorDelegate ChannelError;
+
+        /// <summary>
+        /// Closes the connection of a channel accepted by this monitor and raises ChannelError for
+        /// it. Other channels, and any call after Stop, are ignored.
+        /// </summary>
+        public void CloseChannel(IMessagingChannel channel)
+        {
+            if (channel == null || _stop.WaitOne(0))
+                return;
+
+            ISocket socket = null;
+            MessagingChannel<IContextZalrivoEngine, IContextZalrivoEngineConnectionPoint> socketChannel = null;
+            lock (_socketChannels)
+            {
+                foreach (var pair in _socketChannels)
+                {
+                    if (pair.Value != channel)
+                        continue;
+                    socket = pair.Key;
+                    socketChannel = pair.Value;
+                    break;
+                }
+            }
+            if (socket == null)
+                return;
+
+            RemoveReadSocket(socket);
+            CleanupConnection(socketChannel, socket);
+        }
 
         #region "Private methods"
 

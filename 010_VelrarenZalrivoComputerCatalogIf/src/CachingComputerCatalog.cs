@@ -19,7 +19,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 	/// and writes it back through the base catalog on Refresh. Every member that touches the cache
 	/// takes _syncRoot.
 	/// </summary>
-	public class CachingComputerCatalog : ComputerCatalog, INodeCache
+	public class CachingComputerCatalog : ComputerCatalog, ICachingComputerCatalog
 	{
 		protected static ILog _log = LogManager.GetLogger(typeof(CachingComputerCatalog));
 
@@ -34,7 +34,13 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 		/// <summary>
 		/// Seconds without a keep-alive after which Refresh marks a node Invisible.
 		/// </summary>
-		readonly int _activityWindow;
+		int _activityWindow;
+
+		public int ActivityWindow
+		{
+			get { return _activityWindow; }
+			set { _activityWindow = value; }
+		}
 
 		#region Constructors
 
@@ -197,7 +203,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 		/// </summary>
 		/// <param name="computerGuid"></param>
 		/// <param name="mainStatus"></param>
-		public void UpdateMainStatus(Guid computerGuid, int mainStatus, VelrarenVpsVersion vpsVersion, VelrarenProgramVersion progVersion)
+		public void UpdateMainStatus(Guid computerGuid, int mainStatus, VelrarenVpsVersion vpsVersion, VelrarenProgramVersion progVersion, DateTime vpsLastUpdate)
 		{
 			lock (_syncRoot)
 			{
@@ -216,6 +222,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 					// Version objects are stored as strings.
 					node.VpsVersion = vpsVersion.ToString();
 					node.ProgramVersion = progVersion.ToString();
+					node.VpsLastUpdate = vpsLastUpdate;
 				}
 			}
 		}
@@ -233,15 +240,33 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 			}
 		}
 
+		/// <summary>
+		/// Stores the operating system id the database now holds for the node in the node cache,
+		/// so the next write of the cache does not put the old one back.
+		/// </summary>
+		public void UpdateOperatingSystem(Guid computerGuid, Guid operatingSystemId)
+		{
+			lock (_syncRoot)
+			{
+				if (_nodeCache.ContainsKey(computerGuid))
+				{
+					_nodeCache[computerGuid].OperatingSystemId = operatingSystemId;
+				}
+			}
+		}
+
 		#endregion
 				
 
 		#region Cache synchronization
 
-		public void Refresh()
+		/// <summary>
+		/// Marks the nodes untouched for longer than the activity window as invisible and reports
+		/// every node whose status changed since the last report. Nothing is written to the
+		/// database; Refresh does that.
+		/// </summary>
+		public void Evaluate()
 		{
-			_log.Debug("Refreshing node cache");
-
 			lock (_syncRoot)
 			{
 				// One timestamp is used for the whole pass, so every node is judged against the
@@ -261,14 +286,39 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 					_nodesWithNewStatus.Add(node);
 				}
 
-				//Persists the in memory collection of nodes
-				base.MergeNodes(_nodeCache.Values, false);
 				// The set is copied before it is cleared, so the handler never sees it emptied.
 				HandleNodesStatusChanged(_nodesWithNewStatus.ToList());
 				_nodesWithNewStatus.Clear();
+			}
+		}
+
+		public void Refresh()
+		{
+			_log.Debug("Refreshing node cache");
+
+			lock (_syncRoot)
+			{
+				Evaluate();
+
+				//Persists the in memory collection of nodes
+				base.MergeNodes(_nodeCache.Values, false);
 
 				//After the refresh the cache should be emptied and the containers must be reset
 				CreateCachingContainer();
+			}
+		}
+
+		/// <summary>
+		/// Writes the cached state of the nodes back to the database, so the keep-alives and
+		/// statuses received since the last refresh are not lost when the server stops.
+		/// </summary>
+		public void Stop()
+		{
+			_log.Debug("Writing the node cache back before stopping");
+
+			lock (_syncRoot)
+			{
+				base.MergeNodes(_nodeCache.Values, false);
 			}
 		}
 
@@ -310,6 +360,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 				dbnode.LastSeen = cachednode.LastSeen;
 				dbnode.NodeStatus = cachednode.NodeStatus;
 				dbnode.VpsVersion = cachednode.VpsVersion;
+				dbnode.VpsLastUpdate = cachednode.VpsLastUpdate;
 				dbnode.ProgramVersion = cachednode.ProgramVersion;
 				dbnode.ProgramType = cachednode.ProgramType;
 

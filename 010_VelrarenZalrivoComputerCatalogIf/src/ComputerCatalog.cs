@@ -22,6 +22,19 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
         /// </summary>
         protected readonly IComputerCatalogDatabase _database;      
 
+        /// <summary>
+        /// Gives the product edition until ChangeProductSpecificSettings sets _productEdition.
+        /// </summary>
+        private readonly IZalrivoDatabase _zalrivoDatabase;
+
+        private ProductEdition _productEdition;
+
+        /// <summary>
+        /// Serializes the writes of login requests, so two attempts of one computer cannot both
+        /// add a request.
+        /// </summary>
+        private readonly object _loginRequestsSyncRoot = new object();
+
         #endregion Fields
 
         #region Constructors
@@ -37,6 +50,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
                 throw new ArgumentNullException("database");
             }
             _database = database.ComputerCatalogDatabase;
+            _zalrivoDatabase = database;
         }
 
         #endregion Constructors
@@ -59,6 +73,11 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
         /// Event that is raised when there are any changes in catalog concerning multiple nodes.
         /// </summary>
         public virtual event EventHandler<ComputerCatalogMultipleNodesChangedArgs> ComputerCatalogNodesChanged;
+
+        /// <summary>
+        /// Event that is raised when login requests of unknown computers change.
+        /// </summary>
+        public virtual event EventHandler<NodeLoginRequestsEventArgs> NodeLoginRequestsChanged;
 
         /// <summary>
         /// All groups in the catalog.
@@ -429,6 +448,14 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
                 }
 
                 ComputerCatalogChange? eventType = null;
+                // What the change does to the group's shields and properties is read before the
+                // merge, because the commit accepts the changes the group recorded.
+                ProductEdition edition = Edition;
+                List<Shield> shieldsToStart = RecordedShields(nodeGroup.ChangeTracker.ObjectsAddedToCollectionProperties)
+                    .Where(x => x.BelongsToEdition(edition)).ToList();
+                List<Shield> shieldsToStop = RecordedShields(nodeGroup.ChangeTracker.ObjectsRemovedFromCollectionProperties).ToList();
+                List<NativeProperty> changedNativeProperties = nodeGroup.NativeProperties
+                    .Where(x => x.ChangeTracker.State == ObjectState.Added || x.ChangeTracker.State == ObjectState.Modified).ToList();
                 // Opened even for Unchanged groups; then nothing is written and Commit has nothing
                 // to do.
                 using (IContextTransaction tx = this._database.OpenTransaction())
@@ -466,7 +493,12 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
                 // ak nastali zmeny, oznam vsetkym;
                 if (eventType != null)
                 {
-                    this.InvokeComputerCatalogNodeGroupChanged(new ComputerCatalogNodeGroupChangedEventArgs(eventType.Value, nodeGroup));
+                    this.InvokeComputerCatalogNodeGroupChanged(new ComputerCatalogNodeGroupChangedEventArgs(eventType.Value, nodeGroup)
+                    {
+                        ShieldsToStart = shieldsToStart,
+                        ShieldsToStop = shieldsToStop,
+                        ChangedNativeProperties = changedNativeProperties
+                    });
                 }
             }
             catch (ValidationException)
@@ -633,7 +665,298 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
                 return null;
             }
         }
+
+        /// <summary>
+        /// Returns nodes that are not deleted.
+        /// </summary>
+        /// <param name="onlyManaged">When true, the nodes of the unmanaged group are left out.</param>
+        public virtual IEnumerable<Node> GetNodes(bool onlyManaged)
+        {
+            return _database.GetNodes(onlyManaged);
+        }
+
+        /// <summary>
+        /// Returns the managed nodes the job runs on.
+        /// </summary>
+        /// <param name="job">The job.</param>
+        public virtual IEnumerable<Node> GetTargetNodesForJob(Job job)
+        {
+            if (job == null)
+            {
+                throw new ArgumentNullException("job");
+            }
+
+            return _database.GetTargetNodesForJob(job);
+        }
+
+        /// <summary>
+        /// Returns the shields the current edition carries.
+        /// </summary>
+        public virtual IEnumerable<Shield> GetLicensedShields()
+        {
+            ProductEdition edition = Edition;
+            return Shields.Where(x => x.BelongsToEdition(edition)).ToList();
+        }
+
+        /// <summary>
+        /// Makes newEdition the current edition and fits the shields of every active group to it.
+        /// Each group whose shields change is reported as updated, with the shields its computers
+        /// are to start and to stop.
+        /// </summary>
+        /// <param name="oldEdition">Edition before the change; null means the current one.</param>
+        /// <param name="newEdition">Edition after the change.</param>
+        public virtual void ChangeProductSpecificSettings(ProductEdition oldEdition, ProductEdition newEdition)
+        {
+            if (newEdition == null)
+            {
+                throw new ArgumentNullException("newEdition");
+            }
+
+            ProductEdition previousEdition = oldEdition ?? Edition;
+            _productEdition = newEdition;
+            if (previousEdition == newEdition)
+            {
+                return;
+            }
+
+            _log.InfoFormat("Fitting the shields of the node groups from edition {0} to edition {1}.", previousEdition.ProductCode, newEdition.ProductCode);
+
+            var changedGroups = new List<Tuple<Guid, List<Shield>, List<Shield>>>();
+            try
+            {
+                // Groups and shields are read in one transaction, so each shield is one instance in
+                // every group and in the shield list.
+                using (IContextTransaction tx = _database.OpenTransaction())
+                {
+                    List<Shield> newShields = _database.LoadShields(tx)
+                        .Where(x => x.BelongsToEdition(newEdition) && !x.BelongsToEdition(previousEdition))
+                        .ToList();
+
+                    foreach (NodeGroup group in _database.GetActiveGroupsWithShields(tx))
+                    {
+                        List<Shield> shieldsToStop = group.Shields.Where(x => !x.BelongsToEdition(newEdition)).ToList();
+                        List<Shield> shieldsToStart = newShields.Except(group.Shields).ToList();
+                        if (shieldsToStop.Count == 0 && shieldsToStart.Count == 0)
+                        {
+                            continue;
+                        }
+
+                        // Tracking records the links removed and added below for the merge.
+                        group.StartTracking();
+                        foreach (Shield shield in shieldsToStop)
+                        {
+                            group.Shields.Remove(shield);
+                        }
+                        foreach (Shield shield in shieldsToStart)
+                        {
+                            group.Shields.Add(shield);
+                        }
+
+                        _database.MergeNodeGroup(group, tx);
+                        changedGroups.Add(Tuple.Create(group.NodeGroupId, shieldsToStart, shieldsToStop));
+                    }
+
+                    tx.Commit();
+                }
+            }
+            catch (Exception ex)
+            {
+                throw new ComputerCatalogException("Error while fitting the node groups to the new edition.", ex);
+            }
+
+            foreach (var changedGroup in changedGroups)
+            {
+                // The group is reloaded with its nodes, whose engines start and stop the shields.
+                NodeGroup group = GetNodeGroupWithNodesPropertiesAndShields(changedGroup.Item1);
+                if (group != null)
+                {
+                    InvokeComputerCatalogNodeGroupChanged(new ComputerCatalogNodeGroupChangedEventArgs(ComputerCatalogChange.NodeGroupUpdated, group)
+                    {
+                        ShieldsToStart = changedGroup.Item2,
+                        ShieldsToStop = changedGroup.Item3
+                    });
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether CheckNodeForLogin records the login requests of unknown computers.
+        /// </summary>
+        public virtual bool TrackNodeLoginRequests { get; set; }
+
+        /// <summary>
+        /// Returns the node with the given full name (case is ignored), or null when there is none.
+        /// For an unknown computer, while tracking is on, the attempt is stored as a login request,
+        /// or the time of its stored request is updated.
+        /// </summary>
+        /// <param name="fullName">Full name the computer logs in with.</param>
+        public virtual Node CheckNodeForLogin(string fullName)
+        {
+            if (String.IsNullOrEmpty(fullName))
+            {
+                throw new ArgumentException("Full name must not be empty", "fullName");
+            }
+
+            Node node = _database.GetNodeByFullName(fullName);
+            if (node != null || !TrackNodeLoginRequests)
+            {
+                return node;
+            }
+
+            EntityBehavior<NodeLoginRequest> change;
+            lock (_loginRequestsSyncRoot)
+            {
+                using (IContextTransaction tx = _database.OpenTransaction())
+                {
+                    NodeLoginRequest request = _database.GetNodeLoginRequest(fullName, tx);
+                    if (request == null)
+                    {
+                        request = new NodeLoginRequest { Id = Guid.NewGuid(), FullName = fullName, LastAttempt = DateTime.UtcNow };
+                        _database.AddNodeLoginRequest(request, tx);
+                        change = new EntityBehavior<NodeLoginRequest> { Entity = request, Behavior = ObjectState.Added };
+                    }
+                    else
+                    {
+                        // The stored request belongs to the transaction's context, which saves the
+                        // new time on commit.
+                        request.LastAttempt = DateTime.UtcNow;
+                        change = new EntityBehavior<NodeLoginRequest> { Entity = request, Behavior = ObjectState.Modified };
+                    }
+
+                    tx.Commit();
+                }
+
+                // A request has no related entities, so accepting its own tracker is enough.
+                change.Entity.AcceptChanges();
+            }
+
+            _log.InfoFormat("Login request of the unknown computer {0} recorded.", fullName);
+            InvokeNodeLoginRequestsChanged(new[] { change });
+            return null;
+        }
+
+        /// <summary>
+        /// Returns the stored login requests, newest attempt first.
+        /// </summary>
+        public virtual IEnumerable<NodeLoginRequest> GetAllNodeLoginRequests()
+        {
+            return _database.GetAllNodeLoginRequests();
+        }
+
+        /// <summary>
+        /// Adds a node to the given group for each accepted request whose computer the catalog
+        /// does not know yet, and removes the stored requests of the accepted and the declined
+        /// computers, all in one transaction.
+        /// </summary>
+        public virtual void ResolvePendingNodeLoginRequests(IEnumerable<NodeLoginRequest> acceptedRequests, IEnumerable<NodeLoginRequest> declinedRequests, Guid acceptedNodeGroupId)
+        {
+            List<NodeLoginRequest> accepted = (acceptedRequests ?? Enumerable.Empty<NodeLoginRequest>()).ToList();
+            List<NodeLoginRequest> declined = (declinedRequests ?? Enumerable.Empty<NodeLoginRequest>()).ToList();
+            if (accepted.Count > 0 && acceptedNodeGroupId == Guid.Empty)
+            {
+                throw new ArgumentException("A group for the accepted computers is required", "acceptedNodeGroupId");
+            }
+
+            var changes = new List<EntityBehavior<NodeLoginRequest>>();
+            lock (_loginRequestsSyncRoot)
+            {
+                using (IContextTransaction tx = _database.OpenTransaction())
+                {
+                    foreach (string fullName in accepted.Select(x => x.FullName).Distinct(StringComparer.OrdinalIgnoreCase))
+                    {
+                        if (_database.GetNodeByFullName(fullName, tx) == null)
+                        {
+                            var node = new Node(HostName(fullName), fullName) { OwnerGroupId = acceptedNodeGroupId };
+                            _log.InfoFormat("Adding the node {0} of an accepted login request.", fullName);
+                            AddNode(node, tx);
+                        }
+                    }
+
+                    // The console's copies are not in this context, so the stored requests are
+                    // looked up and deleted.
+                    foreach (string fullName in accepted.Concat(declined).Select(x => x.FullName).Distinct(StringComparer.OrdinalIgnoreCase))
+                    {
+                        NodeLoginRequest stored = _database.GetNodeLoginRequest(fullName, tx);
+                        if (stored != null)
+                        {
+                            _database.DeleteNodeLoginRequest(stored, tx);
+                            changes.Add(new EntityBehavior<NodeLoginRequest> { Entity = stored, Behavior = ObjectState.Deleted });
+                        }
+                    }
+
+                    tx.Commit();
+                }
+            }
+
+            if (changes.Count > 0)
+            {
+                InvokeNodeLoginRequestsChanged(changes);
+            }
+        }
+
+        /// <summary>
+        /// Removes every stored login request.
+        /// </summary>
+        public virtual void DeleteAllNodeLoginRequests()
+        {
+            List<NodeLoginRequest> requests;
+            lock (_loginRequestsSyncRoot)
+            {
+                using (IContextTransaction tx = _database.OpenTransaction())
+                {
+                    requests = _database.GetAllNodeLoginRequests(tx).ToList();
+                    foreach (NodeLoginRequest request in requests)
+                    {
+                        _database.DeleteNodeLoginRequest(request, tx);
+                    }
+
+                    tx.Commit();
+                }
+            }
+
+            if (requests.Count > 0)
+            {
+                InvokeNodeLoginRequestsChanged(requests.Select(x => new EntityBehavior<NodeLoginRequest> { Entity = x, Behavior = ObjectState.Deleted }).ToList());
+            }
+        }
         #endregion IComputerCatalog Members
+
+        /// <summary>
+        /// The current product edition: the one ChangeProductSpecificSettings set, else the one the
+        /// database holds.
+        /// </summary>
+        protected ProductEdition Edition
+        {
+            get { return _productEdition ?? _zalrivoDatabase.ProductEdition; }
+        }
+
+        /// <summary>
+        /// Raises NodeLoginRequestsChanged with the given changes.
+        /// </summary>
+        protected virtual void InvokeNodeLoginRequestsChanged(IEnumerable<EntityBehavior<NodeLoginRequest>> requests)
+        {
+            EventHandler<NodeLoginRequestsEventArgs> handler = this.NodeLoginRequestsChanged;
+            if (handler != null)
+                handler(this, new NodeLoginRequestsEventArgs(requests));
+        }
+
+        /// <summary>
+        /// The shields that a group's record of added or removed collection items holds.
+        /// </summary>
+        private static IEnumerable<Shield> RecordedShields(IDictionary<string, ObjectList> records)
+        {
+            ObjectList shields;
+            return records.TryGetValue("Shields", out shields) ? shields.OfType<Shield>() : Enumerable.Empty<Shield>();
+        }
+
+        /// <summary>
+        /// The host part of a full name, cut to the 20 characters a node name holds.
+        /// </summary>
+        private static string HostName(string fullName)
+        {
+            string name = fullName.Split('.')[0];
+            return name.Length > 20 ? name.Substring(0, 20) : name;
+        }
 
         /// <summary>
         /// Designated method for raising an event that some node was changed.

@@ -27,6 +27,10 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 		/// When more than 30(?) nodes was changed, this event is called instead of N-times called NodeChanged event.
 		/// </summary>
 		event EventHandler<ComputerCatalogMultipleNodesChangedArgs> ComputerCatalogNodesChanged;
+		/// <summary>
+		/// Raised when login requests of unknown computers are recorded, updated or removed.
+		/// </summary>
+		event EventHandler<NodeLoginRequestsEventArgs> NodeLoginRequestsChanged;
 
 		/// <summary>
 		/// Gets the node groups
@@ -127,6 +131,61 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 		/// Saves a single group.
 		/// </summary>
 		void MergeNodeGroup(NodeGroup nodeGroup);
+
+		/// <summary>
+		/// Nodes that are not deleted; with onlyManaged, only those outside the unmanaged group.
+		/// </summary>
+		IEnumerable<Node> GetNodes(bool onlyManaged);
+
+		/// <summary>
+		/// The managed nodes the job runs on: all of them, or those linked to it directly or
+		/// through their group.
+		/// </summary>
+		IEnumerable<Node> GetTargetNodesForJob(Job job);
+
+		#endregion
+
+		#region Editions
+
+		/// <summary>
+		/// The shields the current product edition carries.
+		/// </summary>
+		IEnumerable<Shield> GetLicensedShields();
+
+		/// <summary>
+		/// Makes newEdition the current edition and fits the groups' shields to it: shields only
+		/// the old edition carried are taken out of every group, and shields only the new one
+		/// carries are put into every group.
+		/// </summary>
+		void ChangeProductSpecificSettings(ProductEdition oldEdition, ProductEdition newEdition);
+
+		#endregion
+
+		#region Node login requests
+
+		/// <summary>
+		/// Whether CheckNodeForLogin records a login request for an unknown computer.
+		/// </summary>
+		bool TrackNodeLoginRequests { get; set; }
+
+		/// <summary>
+		/// Returns the node with this full name, or null when the catalog has none; then, while
+		/// TrackNodeLoginRequests is on, the attempt is recorded as a login request.
+		/// </summary>
+		Node CheckNodeForLogin(string fullName);
+
+		/// <summary>
+		/// The pending login requests, newest attempt first.
+		/// </summary>
+		IEnumerable<NodeLoginRequest> GetAllNodeLoginRequests();
+
+		/// <summary>
+		/// Adds a node for each accepted request to the given group and removes the accepted and
+		/// the declined requests.
+		/// </summary>
+		void ResolvePendingNodeLoginRequests(IEnumerable<NodeLoginRequest> acceptedRequests, IEnumerable<NodeLoginRequest> declinedRequests, Guid acceptedNodeGroupId);
+
+		void DeleteAllNodeLoginRequests();
 
 		#endregion
 	}

@@ -21,8 +21,10 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
         FAMILY_NAME,
         "d4241e66-97c4-4556-a399-d5c856f5a2aa",
         PUBLISHER,
-        Asynchronous = false,
-        ConfigConverterName = "ActiveDirectoryPluginConfig")]
+        typeof(ActiveDirectoryDiscoveryPlugin),
+        "Velraren.Net.Console.MaintainancePlugin",
+        "ActiveDirectoryPluginConfig",
+        true)]
     public class ActiveDirectoryDiscoveryPlugin : TaskDescriptionBase, IDefaultTaskPropertiesProvider
     {
         #region Constants
@@ -130,7 +132,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                 "@L0943",
                 "@L0944",
                 "@L0942",
-                SystemMessageLevel.Info,
+                SystemMessageLevel.SystemInformation,
                 DateTime.UtcNow,
                 new object[] { createdCount, discoverdNodesNames.ToString() });
 

@@ -100,8 +100,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             "System internal",
             "F04D06F0-B5AF-4556-A06C-49C558741162",
             "@L0987",
-            Asynchronous = true,
-            ConfigConverterName = ""
+            typeof(ComputerLoginVisitor), "", "", true, false, "", true
         )]
     public class ComputerLoginVisitor : TaskDescriptionBase, IDefaultTaskPropertiesProvider
     {
@@ -146,7 +145,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                     "@L0908",
                     "@L0944",
                     "@L0942",
-                    SystemMessageLevel.Info,
+                    SystemMessageLevel.SystemInformation,
                     DateTime.UtcNow,
                     new object[] { computers.Count(), computersList.ToString() });
             }
@@ -170,7 +169,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                         "@L0908",
                         "@L0944",
                         "@L0945",
-                        SystemMessageLevel.Info,
+                        SystemMessageLevel.SystemInformation,
                         DateTime.UtcNow,
                         new object[] { computer });
                 }

@@ -1,6 +1,7 @@
 using System;
 
 using Velraren.Zalrivo.Util;
+using Velraren.Net.Console.Iface;
 
 namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 {

@@ -30,9 +30,21 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 
         NativeProperty _recipientsExpressionProperty;
         /// <summary>
-        /// The setter relies on the getter having cached the property first.
+        /// The property is looked up on first use, by the getter or the setter.
         /// </summary>
         public string RecipientsExpression
+        {
+            get
+            {
+                return RecipientsExpressionProperty.PropertyValue;
+            }
+            set
+            {
+                RecipientsExpressionProperty.PropertyValue = value;
+            }
+        }
+
+        NativeProperty RecipientsExpressionProperty
         {
             get
             {
@@ -42,11 +54,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                     _recipientsExpressionProperty = _adapter.FindProperty("avastcfg://zalrivo/deployment/email/Recipients");
                 }
 
-                return _recipientsExpressionProperty.PropertyValue;
-            }
-            set
-            {
-                _recipientsExpressionProperty.PropertyValue = value;
+                return _recipientsExpressionProperty;
             }
         }
 
@@ -56,6 +64,39 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             {
                 // Entries are not trimmed and empty ones are kept, so "a;;b;" yields four items.
                 return RecipientsExpression.Split(';').ToList();
+            }
+            set
+            {
+                RecipientsExpression = string.Join(";", value);
+            }
+        }
+
+        NativeProperty _languageProperty;
+        /// <summary>
+        /// Language of the deployment e-mail; looked up on first use like the recipients.
+        /// </summary>
+        public string Language
+        {
+            get
+            {
+                return LanguageProperty.PropertyValue;
+            }
+            set
+            {
+                LanguageProperty.PropertyValue = value;
+            }
+        }
+
+        NativeProperty LanguageProperty
+        {
+            get
+            {
+                if (_languageProperty == null)
+                {
+                    _languageProperty = _adapter.FindProperty("avastcfg://zalrivo/deployment/email/Language");
+                }
+
+                return _languageProperty;
             }
         }
     }

@@ -1,4 +1,5 @@
 using Velraren.Zalrivo.Util;
+using Velraren.Net.Console.Iface;
 using System;
 
 namespace Velraren.Zalrivo.MaintainancePlugin.Iface

@@ -20,8 +20,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             "System internal",
             "8104E0F2-3026-44E9-B677-6923DBC0E19E",
             "@L0987",
-            Asynchronous = true,
-            ConfigConverterName = ""
+            typeof(LicenseCheckPlugin), "", "", true, false, "", true
         )]
     public class LicenseCheckPlugin : TaskDescriptionBase, IDefaultTaskPropertiesProvider
     {
@@ -68,7 +67,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                 switch (feature.FeatureSubscriptionStatus)
                 {
                     // unknown state
-                    case SubscriptionStatus.Unknown:
+                    case SubscriptionStatus.Undefined:
                         break;
                     // perpetual license
                     case SubscriptionStatus.Perpetual:
@@ -98,7 +97,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                         break;
 
                     // license valid
-                    case SubscriptionStatus.Valid:
+                    case SubscriptionStatus.Ok:
                         // Days remaining are truncated toward zero, so 2.9 days reports as 2.
                         if (feature.UpdateValidThru < preExpirationDate)
                         {
@@ -118,7 +117,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                                 "@L0905",
                                 "@L0955",
                                 "@L0956",
-                                SystemMessageLevel.Debug,
+                                SystemMessageLevel.SystemInformation,
                                 DateTime.UtcNow);
                         }
                         break;
@@ -141,7 +140,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                         break;
 
                     // license low on seats
-                    case SubscriptionStatus.MoreSeatsNeeded:
+                    case SubscriptionStatus.InsufficientClients:
                         // The low-seat warning is suppressed when the database reports it was hit
                         // before; the expiry check below runs regardless.
                         if (!context.DatabaseContext.ConfigurationDatabase.LowLicensePreviouslyHit())
@@ -168,7 +167,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                         break;
 
                     // license will expire
-                    case SubscriptionStatus.WillExpire:
+                    case SubscriptionStatus.ToBeExpired:
                         if (feature.UpdateValidThru >= now && feature.UpdateValidThru <= preExpirationDate)
                         {
                             context.SystemMessageManager.SendMessage(

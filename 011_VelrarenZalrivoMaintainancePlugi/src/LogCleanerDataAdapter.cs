@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Velraren.Zalrivo.Model;
 using Velraren.Zalrivo.Model.Helpers;
 using Velraren.Zalrivo.Util;
+using Velraren.Net.Console.Iface;
 
 namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 {

@@ -26,9 +26,9 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                      "d5554d59-4cbd-4e7a-90ed-a4db6710d75b",
                      "@L0987",
 					 typeof(LogCleanerPlugin),
-                     AssemblyName = "Velraren.Net.Console.MaintainancePlugin",
-                     ConfigurationPluginName = "LogCleanerPluginConfig",
-                     ShowInScheduler = true)]
+                     "Velraren.Net.Console.MaintainancePlugin",
+                     "LogCleanerPluginConfig",
+                     true)]
     public class LogCleanerPlugin : TaskDescriptionBase, IDefaultTaskPropertiesProvider
     {
         static readonly ILog _log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -62,7 +62,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             // The cutoff is logged in UTC because the age test compares against LastWriteTimeUtc.
             _log.Info("Deleting all logs last written to before " + DateTime.UtcNow.Subtract(_nonDeleteSpan));
 
-            cleanFolder(ZalrivoPaths.Logs);
+            cleanFolder(Velraren.Net.Util.ProductPaths.Instance.LogsFolder);
 
             var reportSettings = context.DatabaseContext.ConfigurationDatabase.LoadConfiguration<ReportsConfiguration>();
             cleanFolder(reportSettings.ReportsDirectory);

@@ -24,9 +24,9 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                      "33507fbc-42ca-422b-a39c-6f3959fdd0c5",
                      Publisher,
                      typeof(NetworkNeighborhoodDiscoveryPlugin),
-                     AssemblyName = "Velraren.Net.Console.MaintainancePlugin",
-                     ConfigurationPluginName = "NetworkNeighborhoodPluginConfig",
-                     ShowInScheduler = true)]
+                     "Velraren.Net.Console.MaintainancePlugin",
+                     "NetworkNeighborhoodPluginConfig",
+                     true)]
     public class NetworkNeighborhoodDiscoveryPlugin : TaskDescriptionBase, IDefaultTaskPropertiesProvider
     {
         private const string Family = "@L1006";

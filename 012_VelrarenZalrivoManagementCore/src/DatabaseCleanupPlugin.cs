@@ -13,17 +13,15 @@ using log4net;
 namespace Velraren.Zalrivo.Management.Core
 {
     [TaskDescription(
-        family: "",
-        name: "@L0741",
-        description: "@L0742",
-        configurationUIGroupTitle: "@L1011",
-        pluginId: "2d4f83c3-1618-4288-9daa-a2525d8a4982",
-        helpTag: "@L0987",
-        taskCommandType: typeof(DatabaseCleanupPlugin),
-        pluginName: "Velraren.Net.Console.MaintainancePlugin",
-        configurationUIControlName: "DatabaseCleanupPluginConfig",
-        manageInAgent: false,
-        selectable: true
+        "@L0741",
+        "@L0742",
+        "@L1011",
+        "2d4f83c3-1618-4288-9daa-a2525d8a4982",
+        "@L0987",
+        typeof(DatabaseCleanupPlugin),
+        "Velraren.Net.Console.MaintainancePlugin",
+        "DatabaseCleanupPluginConfig",
+        true
         )]
     public partial class DatabaseCleanupPlugin : TaskDescriptionBase, IDefaultTaskPropertiesProvider
     {
@@ -55,10 +53,10 @@ namespace Velraren.Zalrivo.Management.Core
             _agressionMapping = new Dictionary<DatabaseCleanupAgression, TimeSpan>
             {
                 { DatabaseCleanupAgression.High, TimeSpan.FromDays(1) },
-                { DatabaseCleanupAgression.Medium, TimeSpan.FromDays(10) },
+                { DatabaseCleanupAgression.Normal, TimeSpan.FromDays(10) },
                 { DatabaseCleanupAgression.Low, TimeSpan.FromDays(30) }
             };
-            // This value is set here but not read by the code shown.
+            // Provider status snapshots are kept for a year, whatever the aggression.
             _providerStatusTimeSpan = TimeSpan.FromDays(365);
         }
 
@@ -143,7 +141,7 @@ namespace Velraren.Zalrivo.Management.Core
                 {
                     PropertyId = Guid.NewGuid(),
                     PropertyPath = "avastcfg://zalrivo/DbMaintainance/DbCleanup/CleanupAgression",
-                    PropertyValue = ((int)DatabaseCleanupAgression.Medium).ToString()
+                    PropertyValue = ((int)DatabaseCleanupAgression.Normal).ToString()
                 }
             };
         }
@@ -224,6 +222,105 @@ namespace Velraren.Zalrivo.Management.Core
             }
         }
 
+        /// <summary>
+        /// Builds the cleanup steps in the order they run: entities marked deleted that nothing
+        /// else refers to, then records older than the age the aggression gives, then the paths
+        /// those deletions freed, and last the deleted jobs and nodes, whose sessions and results
+        /// are gone by then.
+        /// </summary>
+        private static IEnumerable<IWorkItem> Initialize(IPluginContext context, DatabaseCleanupAgression agression)
+        {
+            var database = context.DatabaseContext;
+            var threshold = _agressionMapping[agression];
+
+            return new List<IWorkItem>
+            {
+                new CleanupDeletedEntitiesWorkItem<ScheduleItem>
+                {
+                    PhaseName = "DELETED SCHEDULE ITEMS",
+                    RetrievalFunc = tx => database.SchedulerDatabase.GetDeletedScheduleItems(tx),
+                    DeleteAction = (entity, tx) => database.SchedulerDatabase.DeleteEntity(entity, tx)
+                },
+                new CleanupDeletedEntitiesWorkItem<NativeProperty>
+                {
+                    PhaseName = "DELETED PROPERTIES",
+                    RetrievalFunc = tx => database.ConfigurationDatabase.GetDeletedProperties(tx),
+                    DeleteAction = (entity, tx) => database.ConfigurationDatabase.DeleteEntity(entity, tx)
+                },
+                new CleanupOldRecordsWorkItem
+                {
+                    PhaseName = "OLD USER JOB SESSIONS",
+                    Threshold = threshold,
+                    DeleteAction = (age, tx) => database.SchedulerDatabase.DeleteOldJobSessions(age, false, tx)
+                },
+                new CleanupOldRecordsWorkItem
+                {
+                    PhaseName = "OLD SYSTEM JOB SESSIONS",
+                    Threshold = threshold,
+                    DeleteAction = (age, tx) => database.SchedulerDatabase.DeleteOldJobSessions(age, true, tx)
+                },
+                new CleanupOldRecordsWorkItem
+                {
+                    PhaseName = "OLD SCAN RESULTS",
+                    Threshold = threshold,
+                    DeleteAction = (age, tx) => database.Events.DeleteOldScanResults(age, tx)
+                },
+                new CleanupOldRecordsWorkItem
+                {
+                    PhaseName = "OLD PROVIDER RESULTS",
+                    Threshold = threshold,
+                    DeleteAction = (age, tx) => database.Events.DeleteOldProviderResults(age, tx)
+                },
+                new CleanupOldRecordsWorkItem
+                {
+                    PhaseName = "OLD SCAN SESSIONS",
+                    Threshold = threshold,
+                    DeleteAction = (age, tx) => database.Events.DeleteOldScanSessions(age, tx)
+                },
+                new CleanupOldRecordsWorkItem
+                {
+                    PhaseName = "OLD PROVIDER STATUS SNAPSHOTS",
+                    Threshold = _providerStatusTimeSpan,
+                    DeleteAction = (age, tx) => database.Events.DeleteOldSnapshotProviderStatuses(age, tx)
+                },
+                new CleanupOldRecordsWorkItem
+                {
+                    PhaseName = "OBSOLETE PATHS",
+                    DeleteAction = (age, tx) => database.Events.DeleteObsoletePaths(tx)
+                },
+                new CleanupOldRecordsWorkItem
+                {
+                    PhaseName = "OLD COMPUTER AUDIT TRAIL",
+                    Threshold = threshold,
+                    DeleteAction = (age, tx) => database.UsersDatabase.DeleteOldComputerAuditTrail(age, tx)
+                },
+                new CleanupOldRecordsWorkItem
+                {
+                    PhaseName = "OLD USER AUDIT TRAIL",
+                    Threshold = threshold,
+                    DeleteAction = (age, tx) => database.UsersDatabase.DeleteOldUserAuditTrail(age, tx)
+                },
+                new CleanupOldRecordsWorkItem
+                {
+                    PhaseName = "OLD NODE LOGIN REQUESTS",
+                    Threshold = threshold,
+                    DeleteAction = (age, tx) => database.ComputerCatalogDatabase.DeleteOldNodeLoginRequests(age, tx)
+                },
+                new CleanupDeletedEntitiesWorkItem<Job>
+                {
+                    PhaseName = "DELETED JOBS",
+                    RetrievalFunc = tx => database.SchedulerDatabase.GetDeletedJobs(tx),
+                    DeleteAction = (entity, tx) => database.SchedulerDatabase.DeleteEntity(entity, tx)
+                },
+                new CleanupDeletedEntitiesWorkItem<Node>
+                {
+                    PhaseName = "DELETED NODES",
+                    RetrievalFunc = tx => database.ComputerCatalogDatabase.GetDeletedNodes(tx),
+                    DeleteAction = (entity, tx) => database.ComputerCatalogDatabase.DeleteEntity(entity, tx)
+                }
+            };
+        }
+
         #endregion
 
         #region Private WorkItem classes
@@ -290,6 +387,34 @@ namespace Velraren.Zalrivo.Management.Core
                         {
                             DeleteAction(entity, transaction);
                         }
+
+                        transaction.Commit();
+                    }
+                    catch (Exception ex)
+                    {
+                        ErrorOccured(PhaseName, ex);
+                    }
+                }
+            }
+        }
+
+        // for records deleted in bulk by age, without loading them
+        private class CleanupOldRecordsWorkItem : AbstractWorkItem<TimeSpan>
+        {
+            /// <summary>
+            /// The maximum age passed to DeleteAction; older records are removed.
+            /// </summary>
+            public TimeSpan Threshold { get; set; }
+
+            public override void Execute(IPluginContext context)
+            {
+                PhaseBegin(PhaseName);
+
+                using (var transaction = context.DatabaseContext.ComputerCatalogDatabase.OpenTransaction())
+                {
+                    try
+                    {
+                        DeleteAction(Threshold, transaction);
 
                         transaction.Commit();
                     }

@@ -6,7 +6,7 @@ namespace Velraren.Zalrivo.Management.Core
     /// Both retention ages default to 15; the unit is not set here.
     /// </summary>
     [ConfigurationClass("Database object lifetime")]
-    public class DatabaseObjectAgeConfiguration : IConfigurationClass
+    public class DatabaseObjectAgeConfiguration : AbstractConfiguration
     {
         [ConfigurationItem("Max. message age")]
         public int MaxMessageAge = 15;

@@ -4,7 +4,7 @@ using Velraren.Zalrivo.Util;
 namespace Velraren.Zalrivo.Management.Core
 {
 	[ConfigurationClass("Management")]
-	class ManagementConfiguration : IConfigurationClass
+	class ManagementConfiguration : AbstractConfiguration
 	{
 		/// <summary>
 		/// The "{date}" placeholder is filled with a timestamp or left empty, depending on the

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Path = System.IO.Path;
 using Velraren.Zalrivo.MaintainancePlugin.Iface;
 using Velraren.Zalrivo.Management.Iface;
 using Velraren.Zalrivo.Model;
@@ -14,17 +15,15 @@ using System.Reflection;
 namespace Velraren.Zalrivo.Management.Core
 {
     [TaskDescription(
-        family: "",
-        name: "@L0738",
-        description: "@L0739",
-        configurationUIGroupTitle: "@L1007",
-        pluginId: "d0434d59-4cbd-4e7a-90ed-a4db6710d75b",
-        helpTag: "@L0987",
-        taskCommandType: typeof(SystemBackupPlugin),
-        pluginName: "Velraren.Net.Console.MaintainancePlugin",
-        configurationUIControlName: "SystemBackupPluginConfig",
-        manageInAgent: false,
-        selectable: true
+        "@L0738",
+        "@L0739",
+        "@L1007",
+        "d0434d59-4cbd-4e7a-90ed-a4db6710d75b",
+        "@L0987",
+        typeof(SystemBackupPlugin),
+        "Velraren.Net.Console.MaintainancePlugin",
+        "SystemBackupPluginConfig",
+        true
         )]
     public class SystemBackupPlugin : TaskDescriptionBase, IDefaultTaskPropertiesProvider
     {
@@ -322,7 +321,7 @@ namespace Velraren.Zalrivo.Management.Core
                 {
                     PropertyId = Guid.NewGuid(),
                     PropertyPath = "avastcfg://zalrivo/maintainance/systemBackup/BackupFileStrategy",
-                    PropertyValue = ((int)BackupFileStrategy.Add).ToString()
+                    PropertyValue = ((int)BackupFileStrategy.CreateNew).ToString()
                 },
             };
         }
@@ -370,16 +369,16 @@ namespace Velraren.Zalrivo.Management.Core
 
             switch (_dataAdapter.BackupFileStrategy)
             {
-                case BackupFileStrategy.Add:
+                case BackupFileStrategy.CreateNew:
                     filename = _managementConfiguration.BackupFileNameTemplate.FormatWith(new { date = formattedTime });
                     break;
-                case BackupFileStrategy.Rewrite:
+                case BackupFileStrategy.Overwrite:
                     // An empty date gives a fixed name, so each run overwrites the previous
                     // archive.
                     filename = _managementConfiguration.BackupFileNameTemplate.FormatWith(new { date = String.Empty });
                     break;
                 default:
-                    // Any strategy value other than Add or Rewrite aborts the compression phase.
+                    // Any strategy value other than CreateNew or Overwrite aborts the compression phase.
                     throw new ArgumentOutOfRangeException();
             }
 

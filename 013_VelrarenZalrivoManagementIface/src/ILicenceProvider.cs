@@ -18,7 +18,7 @@ namespace Velraren.Zalrivo.Management.Iface
         void Reload();
 
         /// <summary>
-        /// this method does nothing (replaced by GetLicenseInfo()
+        /// throws when the licence read last is not valid; has no effect otherwise
         /// </summary>
         void Validate();
 

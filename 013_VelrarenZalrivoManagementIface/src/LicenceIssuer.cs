@@ -73,7 +73,7 @@ namespace Velraren.Zalrivo.Management.Iface {
 
 				// Read inside the lock but from the provider, which this lock does not protect.
 				var counter = _licenceProvider.TotalFeatureCount;
-				if (_claims.Count > counter) {
+				if (_claims.Count >= counter) {
 					_log.Info("Insufficient licence count, unable to claim additional licence instance!");
 					// A refused claim leaves any earlier claim of this computer removed.
 					return false;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Velraren.Zalrivo.Model
 {
@@ -45,6 +46,20 @@ namespace Velraren.Zalrivo.Model
         }
         public NodeGroup SourceNodeGroup { get; set; }
         public ComputerCatalogChange Change { get; set; }
+
+        /// <summary>
+        /// Shields the change added to the group that the current edition carries, and shields it
+        /// took away. Null when the change does not say; the receiver then works them out from the
+        /// group.
+        /// </summary>
+        public IEnumerable<Shield> ShieldsToStart { get; set; }
+        public IEnumerable<Shield> ShieldsToStop { get; set; }
+
+        /// <summary>
+        /// The group's native properties the change added or modified. Null or empty means all of
+        /// the group's properties.
+        /// </summary>
+        public IEnumerable<NativeProperty> ChangedNativeProperties { get; set; }
     }
 
 }

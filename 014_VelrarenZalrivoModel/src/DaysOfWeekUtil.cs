@@ -47,15 +47,15 @@ namespace Velraren.Zalrivo.Model
             int dayCounter = 0;
             do
             {
-                // Moving to the next day relies on each day being one bit: Saturday wraps back to
-                // Sunday, and any other day shifts left by one bit.
-                now = now == DaysOfWeek.Saturday ? DaysOfWeek.Sunday : (DaysOfWeek) (((int) now) << 1);
+                // Moving to the next day relies on each day being one bit: Sunday, the highest,
+                // wraps back to Monday, and any other day shifts left by one bit.
+                now = now == DaysOfWeek.Sunday ? DaysOfWeek.Monday : (DaysOfWeek) (((int) now) << 1);
                 dayCounter++;
                 if (dayCounter == 7)
                 {
                     return 7;
                 }
-            } while ((now & mask) == DaysOfWeek.None);
+            } while ((now & mask) == 0);
             return dayCounter;
         }
     }

@@ -1219,6 +1219,31 @@ namespace Velraren.Zalrivo.Model
         }
         #region Job method
 
+        /// <summary>
+        /// Makes this job a job of the given task type: takes its id and icon and replaces the
+        /// job's native properties with copies of the type's defaults, each under a new id.
+        /// </summary>
+        /// <param name="taskType">Task type loaded with its native properties.</param>
+        public void TransformIntoTaskType(TaskType taskType)
+        {
+            if (taskType == null)
+                throw new ArgumentNullException("taskType");
+
+            TaskTypeId = taskType.Id;
+            IconPath = taskType.IconPath;
+
+            NativeProperties.Clear();
+            foreach (var nativeProperty in taskType.NativeProperties)
+            {
+                NativeProperties.Add(new NativeProperty
+                                         {
+                                             PropertyId = Guid.NewGuid(),
+                                             PropertyPath = nativeProperty.PropertyPath,
+                                             PropertyValue = nativeProperty.PropertyValue
+                                         });
+            }
+        }
+
         #region ScheduleItem
 
 

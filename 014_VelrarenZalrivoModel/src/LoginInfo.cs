@@ -19,5 +19,11 @@ namespace Velraren.Zalrivo.Model
 
         [DataMember]
         public string Edition { get; set; }
+
+        /// <summary>
+        /// The licence provider's ActiveLicenseType.
+        /// </summary>
+        [DataMember]
+        public int LicenseType { get; set; }
     }
 }

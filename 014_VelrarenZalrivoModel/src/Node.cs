@@ -1379,19 +1379,33 @@ namespace Velraren.Zalrivo.Model
             return NodeStatusEnum;
         }
 
-        private ObservableCollection<ProviderStatus> _currentProviderStatuses;
+        /// <summary>
+        /// Keeps only the characters the FullName rule allows (ASCII letters, digits, '-' and '.')
+        /// and drops dots at either end, so "pc1.example.com." becomes "pc1.example.com". Case is
+        /// kept. Null gives null.
+        /// </summary>
+        public static string NormalizeFullName(string fullName)
+        {
+            if (fullName == null)
+                return null;
+
+            var allowed = fullName.Where(c => (c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '-' || c == '.');
+            return new string(allowed.ToArray()).Trim('.');
+        }
+
+        private ObservableCollection<ProviderStatusSnapshot> _currentProviderStatuses;
 
         /// <summary>
         /// Unlike the tracked collections, this list has no fixup handlers. Replacing the whole
         /// list marks the node Modified, but adding items to it does not.
         /// </summary>
         [DataMember]
-        public ObservableCollection<ProviderStatus> CurrentProviderStatuses
+        public ObservableCollection<ProviderStatusSnapshot> CurrentProviderStatuses
         {
             get
             {
                 if (_currentProviderStatuses == null)
-                    _currentProviderStatuses = new ObservableCollection<ProviderStatus>();
+                    _currentProviderStatuses = new ObservableCollection<ProviderStatusSnapshot>();
                 return _currentProviderStatuses;
             }
             set

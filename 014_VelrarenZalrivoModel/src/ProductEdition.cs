@@ -35,5 +35,29 @@ namespace Velraren.Zalrivo.Model
             }
             throw new System.ArgumentException("Unknown product code: " + productCode, "productCode");
         }
+
+        /// <summary>
+        /// Shields only the Plus editions (EPP, EPSP) carry: anti-spam and firewall.
+        /// </summary>
+        private static readonly System.Guid[] PlusOnlyParts = { Shield.AntiSpamShieldId, Shield.FirewallShieldId };
+
+        /// <summary>
+        /// Shields of the server products, which only the Suite editions (EPS, EPSP) carry:
+        /// Exchange and SharePoint.
+        /// </summary>
+        private static readonly System.Guid[] SuiteOnlyParts = { Shield.ExchangeShieldId, Shield.SharepointId };
+
+        /// <summary>
+        /// Whether this edition carries the shield or component with the given id. A part that is
+        /// particular to neither the Plus nor the Suite editions belongs to all four.
+        /// </summary>
+        public bool Includes(System.Guid partId)
+        {
+            if (System.Array.IndexOf(PlusOnlyParts, partId) >= 0)
+                return this == EPP || this == EPSP;
+            if (System.Array.IndexOf(SuiteOnlyParts, partId) >= 0)
+                return this == EPS || this == EPSP;
+            return true;
+        }
     }
 }

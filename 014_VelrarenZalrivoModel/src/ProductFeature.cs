@@ -56,5 +56,10 @@ namespace Velraren.Zalrivo.Model
         public SubscriptionStatus FeatureSubscriptionStatus { get; set; }
         [DataMember]
         public Guid LicenseId { get; set; }
+        /// <summary>
+        /// The reseller's number as the licence gives it; the constructor leaves it null.
+        /// </summary>
+        [DataMember]
+        public string ReselerId { get; set; }
     }
 }

@@ -90,14 +90,15 @@ namespace Velraren.Zalrivo.Model
         private System.Guid _shieldId;
     
         [DataMember]
-        public System.Guid NodeId
+        public Nullable<System.Guid> NodeId
         {
             get { return _nodeId; }
             set
             {
                 if (_nodeId != value)
                 {
-                    // The same rule as GranularityId applies, this time for Node.
+                    // Null on the aggregate rows, which hold the totals of a shield across all
+                    // nodes. The same rule as GranularityId applies, this time for Node.
                     ChangeTracker.RecordOriginalValue("NodeId", _nodeId);
                     if (!IsDeserializing && this.Node != null && this.Node.NodeId != value)
                     {
@@ -108,7 +109,7 @@ namespace Velraren.Zalrivo.Model
                 }
             }
         }
-        private System.Guid _nodeId;
+        private Nullable<System.Guid> _nodeId;
     
         [DataMember]
         public System.DateTime TimeStamp
@@ -169,6 +170,25 @@ namespace Velraren.Zalrivo.Model
             }
         }
         private int _status;
+    
+        /// <summary>
+        /// Set on a node row once its counts are summed into the aggregate rows, so the next run
+        /// does not add them again.
+        /// </summary>
+        [DataMember]
+        public bool aggregated
+        {
+            get { return _aggregated; }
+            set
+            {
+                if (_aggregated != value)
+                {
+                    _aggregated = value;
+                    OnPropertyChanged("aggregated");
+                }
+            }
+        }
+        private bool _aggregated;
 
         #endregion
         #region Navigation Properties

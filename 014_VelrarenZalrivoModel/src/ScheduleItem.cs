@@ -772,6 +772,26 @@ namespace Velraren.Zalrivo.Model
 			}
 		}
 
+        /// <summary>
+        /// Prepares a new or edited item for the scheduler. A local start time is turned into UTC,
+        /// the time CanExecute compares with. A one-off item whose window has already closed
+        /// without a run since its start is moved to now, as its window would never open again.
+        /// </summary>
+        public void FixStartupTime()
+        {
+            if (StartTime.Kind == DateTimeKind.Local)
+            {
+                StartTime = StartTime.ToUniversalTime();
+            }
+
+            var now = DateTime.UtcNow;
+            if (Reoccurence == ReoccurencePattern.Once && StartTime.Add(Span) < now
+                && (LastExecution ?? DateTime.MinValue) < StartTime)
+            {
+                StartTime = now;
+            }
+        }
+
         public void UpdateLastExecution(DateTime executionTime)
         {
             LastExecution = executionTime;

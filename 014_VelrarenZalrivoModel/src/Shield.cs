@@ -499,7 +499,33 @@ namespace Velraren.Zalrivo.Model
         public static Guid SharepointId = Guid.Parse("74031770-C6BE-47E8-AB4B-FA83708ECC2C");
         public static Guid FirewallShieldId = Guid.Parse("C0E54545-72A0-409D-833F-68B5572229D2");
         public static Guid AllShields = Guid.Parse("74031770-C6BE-47E8-AB4B-FA83708ECC2D");
+
+        /// <summary>
+        /// The shields above; AllShields stands for all of them and is no shield itself.
+        /// </summary>
+        private static readonly Guid[] ManagedShieldIds =
+        {
+            FileSystemShieldId, EmailShieldId, WebShieldId, P2PShieldId, IMShieldId, NetworkShieldId, ScriptShieldId,
+            BerhaviorShieldId, AntiSpamShieldId, ExchangeShieldId, SharepointId, FirewallShieldId
+        };
         #endregion
+
+        /// <summary>
+        /// Whether the edition carries this shield; see ProductEdition.Includes.
+        /// </summary>
+        public bool BelongsToEdition(ProductEdition edition)
+        {
+            return edition.Includes(ShieldID);
+        }
+
+        /// <summary>
+        /// A shield that is none of the shields listed above is left from an older program version.
+        /// The console does not manage it, so the server neither offers, starts nor stops it.
+        /// </summary>
+        public bool IsObsolete()
+        {
+            return Array.IndexOf(ManagedShieldIds, ShieldID) < 0;
+        }
     }
     
 }

@@ -258,5 +258,15 @@ namespace Velraren.Zalrivo.Model
         }
 
         #endregion
+
+        /// <summary>
+        /// Components are matched to editions by id, as shields are (see ProductEdition.Includes):
+        /// a component with the id of a shield only some editions carry belongs to those editions,
+        /// any other component to all.
+        /// </summary>
+        public bool BelongsToEdition(ProductEdition edition)
+        {
+            return edition.Includes(Id);
+        }
     }
 }

@@ -6,7 +6,8 @@ using Velraren.Zalrivo.Util;
 namespace Velraren.Zalrivo.Model
 {
     /// <summary>
-    /// Reports the program version text and the database version number.
+    /// Reports the program version text and the database version number; an update manifest
+    /// also gives the release notes address.
     /// </summary>
     [DataContract]
     public class ZalrivoProductInfo 
@@ -16,5 +17,12 @@ namespace Velraren.Zalrivo.Model
 
         [DataMember]
         public int DatabaseVersion { get; set; }
+
+        /// <summary>
+        /// Address of the release notes, as the update manifest gives it; null when the manifest
+        /// has none.
+        /// </summary>
+        [DataMember]
+        public string ReleaseNotesAddress { get; set; }
     }
 }

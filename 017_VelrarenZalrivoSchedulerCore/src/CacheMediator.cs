@@ -80,7 +80,7 @@ namespace Velraren.Zalrivo.Scheduler.Core
             {
                 using (var tx = _database.Events.OpenTransaction())
                 {
-                    _database.Events.FlushCache(tx);
+                    _database.Events.PersistProviderStatusCache(tx);
                     tx.Commit();
                 }
             }

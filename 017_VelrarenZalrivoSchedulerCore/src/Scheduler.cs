@@ -13,6 +13,7 @@ using Velraren.Zalrivo.Scheduler.Iface;
 using Velraren.Zalrivo.Service.Database;
 using Velraren.Zalrivo.Scheduler.Core.Helper;
 using Velraren.Zalrivo.Util;
+using ProgressEventArgs = Velraren.Zalrivo.Scheduler.Iface.ProgressEventArgs;
 using log4net;
 
 #endregion
@@ -240,6 +241,27 @@ namespace Velraren.Zalrivo.Scheduler.Core
             {
                 return _schedulerDatabase.TaskTypes;
             }
+        }
+
+        /// <summary>
+        /// Gets the tasks types together with their default native properties.
+        /// </summary>
+        public IEnumerable<TaskType> TasksTypesWithNativeProperties
+        {
+            get
+            {
+                return _schedulerDatabase.TaskTypesWithNativeProperties;
+            }
+        }
+
+        /// <summary>
+        /// Creates the executable task of a server side job through the server job factory; null
+        /// when the task type's class cannot be created.
+        /// </summary>
+        /// <param name="job">Job whose task type gives the class to create.</param>
+        public ITask CreateJobRuntime(Job job)
+        {
+            return _serverJobFactory.CreateServerExecutableJob(job);
         }
 
         /// <summary>
@@ -471,7 +493,7 @@ namespace Velraren.Zalrivo.Scheduler.Core
             catch (Exception ex)
             {
                 // Rethrown as TaskException. The worker loop only logs it, and the finally block
-                // marks the session AbortedInternal.
+                // marks the session FAIL.
                 abortRequested = true;
                 _log.Error("Error during client side job execution.", ex);
                 throw new TaskException(ex);
@@ -622,11 +644,11 @@ namespace Velraren.Zalrivo.Scheduler.Core
             {
                 if (errorOccured)
                 {
-                    // Any exception during the run forces the Ready state and an AbortedInternal
-                    // result before the session is saved.
+                    // Any exception during the run forces the Idle state and a FAIL result before
+                    // the session is saved.
                     UpdateTaskState(job, true);
-                    job.LastSession.ResultStatus = TaskResultStatus.AbortedInternal;
-                    JobProgressChange(job, JobChangeType.ResultChanged);
+                    job.LastSession.ResultStatus = TaskResultStatus.FAIL;
+                    JobProgressChange(job, JobChangeType.ResultStatusUpdated);
                 }
 
                 _log.DebugFormat("Saving session execution {0} for job {1}", job.LastSession.JobSessionId, job.Name);
@@ -846,9 +868,9 @@ namespace Velraren.Zalrivo.Scheduler.Core
         public void UpdateClientJob(Job changedJob)
         {
             UpdateJob(changedJob);
-            // Only a client update reporting Ready removes the job's queue entry, so other
+            // Only a client update reporting Idle removes the job's queue entry, so other
             // statuses keep the job claimed.
-            if (changedJob.Status != TaskStatus.Ready)
+            if (changedJob.Status != TaskStatus.Idle)
             {
                 return;
             }
@@ -950,11 +972,11 @@ namespace Velraren.Zalrivo.Scheduler.Core
         /// <param name="jobId"></param>
         public Job RunJob(Guid jobId)
         {
-            // Status is set to Pending on the loaded job, which is not saved here. Only the new
+            // Status is set to RunPending on the loaded job, which is not saved here. Only the new
             // schedule item is persisted.
             Job job = GetJobById(jobId);
             //set to pending
-            job.Status = TaskStatus.Pending;
+            job.Status = TaskStatus.RunPending;
 
             //take existing schedule item for timespan
             ScheduleItem si = job.ScheduleItems.Where(s => !s.IsSystemManaged).FirstOrDefault();
@@ -963,9 +985,9 @@ namespace Velraren.Zalrivo.Scheduler.Core
             TimeSpan span = si != null ? si.Span : ScheduleItem.DefaultDuration;
 
 
-            // The Instant, system-managed item is what makes the scheduler thread pick the job up
-            // on its next pass; this method does not run it directly.
-            var adHocSchedule = new ScheduleItem { Reoccurence = ReoccurencePattern.Instant, IsSystemManaged = true, Span = span, Job = job };
+            // The Immediatelly, system-managed item is what makes the scheduler thread pick the job
+            // up on its next pass; this method does not run it directly.
+            var adHocSchedule = new ScheduleItem { Reoccurence = ReoccurencePattern.Immediatelly, IsSystemManaged = true, Span = span, Job = job };
             _database.SchedulerDatabase.SaveUpdateScheduleItem(adHocSchedule);
             return job;
         }
@@ -998,7 +1020,7 @@ namespace Velraren.Zalrivo.Scheduler.Core
                 Job job = monitor.ManagedJob;
 
                 // A stop request goes to the same nodes the run targeted. ForceStop then makes the
-                // client run end with an AbortedByUser result.
+                // client run end with a STOPPED result.
                 IEnumerable<Node> allNodes = _catalog.NodesWithOperatingSystemAndGroups;
                 IEnumerable<Node> targetNodes = job.TargetAllNodes ? allNodes : job.GetTargetedNodes();
 
@@ -1061,24 +1083,24 @@ namespace Velraren.Zalrivo.Scheduler.Core
             {
                 if (job.TaskType.ServerSide)
                 {
-                    job.Status = TaskStatus.Processing;    
+                    job.Status = TaskStatus.Running;    
                 }
                 else
                 {
                     IEnumerable<JobNodeSession> currentSessions =
                         job.LastSession.JobNodeSessions.Where(s => s.StartTime != null && s.EndTime == null);
-                    // A client job counts as Processing only while at least one node session has
-                    // started and not yet ended. Otherwise it is Pending, for example while it
+                    // A client job counts as Running only while at least one node session has
+                    // started and not yet ended. Otherwise it is RunPending, for example while it
                     // waits for nodes to pick it up.
-                    job.Status = currentSessions.Count() > 0 ? TaskStatus.Processing : TaskStatus.Pending;
+                    job.Status = currentSessions.Count() > 0 ? TaskStatus.Running : TaskStatus.RunPending;
                 }
             }
             else
             {
-                job.Status = TaskStatus.Ready;
+                job.Status = TaskStatus.Idle;
             }
             _log.DebugFormat("State of the job {0} has been updated to {1}", job.Name, job.Status);
-            JobProgressChange(job, JobChangeType.StateChanged);
+            JobProgressChange(job, JobChangeType.StatusUpdated);
         }
 
         private void EvaluateTaskResult(Job job, bool timelimitExceeded, bool forceStopped)
@@ -1088,33 +1110,33 @@ namespace Velraren.Zalrivo.Scheduler.Core
                 // Server-side results depend only on the time limit, because reaching this line
                 // means Execute returned without throwing.
                 job.LastSession.ResultStatus = timelimitExceeded
-                                                   ? TaskResultStatus.TimelimitOver
-                                                   : TaskResultStatus.Success;
+                                                   ? TaskResultStatus.TIMELIMIT_EXCEEDED
+                                                   : TaskResultStatus.SUCCESS;
             }
             else
             {
                 if (forceStopped)
                 {
-                    job.LastSession.ResultStatus = TaskResultStatus.AbortedByUser;
+                    job.LastSession.ResultStatus = TaskResultStatus.STOPPED;
                     return;
                 }
                 IEnumerable<JobNodeSession> currentSessions = job.LastSession.JobNodeSessions.Where(s => s.StartTime != null && s.EndTime == null);
                 if (timelimitExceeded)
                 {
                     // If the time limit passes while no node session is still running, the result
-                    // is Failed; if some node is still running, it is TimelimitOver. A forced stop
-                    // takes precedence over both and gives AbortedByUser.
+                    // is FAIL; if some node is still running, it is TIMELIMIT_EXCEEDED. A forced stop
+                    // takes precedence over both and gives STOPPED.
                     job.LastSession.ResultStatus = currentSessions.Count() == 0
-                        ? TaskResultStatus.Failed
-                        : TaskResultStatus.TimelimitOver;
+                        ? TaskResultStatus.FAIL
+                        : TaskResultStatus.TIMELIMIT_EXCEEDED;
                 }
                 else
                 {
-                    job.LastSession.ResultStatus = TaskResultStatus.Success;
+                    job.LastSession.ResultStatus = TaskResultStatus.SUCCESS;
                 }
             }
             _log.DebugFormat("Job session {0} of {1} has been marked with result {2}", job.LastSession.JobSessionId, job.Name, job.LastSession.ResultStatus);
-            JobProgressChange(job, JobChangeType.ResultChanged);
+            JobProgressChange(job, JobChangeType.ResultStatusUpdated);
         }
 
         internal void RemoveProgressMonitor(Job job)

@@ -22,5 +22,16 @@ namespace Velraren.Zalrivo.Scheduler.Iface
         /// <param name="node"></param>
         /// <returns>Returns appropriate ZALRIVO engine for given node.</returns>
         IContextZalrivoEngine FindEngineForNode(Node node);
+
+        /// <summary>
+        /// Gets the number of registered ZALRIVO engines.
+        /// </summary>
+        int EngineCount { get; }
+
+        /// <summary>
+        /// Gets all registered ZALRIVO engines.
+        /// </summary>
+        /// <returns>Returns list of registered ZALRIVO engines.</returns>
+        IEnumerable<IContextZalrivoEngine> GetEngines();
     }
 }

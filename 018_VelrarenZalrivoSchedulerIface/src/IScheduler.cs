@@ -26,6 +26,17 @@ namespace Velraren.Zalrivo.Scheduler.Iface
         IEnumerable<TaskType> TasksTypes { get; }
 
         /// <summary>
+        /// Gets the supported tasks types with their default native properties.
+        /// </summary>
+        IEnumerable<TaskType> TasksTypesWithNativeProperties { get; }
+
+        /// <summary>
+        /// Creates the executable task (runtime) of a server side job.
+        /// </summary>
+        /// <param name="job">The job.</param>
+        ITask CreateJobRuntime(Job job);
+
+        /// <summary>
         /// Gets the families supported by scheduler.
         /// </summary>
         string[] Families { get; }

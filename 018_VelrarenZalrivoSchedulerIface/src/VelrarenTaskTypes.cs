@@ -20,5 +20,6 @@ namespace Velraren.Zalrivo.Scheduler.Iface
         public static Guid UnattendedDeployment = Guid.Parse("D5554D59-4CBD-4E7A-90ED-A4DB6710D75C");
         public static Guid SecurityLicenceCheck = Guid.Parse("8104E0F2-3026-44E9-B677-6923DBC0E19E");
         public static Guid DatabaseCleanup = Guid.Parse("2d4f83c3-1618-4288-9daa-a2525d8a4982");
+        public static Guid EmailDeployment = Guid.Parse("9B11A57F-AA53-4fc1-9EA9-6A0E19B8DB2D");
 	}
 }

@@ -76,7 +76,7 @@ namespace Velraren.Zalrivo.Service.Core
     {
       try
       {
-        IZalrivoDatabase database = new ZalrivoDatabase();
+        IZalrivoDatabase database = new MsSqlZalrivoDatabase(new MsSqlDlFactory(), new MsSqlDatabase(new InfoMessageParser()));
         _log.Debug("Connecting to database...");
         database.Connect(_connectString);
         return database;
@@ -127,7 +127,7 @@ namespace Velraren.Zalrivo.Service.Core
               // Read succeeds.
               if (reader.Read() && reader.HasRows)
               {
-                throw new DatabaseExistsException();
+                throw new DatabaseExistsException(_targetDatabaseName);
               }
             }
           }
@@ -147,12 +147,12 @@ namespace Velraren.Zalrivo.Service.Core
 
         // connect database and run first upgrade
         {
-          IZalrivoDatabase database = new ZalrivoDatabase();
+          IZalrivoDatabase database = new MsSqlZalrivoDatabase(new MsSqlDlFactory(), new MsSqlDatabase(new InfoMessageParser()));
           _log.Debug("Connecting to database...");
           // This reconnects through the full connection string, with the new database as its
-          // Initial Catalog, and upgrades the schema from version 0.
+          // Initial Catalog, and upgrades the empty schema to the latest defined version.
           database.ConnectForUpgrade(_connectString);
-          database.RunUpgrade(0);
+          database.RunUpgrade();
           return true;
         }
       }

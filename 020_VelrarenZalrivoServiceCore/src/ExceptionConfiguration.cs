@@ -17,8 +17,11 @@ namespace Velraren.Zalrivo.Service.Core
         public static void Configure()
         {
             // set the mapping exceptions to faults
-            Mapper.CreateMap<ValidationException, ValidationFault>();
-            Mapper.CreateMap<LicenseValidationException, LicenseValidationFault>();
+            Mapper.Initialize(cfg =>
+                {
+                    cfg.CreateMap<ValidationException, ValidationFault>();
+                    cfg.CreateMap<LicenseValidationException, LicenseValidationFault>();
+                });
 
             ExceptionManager.Configure()
                             .SetDefaultHandler(new LogExceptionHandler())

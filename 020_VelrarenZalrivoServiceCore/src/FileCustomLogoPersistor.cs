@@ -10,6 +10,7 @@ using Velraren.Zalrivo.Service.Iface;
 using Velraren.Zalrivo.Util;
 using log4net;
 using System.IO;
+using Path = System.IO.Path;
 
 namespace Velraren.Zalrivo.Service.Core
 {
@@ -180,7 +181,7 @@ namespace Velraren.Zalrivo.Service.Core
 
             foreach (var engine in engines)
             {
-                engine.NotifyGlobalProperties(new ZalrivoOperationContext(), new VelrarenProperties(customLogoProperty));
+                engine.NotifyGlobalProperties(new ZalrivoOperationContext(), new VelrarenProperties(new[] { customLogoProperty }));
             }
         }
     }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
+using ThreadPool = System.Threading.ThreadPool;
 using System.Reflection;
 using Velraren.Zalrivo.Util;
 
@@ -69,7 +70,7 @@ namespace Velraren.Zalrivo.Service.Core
             this._listenAddress = listenAddress;
 
             _clientAccessPolicyFileName = policyFile ?? DefautPolicyFile;
-            _clientAccessPolicyFilePathAndName = Path.Combine(ZalrivoPaths.ProgramFiles, _clientAccessPolicyFileName);
+            _clientAccessPolicyFilePathAndName = Path.Combine(Velraren.Net.Util.ProductPaths.Instance.ProgramFiles, _clientAccessPolicyFileName);
             _httpListener.Prefixes.Add(this._listenAddress);
         }
 

@@ -2,7 +2,6 @@ using System;
 using Velraren.Zalrivo.ComputerCatalog.Iface;
 using Velraren.Zalrivo.Model;
 using Velraren.Zalrivo.Scheduler.Iface;
-using Velraren.Messaging.TypeHelper;
 
 namespace Velraren.Zalrivo.Service.Core
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Entity.Core;
 using System.Linq;
 using System.Security.Cryptography;
 using Velraren.Messaging;
@@ -62,9 +63,7 @@ namespace Velraren.Zalrivo.Service.Core
                         }
                     }
 
-                    // The merge is passed null instead of the open transaction, unlike the lookups
-                    // and deletes above.
-                    _db.MergeMessage(queuedMessage, null);
+                    _db.MergeMessage(queuedMessage, tx);
                     tx.Commit();
                 }
             }

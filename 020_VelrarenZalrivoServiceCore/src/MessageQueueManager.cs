@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Entity.Core;
 using System.Linq;
-using Velraren.Messaging.TypeHelper;
 using Velraren.Net.Util;
 using Velraren.Zalrivo.Model;
 using Velraren.Zalrivo.Service.Database;

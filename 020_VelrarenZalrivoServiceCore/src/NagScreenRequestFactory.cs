@@ -112,7 +112,7 @@ namespace Velraren.Zalrivo.Service.Core
             switch (productFeature.FeatureSubscriptionStatus)
             {
                 // Throws, so a not-installed feature yields no request.
-                case SubscriptionStatus.NotInstalled:
+                case SubscriptionStatus.WaitingForTrial:
                     //no feature should be currently not-installed
                     throw new InvalidOperationException("Invalid subscription status at this operation!");
                 case SubscriptionStatus.Active:
@@ -133,7 +133,7 @@ namespace Velraren.Zalrivo.Service.Core
                     throw new InvalidOperationException("Invalid subscription status at this operation!");
                 case SubscriptionStatus.Expired:
                     return LicensingStage.Expired;
-                case SubscriptionStatus.Revoked:
+                case SubscriptionStatus.Blacklisted:
                     return LicensingStage.Expired;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -155,7 +155,7 @@ namespace Velraren.Zalrivo.Service.Core
             // Trial is grouped with expired and revoked here, matching IsExpired.
             var expiredFeatures = _licenceProvider.Features.Where(f => f.FeatureSubscriptionStatus == SubscriptionStatus.Expired
                                  || f.FeatureSubscriptionStatus == SubscriptionStatus.Trial
-                                 || f.FeatureSubscriptionStatus == SubscriptionStatus.Revoked);
+                                 || f.FeatureSubscriptionStatus == SubscriptionStatus.Blacklisted);
 
             return expiredFeatures.Concat(GetExpiringFeatures(utcNow));
         }
@@ -193,14 +193,14 @@ namespace Velraren.Zalrivo.Service.Core
         {
             switch (productFeature.FeatureSubscriptionStatus)
             {
-                case SubscriptionStatus.NotInstalled:
+                case SubscriptionStatus.WaitingForTrial:
                 case SubscriptionStatus.Active:
                 case SubscriptionStatus.Grace:
                 case SubscriptionStatus.Cancelled:
                     return false;
                 case SubscriptionStatus.Trial:
                 case SubscriptionStatus.Expired:
-                case SubscriptionStatus.Revoked:
+                case SubscriptionStatus.Blacklisted:
                     return true;
                 default:
                     throw new ArgumentOutOfRangeException();

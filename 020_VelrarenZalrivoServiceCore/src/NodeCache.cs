@@ -135,11 +135,11 @@ namespace Velraren.Zalrivo.Service.Core
       {
         var now = DateTime.UtcNow;
         var lastSeenPlusActivityWindow = TimeSpan.FromSeconds(_activityWindow);
-        var deadNodes = _nodeCache.Values.Where(n => n.LastSeen + lastSeenPlusActivityWindow < now && n.NodeStatus != (int) NodeStatusEnum.Inactive);
+        var deadNodes = _nodeCache.Values.Where(n => n.LastSeen + lastSeenPlusActivityWindow < now && n.NodeStatus != (int) NodeStatusEnum.Invisible);
 
         foreach (var deadNode in deadNodes)
         {
-          deadNode.NodeStatusEnum = NodeStatusEnum.Inactive;
+          deadNode.NodeStatusEnum = NodeStatusEnum.Invisible;
           _nodesWithNewStatus.Add(deadNode);
         }
         // Every cached node is written back before the cache is rebuilt. Without this, the

@@ -112,7 +112,7 @@ namespace Velraren.Zalrivo.Service.Core
 						"@L1341", 
 						localizedTitleKey,
 						localizedMessageKey,
-						SystemMessageLevel.Information,
+						SystemMessageLevel.SystemInformation,
 						DateTime.UtcNow,
 						DateTime.UtcNow,
 						newVersion.ProgramVersion,

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Path = System.IO.Path;
 using System.Net.Mail;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using Velraren.Net.Console.Iface;
 using Velraren.Net.Console.Strings;
 using Velraren.Zalrivo.MaintainancePlugin.Iface;
 using Velraren.Zalrivo.Model;
@@ -83,11 +85,12 @@ namespace Velraren.Zalrivo.Service.Core
             IList<string> sucessfullyGeneratedReportsNames = new List<string>();
             IList<string> unsuccessfullyGeneratedReportsNames = new List<string>();
             int progress = 10;
+            // The job names one report, the one chosen in the console's report combobox.
+            string[] reportNames = { data.ReportName };
             // Splits 80 points of progress, from 10 to 90, across the reports using integer
-            // division. For example, 3 reports give 26 each and end at 88. An empty list throws
-            // DivideByZeroException here.
-            int progressFactor = 80 / data.ReportNames.Length;
-            foreach (string reportName in data.ReportNames)
+            // division.
+            int progressFactor = 80 / reportNames.Length;
+            foreach (string reportName in reportNames)
             {
                 Report report = reporstRepo.GetReportByName(reportName);
                 if (report == null)
@@ -99,12 +102,10 @@ namespace Velraren.Zalrivo.Service.Core
                     return;
                 }
 
-                string localizedReportName = _rm.Localize(report.DisplayName, culture);
-                IReportGenerator reportGenerator = new StiReportGenerator(context.DatabaseContext.EntityConnectionString, ReportDataBinding.RegistryStore);
-                ILicenceProvider licenceProvider = context.Components.Resolve<ILicenceProvider>();
-                // The watermark file is looked up in the reports directory under this fixed name.
-                string watermarkImagePath = Path.Combine(reportsConfiguration.ReportsDirectory, "customlogo_lightbackground.bin");
-                ReportFile savedReport = reportGenerator.GenerateReport(report, data.ReportFormat, reportsConfiguration, culture, ReportsUtil.EvalProductType(licenceProvider), watermarkImagePath, false);
+                string localizedReportName = _rm.Format(new[] { report.DisplayName }, culture)[0];
+                // The templates read the database through a plain provider connection string.
+                IReportGenerator reportGenerator = new StiReportGenerator(context.DatabaseContext.RawConnectionString);
+                ReportFile savedReport = reportGenerator.GenerateReport(report, data.ReportFormat, reportsConfiguration, culture);
                 if (savedReport != null)
                 {
                     sucessfullyGeneratedReportsNames.Add(localizedReportName);
@@ -203,7 +204,7 @@ namespace Velraren.Zalrivo.Service.Core
                 {
                     PropertyId = Guid.NewGuid(),
                     PropertyPath = "avastcfg://zalrivo/maintainance/reports/FileNameType",
-                    PropertyValue = ((int) ReportNameType.ReportName).ToString()
+                    PropertyValue = ((int) FileNameType.FileName).ToString()
                 },
                 new NativeProperty()
                 {
@@ -215,12 +216,12 @@ namespace Velraren.Zalrivo.Service.Core
                 {
                     PropertyId = Guid.NewGuid(),
                     PropertyPath = "avastcfg://zalrivo/maintainance/reports/ReportFormat",
-                    PropertyValue = ((int) ReportFormatType.Pdf).ToString()
+                    PropertyValue = ((int) ReportFormat.Pdf).ToString()
                 },
                 new NativeProperty()
                 {
                     PropertyId = Guid.NewGuid(),
-                    PropertyPath = "avastcfg://zalrivo/maintainance/reports/ReportNamesExpression",
+                    PropertyPath = "avastcfg://zalrivo/maintainance/reports/ReportName",
                     PropertyValue = string.Empty
                 },
                 new NativeProperty()

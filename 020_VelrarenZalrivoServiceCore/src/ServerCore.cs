@@ -46,6 +46,7 @@ namespace Velraren.Zalrivo.Service.Core
 
     using Timer = System.Timers.Timer;
     using ThreadPool = Velraren.Zalrivo.Util.ThreadPool;
+    using ConfigurationClassHelpers = Velraren.Zalrivo.Management.Iface.ConfigurationClassHelpers;
 
     [VelrarenServiceBehavior(IgnoreExtraDataItems = true)]
     public class ServerCore : IZalrivoSubscriptionChannelManager, IServerCore, IContextZalrivoEngineConnectionPoint
@@ -323,8 +324,8 @@ namespace Velraren.Zalrivo.Service.Core
 
             switch (changeType)
             {
-                case JobChangeType.Added:
-                case JobChangeType.Changed:
+                case JobChangeType.Created:
+                case JobChangeType.PropertiesUpdated:
                     _log.Debug("Job definition changed. Sending info to the clients");
                     foreach (var engine in GetEnginesForJob(changedJob))
                     {
@@ -387,9 +388,9 @@ namespace Velraren.Zalrivo.Service.Core
 
             RaiseCatalogNodeChanged(computerCatalogNodeChangedArgs);
 
-            // we don't need to raise events where node was deleted or instance changed
-            if (computerCatalogNodeChangedArgs.Change != ComputerCatalogChange.Removed &&
-                computerCatalogNodeChangedArgs.Change != ComputerCatalogChange.InstanceChanged)
+            // we don't need to push anything where node was deleted or only its status changed
+            if (computerCatalogNodeChangedArgs.Change != ComputerCatalogChange.NodeRemoved &&
+                computerCatalogNodeChangedArgs.Change != ComputerCatalogChange.NodeSynchronizationStatusChanged)
             {
                 if (computerCatalogNodeChangedArgs.SourceNode != null)
                 {
@@ -417,7 +418,7 @@ namespace Velraren.Zalrivo.Service.Core
 
             RaiseCatalogNodeGroupChanged(computerCatalogNodeGroupChangedArgs);
 
-            if (computerCatalogNodeGroupChangedArgs.Change != ComputerCatalogChange.Deleted)
+            if (computerCatalogNodeGroupChangedArgs.Change != ComputerCatalogChange.NodeGroupDeleted)
             {
                 var nodesToUpdate = computerCatalogNodeGroupChangedArgs.SourceNodeGroup.Nodes;
                 ThreadPool.Instance.QueueUserWorkItem(o => UpdateClientsNodeState(nodesToUpdate,
@@ -440,9 +441,8 @@ namespace Velraren.Zalrivo.Service.Core
         {
             RaiseCatalogMultipleNodesChanged(args);
 
-            // we don't need to raise events where node was deleted or instance changed
-            if (args.Change != ComputerCatalogChange.Removed &&
-                args.Change != ComputerCatalogChange.InstanceChanged)
+            // we don't need to push anything where nodes were deleted
+            if (args.Change != ComputerCatalogChange.MultipleNodesDeleted)
             {
                 if (args.Nodes != null && args.Nodes.Count() > 0)
                 {
@@ -559,9 +559,9 @@ namespace Velraren.Zalrivo.Service.Core
             {
                 _clientCommunicationConfiguration =
                     Database.ConfigurationDatabase.LoadConfiguration<ZalrivoServerMessagingConfiguration>();
-                _configurations.Add(_configuration.Class(), _configuration);
+                _configurations.Add(ConfigurationClassHelpers.Class(_configuration), _configuration);
 
-                _configurations.Add(_clientCommunicationConfiguration.Class(), _clientCommunicationConfiguration);
+                _configurations.Add(ConfigurationClassHelpers.Class(_clientCommunicationConfiguration), _clientCommunicationConfiguration);
 
                 // Load configurations from plugins
                 var configurationsPlugin = new PluginLoader<IConfigurationClass>(
@@ -574,10 +574,10 @@ namespace Velraren.Zalrivo.Service.Core
                         _log.ErrorFormat("Unable to create configuration class instance for {0}", type.Name);
                         continue;
                     }
-                    if (!_configurations.ContainsKey(instance.Class()))
+                    if (!_configurations.ContainsKey(ConfigurationClassHelpers.Class(instance)))
                     {
                         var configurationInstance = (IConfigurationClass)_database.ConfigurationDatabase.LoadConfiguration(type);
-                        _configurations.Add(configurationInstance.Class(), configurationInstance);
+                        _configurations.Add(ConfigurationClassHelpers.Class(configurationInstance), configurationInstance);
                     }
                 }
 
@@ -721,13 +721,7 @@ namespace Velraren.Zalrivo.Service.Core
 
                 #region Dependency injection
 
-                var container = new SimpleComponentContainer();
-                container.Register<IMessageQueueManager>(_messageQueueManager);
-                container.Register<ILicenceIssuer>(_licenceIssuer);
-                container.Register<ILicenceProvider>(_licenceProvider);
-                container.Register<IEngineLocator>(_engineLocator);
-
-                _scheduler.Initialize(ComputerCatalog, _systemMessageManager, container);
+                _scheduler.Initialize(ComputerCatalog, _licenceProvider, _engineLocator, _systemMessageManager);
                 #endregion // Dependency injection
 
                 // We are up and running...
@@ -1012,7 +1006,7 @@ namespace Velraren.Zalrivo.Service.Core
                     "@L1140",
                     SystemMessageLevel.Warning,
                     DateTime.UtcNow,
-                    LocalizationAttribute.RetrieveKey(_licenceProvider.SubscriptionStatus).PrependWith("@"));
+                    Velraren.Net.Console.Iface.LocalizationAttribute.RetrieveKey(_licenceProvider.SubscriptionStatus).PrependWith("@"));
             }
         }
 
@@ -1020,7 +1014,7 @@ namespace Velraren.Zalrivo.Service.Core
         {
             var timer = (Timer)sender;
             timer.Enabled = false;
-            _nodeCache.Flush();
+            _nodeCache.Refresh();
             timer.Enabled = true;
         }
 
@@ -1327,7 +1321,7 @@ namespace Velraren.Zalrivo.Service.Core
 
             _log.Info("Licence successfully saved.");
              
-            // Remove changed antivirus properties, new antivirus will be selected by wizard.
+            // Fit the groups' shields to the new edition.
             _catalog.ChangeProductSpecificSettings(oldEdition, _licenceProvider.Edition);                        
 
             ThreadPool.Instance.QueueUserWorkItem(o => ChangeLicencePostOperations(licenceFile, editionChanged));
@@ -1471,7 +1465,7 @@ namespace Velraren.Zalrivo.Service.Core
         /// <returns>Collection of unread system messages.</returns>
         public IEnumerable<SystemMessage> GetUnreadSystemMessages(string sessionId)
         {
-            return _systemMessageManager.RetrieveUnreadMessages(TimeSpan.FromDays(365), 50);
+            return _systemMessageManager.RetrieveUnreadMessages(TimeSpan.FromDays(365)).Take(50).ToList();
         }
 
         /// <summary>
@@ -1613,6 +1607,12 @@ namespace Velraren.Zalrivo.Service.Core
             return _database.HelpRepository.GetHelpSteps(helpClass);
         }
 
+        public void Help(IOperationContext context, string computerName, Guid computerGuid, IPEndPoint responseEndPoint)
+        {
+            // Help has no message in the engine protocol, so no engine can call it.
+            throw new NotSupportedException();
+        }
+
         #endregion // Help
 
         #region OS
@@ -1652,7 +1652,7 @@ namespace Velraren.Zalrivo.Service.Core
             GetConsoleChannel(sessionId).IsLogged = loginSucceeded;
             return new LoginInfo
             {
-                Edition = _licenceProvider.Edition,
+                Edition = _licenceProvider.Edition != null ? _licenceProvider.Edition.ProductCode : null,
                 LicenseType = _licenceProvider.ActiveLicenseType,
                 LoggedUser = user,
                 IsFirstTimeLogin = isFirstLogin,
@@ -1680,7 +1680,7 @@ namespace Velraren.Zalrivo.Service.Core
         public IEnumerable<Shield> GetShields(string sessionId)
         {
             _log.Debug("Retrieving collection of shields.");
-            return _catalog.AllShields
+            return _catalog.Shields
                     .Where(x => x.BelongsToEdition(_licenceProvider.Edition) && !x.IsObsolete())
                     .ToList();
         }
@@ -1742,6 +1742,7 @@ namespace Velraren.Zalrivo.Service.Core
             _licenceProvider = licenceProvider;
             _licenceIssuer = new LicenceIssuer(_licenceProvider);
             _configuration = _database.ConfigurationDatabase.LoadConfiguration<ZalrivoServerConfiguration>();
+            _catalog.TrackNodeLoginRequests = _configuration.TrackUnknownNodeLoginRequests;
             _commonConfiguration = _database.ConfigurationDatabase.LoadConfiguration<CommonConfiguration>();
             _licenceProvider.Reload();
             SendSystemMessageIfLicenseNotActive();
@@ -1789,10 +1790,10 @@ namespace Velraren.Zalrivo.Service.Core
 
         public bool SchedulerSaveJob(string sessionId, Job job)
         {
-            var notifyAction = JobChangeType.Changed;
+            var notifyAction = JobChangeType.PropertiesUpdated;
             try
             {
-                // for new items, we must change start time to now
+                // new and edited items get a UTC start time, and a missed one-off start moves to now
                 foreach (var scheduleItem in job.ScheduleItems)
                 {
                     if (scheduleItem.ChangeTracker.State == ObjectState.Added || 
@@ -1807,13 +1808,12 @@ namespace Velraren.Zalrivo.Service.Core
                 {
                     case ObjectState.Added:
                         success = _scheduler.AddJob(job);
-                        notifyAction = JobChangeType.Added;
+                        notifyAction = JobChangeType.Created;
                         break;
                     case ObjectState.Deleted:
                         success = _scheduler.RemoveJob(job);
                         notifyAction = JobChangeType.Deleted;
                         break;
-                    case ObjectState.Changed:
                     case ObjectState.Modified:
                         success = _scheduler.UpdateJob(job);
                         break;
@@ -1823,7 +1823,7 @@ namespace Velraren.Zalrivo.Service.Core
 
                 if (success)
                 {
-                    job = _scheduler.GetJobWithEntitiesById(job.JobId);
+                    job = _scheduler.GetJobById(job.JobId);
                     this.TaskChanged(job, notifyAction);
                 }
                 else
@@ -1850,7 +1850,7 @@ namespace Velraren.Zalrivo.Service.Core
         public Job SchedulerGetJobById(string sessionId, Guid id)
         {
             _log.DebugFormat("Getting job with id {0}", id);
-            return _scheduler.GetJobWithEntitiesById(id);
+            return _scheduler.GetJobById(id);
         }
 
         public ProviderResultDataItem[] GetProviderResults(RemoteQuery query, out RemoteQueryResult queryResult)
@@ -1960,7 +1960,7 @@ namespace Velraren.Zalrivo.Service.Core
 
         public IEnumerable<TaskType> SchedulerGetAllJobTypes(string sessionId)
         {
-            return _scheduler.TaskTypes.ToList();
+            return _scheduler.TasksTypes.ToList();
         }
 
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "Provide information on the client side.")]
@@ -1982,17 +1982,11 @@ namespace Velraren.Zalrivo.Service.Core
                     return;
                 }
 
-                var configuration = _database.ConfigurationDatabase.LoadConfiguration<ReportsConfiguration>();
-                string lightBackgroundLogoPath = Path.Combine(configuration.ReportsDirectory, "customlogo_lightbackground.bin");
-
                 var file = _reportGenerator.GenerateReport(
                     report,
                     format,
                     _database.ConfigurationDatabase.LoadConfiguration<ReportsConfiguration>(),
-                    new CultureInfo(languageCode),
-                    ReportsUtil.EvalProductType(_licenceProvider),
-                    lightBackgroundLogoPath,
-                    true);
+                    new CultureInfo(languageCode));
                 _reportsRepository.AddReportFile(file);
                 callback.GenerateReportResponse(file);
             }
@@ -2175,7 +2169,7 @@ namespace Velraren.Zalrivo.Service.Core
         {
             try
             {
-                IEnumerable<Job> jobs = _scheduler.GetClientJobsForNode(computerGuid);
+                IEnumerable<Job> jobs = Database.SchedulerDatabase.GetClientJobsForNode(computerGuid);
                 _log.DebugFormat("Querying scan task definitions, found {0} jobs for this node.", jobs.Count());
 
                 foreach (var job in jobs.Where(x => x.TaskTypeId == VelrarenTaskTypes.ScanJob))
@@ -2217,7 +2211,7 @@ namespace Velraren.Zalrivo.Service.Core
             {
                 _log.Debug("ScheduleItems for job not present! Trying to load from database. This is not normal, report it please!");
 
-                job = _scheduler.GetJobWithScheduleItemsById(job.JobId);
+                job = Database.SchedulerDatabase.LoadJobWithSheduleItemsById(job.JobId);
             }
 
             var props = EngineAdapter.CreateVelrarenJobNativePropertiesForTransport(job, nativeProperties);
@@ -2410,7 +2404,7 @@ namespace Velraren.Zalrivo.Service.Core
         public void RunJob(Guid jobId)
         {
             Job runningJob = _scheduler.RunJob(jobId);
-            TaskChanged(runningJob, JobChangeType.Started);
+            TaskChanged(runningJob, JobChangeType.StatusUpdated);
         }
 
         public void StopJob(Guid jobId)
@@ -2588,7 +2582,7 @@ namespace Velraren.Zalrivo.Service.Core
                     "@L1013",
                     "@L1014",
                     "@L1015",
-                    SystemMessageLevel.Notice,
+                    SystemMessageLevel.SystemInformation,
                     DateTime.UtcNow,
                     downloadPath);
 
@@ -2614,7 +2608,7 @@ namespace Velraren.Zalrivo.Service.Core
 
         public void UpdateNodes(IEnumerable<Node> nodes)
         {
-            _catalog.MergeNodes(nodes, true, true);
+            _catalog.MergeNodes(nodes, true);
         }
 
         public void RemoveNodes(IEnumerable<Node> nodes)
@@ -2803,7 +2797,7 @@ namespace Velraren.Zalrivo.Service.Core
                 }
 
                 // license check count
-                if (_licenceProvider.SubscriptionStatus != SubscriptionStatus.DemoLicence && 
+                if (_licenceProvider.SubscriptionStatus != SubscriptionStatus.Trial && 
                     !_licenceIssuer.ClaimLicence(new FullNameComputerIdentity(cfn)))
                 {
                     _log.WarnFormat("Login failed, insufficient license count to login {0}.", cfn);
@@ -2863,7 +2857,7 @@ namespace Velraren.Zalrivo.Service.Core
             {
                 if (_clientProtocolVersion == -1)
                 {
-                    var attribute = typeof(IZalrivoEngineConnectionPoint).GetCustomAttributes(typeof(VelrarenServiceContractAttribute), false).FirstOrDefault() as VelrarenServiceContractAttribute;
+                    var attribute = typeof(IContextZalrivoEngineConnectionPoint).GetCustomAttributes(typeof(VelrarenServiceContractAttribute), false).FirstOrDefault() as VelrarenServiceContractAttribute;
                     if (attribute != null)
                     {
                         _clientProtocolVersion = attribute.ContractVersion;

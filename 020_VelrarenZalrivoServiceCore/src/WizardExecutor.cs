@@ -82,7 +82,7 @@ namespace Velraren.Zalrivo.Service.Core
             }
 
             // Managed and unmanaged nodes are merged in one call.
-            _computerCatalog.MergeNodes(managedComputers.Concat(unmanagedComputers), true, true);
+            _computerCatalog.MergeNodes(managedComputers.Concat(unmanagedComputers), true);
         }
 
         private void CreateProperJob()
@@ -102,13 +102,21 @@ namespace Velraren.Zalrivo.Service.Core
                       {
                           TaskTypeId = taskType.Id,
                       };
-            // The job repeats on a four-hour interval.
-            job.ScheduleItems.Add(new ScheduleItem
-                                  {
-                                      Reoccurence = ReoccurencePattern.Interval,
-                                      Span = TimeSpan.FromHours(4)
-                                  });
-            job.TransofrmIntoTaskType(taskType);
+            // The job repeats on a four-hour interval: one daily item per four hours of the day,
+            // the first starting now, each window closing as the next one opens.
+            var interval = TimeSpan.FromHours(4);
+            var firstStart = DateTime.UtcNow;
+            for (var offset = TimeSpan.Zero; offset < TimeSpan.FromDays(1); offset += interval)
+            {
+                job.ScheduleItems.Add(new ScheduleItem
+                                      {
+                                          Reoccurence = ReoccurencePattern.Daily,
+                                          Days = DaysOfWeek.All,
+                                          StartTime = firstStart + offset,
+                                          Span = interval
+                                      });
+            }
+            job.TransformIntoTaskType(taskType);
             if (job.TaskTypeId == VelrarenTaskTypes.UnattendedDeployment)
             {
                 // The result of this call is not used.
@@ -119,11 +127,15 @@ namespace Velraren.Zalrivo.Service.Core
                     new UnattendedDeploymentDataAdapter(job.NativeProperties)
                           {
                               ForceInstallOnExisting = true,
-                              RebootAfterInstall = WizardContext.RebootAfterInstall ?? RebootOption.MsiPromp,
                               Domain = WizardContext.Domain,
                               Username = WizardContext.Username,
                               Password = WizardContext.Password ?? string.Empty
                           };
+                // The deployment plugin reboots after install only when the job's after-job
+                // action is a reboot; otherwise the installer prompts as it decides.
+                job.AfterJob = WizardContext.RebootAfterInstall == true
+                                   ? PowerManagementAfter.Reboot
+                                   : PowerManagementAfter.None;
 
                 job.TargetAllNodes = false;
                 // Single throws unless exactly one root group exists; this job targets only that

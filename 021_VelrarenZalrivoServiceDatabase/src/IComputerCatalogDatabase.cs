@@ -104,6 +104,8 @@ namespace Velraren.Zalrivo.Service.Database
 
         IEnumerable<NodeGroup> GetActiveGroups();
 
+        IEnumerable<NodeGroup> GetActiveGroupsWithShields(IContextTransaction tx = null);
+
         NodeGroup GetNodeGroup(Guid ownerGroupId, IContextTransaction tx);
 
         NodeGroup GetNodeGroupByName(string name, IContextTransaction tx);

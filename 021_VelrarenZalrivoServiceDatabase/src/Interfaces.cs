@@ -732,6 +732,14 @@ namespace Velraren.Zalrivo.Service.Database
         IEnumerable<Job> GetClientJobsForNode(Guid nodeId);
 
         /// <summary>
+        /// Method GetJobByTypeAndTargetGroup
+        /// </summary>
+        /// <param name="taskTypeId">Id of tasktype</param>
+        /// <param name="nodeGroup">Node group the job targets</param>
+        /// <returns>A job of the type targeting the group, or null</returns>
+        Job GetJobByTypeAndTargetGroup(Guid taskTypeId, NodeGroup nodeGroup);
+
+        /// <summary>
         /// Deletes the old job sessions.
         /// </summary>
         /// <param name="timeSpan">The time span.</param>
@@ -776,9 +784,34 @@ namespace Velraren.Zalrivo.Service.Database
         User GetUser(string username);
 
         /// <summary>
+        /// Gets the user of the given id, or null.
+        /// </summary>
+        User GetUser(Guid id);
+
+        /// <summary>
+        /// Gets all users.
+        /// </summary>
+        User[] GetUsers();
+
+        /// <summary>
+        /// Stores a new user, which must be in the Added state; false when it cannot be stored.
+        /// </summary>
+        bool AddUser(User user);
+
+        /// <summary>
         /// Saves the changes of a tracked user.
         /// </summary>
         bool UpdateUser(User user);
+
+        /// <summary>
+        /// Deletes the user; false when it cannot be deleted.
+        /// </summary>
+        bool RemoveUser(User user);
+
+        /// <summary>
+        /// Records one login attempt of an operator; user is null when the name is unknown.
+        /// </summary>
+        void UserAuditTrail(string userName, User user, bool success);
 
         /// <summary>
         /// Computers the audit trail.

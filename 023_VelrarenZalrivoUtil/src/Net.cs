@@ -23,5 +23,13 @@ namespace Velraren.Zalrivo.Util
                 return hostName + "." + domainName;
             }
         }
+
+        /// <summary>
+        /// The domain the machine belongs to, or an empty string when it has none.
+        /// </summary>
+        public static string CurrentDomain
+        {
+            get { return IPGlobalProperties.GetIPGlobalProperties().DomainName; }
+        }
     }
 }

@@ -166,6 +166,9 @@ namespace Velraren.Zalrivo.Model
         ToBeExpired,
         RenewalPending,
         UpgradePending,
+        Perpetual,
+        Grace,
+        Cancelled,
     }
 
     public enum SystemMessageLevel

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Velraren.Net.Util;
 using Velraren.Zalrivo.Management.Iface;
 using Velraren.Zalrivo.Util;
 using log4net;
@@ -25,7 +26,7 @@ namespace Velraren.Zalrivo.Service.Core.EngineAdapters
         {
             // The store lives under the "messages" subfolder of the program data folder, one
             // folder per store name.
-            _storeFolder = Path.Combine(ZalrivoPaths.ProgramData + Path.DirectorySeparatorChar + "messages", storeName);
+            _storeFolder = Path.Combine(ProductPaths.Instance.ProgramData + Path.DirectorySeparatorChar + "messages", storeName);
             _counter = 0;
 
             if (Directory.Exists(_storeFolder))

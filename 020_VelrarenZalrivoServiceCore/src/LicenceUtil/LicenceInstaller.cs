@@ -81,7 +81,7 @@ namespace Velraren.Zalrivo.Service.Core.LicenceUtil {
                     LicMgrRes,
                     LicInsertProblemSubject,
                     "@L0978",
-                    SystemMessageLevel.Critical,
+                    SystemMessageLevel.Error,
                     DateTime.UtcNow
                     );
             }
@@ -105,15 +105,15 @@ namespace Velraren.Zalrivo.Service.Core.LicenceUtil {
                     LicMgrRes,
                     LicInsertProblemSubject,
                     "@L1138",
-                    SystemMessageLevel.Critical,
+                    SystemMessageLevel.Error,
                     DateTime.UtcNow
                     );
             }
         }
 
         public bool RequestDemoLicence( ProductEdition edition ) {
-            var tempLicenceFile = Path.GetTempFileName( );
-            var args = edition.FeatureCode;
+            var tempLicenceFile = System.IO.Path.GetTempFileName( );
+            var args = edition.ProductCode;
             // The temp path is passed as the second argument. A non-zero result is sent in the
             // system message and logged.
             uint zalrivoResult = RequestDemoLicenseFile( args, tempLicenceFile );

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using Velraren.Zalrivo.Model;
 using Velraren.Zalrivo.Service.Database;
-using Velraren.Zalrivo.Service.Database.ExpressionHelpers;
 using Velraren.Net.Util;
 using Velraren.Zalrivo.Util;
 using log4net;
@@ -108,7 +107,7 @@ namespace Velraren.Zalrivo.Service.Core.ProviderStatusAggregate
                                   && s.ShieldId == currentShield
                                   && s.TimeStamp >= _processingStartTime
                                   && s.TimeStamp <= endTime
-                                  && s.NodeId != null && (s.aggregated == false || !s.aggregated.HasValue)
+                                  && s.NodeId != null && !s.aggregated
                             select
                                 new
                                     {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.EntityClient;
+using System.Data.Entity.Core.EntityClient;
 using System.Data.SqlClient;
 using log4net;
 using Velraren.Zalrivo.Model;

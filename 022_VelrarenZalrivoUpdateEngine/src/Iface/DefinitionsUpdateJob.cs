@@ -7,7 +7,7 @@ using log4net;
 namespace Velraren.Zalrivo.UpdateEngine.Iface
 {
     [TaskDescription("@L0685", "@L0686", "@L1007", "30C47881-3170-4286-A3C3-25FE256EC2F3", "@L0987",
-        typeof (UpdateEngine.Iface.DefinitionsUpdateJob), "Velraren.Net.Console.MaintainancePlugin", "DefinitionsUpdatePluginConfig")]
+        typeof (UpdateEngine.Iface.DefinitionsUpdateJob), "Velraren.Net.Console.MaintainancePlugin", "DefinitionsUpdatePluginConfig", true)]
     public class DefinitionsUpdateJob : UpdateJobBase
     {
         private static readonly ILog _log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);

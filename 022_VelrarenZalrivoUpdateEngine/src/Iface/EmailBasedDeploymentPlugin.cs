@@ -9,7 +9,7 @@ using log4net;
 namespace Velraren.Zalrivo.UpdateEngine.Iface
 {
     [TaskDescription("@L0751", "@L0752", "@L1012", "9B11A57F-AA53-4fc1-9EA9-6A0E19B8DB2D", "@L0987",
-        typeof (UpdateEngine.Iface.EmailBasedDeploymentPlugin), "Velraren.Net.Console.MaintainancePlugin", "EmailBasedDeploymentConfig")]
+        typeof (UpdateEngine.Iface.EmailBasedDeploymentPlugin), "Velraren.Net.Console.MaintainancePlugin", "EmailBasedDeploymentConfig", true)]
     public class EmailBasedDeploymentPlugin : TaskDescriptionBase, IDefaultTaskPropertiesProvider
     {
         private static readonly ILog _log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
@@ -27,10 +27,11 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
 
         public IEnumerable<NativeProperty> GetDefaultProperties()
         {
-            // The recipients default to an empty string.
+            // The recipients and the e-mail language default to an empty string.
             return new List<NativeProperty>
                 {
-                    new NativeProperty {PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://zalrivo/deployment/email/Recipients", PropertyValue = string.Empty}
+                    new NativeProperty {PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://zalrivo/deployment/email/Recipients", PropertyValue = string.Empty},
+                    new NativeProperty {PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://zalrivo/deployment/email/Language", PropertyValue = string.Empty}
                 };
         }
     }

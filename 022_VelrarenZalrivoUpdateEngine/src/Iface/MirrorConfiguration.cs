@@ -8,13 +8,13 @@ using Velraren.Zalrivo.Util;
 namespace Velraren.Zalrivo.UpdateEngine.Iface
 {
     [ConfigurationClass("Mirror configuration")]
-    public class MirrorConfiguration : IConfigurationClass
+    public class MirrorConfiguration : AbstractConfiguration
     {
         /// <summary>
         /// Root folder for all mirror subfolders. The paths below are built by plain concatenation,
         /// so the trailing backslash is required.
         /// </summary>
-        private readonly string VelrarenMirrorPath = ZalrivoPaths.ProgramData + "Mirror\\";
+        private readonly string VelrarenMirrorPath = Velraren.Net.Util.ProductPaths.Instance.ProgramData + "Mirror\\";
 
         [ConfigurationItem("Setup INI creation timeout (s)")]
         public int SetupIniCreationTimeout = 30;
@@ -64,8 +64,8 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
             ConfigDirectory = VelrarenMirrorPath + "Config\\";
             MirrorDirectory = VelrarenMirrorPath + "Mirror\\";
             DistribDirectory = VelrarenMirrorPath + "Distrib\\";
-            PackagesDirectory = ZalrivoPaths.ProgramData + "Packages";
-            MsiDirectory = ZalrivoPaths.ProgramData + "Install";
+            PackagesDirectory = Velraren.Net.Util.ProductPaths.Instance.ProgramData + "Packages";
+            MsiDirectory = Velraren.Net.Util.ProductPaths.Instance.ProgramData + "Install";
             Debug = false;
 
             // Proxy values are strings because they are written into mirror.ini as they are.

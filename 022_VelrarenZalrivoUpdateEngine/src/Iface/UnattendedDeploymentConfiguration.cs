@@ -7,7 +7,7 @@ using System.Reflection;
 namespace Velraren.Zalrivo.UpdateEngine.Iface
 {
     [ConfigurationClass("Unattended deployment configuration")]
-    public class UnattendedDeploymentConfiguration : IConfigurationClass
+    public class UnattendedDeploymentConfiguration : AbstractConfiguration
 	{
         [ConfigurationItem("Executable folder")]
         public string ExecutableFolder;
@@ -24,7 +24,7 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
         public UnattendedDeploymentConfiguration()
         {
             ExecutableFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            DataFolder = ZalrivoPaths.ProgramData;
+            DataFolder = Velraren.Net.Util.ProductPaths.Instance.ProgramData;
         }
     }
 }

@@ -11,6 +11,7 @@ using log4net;
 using System.Text;
 using Velraren.Zalrivo.Management.Iface;
 using System.IO;
+using Path = System.IO.Path;
 using Velraren.Net.Console.Strings;
 
 namespace Velraren.Zalrivo.UpdateEngine.Iface
@@ -177,16 +178,16 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
             }
             else
             {
-                _context.SystemMessageManager.SendMessage(true, "@L0980", "@L1030", "@L1031", SystemMessageLevel.Information, DateTime.UtcNow, deploymentTargets.Count());
+                _context.SystemMessageManager.SendMessage(true, "@L0980", "@L1030", "@L1031", SystemMessageLevel.SystemInformation, DateTime.UtcNow, deploymentTargets.Count());
             }
         }
 
         private void DeploySelectedNodes(IEnumerable<string> deployedTargets, MirrorConfiguration config)
         {
             // An empty Domain property falls back to the server's own domain.
-            string domain = string.IsNullOrEmpty(_dataAdapter.Domain) ? Net.CurrentDomain : _dataAdapter.Domain;
+            string domain = string.IsNullOrEmpty(_dataAdapter.Domain) ? Velraren.Zalrivo.Util.Net.CurrentDomain : _dataAdapter.Domain;
 
-            DeployComputers(config, _dataAdapter, domain, deployedTargets, _context.LicenceProvider, _job.AfterJob == PowerManagementAfter.ComputerReboots);
+            DeployComputers(config, _dataAdapter, domain, deployedTargets, _context.LicenceProvider, _job.AfterJob == PowerManagementAfter.Reboot);
         }
 
         private void DeployComputers(MirrorConfiguration config, UnattendedDeploymentDataAdapter dataAdapter, string domain, IEnumerable<string> deployedComputers,
@@ -199,7 +200,7 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
             string authenticationInfo = BuildAuthInfo(domain, dataAdapter);
             // The edition code passed to Install is 7 for a "BPP" licence and 6 for every other
             // licence.
-            int edition = licenceProvider.Edition == "BPP" ? 7 : 6;
+            int edition = licenceProvider.Edition.ProductCode == "BPP" ? 7 : 6;
             // Install takes 1 concurrent job and a delay of 10. The reboot delay is 60 only when
             // the job asks for a reboot after install, otherwise 0.
             _deploymentWrapper.Install(1, 10, rebootAfterInstall ? 60 : 0, Path.Combine(config.PackagesDirectory, "setup.exe"), Path.Combine(config.PackagesDirectory, "admin.ini"),

@@ -42,11 +42,11 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
 
 			_log.Debug("Executing unattended uninstall job.");
 			// Progress runs from 1 at start to 100 at finish, with no steps between.
-			this.OnProgress(1);
+			this.OnProgress(job.JobId, 1);
 
 			_log.Debug("I'm doing nothing! Implement me!");
 
-			this.OnProgress(100);
+			this.OnProgress(job.JobId, 100);
 
 			_log.Debug("Finished execution of unattended uninstall job.");
 		}

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Velraren.Messaging;
 using Velraren.Zalrivo.Service.Iface;
-using Velraren.Zalrivo.Util.NetworkAdapterBinding;
+using Velraren.Zalrivo.Util;
 using log4net;
 
 namespace Velraren.Zalrivo.Service.Core.Rpc.Iface
@@ -73,7 +73,7 @@ namespace Velraren.Zalrivo.Service.Core.Rpc.Iface
             TimeSpan generationSpan,
             IContextZalrivoEngineConnectionPoint contextZalrivoEngineConnectionPoint)
         {
-            return CreateInternal(configuration.PrimaryProtocolPrefix, configuration.PrimaryServerPort, generationSpan,
+            return CreateInternal(configuration.PrimaryProtocolPrefix, configuration.PrimaryServerPort, configuration.PrimaryServerPath, generationSpan,
                                   contextZalrivoEngineConnectionPoint, configuration);
         }
 
@@ -90,7 +90,7 @@ namespace Velraren.Zalrivo.Service.Core.Rpc.Iface
             IContextZalrivoEngineConnectionPoint contextZalrivoEngineConnectionPoint)
         {
             return CreateInternal(configuration.SecondaryProtocolPrefix, configuration.SecondaryServerPort,
-                                  generationSpan, contextZalrivoEngineConnectionPoint, configuration);
+                                  configuration.SecondaryServerPath, generationSpan, contextZalrivoEngineConnectionPoint, configuration);
         }
 
         /// <summary>
@@ -98,6 +98,7 @@ namespace Velraren.Zalrivo.Service.Core.Rpc.Iface
         /// </summary>
         /// <param name="protocolPrefix">Protocol prefix.</param>
         /// <param name="serverPort">Server UDP port.</param>
+        /// <param name="serverPath">Absolute path to the endpoint.</param>
         /// <param name="generationSpan">Client generation span.</param>
         /// <param name="contextZalrivoEngineConnectionPoint">Monitor connection point.</param>
         /// <param name="configuration">Messaging configuration.</param>
@@ -105,6 +106,7 @@ namespace Velraren.Zalrivo.Service.Core.Rpc.Iface
         private static IClientMonitor<IContextZalrivoEngine, IContextZalrivoEngineConnectionPoint> CreateInternal(
             string protocolPrefix,
             short serverPort,
+            string serverPath,
             TimeSpan generationSpan,
             IContextZalrivoEngineConnectionPoint contextZalrivoEngineConnectionPoint,
             ZalrivoServerMessagingConfiguration configuration)
@@ -155,11 +157,11 @@ namespace Velraren.Zalrivo.Service.Core.Rpc.Iface
                     }
 
                     // Resolve binding.
-                    String bindingAddress = Common.GetPreferredAddress();
+                    String bindingAddress = NetworkAdapterBinding.Common.GetPreferredAddress().ToString();
 
                     // The monitor is bound to the preferred local address and the configured port
                     // only after construction, so constructors must not rely on either.
-                    monitor.Initialize(bindingAddress, serverPort, contextZalrivoEngineConnectionPoint);
+                    monitor.Initialize(bindingAddress, serverPort, serverPath, contextZalrivoEngineConnectionPoint);
                     return monitor;
                 }
                 else

@@ -1,7 +1,6 @@
 // Stand-in for the address and header types of the Rebex mail library (Rebex.Mime.Headers), a paid
 // product, with only the members the project calls. An address is checked by System.Net.Mail when
 // it is made, so a malformed one throws here rather than at send time.
-using System;
 using System.Collections.Generic;
 
 namespace Rebex.Mime.Headers
@@ -27,10 +26,6 @@ namespace Rebex.Mime.Headers
 
         public void Add(MailAddress address)
         {
-            if (address == null)
-            {
-                throw new ArgumentNullException("address");
-            }
             _items.Add(address);
         }
 
@@ -47,10 +42,6 @@ namespace Rebex.Mime.Headers
 
         public void Add(string name, string value)
         {
-            if (string.IsNullOrEmpty(name))
-            {
-                throw new ArgumentNullException("name");
-            }
             _items.Add(new KeyValuePair<string, string>(name, value));
         }
 

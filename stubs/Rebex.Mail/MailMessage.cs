@@ -1,7 +1,6 @@
 // Stand-in for the message types of the Rebex mail library (Rebex.Mail), a paid product, with only
 // the members the project calls. The message only holds what it is given; Rebex.Net.Smtp turns it
 // into a System.Net.Mail message when it is sent.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -70,10 +69,6 @@ namespace Rebex.Mail
 
         public Attachment(string path, string fileName, string mediaType)
         {
-            if (path == null)
-            {
-                throw new ArgumentNullException("path");
-            }
             _content = File.ReadAllBytes(path);
             _fileName = fileName ?? Path.GetFileName(path);
             _mediaType = mediaType;
@@ -81,10 +76,6 @@ namespace Rebex.Mail
 
         public Attachment(Stream input, string fileName, string mediaType)
         {
-            if (input == null)
-            {
-                throw new ArgumentNullException("input");
-            }
             long position = input.CanSeek ? input.Position : 0;
             using (MemoryStream copy = new MemoryStream())
             {
@@ -116,10 +107,6 @@ namespace Rebex.Mail
 
         public void Add(Attachment attachment)
         {
-            if (attachment == null)
-            {
-                throw new ArgumentNullException("attachment");
-            }
             _items.Add(attachment);
         }
 

@@ -2,7 +2,6 @@
 // members the project calls. Smtp.Send turns the Rebex.Mail message into a System.Net.Mail message and
 // sends it with System.Net.Mail.SmtpClient. System.Net.Mail has no implicit TLS, so Implicit and
 // Explicit both just turn on EnableSsl (STARTTLS); the authentication method is left to SmtpClient.
-using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Mail;
@@ -52,19 +51,6 @@ namespace Rebex.Net
     {
         public static void Send(RebexMailMessage message, SmtpConfiguration configuration)
         {
-            if (message == null)
-            {
-                throw new ArgumentNullException("message");
-            }
-            if (configuration == null)
-            {
-                throw new ArgumentNullException("configuration");
-            }
-            if (string.IsNullOrEmpty(configuration.ServerName))
-            {
-                throw new InvalidOperationException("No SMTP server name is set.");
-            }
-
             using (System.Net.Mail.MailMessage netMessage = ToNetMessage(message))
             using (SmtpClient client = new SmtpClient(configuration.ServerName, configuration.ServerPort))
             {
@@ -84,61 +70,53 @@ namespace Rebex.Net
         private static System.Net.Mail.MailMessage ToNetMessage(RebexMailMessage message)
         {
             System.Net.Mail.MailMessage result = new System.Net.Mail.MailMessage();
-            try
+            if (message.DefaultCharset != null)
             {
-                if (message.DefaultCharset != null)
-                {
-                    result.BodyEncoding = message.DefaultCharset;
-                    result.SubjectEncoding = message.DefaultCharset;
-                    result.HeadersEncoding = message.DefaultCharset;
-                }
-                if (message.From != null)
-                {
-                    result.From = message.From.ToNetAddress();
-                }
-                if (message.Sender != null)
-                {
-                    result.Sender = message.Sender.ToNetAddress();
-                }
-                CopyAddresses(message.To, result.To);
-                CopyAddresses(message.CC, result.CC);
-                CopyAddresses(message.Bcc, result.Bcc);
-                CopyAddresses(message.ReplyTo, result.ReplyToList);
-                result.Subject = message.Subject ?? string.Empty;
-                result.Priority = ToNetPriority(message.Priority);
-
-                string text = message.BodyText ?? string.Empty;
-                string html = message.BodyHtml ?? string.Empty;
-                if (html.Length == 0)
-                {
-                    result.Body = text;
-                }
-                else if (text.Length == 0)
-                {
-                    result.Body = html;
-                    result.IsBodyHtml = true;
-                }
-                else
-                {
-                    result.Body = text;
-                    result.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(html, message.DefaultCharset ?? Encoding.UTF8, "text/html"));
-                }
-
-                foreach (RebexAttachment attachment in message.Attachments.Items)
-                {
-                    result.Attachments.Add(attachment.ToNetAttachment());
-                }
-                foreach (KeyValuePair<string, string> header in message.Headers.Items)
-                {
-                    result.Headers.Add(header.Key, header.Value);
-                }
-                return result;
+                result.BodyEncoding = message.DefaultCharset;
+                result.SubjectEncoding = message.DefaultCharset;
+                result.HeadersEncoding = message.DefaultCharset;
             }
-            catch
+            if (message.From != null)
             {
-                result.Dispose();
-                throw;
+                result.From = message.From.ToNetAddress();
             }
+            if (message.Sender != null)
+            {
+                result.Sender = message.Sender.ToNetAddress();
+            }
+            CopyAddresses(message.To, result.To);
+            CopyAddresses(message.CC, result.CC);
+            CopyAddresses(message.Bcc, result.Bcc);
+            CopyAddresses(message.ReplyTo, result.ReplyToList);
+            result.Subject = message.Subject ?? string.Empty;
+            result.Priority = ToNetPriority(message.Priority);
+
+            string text = message.BodyText ?? string.Empty;
+            string html = message.BodyHtml ?? string.Empty;
+            if (html.Length == 0)
+            {
+                result.Body = text;
+            }
+            else if (text.Length == 0)
+            {
+                result.Body = html;
+                result.IsBodyHtml = true;
+            }
+            else
+            {
+                result.Body = text;
+                result.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(html, message.DefaultCharset ?? Encoding.UTF8, "text/html"));
+            }
+
+            foreach (RebexAttachment attachment in message.Attachments.Items)
+            {
+                result.Attachments.Add(attachment.ToNetAttachment());
+            }
+            foreach (KeyValuePair<string, string> header in message.Headers.Items)
+            {
+                result.Headers.Add(header.Key, header.Value);
+            }
+            return result;
         }
 
         private static void CopyAddresses(Rebex.Mime.Headers.MailAddressCollection source, System.Net.Mail.MailAddressCollection target)

@@ -14,10 +14,25 @@ namespace Velraren.Zalrivo.Service.Iface
     /// The contract name is the interface name, so each operation's action is
     /// "Silverlight/IZalrivoConnectionPointServer/" followed by the method name, as in the
     /// console's generated client. The callback channel needs a session, and each session gets
-    /// its own ZalrivoConnectionPoint instance.
+    /// its own ZalrivoConnectionPoint instance. The expression types that a RemoteQuery carries
+    /// are known types of the whole contract.
     /// </summary>
     [ServiceContract(Namespace = "Silverlight", SessionMode = SessionMode.Required,
         CallbackContract = typeof(IZalrivoManagementConsole))]
+    [ServiceKnownType(typeof(EditableConstantExpression))]
+    [ServiceKnownType(typeof(EditableLambdaExpression))]
+    [ServiceKnownType(typeof(EditableMemberExpression))]
+    [ServiceKnownType(typeof(EditableListInitExpression))]
+    [ServiceKnownType(typeof(EditableNewExpression))]
+    [ServiceKnownType(typeof(EditableNewArrayExpression))]
+    [ServiceKnownType(typeof(EditableTypeBinaryExpression))]
+    [ServiceKnownType(typeof(EditableMemberInitExpression))]
+    [ServiceKnownType(typeof(EditableInvocationExpression))]
+    [ServiceKnownType(typeof(EditableBinaryExpression))]
+    [ServiceKnownType(typeof(EditableParameterExpression))]
+    [ServiceKnownType(typeof(EditableConditionalExpression))]
+    [ServiceKnownType(typeof(EditableUnaryExpression))]
+    [ServiceKnownType(typeof(EditableMethodCallExpression))]
     public interface IZalrivoConnectionPointServer
     {
         [OperationContract]
@@ -34,74 +49,18 @@ namespace Velraren.Zalrivo.Service.Iface
         IEnumerable<Node> CatalogGetNodes(bool onlyManaged);
 
         [OperationContract]
-        [ServiceKnownType(typeof(EditableConstantExpression))]
-        [ServiceKnownType(typeof(EditableLambdaExpression))]
-        [ServiceKnownType(typeof(EditableMemberExpression))]
-        [ServiceKnownType(typeof(EditableListInitExpression))]
-        [ServiceKnownType(typeof(EditableNewExpression))]
-        [ServiceKnownType(typeof(EditableNewArrayExpression))]
-        [ServiceKnownType(typeof(EditableTypeBinaryExpression))]
-        [ServiceKnownType(typeof(EditableMemberInitExpression))]
-        [ServiceKnownType(typeof(EditableInvocationExpression))]
-        [ServiceKnownType(typeof(EditableBinaryExpression))]
-        [ServiceKnownType(typeof(EditableParameterExpression))]
-        [ServiceKnownType(typeof(EditableConditionalExpression))]
-        [ServiceKnownType(typeof(EditableUnaryExpression))]
-        [ServiceKnownType(typeof(EditableMethodCallExpression))]
         ScanResultDataItem[] GetScanResults(RemoteQuery remoteQuery, out RemoteQueryResult queryResult);
 
         [OperationContract]
-        [ServiceKnownType(typeof(EditableMemberInitExpression))]
-        [ServiceKnownType(typeof(EditableMethodCallExpression))]
-        [ServiceKnownType(typeof(EditableUnaryExpression))]
-        [ServiceKnownType(typeof(EditableLambdaExpression))]
-        [ServiceKnownType(typeof(EditableMemberExpression))]
-        [ServiceKnownType(typeof(EditableListInitExpression))]
-        [ServiceKnownType(typeof(EditableNewExpression))]
-        [ServiceKnownType(typeof(EditableNewArrayExpression))]
-        [ServiceKnownType(typeof(EditableTypeBinaryExpression))]
-        [ServiceKnownType(typeof(EditableInvocationExpression))]
-        [ServiceKnownType(typeof(EditableBinaryExpression))]
-        [ServiceKnownType(typeof(EditableParameterExpression))]
-        [ServiceKnownType(typeof(EditableConstantExpression))]
-        [ServiceKnownType(typeof(EditableConditionalExpression))]
         ProviderResultDataItem[] GetProviderResults(RemoteQuery remoteQuery, out RemoteQueryResult queryResult);
 
         [OperationContract]
         JobSession[] GetJobSessions(PagingInfo pagingInfo, bool includeDetails);
 
         [OperationContract]
-        [ServiceKnownType(typeof(EditableListInitExpression))]
-        [ServiceKnownType(typeof(EditableNewArrayExpression))]
-        [ServiceKnownType(typeof(EditableTypeBinaryExpression))]
-        [ServiceKnownType(typeof(EditableMemberInitExpression))]
-        [ServiceKnownType(typeof(EditableLambdaExpression))]
-        [ServiceKnownType(typeof(EditableMemberExpression))]
-        [ServiceKnownType(typeof(EditableNewExpression))]
-        [ServiceKnownType(typeof(EditableParameterExpression))]
-        [ServiceKnownType(typeof(EditableUnaryExpression))]
-        [ServiceKnownType(typeof(EditableInvocationExpression))]
-        [ServiceKnownType(typeof(EditableBinaryExpression))]
-        [ServiceKnownType(typeof(EditableMethodCallExpression))]
-        [ServiceKnownType(typeof(EditableConstantExpression))]
-        [ServiceKnownType(typeof(EditableConditionalExpression))]
         ComputerAuditTrail[] GetComputerLogins(RemoteQuery remoteQuery, out RemoteQueryResult queryResult);
 
         [OperationContract]
-        [ServiceKnownType(typeof(EditableListInitExpression))]
-        [ServiceKnownType(typeof(EditableNewArrayExpression))]
-        [ServiceKnownType(typeof(EditableTypeBinaryExpression))]
-        [ServiceKnownType(typeof(EditableMemberInitExpression))]
-        [ServiceKnownType(typeof(EditableLambdaExpression))]
-        [ServiceKnownType(typeof(EditableMemberExpression))]
-        [ServiceKnownType(typeof(EditableNewExpression))]
-        [ServiceKnownType(typeof(EditableParameterExpression))]
-        [ServiceKnownType(typeof(EditableUnaryExpression))]
-        [ServiceKnownType(typeof(EditableInvocationExpression))]
-        [ServiceKnownType(typeof(EditableBinaryExpression))]
-        [ServiceKnownType(typeof(EditableMethodCallExpression))]
-        [ServiceKnownType(typeof(EditableConstantExpression))]
-        [ServiceKnownType(typeof(EditableConditionalExpression))]
         LoginAuditTrail[] GetUserLogins(RemoteQuery remoteQuery, out RemoteQueryResult queryResult);
 
         [OperationContract]
@@ -213,20 +172,6 @@ namespace Velraren.Zalrivo.Service.Iface
         IEnumerable<SystemMessage> GetAllSystemMessages();
 
         [OperationContract]
-        [ServiceKnownType(typeof(EditableConditionalExpression))]
-        [ServiceKnownType(typeof(EditableBinaryExpression))]
-        [ServiceKnownType(typeof(EditableLambdaExpression))]
-        [ServiceKnownType(typeof(EditableMemberExpression))]
-        [ServiceKnownType(typeof(EditableListInitExpression))]
-        [ServiceKnownType(typeof(EditableNewExpression))]
-        [ServiceKnownType(typeof(EditableMethodCallExpression))]
-        [ServiceKnownType(typeof(EditableTypeBinaryExpression))]
-        [ServiceKnownType(typeof(EditableMemberInitExpression))]
-        [ServiceKnownType(typeof(EditableInvocationExpression))]
-        [ServiceKnownType(typeof(EditableNewArrayExpression))]
-        [ServiceKnownType(typeof(EditableParameterExpression))]
-        [ServiceKnownType(typeof(EditableConstantExpression))]
-        [ServiceKnownType(typeof(EditableUnaryExpression))]
         IEnumerable<SystemMessage> GetAllSystemMessageExt(RemoteQuery remoteQuery, out RemoteQueryResult remoteQueryResult);
 
         [OperationContract]
@@ -277,20 +222,6 @@ namespace Velraren.Zalrivo.Service.Iface
         void StopJob(Guid jobId);
 
         [OperationContract]
-        [ServiceKnownType(typeof(EditableLambdaExpression))]
-        [ServiceKnownType(typeof(EditableMemberExpression))]
-        [ServiceKnownType(typeof(EditableListInitExpression))]
-        [ServiceKnownType(typeof(EditableNewExpression))]
-        [ServiceKnownType(typeof(EditableNewArrayExpression))]
-        [ServiceKnownType(typeof(EditableInvocationExpression))]
-        [ServiceKnownType(typeof(EditableBinaryExpression))]
-        [ServiceKnownType(typeof(EditableTypeBinaryExpression))]
-        [ServiceKnownType(typeof(EditableMemberInitExpression))]
-        [ServiceKnownType(typeof(EditableParameterExpression))]
-        [ServiceKnownType(typeof(EditableConstantExpression))]
-        [ServiceKnownType(typeof(EditableConditionalExpression))]
-        [ServiceKnownType(typeof(EditableUnaryExpression))]
-        [ServiceKnownType(typeof(EditableMethodCallExpression))]
         IEnumerable<JobSessionDataItem> GetJobSessionsHistory(RemoteQuery remoteQuery, out RemoteQueryResult remoteQueryResult);
 
         [OperationContract]

@@ -244,10 +244,12 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             }
             catch (Exception e)
             {
-                // Only the two "no domain" exceptions are absorbed; anything else still fails
-                // default creation.
+                // Only the two "no domain" exceptions, and a host without Active Directory (Mono
+                // elsewhere than Windows does not implement it), are absorbed; anything else still
+                // fails default creation.
                 if (e is System.DirectoryServices.ActiveDirectory.ActiveDirectoryOperationException ||
-                    e is System.DirectoryServices.ActiveDirectory.ActiveDirectoryObjectNotFoundException)
+                    e is System.DirectoryServices.ActiveDirectory.ActiveDirectoryObjectNotFoundException ||
+                    e is NotImplementedException)
                 {
                     _log.Debug("Computer is not in AD domain.", e);
                     discoveredDomains = string.Empty;

@@ -134,14 +134,14 @@ namespace Velraren.Zalrivo.Service
                 vpsDownloadParams.Reoccurence = ReoccurencePattern.Daily;
                 // A daily item is given every day of the week explicitly, as the inline note says
                 // it must be.
-                vpsDownloadParams.Days = DaysOfWeek.Everyday;//we must set days... 
+                vpsDownloadParams.Days = DaysOfWeek.All;//we must set days... 
 
                 // single vps download on start
                 var singleVpsDownloadParams = JobInstallHelper.DefaultScheduleItem(vpsDownloadJob,
                                                                             new Guid(
                                                                                 "3864E045-18A4-4B95-A30E-AD135D5144D8"));
                 singleVpsDownloadParams.Span = TimeSpan.FromMinutes(120);
-                singleVpsDownloadParams.Reoccurence = ReoccurencePattern.OnStart;
+                singleVpsDownloadParams.Reoccurence = ReoccurencePattern.Immediatelly;
                 // Deleted is cleared explicitly, so a rerun brings back this system-managed item
                 // even if it was marked deleted.
                 singleVpsDownloadParams.Deleted = false;
@@ -183,14 +183,14 @@ namespace Velraren.Zalrivo.Service
                 discoveryJobScheduleUserJob.Reoccurence =
                     ReoccurencePattern.Daily;
 
-                // An extra OnStart item makes discovery run at each service start, in addition to
-                // the daily user slot.
+                // An extra immediate item makes discovery run when the scheduler next starts, in
+                // addition to the daily user slot.
                 var discoveryJobScheduleSystemJob = JobInstallHelper.DefaultScheduleItem(discoveryJob,
                                                                                          new Guid(
                                                                                              "FCDC2E4A-2579-41F6-88A1-6747FDAF75EF"));
                 discoveryJobScheduleSystemJob.Span = TimeSpan.FromHours(2);
                 discoveryJobScheduleSystemJob.Reoccurence =
-                    ReoccurencePattern.OnStart;
+                    ReoccurencePattern.Immediatelly;
                 discoveryJobScheduleSystemJob.IsSystemManaged = true;
 
                 BuildJobNativeProperties(discoveryJob);
@@ -654,7 +654,7 @@ namespace Velraren.Zalrivo.Service
                 deploySelectedParamJob.Reoccurence = ReoccurencePattern.Daily;
                 // Local midnight plus 27 hours is 03:00 local time tomorrow.
                 deploySelectedParamJob.StartTime = DateTime.Today.AddHours(27);
-                deploySelectedParamJob.Days = DaysOfWeek.Everyday;
+                deploySelectedParamJob.Days = DaysOfWeek.All;
 
                 BuildJobNativeProperties(deploySelectedJob);
 
@@ -731,7 +731,7 @@ namespace Velraren.Zalrivo.Service
                                   StartTime = top.AddMinutes(elapsedMinutes),
                                   Span = span,
                                   Days =
-                                      DaysOfWeek.Everyday
+                                      DaysOfWeek.All
                               };
 
                 job.ScheduleItems.Add(itm);

@@ -373,7 +373,7 @@ namespace Velraren.Zalrivo.Service
             // the same single batch, so their position in the list does not change the outcome.
             results.Add(UpdateOrCreate("avastcfg://velraren5/Common/UpdateFromMirror", "1", nodeGroupId: NodeGroup.RootNodeGroupId));
             results.Add(UpdateOrCreate("avastcfg://velraren5/Common/UpdateFromInternetIfMirrorFails", "1", nodeGroupId: NodeGroup.RootNodeGroupId));
-            results.Add(UpdateOrCreate("avastcfg://velraren5/Common/MirrorURL", "http://" + Net.FullyQualifiedDomainName + ":5033", nodeGroupId: NodeGroup.RootNodeGroupId));
+            results.Add(UpdateOrCreate("avastcfg://velraren5/Common/MirrorURL", "http://" + Velraren.Zalrivo.Util.Net.FullyQualifiedDomainName + ":5033", nodeGroupId: NodeGroup.RootNodeGroupId));
 
             // From here on the entries are scoped to the scan-job task type instead of a node
             // group. The ***TaskGUID*** segment stays in the stored path literally, so override

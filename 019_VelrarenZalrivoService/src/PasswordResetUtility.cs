@@ -64,7 +64,7 @@ namespace Velraren.Zalrivo.Service
                 }
 
                 // UpdatePassword
-                IUsers users = db.UsersDatabase;
+                IUsersDatabase users = db.UsersDatabase;
                 UpdatePassword(users, password);
 
                 try
@@ -92,9 +92,9 @@ namespace Velraren.Zalrivo.Service
         {
             try
             {
-                string connectionString = FindConnectionString();
-                IZalrivoDatabase db = new ZalrivoDatabase();
-                db.Connect(connectionString);
+                IniStreamData settings = FindConnectionString();
+                IZalrivoDatabase db = new ZalrivoDatabaseFactory(settings).CreateZalrivoDatabaseFactoryMethod()();
+                db.Connect(settings.ConnectionString);
 
                 return db;
             }
@@ -106,7 +106,7 @@ namespace Velraren.Zalrivo.Service
 
         }
 
-        private void UpdatePassword(IUsers usersDatabase, string password)
+        private void UpdatePassword(IUsersDatabase usersDatabase, string password)
         {
             try
             {
@@ -180,19 +180,12 @@ namespace Velraren.Zalrivo.Service
             }
         }
 
-        private static string FindConnectionString()
+        private static IniStreamData FindConnectionString()
         {
-            string connectionString;
-
             var assembly = Assembly.GetExecutingAssembly();
             var iniFile = new IniStream(assembly);
 
-            using (StreamReader reader = new StreamReader(iniFile.Data))
-            {
-                connectionString = reader.ReadToEnd();
-            }
-
-            return connectionString;
+            return new IniStreamParser().Parse(iniFile.Data);
         }
 
         #endregion Methods

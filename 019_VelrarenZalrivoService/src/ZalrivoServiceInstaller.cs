@@ -11,7 +11,7 @@ using Velraren.Zalrivo.Service.Core;
 using Velraren.Zalrivo.Service.Database;
 using Velraren.Zalrivo.Service.Iface;
 using Velraren.Zalrivo.Util;
-using Velraren.Zalrivo.Util.Logger;
+using Velraren.Net.Util.Logger;
 using log4net;
 using System.Reflection;
 using Velraren.Zalrivo.Scheduler.Core;
@@ -21,6 +21,9 @@ using Velraren.Zalrivo.Model;
 
 using Velraren.Zalrivo.ComputerCatalog.Iface;
 using Velraren.Zalrivo.Reports.Iface;
+using Velraren.Zalrivo.Util.Service;
+using Velraren.Net.Util;
+using Path = System.IO.Path;
 
 namespace Velraren.Zalrivo.Service
 {
@@ -119,14 +122,12 @@ namespace Velraren.Zalrivo.Service
             var configFile = Assembly.GetExecutingAssembly().Location + ".config";
             var fqdn = Velraren.Zalrivo.Util.Net.FullyQualifiedDomainName;
             _log.Debug("Creating reservation: " + ServiceUriHelper.ListenUrlBase(_configuration));
-            HttpAclUtil.ModifyReservation(ServiceUriHelper.ListenUrlBase(_configuration), false, _serviceProcessInstaller.Account,
-                _serviceProcessInstaller.Username);
+            HttpAclUtil.ModifyReservation(ServiceUriHelper.ListenUrlBase(_configuration), false, new ServiceAccountInfo(_serviceProcessInstaller));
             // The fully qualified host name is replaced by "+" so the reservation matches requests
             // on any host name; RemoveAcl must build the same string to delete it.
             var serviceUri = ServiceUriHelper.ServiceUri(_configuration).Replace(fqdn, "+");
             _log.Debug("Creating reservation: " + serviceUri);
-            HttpAclUtil.ModifyReservation(serviceUri, false, _serviceProcessInstaller.Account,
-                _serviceProcessInstaller.Username);
+            HttpAclUtil.ModifyReservation(serviceUri, false, new ServiceAccountInfo(_serviceProcessInstaller));
 
 
             var configItems = new List<ServiceConfigItem>();
@@ -162,8 +163,7 @@ namespace Velraren.Zalrivo.Service
 
             try
             {
-                HttpAclUtil.ModifyReservation(ServiceUriHelper.ServiceUri(_configuration).Replace(fqdn, "+"), true, _serviceProcessInstaller.Account,
-                _serviceProcessInstaller.Username);
+                HttpAclUtil.ModifyReservation(ServiceUriHelper.ServiceUri(_configuration).Replace(fqdn, "+"), true, new ServiceAccountInfo(_serviceProcessInstaller));
             }
             catch (Exception ex)
             {
@@ -205,7 +205,7 @@ namespace Velraren.Zalrivo.Service
                 // Every installed service whose display name contains "SQL", minus the agent,
                 // browser, writer, helper and other database engines, becomes a dependency so the
                 // console starts after the database engine.
-                var sqlControllers = from ctl in ServiceController.GetServices()
+                var sqlControllers = from ctl in Util.ServiceController.GetServices()
                                      where ctl.DisplayName.Contains("SQL") && !ctl.DisplayName.Contains("Agent")
                                      && !ctl.DisplayName.Contains("Browser") && !ctl.DisplayName.Contains("Writer")
                                      && !ctl.DisplayName.Contains("Helper") && !ctl.DisplayName.Contains("Postgre")
@@ -274,7 +274,7 @@ namespace Velraren.Zalrivo.Service
                 {
                     // Without an SMTP server a warning system message is recorded instead, and
                     // SendTestEmail later finds no host and sends nothing.
-                    _systemMessageManager.SendMessage(false, "@L0906", "@L0847", "@L0849", SystemMessageLevel.Warn, DateTime.UtcNow);
+                    _systemMessageManager.SendMessage(false, "@L0906", "@L0847", "@L0849", SystemMessageLevel.Warning, DateTime.UtcNow);
                 }
 
                 var messagingConfiguration = 
@@ -371,8 +371,11 @@ namespace Velraren.Zalrivo.Service
 
                 if (!String.IsNullOrEmpty(emailConfig.SmtpHost))
                 {
+                    // The web root's host name comes from the network binding, as in the server.
+                    NetworkAdapterBinding.InitializeCommon(zalrivoConfiguration.NetworkType, zalrivoConfiguration.NetworkMACAddress,
+                        zalrivoConfiguration.NetworkAdapterName, zalrivoConfiguration.NetworkIPAddress);
                     Core.Mail.Mailer.Send(emailConfig, adminUser.Email, Net.Console.Strings.Strings.L0817, Net.Console.Strings.Strings.L0818,
-                        ServiceUriHelper.ZalrivoWebRootUri(zalrivoConfiguration));
+                        ServiceUriHelper.ZalrivoWebRootUri(zalrivoConfiguration, database.ConfigurationDatabase.LoadConfiguration<CommonConfiguration>()));
                 }
             }
             catch (System.Net.Mail.SmtpException smtpEx)
@@ -385,7 +388,7 @@ namespace Velraren.Zalrivo.Service
                     _data.Result(installResult, smtpEx.Message);
                 }
 
-                _systemMessageManager.SendMessage(false, "@L0903", "@L0847", "@L0848", SystemMessageLevel.Warn, DateTime.UtcNow, smtpEx.Message);
+                _systemMessageManager.SendMessage(false, "@L0903", "@L0847", "@L0848", SystemMessageLevel.Warning, DateTime.UtcNow, smtpEx.Message);
             }
         }
 
@@ -407,7 +410,7 @@ namespace Velraren.Zalrivo.Service
                 }
                 var scheduler = new Scheduler.Core.Scheduler(database);
                 var computerCatalog = new ComputerCatalog.Iface.ComputerCatalog(database);
-                var fileLicenceProvider = new Core.FileLicenceProvider(_data.ProductEdition);
+                var fileLicenceProvider = new Core.FileLicenceProvider(database.ConfigurationDatabase.LoadConfiguration<ZalrivoServerConfiguration>().LicenceFileLocation, _systemMessageManager);
 
                 // Recreated on each run so the handler only sees events for jobs queued below; the
                 // handler indexes this dictionary and throws KeyNotFoundException for any other
@@ -464,13 +467,13 @@ namespace Velraren.Zalrivo.Service
 
                 // A missing mirror session counts as success, which covers the case where the
                 // mirror download was skipped.
-                if (lastMirrorUpdate == null || lastMirrorUpdate.ResultStatus == TaskResultStatus.Ok)
+                if (lastMirrorUpdate == null || lastMirrorUpdate.ResultStatus == TaskResultStatus.SUCCESS)
                 {
-                    _systemMessageManager.SendMessage(false, "@L0906", "@L0912", "@L0911", SystemMessageLevel.Info, DateTime.UtcNow);    
+                    _systemMessageManager.SendMessage(false, "@L0906", "@L0912", "@L0911", SystemMessageLevel.SystemInformation, DateTime.UtcNow);    
                 }
                 else
                 {
-                    _systemMessageManager.SendMessage(false, "@L0906", "@L0909", "@L0910", SystemMessageLevel.Warn, DateTime.UtcNow);
+                    _systemMessageManager.SendMessage(false, "@L0906", "@L0909", "@L0910", SystemMessageLevel.Warning, DateTime.UtcNow);
                 }
 
                 // Detached before Stop so completions raised during shutdown do not reach the
@@ -491,7 +494,7 @@ namespace Velraren.Zalrivo.Service
 
         private void JobProgressChangeHandler(Job changedjob, JobChangeType changetype)
         {
-            if (changetype == JobChangeType.Completed)
+            if (changetype == JobChangeType.ResultStatusUpdated)
             {
                 _log.InfoFormat("Job {0} finished execution.", changedjob.Name);
                 _startupJobEvents[changedjob.JobId].Set();
@@ -584,7 +587,7 @@ namespace Velraren.Zalrivo.Service
         {
             get
             {
-                return Path.Combine(ZalrivoPaths.ProgramData, Path.GetFileName(Assembly.GetExecutingAssembly().Location) + ".install");
+                return Path.Combine(ProductPaths.Instance.ProgramData, Path.GetFileName(Assembly.GetExecutingAssembly().Location) + ".install");
             }
         }
 
@@ -595,7 +598,7 @@ namespace Velraren.Zalrivo.Service
         {
             get
             {
-                return Path.Combine(ZalrivoPaths.ProgramData, Path.GetFileName(Assembly.GetExecutingAssembly().Location) + ".result");
+                return Path.Combine(ProductPaths.Instance.ProgramData, Path.GetFileName(Assembly.GetExecutingAssembly().Location) + ".result");
             }
         }
 

@@ -1,9 +1,11 @@
 using System;
 using System.Data.SqlClient;
+using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using Velraren.Zalrivo.Service.Database;
+using Velraren.Zalrivo.Util;
 using log4net;
 
 namespace Velraren.Zalrivo.Service.Core
@@ -30,10 +32,13 @@ namespace Velraren.Zalrivo.Service.Core
     private readonly string _connectString;
     private readonly string _masterConnectString;
     private string _targetDatabaseName;
+    private readonly DbType _databaseType = DbType.MsSqlServerFull;
+    private readonly Func<IZalrivoDatabase> _createDatabase;
 
     /// <summary>
-    /// Only the first line of the stream is read as the connection string. A null stream, or an
-    /// empty first line, falls back to the local SQLEXPRESS default.
+    /// The stream holds the settings file's lines: the connection string, then the database type
+    /// (SQL Server when missing). A null stream, or an empty first line, falls back to the local
+    /// SQLEXPRESS default.
     /// </summary>
     public DatabaseFactory(Stream settings)
     {
@@ -45,6 +50,12 @@ namespace Velraren.Zalrivo.Service.Core
           if (!string.IsNullOrEmpty(_connectString))
           {
             _log.Info("Connection string read from stream.");
+          }
+
+          DbType databaseType;
+          if (Enum.TryParse(reader.ReadLine(), true, out databaseType))
+          {
+            _databaseType = databaseType;
           }
         }
       }
@@ -60,6 +71,21 @@ namespace Velraren.Zalrivo.Service.Core
       var cn = _connectString.Split(";".ToCharArray());
       _masterConnectString = findMasterConnectString(cn);
       _targetDatabaseName = findTargetDatabase(cn);
+      _createDatabase = new ZalrivoDatabaseFactory(new IniStreamData { ConnectionString = _connectString, DatabaseType = _databaseType })
+        .CreateZalrivoDatabaseFactoryMethod();
+    }
+
+    private bool IsCompact
+    {
+      get { return _databaseType == DbType.MsSqlServerCe; }
+    }
+
+    /// <summary>
+    /// The Compact database file the connection string names.
+    /// </summary>
+    private string CompactFile
+    {
+      get { return new SqlCeConnectionStringBuilder(_connectString).DataSource; }
     }
 
     public DatabaseFactory()
@@ -76,7 +102,7 @@ namespace Velraren.Zalrivo.Service.Core
     {
       try
       {
-        IZalrivoDatabase database = new MsSqlZalrivoDatabase(new MsSqlDlFactory(), new MsSqlDatabase(new InfoMessageParser()));
+        IZalrivoDatabase database = _createDatabase();
         _log.Debug("Connecting to database...");
         database.Connect(_connectString);
         return database;
@@ -102,6 +128,27 @@ namespace Velraren.Zalrivo.Service.Core
     {
       try
       {
+        // A Compact database is a file: an existing one is deleted or refused, then a new file is
+        // created and upgraded.
+        if (IsCompact)
+        {
+          if (File.Exists(CompactFile))
+          {
+            if (!dropExisting)
+            {
+              throw new DatabaseExistsException(CompactFile);
+            }
+            _log.Warn("Installer issued a drop command for existing database.");
+            File.Delete(CompactFile);
+          }
+          new SqlCeEngine(_connectString).CreateDatabase();
+          _log.Debug("Created a new database: " + CompactFile);
+          IZalrivoDatabase compactDatabase = _createDatabase();
+          compactDatabase.ConnectForUpgrade(_connectString);
+          compactDatabase.RunUpgrade();
+          return true;
+        }
+
         // create a connection on master so we can create a new database
         _log.Debug("Attempt to connect master database.");
         using (var connection = new SqlConnection(_masterConnectString))
@@ -147,7 +194,7 @@ namespace Velraren.Zalrivo.Service.Core
 
         // connect database and run first upgrade
         {
-          IZalrivoDatabase database = new MsSqlZalrivoDatabase(new MsSqlDlFactory(), new MsSqlDatabase(new InfoMessageParser()));
+          IZalrivoDatabase database = _createDatabase();
           _log.Debug("Connecting to database...");
           // This reconnects through the full connection string, with the new database as its
           // Initial Catalog, and upgrades the empty schema to the latest defined version.
@@ -232,6 +279,12 @@ namespace Velraren.Zalrivo.Service.Core
     {
       try
       {
+        if (IsCompact)
+        {
+          File.Delete(CompactFile);
+          return true;
+        }
+
         _log.Debug("Attempt to connect master database.");
         using (var connection = new SqlConnection(_masterConnectString))
         {
@@ -313,6 +366,11 @@ namespace Velraren.Zalrivo.Service.Core
     /// <returns>True on success.</returns>
     public bool AttachExistingDatabase()
     {
+      if (IsCompact)
+      {
+        return File.Exists(CompactFile);
+      }
+
       using (var connection = new SqlConnection(_masterConnectString))
       {
         connection.Open();
@@ -336,6 +394,12 @@ namespace Velraren.Zalrivo.Service.Core
     /// <param name="userName">The domain user (custom service/domain\\user).</param>
     public void CheckUserRights(string userName)
     {
+      // A Compact database file has no logins or users.
+      if (IsCompact)
+      {
+        return;
+      }
+
       using (var connection = new SqlConnection(_masterConnectString))
       {
         connection.Open();

@@ -39,10 +39,29 @@ namespace Velraren.Zalrivo.Service.Core
         }
 
         /// <summary>
+        /// The prefix the console service listens under on every host name, for example
+        /// "http://+:8731/".
+        /// </summary>
+        public static string ListenUrlBase(ZalrivoServerConfiguration configuration)
+        {
+            return String.Format("{0}://+:{1}/", configuration.ListenProtocol, configuration.ServerPort);
+        }
+
+        /// <summary>
+        /// The console service's address on this host's fully qualified name, for example
+        /// "http://server.example:8731/" followed by the server path.
+        /// </summary>
+        public static string ServiceUri(ZalrivoServerConfiguration configuration)
+        {
+            return String.Format("{0}://{1}:{2}/{3}", configuration.ListenProtocol, Velraren.Zalrivo.Util.Net.FullyQualifiedDomainName,
+                                 configuration.ServerPort, configuration.ServerPath);
+        }
+
+        /// <summary>
         /// The website root: the listen protocol, the server's host name, the website port unless
         /// it is the default one, and the virtual folder when one is set.
         /// </summary>
-        private static string ZalrivoWebRootUri(ZalrivoServerConfiguration configuration, CommonConfiguration commonConfiguration)
+        public static string ZalrivoWebRootUri(ZalrivoServerConfiguration configuration, CommonConfiguration commonConfiguration)
         {
             int port = commonConfiguration.ServerPort;
             string result = configuration.ListenProtocol + "://" + configuration.SafeGetServerFullName();

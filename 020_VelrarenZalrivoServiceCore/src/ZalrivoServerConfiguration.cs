@@ -29,6 +29,12 @@ namespace Velraren.Zalrivo.Service.Core
         [ConfigurationItem("Server application path")]
         public string ServerPath;
 
+        [ConfigurationItem("Server full name", true)]
+        public string ServerFullName;
+
+        [ConfigurationItem("Web configuration location", true)]
+        public string WebConfigurationLocation;
+
   		/// <summary>
   		/// Interval for auto-updating admin console
   		/// </summary>

@@ -114,6 +114,8 @@ namespace Velraren.Zalrivo.Service.Database
 
         void MergeNodeGroup(NodeGroup nodeGroup, IContextTransaction tx = null);
 
+        void UpdateGroup(NodeGroup updatedGroup, IContextTransaction txn = null);
+
         Node GetNodeWithNodeGroupAndAllJobs(Guid nodeId);
     }
 }

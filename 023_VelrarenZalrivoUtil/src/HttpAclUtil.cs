@@ -163,7 +163,17 @@ namespace Velraren.Zalrivo.Util
         {
             // Initialize HTTP server
             HTTPAPI_VERSION version = new HTTPAPI_VERSION(1, 0);
-            int httpApi = HttpInitialize(version, HTTP_INITIALIZE_CONFIG, IntPtr.Zero);
+            int httpApi;
+            try
+            {
+                httpApi = HttpInitialize(version, HTTP_INITIALIZE_CONFIG, IntPtr.Zero);
+            }
+            catch (DllNotFoundException)
+            {
+                // A host without Windows' HTTP Server API (Mono elsewhere) keeps no URL
+                // reservations, so there is nothing to reserve or remove.
+                return;
+            }
             if (httpApi != NOERROR)
                 throw GetException("HttpInitialize", httpApi);
 

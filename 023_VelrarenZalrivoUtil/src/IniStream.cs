@@ -55,10 +55,32 @@ namespace Velraren.Zalrivo.Util
                 return fileName;
             }
 
-            return fileName.Substring(filePrefix.Length);
+            return new System.Uri(fileName).LocalPath;
         }
 
         public Stream Data { get; private set; }
+
+        /// <summary>
+        /// Writes the settings file beside the assembly (its ".cfg" name) in IniStreamParser's form:
+        /// with no server, the Compact database file in the program data folder; otherwise the named
+        /// database on that SQL Server instance, with Windows authentication for SSPI.
+        /// </summary>
+        public static void Save(Assembly assembly, string server, string databaseName, DatabaseAuthModeEnum authMode)
+        {
+            var data = new IniStreamData();
+            if (!string.IsNullOrEmpty(server))
+            {
+                data.DatabaseType = DbType.MsSqlServerFull;
+                data.ConnectionString = new System.Data.SqlClient.SqlConnectionStringBuilder
+                {
+                    DataSource = server,
+                    InitialCatalog = databaseName,
+                    IntegratedSecurity = authMode == DatabaseAuthModeEnum.SSPI
+                }.ConnectionString;
+            }
+
+            new IniStreamParser().Compose(data, new FileStream(ToName(assembly.CodeBase + defaultExt), FileMode.Create));
+        }
 
         public void Dispose()
         {

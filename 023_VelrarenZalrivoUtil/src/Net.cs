@@ -15,9 +15,8 @@ namespace Velraren.Zalrivo.Util
         {
             get
             {
-                var properties = IPGlobalProperties.GetIPGlobalProperties();
-                var hostName = properties.HostName;
-                var domainName = properties.DomainName;
+                var hostName = IPGlobalProperties.GetIPGlobalProperties().HostName;
+                var domainName = CurrentDomain;
                 if (string.IsNullOrEmpty(domainName) || hostName.EndsWith("." + domainName))
                     return hostName;
                 return hostName + "." + domainName;
@@ -25,11 +24,16 @@ namespace Velraren.Zalrivo.Util
         }
 
         /// <summary>
-        /// The domain the machine belongs to, or an empty string when it has none.
+        /// The domain the machine belongs to, or an empty string when it has none (Mono on Linux
+        /// reports "(none)" then).
         /// </summary>
         public static string CurrentDomain
         {
-            get { return IPGlobalProperties.GetIPGlobalProperties().DomainName; }
+            get
+            {
+                var domainName = IPGlobalProperties.GetIPGlobalProperties().DomainName;
+                return domainName == "(none)" ? string.Empty : domainName;
+            }
         }
     }
 }

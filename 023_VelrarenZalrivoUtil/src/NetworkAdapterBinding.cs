@@ -144,7 +144,9 @@ namespace Velraren.Zalrivo.Util
 					{
 						_preferredIPAddress = IPAddress.Any;
 					}
-					else if(ManagedNetworkType == ManagedNetworkType.Specified)
+					// Active, the configuration's default, specifies nothing and so takes the
+					// preferred adapter below.
+					else if(ManagedNetworkType == ManagedNetworkType.Specified || ManagedNetworkType == ManagedNetworkType.Active)
 					{
 						if (SpecifiedIPAddress != null)
 						{
@@ -180,7 +182,7 @@ namespace Velraren.Zalrivo.Util
 				    }
 				    else
                     {
-                        // This covers any ManagedNetworkType value other than All or Specified.
+                        // This covers any ManagedNetworkType value other than All, Specified or Active.
                         throw new InvalidOperationException("Invalid managed network type!");
 				    }
                 }

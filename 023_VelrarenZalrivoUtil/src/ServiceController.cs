@@ -24,6 +24,22 @@ namespace Velraren.Zalrivo.Util
             _serviceController = new System.ServiceProcess.ServiceController(_serviceName);
         }
 
+        /// <summary>
+        /// The services installed on this machine. Where there is no Windows service control
+        /// manager (Mono outside Windows does not implement the query), there are none.
+        /// </summary>
+        public static System.ServiceProcess.ServiceController[] GetServices()
+        {
+            try
+            {
+                return System.ServiceProcess.ServiceController.GetServices();
+            }
+            catch (NotImplementedException)
+            {
+                return new System.ServiceProcess.ServiceController[0];
+            }
+        }
+
         public string ServiceName
         {
             get { return _serviceController.ServiceName; }
@@ -83,6 +99,11 @@ namespace Velraren.Zalrivo.Util
                 }
                 catch (InvalidOperationException)
                 {
+                    return false;
+                }
+                catch (NotImplementedException)
+                {
+                    // No service control manager (Mono elsewhere than Windows): no service exists.
                     return false;
                 }
             }

@@ -415,13 +415,15 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
             try
             {
                 // Throws when the server is not joined to an Active Directory domain. Only the two
-                // "not in domain" exceptions are absorbed, and the default then becomes an empty
-                // domain.
+                // "not in domain" exceptions, and a host without Active Directory (Mono elsewhere
+                // than Windows does not implement it), are absorbed, and the default then becomes
+                // an empty domain.
                 domain = System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().Name;
             }
             catch (Exception e)
             {
-                if (e is System.DirectoryServices.ActiveDirectory.ActiveDirectoryOperationException || e is System.DirectoryServices.ActiveDirectory.ActiveDirectoryObjectNotFoundException)
+                if (e is System.DirectoryServices.ActiveDirectory.ActiveDirectoryOperationException || e is System.DirectoryServices.ActiveDirectory.ActiveDirectoryObjectNotFoundException
+                    || e is NotImplementedException)
                 {
                     _log.Debug("Computer is not in AD domain.", e);
                     domain = string.Empty;

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using System.ServiceProcess;
 using CommandLine;
@@ -48,7 +47,7 @@ namespace Velraren.Zalrivo.Service
             var service = new ZalrivoService();
             if (Environment.UserInteractive || !Console.IsInputRedirected)
             {
-                service.StartServer(new IniStreamParser().Parse(new IniStream(Assembly.GetExecutingAssembly()).Data), new SafeScmNotify());
+                service.StartServer(ZalrivoService.ReadSettings(), new SafeScmNotify());
                 Console.WriteLine("Press Enter to stop the server.");
                 Console.ReadLine();
                 service.StopServer(new SafeScmNotify());

@@ -45,9 +45,18 @@ namespace Velraren.Zalrivo.Service
             ServiceName = ZalrivoServiceInstaller.VelrarenZalrivo;
         }
 
+        /// <summary>
+        /// The settings file beside the program; without one, the Compact database in the program
+        /// data folder.
+        /// </summary>
+        public static IniStreamData ReadSettings()
+        {
+            return new IniStreamParser().Parse(new IniStream(Assembly.GetExecutingAssembly()).Data);
+        }
+
         protected override void OnStart(string[] args)
         {
-            StartServer(new IniStreamParser().Parse(new IniStream(Assembly.GetExecutingAssembly()).Data), new ScmNotify(this));
+            StartServer(ReadSettings(), new ScmNotify(this));
         }
 
         protected override void OnStop()

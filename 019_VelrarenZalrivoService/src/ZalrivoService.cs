@@ -16,6 +16,7 @@ using Velraren.Zalrivo.Service.Database;
 using Velraren.Zalrivo.Service.Iface;
 using Velraren.Zalrivo.UpdateEngine.Iface;
 using Velraren.Zalrivo.Util;
+using Velraren.Zalrivo.Util.Exceptions;
 
 namespace Velraren.Zalrivo.Service
 {
@@ -101,6 +102,11 @@ namespace Velraren.Zalrivo.Service
 
             _consoleHost = new ServiceHost(typeof(ZalrivoConnectionPoint), new Uri(String.Format("net.tcp://{0}:{1}/{2}",
                 Velraren.Zalrivo.Util.Net.FullyQualifiedDomainName, configuration.ServerPort, configuration.ServerPath)));
+            // Mono's host takes no service behaviour but [ServiceBehavior] from the class's attributes.
+            if (_consoleHost.Description.Behaviors.Find<ExceptionShieldingBehaviorAttribute>() == null)
+            {
+                _consoleHost.Description.Behaviors.Add(new ExceptionShieldingBehaviorAttribute());
+            }
             _consoleHost.Open();
             // Mono's ServiceHost.Open leaves a transaction of its own as the thread's ambient one,
             // which the database connections opened on this thread later would have to join.

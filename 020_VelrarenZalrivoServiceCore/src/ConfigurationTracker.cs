@@ -7,11 +7,11 @@ namespace Velraren.Zalrivo.Service.Core
 {
     /// <summary>
     /// Dispatches configuration changes to the handlers registered for the configuration's type,
-    /// keyed by the type GUID.
+    /// keyed by the type.
     /// </summary>
     public class ConfigurationTracker : IConfigurationTracker
     {
-        private readonly IDictionary<Guid, IList<Action<IConfigurationClass, IConfigurationClass>>> _registeredHandlers;
+        private readonly IDictionary<Type, IList<Action<IConfigurationClass, IConfigurationClass>>> _registeredHandlers;
         protected static readonly ILog _log = LogManager.GetLogger(typeof(ConfigurationTracker));
 
 /// <summary>
@@ -19,7 +19,7 @@ namespace Velraren.Zalrivo.Service.Core
 /// </summary>
         public ConfigurationTracker()
         {
-            _registeredHandlers = new Dictionary<Guid, IList<Action<IConfigurationClass, IConfigurationClass>>>();
+            _registeredHandlers = new Dictionary<Type, IList<Action<IConfigurationClass, IConfigurationClass>>>();
         }
 
 /// <summary>
@@ -31,11 +31,11 @@ namespace Velraren.Zalrivo.Service.Core
         {
             // Lookup uses the runtime type of the new configuration, so a handler registered for a
             // base type or interface is not called for a derived instance.
-            if (!_registeredHandlers.ContainsKey(newConfiguration.GetType().GUID))
+            if (!_registeredHandlers.ContainsKey(newConfiguration.GetType()))
                 return;
 
             // Handlers run in registration order; an exception in one stops the rest from running.
-            foreach (var callback in _registeredHandlers[newConfiguration.GetType().GUID])
+            foreach (var callback in _registeredHandlers[newConfiguration.GetType()])
                 callback(oldConfiguration, newConfiguration);
         }
 
@@ -49,10 +49,10 @@ namespace Velraren.Zalrivo.Service.Core
             _log.DebugFormat("Registering new change handler for the {0}.", configurationType.Name);
             // Registering the same handler twice adds it twice, so it will then run twice per
             // change.
-            if (!_registeredHandlers.ContainsKey(configurationType.GUID))
-                _registeredHandlers[configurationType.GUID] = new List<Action<IConfigurationClass, IConfigurationClass>>();
+            if (!_registeredHandlers.ContainsKey(configurationType))
+                _registeredHandlers[configurationType] = new List<Action<IConfigurationClass, IConfigurationClass>>();
 
-            _registeredHandlers[configurationType.GUID].Add(changeHandler);
+            _registeredHandlers[configurationType].Add(changeHandler);
         }
     }
 }

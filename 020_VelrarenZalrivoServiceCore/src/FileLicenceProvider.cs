@@ -16,8 +16,9 @@ namespace Velraren.Zalrivo.Service.Core
     /// <remarks>
     /// Licence files are issued signed. This build holds neither the issuer's verification key nor
     /// the layout of the signed document, so no file can be verified and none is accepted: the
-    /// provider always reports the not-licensed state (not active, no edition, no features, no
-    /// seats), and Validate refuses the file it read. The status tells a missing file
+    /// provider always reports the not-licensed state (not active, no features, no seats, and the
+    /// edition EP that the database also gives when no edition is stored), and Validate refuses
+    /// the file it read. The status tells a missing file
     /// (WaitingForTrial) from a file that was read but not accepted (Undefined).
     /// </remarks>
     public class FileLicenceProvider : ILicenceProvider
@@ -188,7 +189,7 @@ namespace Velraren.Zalrivo.Service.Core
 
         public ProductEdition Edition
         {
-            get { return null; }
+            get { return ProductEdition.EP; }
         }
 
         public SubscriptionStatus SubscriptionStatus

@@ -806,6 +806,14 @@ namespace Velraren.Zalrivo.Service.Core
             _scheduler.Stop();
             _log.Debug("Stopping computer catalog");
             _catalog.Stop();
+            _log.Debug("Ending console sessions");
+            lock (_clients)
+            {
+                foreach (var sessionId in _clients.Keys.ToList())
+                {
+                    UnregisterClient(sessionId);
+                }
+            }
             _log.Debug("Core stopped.");
         }
 
@@ -1742,6 +1750,9 @@ namespace Velraren.Zalrivo.Service.Core
             _licenceProvider = licenceProvider;
             _licenceIssuer = new LicenceIssuer(_licenceProvider);
             _configuration = _database.ConfigurationDatabase.LoadConfiguration<ZalrivoServerConfiguration>();
+            // The server's culture: the configured one, or the system's own for "system".
+            SystemCulture.Value = _configuration.SystemCulture == "system"
+                ? CultureInfo.CurrentUICulture : new CultureInfo(_configuration.SystemCulture);
             _catalog.TrackNodeLoginRequests = _configuration.TrackUnknownNodeLoginRequests;
             _commonConfiguration = _database.ConfigurationDatabase.LoadConfiguration<CommonConfiguration>();
             _licenceProvider.Reload();

@@ -85,9 +85,9 @@ namespace Velraren.Zalrivo.Service.Core {
                 // The handlers are attached before the null-client check. If that check throws,
                 // they remain on the context.
                 currentContext.OperationCompleted += OperationCompleted;
-                // On channel close, the session is unregistered so the core stops sending
+                // When the session closes, it is unregistered so the core stops sending
                 // callbacks to a closed console.
-                currentContext.Channel.Closing += ClosingChannel;
+                currentContext.InstanceContext.Closing += ClosingChannel;
 
                 if (client == null) {
                     _log.Error("Can't create connection point for a null client.");
@@ -212,8 +212,10 @@ namespace Velraren.Zalrivo.Service.Core {
         private void CheckPermissions() {
             // _available turns true only after a successful Login on this instance. Until then,
             // every call that goes through here fails with the same generic message, so the
-            // response does not reveal whether the session exists or the login failed.
-            if (!_available || !OperationContext.Current.ServiceSecurityContext.PrimaryIdentity.IsAuthenticated)
+            // response does not reveal whether the session exists or the login failed. A transport
+            // without security carries no identity to check.
+            var security = OperationContext.Current.IncomingMessageProperties.Security;
+            if (!_available || (security != null && !security.ServiceSecurityContext.PrimaryIdentity.IsAuthenticated))
                 throw new SecurityException(ServerNotAvailable);
         }
 

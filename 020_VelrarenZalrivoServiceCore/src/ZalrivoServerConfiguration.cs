@@ -214,7 +214,7 @@ namespace Velraren.Zalrivo.Service.Core
   		/// </summary>
   		/// <value>The manifest URL format.</value>
   		[ConfigurationItem("Program update manifest URL")]
-		public string ProgramUpdateManifestUrl = "http://files.updates.example/iavs5x/{edition}_console.info.ver";
+		public string ProgramUpdateManifestUrl = "http://files.updates.example/iavs5x/{ProductCode}_console.info.ver";
 
 		/// <summary>
 		/// If this option is enabled, login requests from nodes not in the database are tracked

@@ -744,19 +744,19 @@ namespace Velraren.Zalrivo.Service.Database
         {
             using (var context = new ZalrivoEntities(_entityConnectionString))
             {
-                // Both branches include the jobs; only the details variant loads the per-node
+                // Both branches include the job; only the details variant loads the per-node
                 // sessions as well.
                 if (includeDetails)
                 {
                     return
-                        context.JobSessions.Include("Jobs").Include("JobNodeSessions")
+                        context.JobSessions.Include("Job").Include("JobNodeSessions")
                             .OrderByDescending(x => x.StartTime)
                             .Paginate(pagingInfo).ToArray();
                 }
                 else
                 {
                     return
-                         context.JobSessions.Include("Jobs")
+                         context.JobSessions.Include("Job")
                             .OrderByDescending(x => x.StartTime)
                             .Paginate(pagingInfo).ToArray();
                 }

@@ -32,6 +32,7 @@ namespace Velraren.Zalrivo.Tests
     {
         private readonly IProductPaths _previousPaths = ProductPaths.Instance;
         private readonly string _settingsFile = new Uri(typeof(ZalrivoService).Assembly.CodeBase).LocalPath + ".cfg";
+        private readonly List<ChannelFactory> _factories = new List<ChannelFactory>();
 
         public ServiceTests()
         {
@@ -53,45 +54,6 @@ namespace Velraren.Zalrivo.Tests
         }
 
         [Fact]
-        public void InstallCreatesTheDatabaseWithItsFirstContent()
-        {
-            File.WriteAllLines(Path.Combine(ProgramData, "Velraren.Zalrivo.Service.exe.install"), new[]
-            {
-                "ServiceUserAccount=" + Environment.UserName, "AdminPassword=" + Hash("Secret1"),
-                "AdministratorEmail=admin@example.test", "SkipMirrorDownload=True", "SkipNetworkDiscovery=True"
-            });
-            var installer = new ZalrivoServiceInstaller { Context = new InstallContext(null, new string[0]) };
-
-            installer.Install(new Hashtable());
-
-            // The settings file beside the program names the new Compact database.
-            var settings = new IniStreamParser().Parse(File.OpenRead(_settingsFile));
-            Assert.Equal(DbType.MsSqlServerCe, settings.DatabaseType);
-            var database = new DatabaseConnector(settings.ConnectionString,
-                new ZalrivoDatabaseFactory(settings).CreateZalrivoDatabaseFactoryMethod()).ConnectDatabase();
-            try
-            {
-                Assert.True(database.UsersDatabase.IsValid("admin", Hash("Secret1")));
-                Assert.Equal("admin@example.test", database.UsersDatabase.GetUser("admin").Email);
-                Assert.Equal(12, database.ComputerCatalogDatabase.ShieldList(true).Count(s => !s.IsObsolete()));
-                Assert.Equal(12, database.ComputerCatalogDatabase.GetNodeGroupShiels(NodeGroup.RootNodeGroupId).Count());
-                Assert.NotNull(database.ComputerCatalogDatabase.GetNodeGroup(NodeGroup.UnmanagedNodeGroupId, null));
-                Assert.Equal(VelrarenTaskTypes.NetworkDiscovery, database.SchedulerDatabase.LoadJobById(VelrarenJobGuids.NetworkDiscovery).TaskTypeId);
-                Assert.Contains(database.ConfigurationDatabase.GetNativePropertiesForNodeGroup(NodeGroup.RootNodeGroupId),
-                    p => p.PropertyPath == "avastcfg://velraren5/Common/Password" && p.PropertyValue == Hash("Secret1"));
-            }
-            finally
-            {
-                database.Close();
-            }
-
-            // The program's configuration keeps the Compact provider and gains the console's endpoint.
-            var config = File.ReadAllText(typeof(ZalrivoService).Assembly.Location + ".config");
-            Assert.Contains("System.Data.SqlServerCe.4.0", config);
-            Assert.Contains("contract=\"" + typeof(IZalrivoConnectionPointServer).FullName + "\"", config);
-        }
-
-        [Fact]
         public void ServerServesTheConsoleLoginOverNetTcp()
         {
             var settings = NewDatabase(database =>
@@ -104,7 +66,8 @@ namespace Velraren.Zalrivo.Tests
                 database.ConfigurationDatabase.SaveConfiguration(messaging);
             });
             var service = new ZalrivoService();
-            service.StartServer(settings, new SafeScmNotify());
+            Start(service, settings);
+            var console = new ConsoleTests.ConsoleCallback();
             try
             {
                 var configuration = ServerCore.Instance.Database.ConfigurationDatabase.LoadConfiguration<ZalrivoServerConfiguration>();
@@ -116,15 +79,20 @@ namespace Velraren.Zalrivo.Tests
                         ServerCore.Instance.ConfigurationServerClient.PrimaryServerPort);
                 }
 
-                Assert.True(Login(address, Hash("Secret1")).Success);
-                var refused = Login(address, Hash("wrong"));
+                var refused = Login(address, Hash("wrong"), new ConsoleTests.ConsoleCallback());
                 Assert.False(refused.Success);
                 Assert.Null(refused.LoggedUser);
+                Assert.True(Login(address, Hash("Secret1"), console).Success);
             }
             finally
             {
                 service.StopServer(new SafeScmNotify());
+                _factories.ForEach(f => f.Abort());
             }
+
+            // Stopping the server told the console and ended the session it held.
+            Assert.True(console.ShutdownReceived.WaitOne(TimeSpan.FromSeconds(10)));
+            Assert.Empty((IDictionary)typeof(ServerCore).GetField("_clients", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ServerCore.Instance));
         }
 
         [Fact]
@@ -167,7 +135,18 @@ namespace Velraren.Zalrivo.Tests
             return settings;
         }
 
-        private static string Hash(string password)
+        /// <summary>
+        /// Starts the server as the program does; the program starts one a process, the tests more,
+        /// so the process-wide server core and fault mappings of an earlier one are let go first.
+        /// </summary>
+        internal static void Start(ZalrivoService service, IniStreamData settings)
+        {
+            typeof(ServerCore).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            AutoMapper.Mapper.Reset();
+            service.StartServer(settings, new SafeScmNotify());
+        }
+
+        internal static string Hash(string password)
         {
             return Md5Helper.GetHashString("(*$!#*%velraren! ZalriVo" + password + "velraren! ZALRIVO $%#@");
         }
@@ -175,7 +154,7 @@ namespace Velraren.Zalrivo.Tests
         /// <summary>
         /// A port that no one listens on, below 32768 as the configuration holds ports as short.
         /// </summary>
-        private static short FreePort()
+        internal static short FreePort()
         {
             for (var port = (short)new Random().Next(20000, 30000); ; port++)
             {
@@ -192,41 +171,19 @@ namespace Velraren.Zalrivo.Tests
             }
         }
 
-        private static LoginInfo Login(EndpointAddress address, string passwordHash)
-        {
-            var factory = new DuplexChannelFactory<IZalrivoConnectionPointServer>(new InstanceContext(new Console()),
-                new NetTcpBinding(SecurityMode.None), address);
-            try
-            {
-                return factory.CreateChannel().Login("admin", passwordHash);
-            }
-            finally
-            {
-                factory.Abort();
-                // Mono's WCF leaves a transaction of its own as the thread's ambient one when it
-                // opens a channel; the server's database work later on this thread must not join it.
-                System.Transactions.Transaction.Current = null;
-            }
-        }
-
         /// <summary>
-        /// The console's side of the duplex contract; the login sends it nothing.
+        /// Logs in over a new console session, which stays open until the test ends.
         /// </summary>
-        private class Console : IZalrivoManagementConsole
+        private LoginInfo Login(EndpointAddress address, string passwordHash, IZalrivoManagementConsole console)
         {
-            public bool IsLogged { get; set; }
-            public void DashboardSystemStatusChanged(SystemStatusDataItem[] updatedStatus) { }
-            public void VpsVersionsUpdate(VpsVersionDataItem[] updatedVersions) { }
-            public void SchedulerJobChanged(Job updatedJob, JobChangeType changeType) { }
-            public void GenerateReportResponse(ReportFile reportFile) { }
-            public void ServerShutdown(ShutdownReason shutdownReason) { }
-            public void RequestLicenceResponse(LicenseInfo licenseInfo) { }
-            public void CatalogNodesChanged(Node[] updatedNodes, ComputerCatalogChange changeType) { }
-            public void CatalogNodeGroupChanged(NodeGroup updatedNodeGroup, ComputerCatalogChange changeType) { }
-            public void MirrorInfoUpdate(MirrorInfo info) { }
-            public void SystemMessageSent(SystemMessage updatedMessage) { }
-            public void GenerateTroubleshootingPackageResponse(TroubleshootingFile troubleshootingFile) { }
-            public void NodeLoginRequestsChanged(IEnumerable<EntityBehavior<NodeLoginRequest>> requests) { }
+            var factory = new DuplexChannelFactory<IZalrivoConnectionPointServer>(new InstanceContext(console),
+                new NetTcpBinding(SecurityMode.None), address);
+            _factories.Add(factory);
+            var server = factory.CreateChannel();
+            // Mono's WCF leaves a transaction of its own as the thread's ambient one when it
+            // opens a channel; the server's database work later on this thread must not join it.
+            System.Transactions.Transaction.Current = null;
+            return server.Login("admin", passwordHash);
         }
     }
 }

@@ -24,7 +24,9 @@ namespace Velraren.Zalrivo.Util.Exceptions
             FaultException detail = ExceptionManager.Instance.ProvideFault(error);
             if (detail != null)
             {
-                fault = Message.CreateMessage(version, detail.CreateMessageFault(), detail.Action);
+                // A fault without an action of its own answers with the request's action.
+                fault = Message.CreateMessage(version, detail.CreateMessageFault(), string.IsNullOrEmpty(detail.Action)
+                    ? OperationContext.Current.IncomingMessageHeaders.Action : detail.Action);
             }
         }
     }

@@ -13,7 +13,7 @@ namespace Velraren.Zalrivo.Util.Exceptions
         /// </summary>
         public FaultException Provide(Exception e)
         {
-            return new FaultException(new FaultReason(e.Message));
+            return new FaultException(new FaultReason(e.Message), FaultCode.CreateSenderFaultCode(null));
         }
     }
 }

@@ -1,0 +1,290 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration.Install;
+using System.IO;
+using System.Linq;
+using System.ServiceModel;
+using System.Threading;
+using log4net;
+using Velraren.Net.Util;
+using Velraren.Zalrivo.Management.Iface;
+using Velraren.Zalrivo.Model;
+using Velraren.Zalrivo.Model.Faults;
+using Velraren.Zalrivo.Model.Queries;
+using Velraren.Zalrivo.Scheduler.Iface;
+using Velraren.Zalrivo.Service;
+using Velraren.Zalrivo.Service.Core;
+using Velraren.Zalrivo.Service.Database;
+using Velraren.Zalrivo.Service.Iface;
+using Velraren.Zalrivo.Util;
+using Velraren.ExpressionBuilder;
+using Xunit;
+using Path = System.IO.Path;
+
+namespace Velraren.Zalrivo.Tests
+{
+    /// <summary>
+    /// The server installed and started as the README does it, and the console's operations called
+    /// group by group over the program's own net.tcp endpoint.
+    /// </summary>
+    [Collection(MaintenanceTests.ProductPathsCollection)]
+    public class ConsoleTests : IClassFixture<ConsoleTests.InstalledServer>
+    {
+        private readonly InstalledServer _server;
+
+        public ConsoleTests(InstalledServer server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void InstallCreatesTheDatabaseWithItsFirstContent()
+        {
+            // The settings file beside the program names the new Compact database.
+            Assert.Equal(DbType.MsSqlServerCe, _server.Settings.DatabaseType);
+            var database = ServerCore.Instance.Database;
+            Assert.Equal("admin@example.test", database.UsersDatabase.GetUser("admin").Email);
+            Assert.Equal(12, database.ComputerCatalogDatabase.ShieldList(true).Count(s => !s.IsObsolete()));
+            Assert.Equal(12, database.ComputerCatalogDatabase.GetNodeGroupShiels(NodeGroup.RootNodeGroupId).Count());
+            Assert.NotNull(database.ComputerCatalogDatabase.GetNodeGroup(NodeGroup.UnmanagedNodeGroupId, null));
+            Assert.Equal(VelrarenTaskTypes.NetworkDiscovery, database.SchedulerDatabase.LoadJobById(VelrarenJobGuids.NetworkDiscovery).TaskTypeId);
+            Assert.Contains(database.ConfigurationDatabase.GetNativePropertiesForNodeGroup(NodeGroup.RootNodeGroupId),
+                p => p.PropertyPath == "avastcfg://velraren5/Common/Password" && p.PropertyValue == ServiceTests.Hash("Secret1"));
+
+            // The program's configuration keeps the Compact provider and gains the console's endpoint.
+            var config = File.ReadAllText(typeof(ZalrivoService).Assembly.Location + ".config");
+            Assert.Contains("System.Data.SqlServerCe.4.0", config);
+            Assert.Contains("contract=\"" + typeof(IZalrivoConnectionPointServer).FullName + "\"", config);
+        }
+
+        [Fact]
+        public void UsersAndTheLoginAuditAnswerOnlyAfterALogin()
+        {
+            var console = _server.Connect();
+            Assert.Equal("Server not available.", Assert.Throws<FaultException>(() => console.Server.GetUsers()).Message);
+            Assert.False(console.Server.Login("admin", ServiceTests.Hash("wrong")).Success);
+            Assert.Throws<FaultException>(() => console.Server.GetUsers());
+
+            Assert.True(console.Server.Login("admin", ServiceTests.Hash("Secret1")).Success);
+            var user = new User { UserId = Guid.NewGuid(), UserName = "operator", PasswordHash = ServiceTests.Hash("Other1"), Email = "operator@example.test" };
+            Assert.True(console.Server.SaveUser(user));
+            Assert.Equal("operator@example.test", console.Server.GetUsers().Single(u => u.UserName == "operator").Email);
+            RemoteQueryResult result;
+            var logins = console.Server.GetUserLogins(Query(new RemoteQueryable<LoginAuditTrail>().OrderByDescending(l => l.AttemptDateTime)), out result);
+            Assert.Equal(new[] { true, false }, logins.Take(2).Select(l => l.Success));
+        }
+
+        [Fact]
+        public void NodeGroupsAndNodesAreSavedAndRead()
+        {
+            var console = _server.LoggedIn();
+            var group = new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = "Office" };
+            console.Server.CatalogUpdateNodeGroup(group);
+            var node = new Node { Name = "desk1", FullName = "desk1.example.test", OwnerGroupId = group.NodeGroupId };
+            console.Server.CatalogUpdateNode(node);
+
+            Assert.Contains(console.Server.CatalogGetNodeGroups(), g => g.Name == "Office");
+            var saved = console.Server.CatalogGetNodesWithOperatingSystemAndGroup().Single(n => n.NodeId == node.NodeId);
+            Assert.Equal(Model.OperatingSystem.UnknownOsId, saved.OperatingSystem.OsId);
+            Assert.Equal("Office", saved.NodeGroup.Name);
+            Assert.Empty(console.Server.GetPendingNodeLoginRequests());
+            // A second group of the same name is refused with the declared fault.
+            Assert.Throws<FaultException<ValidationFault>>(() =>
+                console.Server.CatalogUpdateNodeGroup(new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = "Office" }));
+        }
+
+        [Fact]
+        public void AJobRunsAndItsSessionIsReadBack()
+        {
+            var console = _server.LoggedIn();
+            console.Server.RunJob(VelrarenJobGuids.CleanUnusedDatabaseEntries);
+
+            JobSession session = null;
+            for (var i = 0; i < 60 && session == null; i++, Thread.Sleep(500))
+            {
+                session = console.Server.GetJobSessions(new PagingInfo(1, 20), true)
+                    .FirstOrDefault(s => s.JobId == VelrarenJobGuids.CleanUnusedDatabaseEntries && s.EndTime != null);
+            }
+            Assert.NotNull(session);
+            Assert.Equal(VelrarenJobGuids.CleanUnusedDatabaseEntries, session.Job.JobId);
+            RemoteQueryResult result;
+            Assert.Contains(console.Server.GetJobSessionsHistory(Query(new RemoteQueryable<JobSession>().OrderByDescending(s => s.EndTime)), out result),
+                s => s.JobSessionId == session.JobSessionId);
+        }
+
+        [Fact]
+        public void ReportsScanAndProviderResultsAnswer()
+        {
+            var console = _server.LoggedIn();
+            RemoteQueryResult result;
+            Assert.Empty(console.Server.GetScanResults(Query(new RemoteQueryable<ScanResult>().OrderByDescending(s => s.Time)), out result));
+            Assert.Empty(console.Server.GetProviderResults(Query(new RemoteQueryable<ProviderResult>().OrderByDescending(p => p.TimeStamp)), out result));
+            Assert.Equal(new[] { Granularity.TodayId, Granularity.WeekId, Granularity.MonthId, Granularity.YearId },
+                console.Server.GetGranularities().Select(g => g.GranularityId).Intersect(new[] { Granularity.TodayId, Granularity.WeekId, Granularity.MonthId, Granularity.YearId }));
+            Assert.Empty(console.Server.GetProviderStatuses(Granularity.TodayId, Shield.FileSystemShieldId));
+            // The code names no report definition, so a new database has none to generate.
+            Assert.Empty(console.Server.GetReports());
+            console.Server.GenerateReport("none", ReportFormat.Pdf, "en-US");
+            Assert.True(console.Callback.ReportAnswered.WaitOne(TimeSpan.FromSeconds(30)));
+        }
+
+        [Fact]
+        public void ASystemMessageIsMarkedRead()
+        {
+            var console = _server.LoggedIn();
+            var message = console.Server.GetUnreadSystemMessages().First();
+            console.Server.MarkSystemMessageAsRead(message);
+
+            Assert.DoesNotContain(console.Server.GetUnreadSystemMessages(), m => m.MessageId == message.MessageId);
+            Assert.True(console.Server.GetAllSystemMessages().Single(m => m.MessageId == message.MessageId).IsRead);
+        }
+
+        [Fact]
+        public void SettingsTheLicenceTheLogoAndTheDashboard()
+        {
+            var console = _server.LoggedIn();
+            // A saved setting takes effect: the debug logging of the Common settings.
+            var log = LogManager.GetLogger(typeof(ConsoleTests));
+            Velraren.Net.Util.Logger.LoggerSetup.ChangeSetup("Velraren.Net.Util.Logger.LoggerSetup.xml");
+            Assert.False(log.IsDebugEnabled);
+            var common = console.Server.AdminConfigurationGetClassData("Common");
+            common["Enable debug logging"] = "True";
+            console.Server.AdminSaveConfiguration("Common", common);
+            for (var i = 0; i < 60 && !log.IsDebugEnabled; i++)
+            {
+                Thread.Sleep(500);
+            }
+            Assert.True(log.IsDebugEnabled);
+            common["Enable debug logging"] = "False";
+            console.Server.AdminSaveConfiguration("Common", common);
+
+            var fault = Assert.Throws<FaultException<LicenseValidationFault>>(() => console.Server.UploadLicence(new byte[] { 1, 2, 3 }));
+            Assert.Equal("The licence file's signature cannot be verified.", fault.Message);
+            // Unlicensed, the server acts as the edition EP.
+            Assert.Equal("EP", console.Server.GetWizardContext().ProductCode);
+            Assert.NotEmpty(console.Server.GetShields());
+
+            console.Server.UploadCustomLogo(new CustomLogo { DarkBackgroundImageContent = new byte[] { 1, 2, 3 }, LightBackgroundImageContent = new byte[] { 4, 5 } });
+            Assert.Equal(new byte[] { 4, 5 }, console.Server.GetCurrentCustomLogo().LightBackgroundImageContent);
+
+            console.Server.DashboardSubscribeSystemStatusChanged(true);
+            Assert.True(console.Callback.StatusReceived.WaitOne(TimeSpan.FromSeconds(30)));
+        }
+
+        private static RemoteQuery Query<T>(IQueryable<T> query)
+        {
+            return new RemoteQuery { PagingInfo = new PagingInfo(1, 20), EditableExpression = query.Expression.ToEditableExpression() };
+        }
+
+        /// <summary>
+        /// A console connected to the server: the contract's channel and its callback.
+        /// </summary>
+        public class ConsoleChannel
+        {
+            public IZalrivoConnectionPointServer Server;
+            public ConsoleCallback Callback;
+        }
+
+        /// <summary>
+        /// The server as the install example installs it (the administrator's password "Secret1",
+        /// the console on a free port) and as the program starts it; the product's folders point
+        /// into a folder of the fixture's own.
+        /// </summary>
+        public sealed class InstalledServer : IDisposable, IProductPaths
+        {
+            private readonly IProductPaths _previousPaths = ProductPaths.Instance;
+            private readonly string _settingsFile = new Uri(typeof(ZalrivoService).Assembly.CodeBase).LocalPath + ".cfg";
+            private readonly ZalrivoService _service = new ZalrivoService();
+            private readonly List<ICommunicationObject> _channels = new List<ICommunicationObject>();
+            private readonly EndpointAddress _address;
+
+            public InstalledServer()
+            {
+                ProgramData = Path.Combine(Path.GetTempPath(), "zalrivo-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+                LogsFolder = Path.Combine(ProgramData, "Logs") + Path.DirectorySeparatorChar;
+                ProgramFiles = Path.GetDirectoryName(typeof(ZalrivoService).Assembly.Location);
+                Directory.CreateDirectory(ProgramData);
+                ProductPaths.Initialize(this);
+                var consolePort = ServiceTests.FreePort();
+                File.WriteAllLines(Path.Combine(ProgramData, "Velraren.Zalrivo.Service.exe.install"), new[]
+                {
+                    "ServiceUserAccount=" + Environment.UserName, "AdminPassword=" + ServiceTests.Hash("Secret1"), "ServerPort=" + consolePort,
+                    "AdministratorEmail=admin@example.test", "SkipMirrorDownload=True", "SkipNetworkDiscovery=True"
+                });
+                new ZalrivoServiceInstaller { Context = new InstallContext(null, new string[0]) }.Install(new Hashtable());
+
+                Settings = ZalrivoService.ReadSettings();
+                var database = new DatabaseFactory(File.OpenRead(_settingsFile)).ConnectDatabase();
+                var messaging = database.ConfigurationDatabase.LoadConfiguration<Velraren.Messaging.ZalrivoServerMessagingConfiguration>();
+                messaging.PrimaryServerPort = ServiceTests.FreePort();
+                database.ConfigurationDatabase.SaveConfiguration(messaging);
+                var configuration = database.ConfigurationDatabase.LoadConfiguration<ZalrivoServerConfiguration>();
+                database.Close();
+
+                ServiceTests.Start(_service, Settings);
+                _address = new EndpointAddress(string.Format("net.tcp://{0}:{1}/{2}",
+                    Velraren.Zalrivo.Util.Net.FullyQualifiedDomainName, consolePort, configuration.ServerPath));
+            }
+
+            public string ProgramFiles { get; private set; }
+            public string ProgramData { get; private set; }
+            public string LogsFolder { get; private set; }
+            public IniStreamData Settings { get; private set; }
+
+            /// <summary>
+            /// A new console session, not logged in.
+            /// </summary>
+            public ConsoleChannel Connect()
+            {
+                var callback = new ConsoleCallback();
+                var factory = new DuplexChannelFactory<IZalrivoConnectionPointServer>(new InstanceContext(callback),
+                    new NetTcpBinding(SecurityMode.None), _address);
+                _channels.Add(factory);
+                var server = factory.CreateChannel();
+                // Mono's WCF leaves a transaction of its own as the thread's ambient one when it
+                // opens a channel; the server's database work later on this thread must not join it.
+                System.Transactions.Transaction.Current = null;
+                return new ConsoleChannel { Server = server, Callback = callback };
+            }
+
+            public ConsoleChannel LoggedIn()
+            {
+                var console = Connect();
+                Assert.True(console.Server.Login("admin", ServiceTests.Hash("Secret1")).Success);
+                return console;
+            }
+
+            public void Dispose()
+            {
+                _service.StopServer(new SafeScmNotify());
+                _channels.ForEach(c => c.Abort());
+                ProductPaths.Initialize(_previousPaths);
+                File.Delete(_settingsFile);
+            }
+        }
+
+        /// <summary>
+        /// The console's side of the duplex contract: it notes what the server sends.
+        /// </summary>
+        public class ConsoleCallback : IZalrivoManagementConsole
+        {
+            public readonly ManualResetEvent StatusReceived = new ManualResetEvent(false);
+            public readonly ManualResetEvent ReportAnswered = new ManualResetEvent(false);
+            public readonly ManualResetEvent ShutdownReceived = new ManualResetEvent(false);
+            public bool IsLogged { get; set; }
+            public void DashboardSystemStatusChanged(SystemStatusDataItem[] updatedStatus) { StatusReceived.Set(); }
+            public void VpsVersionsUpdate(VpsVersionDataItem[] updatedVersions) { }
+            public void SchedulerJobChanged(Job updatedJob, JobChangeType changeType) { }
+            public void GenerateReportResponse(ReportFile reportFile) { ReportAnswered.Set(); }
+            public void ServerShutdown(ShutdownReason shutdownReason) { ShutdownReceived.Set(); }
+            public void RequestLicenceResponse(LicenseInfo licenseInfo) { }
+            public void CatalogNodesChanged(Node[] updatedNodes, ComputerCatalogChange changeType) { }
+            public void CatalogNodeGroupChanged(NodeGroup updatedNodeGroup, ComputerCatalogChange changeType) { }
+            public void MirrorInfoUpdate(MirrorInfo info) { }
+            public void SystemMessageSent(SystemMessage updatedMessage) { }
+            public void GenerateTroubleshootingPackageResponse(TroubleshootingFile troubleshootingFile) { }
+            public void NodeLoginRequestsChanged(IEnumerable<EntityBehavior<NodeLoginRequest>> requests) { }
+        }
+    }
+}

@@ -1660,7 +1660,7 @@ namespace Velraren.Zalrivo.Service.Core
             GetConsoleChannel(sessionId).IsLogged = loginSucceeded;
             return new LoginInfo
             {
-                Edition = _licenceProvider.Edition != null ? _licenceProvider.Edition.ProductCode : null,
+                Edition = _licenceProvider.Edition.ProductCode,
                 LicenseType = _licenceProvider.ActiveLicenseType,
                 LoggedUser = user,
                 IsFirstTimeLogin = isFirstLogin,

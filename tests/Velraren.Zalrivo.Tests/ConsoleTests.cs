@@ -191,21 +191,14 @@ namespace Velraren.Zalrivo.Tests
         /// the console on a free port) and as the program starts it; the product's folders point
         /// into a folder of the fixture's own.
         /// </summary>
-        public sealed class InstalledServer : IDisposable, IProductPaths
+        public sealed class InstalledServer : ProductFolder
         {
-            private readonly IProductPaths _previousPaths = ProductPaths.Instance;
-            private readonly string _settingsFile = new Uri(typeof(ZalrivoService).Assembly.CodeBase).LocalPath + ".cfg";
             private readonly ZalrivoService _service = new ZalrivoService();
             private readonly List<ICommunicationObject> _channels = new List<ICommunicationObject>();
             private readonly EndpointAddress _address;
 
             public InstalledServer()
             {
-                ProgramData = Path.Combine(Path.GetTempPath(), "zalrivo-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-                LogsFolder = Path.Combine(ProgramData, "Logs") + Path.DirectorySeparatorChar;
-                ProgramFiles = Path.GetDirectoryName(typeof(ZalrivoService).Assembly.Location);
-                Directory.CreateDirectory(ProgramData);
-                ProductPaths.Initialize(this);
                 var consolePort = ServiceTests.FreePort();
                 File.WriteAllLines(Path.Combine(ProgramData, "Velraren.Zalrivo.Service.exe.install"), new[]
                 {
@@ -215,7 +208,7 @@ namespace Velraren.Zalrivo.Tests
                 new ZalrivoServiceInstaller { Context = new InstallContext(null, new string[0]) }.Install(new Hashtable());
 
                 Settings = ZalrivoService.ReadSettings();
-                var database = new DatabaseFactory(File.OpenRead(_settingsFile)).ConnectDatabase();
+                var database = new DatabaseFactory(File.OpenRead(SettingsFile)).ConnectDatabase();
                 var messaging = database.ConfigurationDatabase.LoadConfiguration<Velraren.Messaging.ZalrivoServerMessagingConfiguration>();
                 messaging.PrimaryServerPort = ServiceTests.FreePort();
                 database.ConfigurationDatabase.SaveConfiguration(messaging);
@@ -227,9 +220,6 @@ namespace Velraren.Zalrivo.Tests
                     Velraren.Zalrivo.Util.Net.FullyQualifiedDomainName, consolePort, configuration.ServerPath));
             }
 
-            public string ProgramFiles { get; private set; }
-            public string ProgramData { get; private set; }
-            public string LogsFolder { get; private set; }
             public IniStreamData Settings { get; private set; }
 
             /// <summary>
@@ -255,12 +245,11 @@ namespace Velraren.Zalrivo.Tests
                 return console;
             }
 
-            public void Dispose()
+            public override void Dispose()
             {
                 _service.StopServer(new SafeScmNotify());
                 _channels.ForEach(c => c.Abort());
-                ProductPaths.Initialize(_previousPaths);
-                File.Delete(_settingsFile);
+                base.Dispose();
             }
         }
 

@@ -28,30 +28,9 @@ namespace Velraren.Zalrivo.Tests
     /// password command. The product's folders point into a folder of the test's own.
     /// </summary>
     [Collection(MaintenanceTests.ProductPathsCollection)]
-    public class ServiceTests : IDisposable, IProductPaths
+    public class ServiceTests : ProductFolder
     {
-        private readonly IProductPaths _previousPaths = ProductPaths.Instance;
-        private readonly string _settingsFile = new Uri(typeof(ZalrivoService).Assembly.CodeBase).LocalPath + ".cfg";
         private readonly List<ChannelFactory> _factories = new List<ChannelFactory>();
-
-        public ServiceTests()
-        {
-            ProgramData = Path.Combine(Path.GetTempPath(), "zalrivo-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-            LogsFolder = Path.Combine(ProgramData, "Logs") + Path.DirectorySeparatorChar;
-            ProgramFiles = Path.GetDirectoryName(typeof(ZalrivoService).Assembly.Location);
-            Directory.CreateDirectory(ProgramData);
-            ProductPaths.Initialize(this);
-        }
-
-        public string ProgramFiles { get; private set; }
-        public string ProgramData { get; private set; }
-        public string LogsFolder { get; private set; }
-
-        public void Dispose()
-        {
-            ProductPaths.Initialize(_previousPaths);
-            File.Delete(_settingsFile);
-        }
 
         [Fact]
         public void ServerServesTheConsoleLoginOverNetTcp()
@@ -99,7 +78,7 @@ namespace Velraren.Zalrivo.Tests
         public void PasswordCommandSetsAValidPasswordAndRefusesOthers()
         {
             var settings = NewDatabase(database => { });
-            using (var file = File.Create(_settingsFile))
+            using (var file = File.Create(SettingsFile))
             {
                 new IniStreamParser().Compose(settings, file);
             }
@@ -108,7 +87,7 @@ namespace Velraren.Zalrivo.Tests
             typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
                 .Invoke(null, new object[] { new[] { "-c", "password", "-p", "NewSecret2" } });
 
-            var database = new DatabaseFactory(File.OpenRead(_settingsFile)).ConnectDatabase();
+            var database = new DatabaseFactory(File.OpenRead(SettingsFile)).ConnectDatabase();
             Assert.False(database.UsersDatabase.IsValid("admin", Hash("Secret1")));
             Assert.True(database.UsersDatabase.IsValid("admin", Hash("NewSecret2")));
             database.Close();
@@ -184,6 +163,35 @@ namespace Velraren.Zalrivo.Tests
             // opens a channel; the server's database work later on this thread must not join it.
             System.Transactions.Transaction.Current = null;
             return server.Login("admin", passwordHash);
+        }
+    }
+
+    /// <summary>
+    /// The product's folders in a new folder of the test's own, and the settings file beside the
+    /// program, which the end of the test lets go.
+    /// </summary>
+    public abstract class ProductFolder : IDisposable, IProductPaths
+    {
+        protected readonly string SettingsFile = new Uri(typeof(ZalrivoService).Assembly.CodeBase).LocalPath + ".cfg";
+        private readonly IProductPaths _previousPaths = ProductPaths.Instance;
+
+        protected ProductFolder()
+        {
+            ProgramData = Path.Combine(Path.GetTempPath(), "zalrivo-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            LogsFolder = Path.Combine(ProgramData, "Logs") + Path.DirectorySeparatorChar;
+            ProgramFiles = Path.GetDirectoryName(typeof(ZalrivoService).Assembly.Location);
+            Directory.CreateDirectory(ProgramData);
+            ProductPaths.Initialize(this);
+        }
+
+        public string ProgramFiles { get; private set; }
+        public string ProgramData { get; private set; }
+        public string LogsFolder { get; private set; }
+
+        public virtual void Dispose()
+        {
+            ProductPaths.Initialize(_previousPaths);
+            File.Delete(SettingsFile);
         }
     }
 }

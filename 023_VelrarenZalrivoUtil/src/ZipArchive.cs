@@ -137,7 +137,7 @@ namespace Velraren.Zalrivo.Util
         private void AddFileInternal(string filePath, EventHandler<ProgressEventArgs> progressEventHandler = null)
         {
             // The directory is stripped, so the archive is flat.
-            var partPath = ".\\" + Path.GetFileName(filePath);
+            var partPath = Path.GetFileName(filePath);
             var partUri = PackUriHelper.CreatePartUri(new Uri(partPath, UriKind.Relative));
 
             if (_zipPackage.PartExists(partUri))

@@ -20,11 +20,11 @@ namespace Velraren.Zalrivo.Conntest
             builder.InitialCatalog = "master";
             switch (_options.authMode)
             {
-                case DatabaseAuthModeEnum.Windows:
+                case DatabaseAuthModeEnum.SSPI:
                     builder.IntegratedSecurity = true;
                     break;
 
-                case DatabaseAuthModeEnum.Sql:
+                case DatabaseAuthModeEnum.SQLAUTH:
                     builder.IntegratedSecurity = false;
                     builder.UserID = _options.authUsername;
                     builder.Password = _options.authPassword;

@@ -97,7 +97,7 @@ namespace Velraren.Zalrivo.Conntest
                     dict[Tokens.CONNECTION_ERROR_CODE] = dbEx.ErrorCode.ToString("x");
                     // Messages are flattened to one line so each key/value entry stays on a single
                     // line.
-                    dict[Tokens.CONNECTION_ERROR_MESSAGE] = dbEx.Message.Replace("\r\n"," ");
+                    dict[Tokens.CONNECTION_ERROR_MESSAGE] = dbEx.Message.Replace("\r\n"," ").Replace('\n', ' ');
                 }
 
                 // try data access
@@ -117,7 +117,7 @@ namespace Velraren.Zalrivo.Conntest
                         {
                             dict[Tokens.ACCESS_SUCCESS] = "0";
                             dict[Tokens.ACCESS_ERROR_CODE] = dbEx.ErrorCode.ToString("x");
-                            dict[Tokens.ACCESS_ERROR_MESSAGE] = dbEx.Message.Replace("\r\n", " ");
+                            dict[Tokens.ACCESS_ERROR_MESSAGE] = dbEx.Message.Replace("\r\n", " ").Replace('\n', ' ');
                         }
 
                         // check permissions
@@ -139,7 +139,7 @@ namespace Velraren.Zalrivo.Conntest
             }
             catch (Exception ex)
             {
-                dict[Tokens.GENERAL_ERROR_MESSAGE] = ex.Message.Replace("\r\n", " ");
+                dict[Tokens.GENERAL_ERROR_MESSAGE] = ex.Message.Replace("\r\n", " ").Replace('\n', ' ');
                 // Rethrown after recording the error; the finally block still writes the file
                 // first.
                 throw;

@@ -33,17 +33,13 @@ namespace SystemRestore
         }
 
         /// <summary>
-        /// The connection string is read as the whole text of the service assembly's IniStream
-        /// data.
+        /// The connection string is the first line of the service assembly's settings file.
         /// </summary>
         private static DatabaseInfo ResolveFromApplicationCfg()
         {
             string connectionString = null;
             var stream = new IniStream(FindServiceAssembly());
-            using (var reader = new StreamReader(stream.Data))
-            {
-                connectionString = reader.ReadToEnd();
-            }
+            connectionString = new IniStreamParser().Parse(stream.Data).ConnectionString;
 
             return ParseString(connectionString);
         }

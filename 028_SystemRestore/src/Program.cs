@@ -6,6 +6,8 @@ using CommandLine.Text;
 using log4net;
 using log4net.Config;
 using log4net.Core;
+using Velraren.Net.Util;
+using Velraren.Zalrivo.Util;
 
 namespace SystemRestore
 {
@@ -17,6 +19,9 @@ namespace SystemRestore
 
         private static void Main(string[] args)
         {
+            // The default licence path and the settings file's default database name the product's
+            // folders, so the paths are initialized first.
+            ProductPaths.Initialize(new ZalrivoPaths());
             // Logging is set up first so that parse errors are already logged.
             InitLogging();
             var inputOptions = new InputOptions();

@@ -1,4 +1,5 @@
 using System;
+using Velraren.Zalrivo.Service.Core;
 
 namespace SystemRestore
 {
@@ -37,7 +38,7 @@ namespace SystemRestore
         {
             RestoreSelection = RestoreItem.ALL;
             ItemMissingBehavior = ItemMissingBehavior.WARN;
-            LicenseFilePath = @"C:\ProgramData\VELRAREN Software\Administration Console\velraren_zalrivo.avastlic";
+            LicenseFilePath = new ZalrivoServerConfiguration().LicenceFileLocation;
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
 // Stand-in for the 1.x Command Line Parser Library: the parser fills the fields of an options
 // object from "-x value", "-xvalue", "--name value" and "--name=value"; a bool option is a switch.
+// One command line may fill several options classes, so each parse passes over what its class
+// does not declare.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -31,7 +33,7 @@ namespace CommandLine
 
         /// <summary>
         /// Returns false, after writing the usage text to the HelpWriter, when help is asked for,
-        /// an option is unknown or has no valid value, or a required option is missing.
+        /// an option has no valid value, or a required option is missing.
         /// </summary>
         public bool ParseArguments(string[] args, object options)
         {
@@ -62,20 +64,14 @@ namespace CommandLine
                 }
                 else
                 {
-                    ok = false;
-                    break;
-                }
-
-                if (help != null && Matches(isLong ? help.LongName : help.ShortName, name))
-                {
-                    ok = false;
-                    break;
+                    continue;
                 }
 
                 var field = fields.FirstOrDefault(f => Matches(isLong ? f.Value.LongName : f.Value.ShortName, name)).Key;
                 if (field == null)
                 {
-                    ok = false;
+                    // The help names ask for help unless an option of the class has taken them.
+                    ok = help == null || !Matches(isLong ? help.LongName : help.ShortName, name);
                 }
                 else if (field.FieldType == typeof(bool))
                 {

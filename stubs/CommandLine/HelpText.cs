@@ -46,11 +46,13 @@ namespace CommandLine.Text
         }
 
         /// <summary>
-        /// One line for each option of the options object, then the help option.
+        /// One line for each option of the options object, then the help option by the names that
+        /// no option has taken.
         /// </summary>
         public void AddOptions(object options)
         {
-            foreach (var option in CommandLineParser.OptionFields(options.GetType()).Values)
+            var declared = CommandLineParser.OptionFields(options.GetType()).Values;
+            foreach (var option in declared)
             {
                 var text = option.DynamicHelpTextProvider != null
                     ? ((Attributes.IDynamicHelpTextProvider)Activator.CreateInstance(option.DynamicHelpTextProvider)).GenerateHelp()
@@ -62,7 +64,8 @@ namespace CommandLine.Text
                 .SelectMany(m => m.GetCustomAttributes(typeof(HelpOptionAttribute), false))
                 .Cast<HelpOptionAttribute>().FirstOrDefault();
             if (help != null)
-                AddOption(help.ShortName, help.LongName, help.HelpText);
+                AddOption(declared.Any(o => o.ShortName == help.ShortName) ? null : help.ShortName,
+                    declared.Any(o => o.LongName == help.LongName) ? null : help.LongName, help.HelpText);
         }
 
         private void AddOption(string shortName, string longName, string text)

@@ -14,12 +14,13 @@ using Velraren.Zalrivo.Reports.Iface;
 using Velraren.Zalrivo.Scheduler.Iface;
 using Velraren.Zalrivo.Service.Database;
 using Velraren.Zalrivo.Util;
+using SystemRestore;
 using Xunit;
 using Path = System.IO.Path;
 
 namespace Velraren.Zalrivo.Tests
 {
-    /// <summary>The database cleanup with its size check, and the log cleaner, run on a new Compact database.</summary>
+    /// <summary>The database cleanup with its size check, the log cleaner, and the system backup with its restore, run on a new Compact database.</summary>
     [Collection(MaintenanceTests.ProductPathsCollection)]
     public class MaintenanceTests : IDisposable
     {
@@ -179,6 +180,29 @@ namespace Velraren.Zalrivo.Tests
             Assert.Equal(new[] { "a.log", "b.log" }, Files(logs));
         }
 
+        [Fact]
+        public void SystemRestorePutsTheBackedUpLicenceWhereTheServerReadsItAndFailsOnTheDatabaseWithoutSqlServer()
+        {
+            using (var product = new TemporaryProduct())
+            {
+                var licence = Path.Combine(product.ProgramData, "license.avastlic");
+                File.WriteAllText(licence, "licence");
+                var backups = Folder("backups");
+                // The management configuration is the core's own, so it is reached by name as the console reaches it.
+                var management = (IConfigurationClass)Activator.CreateInstance(typeof(SystemBackupPlugin).Assembly.GetType("Velraren.Zalrivo.Management.Core.ManagementConfiguration"));
+                management.GetType().GetField("BackupFilesPath").SetValue(management, backups);
+                _database.ConfigurationDatabase.SaveConfiguration(management);
+                var backup = new SystemBackupPlugin();
+                backup.Execute(Job(backup.GetDefaultProperties()), _context);
+                File.Delete(licence);
+
+                var options = new RestoreOptions { BackupFilePath = Directory.GetFiles(backups).Single(), ConnectionString = "Data Source=127.0.0.1,1;Initial Catalog=zalrivo;Connect Timeout=1" };
+                Assert.Throws<SystemRestoreException>(() => new SystemRestoreUtility(options, new DefaultComponentFactory()).Restore());
+
+                Assert.Equal("licence", File.ReadAllText(licence));
+            }
+        }
+
         private void RunLogCleaner(string level, string logs, string reports)
         {
             _database.ConfigurationDatabase.SaveConfiguration(new ReportsConfiguration { ReportsDirectory = reports });
@@ -264,6 +288,10 @@ namespace Velraren.Zalrivo.Tests
             public string ProgramFiles { get { return _paths.ProgramFiles; } }
             public string ProgramData { get { return _paths.ProgramData; } }
             public string LogsFolder { get; private set; }
+        }
+
+        private class TemporaryProduct : ProductFolder
+        {
         }
 
         private class Context : IPluginContext

@@ -18,27 +18,39 @@ namespace Velraren.Zalrivo.Tests
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "zalrivo-" + Guid.NewGuid().ToString("N"));
         private readonly string _connectionString;
-        private readonly Func<IZalrivoDatabase> _create;
         private readonly IZalrivoDatabase _database;
 
         public CompactDatabaseTests()
         {
-            Directory.CreateDirectory(_folder);
+            _connectionString = ConnectionString(_folder);
+            _database = NewDatabase(_connectionString);
+        }
+
+        /// <summary>The connection string of the Compact file db.sdf in a new folder of the test's own.</summary>
+        public static string ConnectionString(string folder)
+        {
+            Directory.CreateDirectory(folder);
+            return "Data Source=\"" + Path.Combine(folder, "db.sdf") + "\";Default Lock Timeout=30000";
+        }
+
+        /// <summary>A new Compact database, created and upgraded as the installer does, then connected and initialized.</summary>
+        public static IZalrivoDatabase NewDatabase(string connectionString)
+        {
             if (ProductPaths.Instance == null)
             {
                 ProductPaths.Initialize(new ZalrivoPaths());
             }
-            _connectionString = "Data Source=\"" + Path.Combine(_folder, "db.sdf") + "\";Default Lock Timeout=30000";
-            new SqlCeEngine(_connectionString).CreateDatabase();
-            _create = new ZalrivoDatabaseFactory(new IniStreamData { ConnectionString = _connectionString }).CreateZalrivoDatabaseFactoryMethod();
-            using (var upgrade = _create())
+            new SqlCeEngine(connectionString).CreateDatabase();
+            var create = new ZalrivoDatabaseFactory(new IniStreamData { ConnectionString = connectionString }).CreateZalrivoDatabaseFactoryMethod();
+            using (var upgrade = create())
             {
-                upgrade.ConnectForUpgrade(_connectionString);
+                upgrade.ConnectForUpgrade(connectionString);
                 upgrade.RunUpgrade();
             }
-            _database = _create();
-            _database.Connect(_connectionString);
-            _database.Initialize(false);
+            var database = create();
+            database.Connect(connectionString);
+            database.Initialize(false);
+            return database;
         }
 
         public void Dispose()
@@ -160,7 +172,7 @@ namespace Velraren.Zalrivo.Tests
             database.Restore((IDbConnection)null, file, backup, null);
 
             Assert.Equal(Path.Combine(_folder, "copy.sdf"), backup);
-            using (var restored = _create())
+            using (var restored = new ZalrivoDatabaseFactory(new IniStreamData { ConnectionString = _connectionString }).CreateZalrivoDatabaseFactoryMethod()())
             {
                 restored.Connect(_connectionString);
                 Assert.Equal(1000, restored.ConfigurationDatabase.LoadConfiguration<DatabaseConfiguration>().SizeLimit);

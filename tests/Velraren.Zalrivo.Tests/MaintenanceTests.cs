@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
 using Velraren.Net.Console.Strings;
@@ -34,23 +33,8 @@ namespace Velraren.Zalrivo.Tests
 
         public MaintenanceTests()
         {
-            Directory.CreateDirectory(_folder);
-            if (ProductPaths.Instance == null)
-            {
-                ProductPaths.Initialize(new ZalrivoPaths());
-            }
+            _database = CompactDatabaseTests.NewDatabase(CompactDatabaseTests.ConnectionString(_folder));
             _databaseFile = Path.Combine(_folder, "db.sdf");
-            var connectionString = "Data Source=\"" + _databaseFile + "\";Default Lock Timeout=30000";
-            new SqlCeEngine(connectionString).CreateDatabase();
-            var create = new ZalrivoDatabaseFactory(new IniStreamData { ConnectionString = connectionString }).CreateZalrivoDatabaseFactoryMethod();
-            using (var upgrade = create())
-            {
-                upgrade.ConnectForUpgrade(connectionString);
-                upgrade.RunUpgrade();
-            }
-            _database = create();
-            _database.Connect(connectionString);
-            _database.Initialize(false);
             var messages = new SystemMessageManager(_database.Events, new SystemManagerConfiguration { ResourceType = typeof(Strings) });
             _context = new Context { DatabaseContext = _database, SystemMessageManager = messages };
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -14,7 +13,6 @@ using System.Text;
 using System.Threading.Tasks;
 using Velraren.Messaging;
 using Velraren.Net.Console.Strings;
-using Velraren.Net.Util;
 using Velraren.Zalrivo.ComputerCatalog.Iface;
 using Velraren.Zalrivo.Management.Iface;
 using Velraren.Zalrivo.Model;
@@ -23,7 +21,6 @@ using Velraren.Zalrivo.Service.Core;
 using Velraren.Zalrivo.Service.Core.Mail;
 using Velraren.Zalrivo.Service.Database;
 using Velraren.Zalrivo.Service.Iface;
-using Velraren.Zalrivo.Util;
 using Xunit;
 using Path = System.IO.Path;
 
@@ -224,22 +221,7 @@ namespace Velraren.Zalrivo.Tests
             {
                 if (_database == null)
                 {
-                    Directory.CreateDirectory(_folder);
-                    if (ProductPaths.Instance == null)
-                    {
-                        ProductPaths.Initialize(new ZalrivoPaths());
-                    }
-                    var connectionString = "Data Source=\"" + Path.Combine(_folder, "db.sdf") + "\";Default Lock Timeout=30000";
-                    new SqlCeEngine(connectionString).CreateDatabase();
-                    var create = new ZalrivoDatabaseFactory(new IniStreamData { ConnectionString = connectionString }).CreateZalrivoDatabaseFactoryMethod();
-                    using (var upgrade = create())
-                    {
-                        upgrade.ConnectForUpgrade(connectionString);
-                        upgrade.RunUpgrade();
-                    }
-                    _database = create();
-                    _database.Connect(connectionString);
-                    _database.Initialize(false);
+                    _database = CompactDatabaseTests.NewDatabase(CompactDatabaseTests.ConnectionString(_folder));
                 }
                 return _database;
             }

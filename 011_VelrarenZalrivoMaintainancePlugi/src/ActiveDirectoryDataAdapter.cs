@@ -53,14 +53,14 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
         }
 
         /// <summary>
-        /// Splits on commas without trimming, so "a, b" yields " b" with a leading space, and an
-        /// empty expression yields one empty string.
+        /// Splits on commas without trimming, so "a, b" yields " b" with a leading space; empty
+        /// entries are dropped, so an empty expression yields no domain.
         /// </summary>
         public IEnumerable<string> Domains
         {
             get
             {
-                return DiscoveredDomainsExpression.Split(DomainSeparator);
+                return DiscoveredDomainsExpression.Split(new[] { DomainSeparator }, StringSplitOptions.RemoveEmptyEntries);
             }
         }
     }

@@ -230,7 +230,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 
         /// <summary>
         /// The default domain is the server's own; off a domain this becomes an empty string, which
-        /// Domains turns into one empty entry.
+        /// Domains turns into no domain, so GetNodes asks for the server's domain again.
         /// </summary>
         public IEnumerable<NativeProperty> GetDefaultProperties()
         {

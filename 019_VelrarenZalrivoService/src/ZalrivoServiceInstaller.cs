@@ -408,6 +408,7 @@ namespace Velraren.Zalrivo.Service
                 {
                     throw new InstallException("Can't execute startup jobs, no database found!");
                 }
+                database.Initialize(false);
                 var scheduler = new Scheduler.Core.Scheduler(database);
                 var computerCatalog = new ComputerCatalog.Iface.ComputerCatalog(database);
                 var fileLicenceProvider = new Core.FileLicenceProvider(database.ConfigurationDatabase.LoadConfiguration<ZalrivoServerConfiguration>().LicenceFileLocation, _systemMessageManager);
@@ -621,6 +622,7 @@ namespace Velraren.Zalrivo.Service
                 {
                     database.RunUpgrade();
                 }
+                database.Initialize(false);
 
                 return database;
             }

@@ -41,8 +41,8 @@ namespace Velraren.Zalrivo.Service.Database
         /// <returns></returns>
         public static string Value(this FieldInfo field, IConfigurationClass instance)
         {
-            // Only string, int, short, long and bool fields are supported. These are the same
-            // types that Merge can parse back.
+            // Only string, int, short, long, bool, enum and string[] fields are supported. These
+            // are the same types that LoadConfiguration parses back.
             try
             {
                 if (field.FieldType == typeof (string))
@@ -66,6 +66,14 @@ namespace Velraren.Zalrivo.Service.Database
                     // bool.ToString gives "True" or "False", and Boolean.Parse in Merge accepts
                     // both.
                     return ((bool) field.GetValue(instance)).ToString();
+                }
+                if (field.FieldType.IsEnum)
+                {
+                    return field.GetValue(instance).ToString();
+                }
+                if (field.FieldType == typeof (string[]))
+                {
+                    return (string) new Velraren.Zalrivo.Util.Converters.StringArrConverter().ConvertTo(field.GetValue(instance), typeof (string));
                 }
                 throw new NotSupportedException("This type is not supported: " + field.FieldType);
             }

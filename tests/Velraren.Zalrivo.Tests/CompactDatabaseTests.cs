@@ -155,6 +155,20 @@ namespace Velraren.Zalrivo.Tests
         }
 
         [Fact]
+        public void EnumAndStringArrayConfigurationValuesAreSavedAndRead()
+        {
+            _database.ConfigurationDatabase.SaveConfiguration(new Velraren.Zalrivo.Service.Core.ZalrivoServerConfiguration
+            {
+                NetworkType = ManagedNetworkType.Specified,
+                TroubleshootEntityNames = new[] { "Node", "Job" }
+            });
+
+            var loaded = _database.ConfigurationDatabase.LoadConfiguration<Velraren.Zalrivo.Service.Core.ZalrivoServerConfiguration>();
+            Assert.Equal(ManagedNetworkType.Specified, loaded.NetworkType);
+            Assert.Equal(new[] { "Node", "Job" }, loaded.TroubleshootEntityNames);
+        }
+
+        [Fact]
         public void BackupIsRestoredOverLaterChanges()
         {
             var database = new MsSqlCeDatabase();

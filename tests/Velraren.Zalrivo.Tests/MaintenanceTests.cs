@@ -225,6 +225,18 @@ namespace Velraren.Zalrivo.Tests
             }
         }
 
+        [Fact]
+        public void DirectoryDiscoveryWithNoDomainAsksForTheServersOwnDomain()
+        {
+            var job = Job(new ActiveDirectoryDiscoveryPlugin().GetDefaultProperties());
+            job.NativeProperties.Single().PropertyValue = string.Empty;
+
+            Assert.Empty(new ActiveDirectoryDataAdapter(job.NativeProperties).Domains);
+            // Mono has no directory: the server's own domain is not implemented there, where an
+            // empty "LDAP://" address used to fail in the LDAP library's parsing.
+            Assert.Throws<NotImplementedException>(() => new ActiveDirectoryDiscoveryPlugin().Execute(job, _context));
+        }
+
         private string Folder(string name)
         {
             return Directory.CreateDirectory(Path.Combine(_folder, name)).FullName;

@@ -449,9 +449,12 @@ namespace Velraren.Zalrivo.Util
                 {
                     _log.InfoFormat("Unable to find preferred Network Adapter by MAC address {0}.", SpecifiedMACAddress);
 
-                    // This is a fresh enumeration in system order. It throws
+                    // This is a fresh enumeration in system order: the first adapter that is up, not
+                    // loopback and has an IPv4 address, else the first one. It throws
                     // IndexOutOfRangeException when the machine has no interfaces at all.
-                    preferredNetworkInterface = NetworkInterface.GetAllNetworkInterfaces()[0];
+                    var interfaces = NetworkInterface.GetAllNetworkInterfaces();
+                    preferredNetworkInterface = interfaces.FirstOrDefault(n => n.OperationalStatus == OperationalStatus.Up
+                        && n.NetworkInterfaceType != NetworkInterfaceType.Loopback && n.GetIPv4Addresses().Any()) ?? interfaces[0];
 
                     _log.InfoFormat("Using first Network Adapter named {0}.", preferredNetworkInterface.Name);
                 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Net.NetworkInformation;
 using Velraren.Net.Console.Strings;
 using Velraren.Net.Util;
 using Velraren.Zalrivo.Util;
@@ -156,6 +157,22 @@ namespace Velraren.Zalrivo.Tests
             Assert.Equal("L0001", Strings.L0001);
             Assert.Equal("L1924", Strings.L1924);
             Assert.Equal("L0285", StringsExtensions.Lookup("@L0285"));
+        }
+
+        [Fact]
+        public void PreferredAddressIsOfAnAdapterThatIsUpAndNotLoopback()
+        {
+            var reachable = NetworkInterface.GetAllNetworkInterfaces()
+                .Where(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                .SelectMany(n => n.GetIPv4Addresses()).ToList();
+
+            var address = new NetworkAdapterBinding(ManagedNetworkType.Active, null, null, null).GetPreferredAddress();
+
+            // Only a machine with such an adapter can show the choice.
+            if (reachable.Any())
+            {
+                Assert.Contains(address, reachable);
+            }
         }
     }
 }

@@ -144,7 +144,14 @@ namespace Velraren.Zalrivo.Service
 
             public void RequestTime()
             {
-                _service.RequestAdditionalTime(30000);
+                try
+                {
+                    _service.RequestAdditionalTime(30000);
+                }
+                catch (NotImplementedException)
+                {
+                    // Mono's ServiceBase has no service control manager to ask; mono-service waits.
+                }
             }
         }
     }

@@ -1,6 +1,7 @@
 // Part of the SQL Server Compact 4.0 stand-in (System.Data.SqlServerCe), which no registry serves.
 // Turns the T-SQL forms that the project's commands and Entity Framework's SQL Server generator
 // produce into SQLite, and gives SQLite the T-SQL function that the structure document calls.
+using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
@@ -10,6 +11,10 @@ namespace System.Data.SqlServerCe
     internal static class SqlCeDialect
     {
         private static readonly Regex Top = new Regex(@"\bSELECT\s+(DISTINCT\s+)?TOP\s*\(\s*(?<n>[@\w]+)\s*\)\s*", RegexOptions.IgnoreCase);
+        private static readonly Regex OuterApply = new Regex(@"\s*\bOUTER\s+APPLY\s*\(\s*SELECT\s+TOP\s*\(\s*1\s*\)\s*", RegexOptions.IgnoreCase);
+        private static readonly Regex ApplyAlias = new Regex(@"\G\)\s*AS\s*(\[\w+\])", RegexOptions.IgnoreCase);
+        private static readonly Regex From = new Regex(@"\G\s+FROM\b", RegexOptions.IgnoreCase);
+        private static readonly Regex Column = new Regex(@"^(?<e>.*?)\s+AS\s+(?<n>\[\w+\])\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
         private static readonly string[][] Replacements =
         {
@@ -31,7 +36,60 @@ namespace System.Data.SqlServerCe
             {
                 sql = Regex.Replace(sql, replacement[0], replacement[1], RegexOptions.IgnoreCase);
             }
-            return ReplaceTop(sql);
+            return ReplaceTop(ReplaceOuterApply(sql));
+        }
+
+        /// <summary>
+        /// OUTER APPLY (SELECT TOP (1) a AS [x], … FROM …) AS [t], which SQLite lacks, is dropped from
+        /// its FROM clause and each [t].[x] becomes the correlated subquery (SELECT TOP (1) a FROM …).
+        /// </summary>
+        private static string ReplaceOuterApply(string sql)
+        {
+            for (Match match = OuterApply.Match(sql); match.Success; match = OuterApply.Match(sql))
+            {
+                int start = match.Index + match.Length;
+                int end = EndOfQuery(sql, start);
+                Match alias = ApplyAlias.Match(sql, end);
+                int from;
+                List<string> columns = SelectList(sql, start, out from);
+                string query = sql.Substring(from, end - from);
+                sql = sql.Remove(match.Index, alias.Index + alias.Length - match.Index);
+                foreach (string column in columns)
+                {
+                    Match parts = Column.Match(column);
+                    sql = sql.Replace(alias.Groups[1].Value + "." + parts.Groups["n"].Value, "(SELECT TOP (1) " + parts.Groups["e"].Value + query + ")");
+                }
+            }
+            return sql;
+        }
+
+        /// <summary>The columns of the select list that begins at start, and the position of its FROM.</summary>
+        private static List<string> SelectList(string sql, int start, out int from)
+        {
+            List<string> columns = new List<string>();
+            int depth = 0;
+            for (int i = start; ; i++)
+            {
+                char c = sql[i];
+                if (c == '\'' || c == '[')
+                {
+                    i = sql.IndexOf(c == '[' ? ']' : '\'', i + 1);
+                }
+                else if (c == '(' || c == ')')
+                {
+                    depth += c == '(' ? 1 : -1;
+                }
+                else if (depth == 0 && (c == ',' || From.Match(sql, i).Success))
+                {
+                    columns.Add(sql.Substring(start, i - start));
+                    start = i + 1;
+                    if (c != ',')
+                    {
+                        from = i;
+                        return columns;
+                    }
+                }
+            }
         }
 
         /// <summary>SELECT TOP (n) … becomes SELECT … LIMIT n at the end of the same query.</summary>

@@ -105,6 +105,43 @@ namespace Velraren.Zalrivo.Tests
         }
 
         [Fact]
+        public void ProviderStatusAggregationKeepsTheLatestStatusOfEachNode()
+        {
+            var group = new NodeGroup("Office");
+            Database.ComputerCatalogDatabase.MergeNodeGroup(group);
+            var now = DateTime.UtcNow;
+            var first = AddNode(Database.ComputerCatalogDatabase, group, "First", now);
+            var second = AddNode(Database.ComputerCatalogDatabase, group, "Second", now);
+            var boundary = new DateTime(now.Ticks - now.Ticks % TimeSpan.FromMinutes(5).Ticks);
+            Guid older = Guid.NewGuid(), latest = Guid.NewGuid(), only = Guid.NewGuid();
+            using (var context = new ZalrivoEntities(Database.EntityConnectionString))
+            {
+                var shield = new Shield { ShieldID = Guid.NewGuid(), ShieldName = "Shield", VelrarenName = "Shield" };
+                context.Shields.AddObject(shield);
+                foreach (var status in new[] { Tuple.Create(older, first, -10), Tuple.Create(latest, first, -5), Tuple.Create(only, second, -15) })
+                {
+                    context.ProviderStatus.AddObject(new ProviderStatus
+                    {
+                        StatusId = status.Item1, GranularityId = Granularity.TodayId, ShieldId = shield.ShieldID, NodeId = status.Item2.NodeId,
+                        TimeStamp = boundary.AddMinutes(status.Item3), Scanned = 2, Infected = 1
+                    });
+                }
+                context.SaveChanges();
+            }
+            var monitor = typeof(ServerCore).Assembly.GetType("Velraren.Zalrivo.Service.Core.ProviderStatusAggregate.ProviderStatusAggregateMonitor", true);
+
+            monitor.GetMethod("AggregateStatuses", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Activator.CreateInstance(monitor, Granularity.TodayId, Database, new object()), null);
+
+            using (var context = new ZalrivoEntities(Database.EntityConnectionString))
+            {
+                var kept = context.ProviderStatus.Where(s => s.NodeId != null).OrderBy(s => s.TimeStamp).ToList();
+                Assert.Equal(new[] { only, latest }, kept.Select(s => s.StatusId));
+                Assert.All(kept, s => Assert.True(s.aggregated));
+            }
+        }
+
+        [Fact]
         public void NodeStatusChangesReachTheLoggedInConsoleThatSubscribed()
         {
             var catalogDatabase = Database.ComputerCatalogDatabase;

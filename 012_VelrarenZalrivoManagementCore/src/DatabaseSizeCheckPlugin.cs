@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Net.Mail;
 using System.Reflection;
@@ -6,6 +8,7 @@ using Velraren.Zalrivo.Management.Iface;
 using Velraren.Zalrivo.Model;
 using Velraren.Zalrivo.MaintainancePlugin.Iface;
 using Velraren.Zalrivo.Scheduler.Iface;
+using Velraren.Zalrivo.Service.Core.Mail;
 using Velraren.Zalrivo.Service.Database;
 using Velraren.Zalrivo.Util;
 using log4net;
@@ -33,21 +36,33 @@ namespace Velraren.Zalrivo.Management.Core
         private const string Source = "DatabaseSizeTask";
 
         /// <summary>
-        /// Reads the job's properties but never measures the database; it only logs a warning and
-        /// one debug line per recipient.
+        /// Measures the database against MaximumDbSize (in MiB); from the warning percent on, it
+        /// posts a console warning when asked to and e-mails the recipients through the mail
+        /// dispatcher.
         /// </summary>
         public override void Execute(Job job, IPluginContext context)
         {
             DatabaseSizeDataAdapter configuration = new DatabaseSizeDataAdapter(job.NativeProperties);
 
-            _log.Warn("DB size check plugin execution...It's not implemted!");
-
-            // Recipients comes from the adapter; with the empty default this loop may log nothing.
-            foreach (string recipient in configuration.Recipients)
+            double percent = context.DatabaseContext.GetDBSize() / (1024.0 * 1024.0) / MaximumDbSize * 100;
+            _log.DebugFormat("Database size is {0:F2}% of maximum size.", percent);
+            if (percent < configuration.WarningPercent)
             {
-                _log.Debug("Bang! Sent email to " + recipient + "! ... Just kidding, email sending isn't implemented.");
+                return;
             }
-            
+
+            if (configuration.WarnInConsole)
+            {
+                context.SystemMessageManager.SendMessage(false, Source, Subject, Body, SystemMessageLevel.Warning, DateTime.UtcNow, configuration.WarningPercent);
+            }
+
+            // Recipients holds one empty entry when no address is given.
+            var recipients = configuration.Recipients.Where(r => r.Trim().Length > 0).Select(r => new MailAddress(r.Trim())).ToList();
+            if (recipients.Count > 0)
+            {
+                var emailsConfiguration = context.DatabaseContext.ConfigurationDatabase.LoadConfiguration<EmailsConfiguration>();
+                Mailer.Send(emailsConfiguration, recipients, null, Subject, Body, configuration.WarningPercent);
+            }
         }
 
         /// <summary>

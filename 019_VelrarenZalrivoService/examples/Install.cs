@@ -3,7 +3,9 @@
 // Run it from the program's folder with Mono's C# shell (see README):
 //   csharp -r:System.Configuration.Install -r:EntityFramework.dll -r:System.Data.SqlServerCe.dll
 //     -r:Velraren.Zalrivo.dll -r:Velraren.Zalrivo.Service.exe ../../../examples/Install.cs -- <password>
-// The administrator's password is the first argument after "--", "admin" when none is given.
+// The administrator's password is the first argument after "--", "admin" when none is given; an
+// SMTP server's host and port may follow, and the installer then mails the administrator
+// (admin@example.org) from zalrivo@<host>.
 using System.Configuration.Install;
 using System.IO;
 using Velraren.Net.Util;
@@ -19,15 +21,20 @@ class CompactConfiguration : System.Data.Entity.DbConfiguration
     }
 }
 System.Data.Entity.DbConfiguration.SetConfiguration(new CompactConfiguration());
-var password = Environment.GetCommandLineArgs().SkipWhile(a => a != "--").Skip(1).FirstOrDefault() ?? "admin";
+var arguments = Environment.GetCommandLineArgs().SkipWhile(a => a != "--").Skip(1).ToList();
+var password = arguments.FirstOrDefault() ?? "admin";
 ProductPaths.Initialize(new ZalrivoPaths());
 Directory.CreateDirectory(ProductPaths.Instance.ProgramData);
-File.WriteAllLines(System.IO.Path.Combine(ProductPaths.Instance.ProgramData, "Velraren.Zalrivo.Service.exe.install"), new[] {
+// The setup program also creates the reports folder, which the log cleaner task cleans.
+Directory.CreateDirectory(ProductPaths.Instance.ProgramData + @"Reports\");
+var smtp = arguments.Count > 2 ? new[] { "SmtpServerAddress=" + arguments[1], "SmtpServerPort=" + arguments[2],
+    "SmtpAccount=zalrivo", "AdministratorEmail=admin@example.org" } : new string[0];
+File.WriteAllLines(System.IO.Path.Combine(ProductPaths.Instance.ProgramData, "Velraren.Zalrivo.Service.exe.install"), smtp.Concat(new[] {
     "ServiceUserAccount=" + Environment.UserName,
     "DropDatabase=True",
     "AdminPassword=" + Velraren.Zalrivo.Model.Md5Helper.GetHashString("(*$!#*%velraren! ZalriVo" + password + "velraren! ZALRIVO $%#@"),
     "SkipMirrorDownload=True",
-    "SkipNetworkDiscovery=True" });
+    "SkipNetworkDiscovery=True" }));
 
 var installer = new Velraren.Zalrivo.Service.ZalrivoServiceInstaller();
 installer.Context = new InstallContext(null, new string[0]);

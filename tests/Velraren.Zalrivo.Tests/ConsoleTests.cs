@@ -172,7 +172,7 @@ namespace Velraren.Zalrivo.Tests
             Assert.True(console.Callback.StatusReceived.WaitOne(TimeSpan.FromSeconds(30)));
         }
 
-        private static RemoteQuery Query<T>(IQueryable<T> query)
+        internal static RemoteQuery Query<T>(IQueryable<T> query)
         {
             return new RemoteQuery { PagingInfo = new PagingInfo(1, 20), EditableExpression = query.Expression.ToEditableExpression() };
         }
@@ -200,6 +200,7 @@ namespace Velraren.Zalrivo.Tests
             public InstalledServer()
             {
                 var consolePort = ServiceTests.FreePort();
+                Directory.CreateDirectory(ProgramData + @"Reports\");
                 File.WriteAllLines(Path.Combine(ProgramData, "Velraren.Zalrivo.Service.exe.install"), new[]
                 {
                     "ServiceUserAccount=" + Environment.UserName, "AdminPassword=" + ServiceTests.Hash("Secret1"), "ServerPort=" + consolePort,

@@ -31,6 +31,7 @@ namespace Velraren.Zalrivo.Tests
             engineSide.LoginRequest(context, "Přijímací-PC", computer, 7, "EPS");
             engineSide.ReportSessionStatus(context, computer, Guid.Empty, 3, 1, task, 10, 2, 4096, 1, started, 60, 2, 0, 50, @"C:\Users\a.txt", started.AddMinutes(1));
             engineSide.TaskCreateConfirm(context, computer, task);
+            engineSide.NotifyProviderStatusHistory2(context, 1, computer, "fs", "data");
 
             var queue = new Recorder<IMessageQueueBase>();
             var serverSent = new SendBuffer();
@@ -44,7 +45,8 @@ namespace Velraren.Zalrivo.Tests
                 data = data.Skip(dispatcher.ProcessMessage(message)).ToArray();
 
             Assert.Empty(data);
-            Assert.Equal(new[] { "LoginRequest", "ReportSessionStatus", "TaskCreateConfirm" }, implementation.Calls.Select(c => c.MethodName));
+            Assert.Equal(new[] { "LoginRequest", "ReportSessionStatus", "TaskCreateConfirm", "NotifyProviderStatusHistory2" }, implementation.Calls.Select(c => c.MethodName));
+            Assert.Equal(new object[] { 1, computer, "fs", "data" }, implementation.Calls[3].Args.Skip(1));
             var login = implementation.Calls[0];
             var received = (IOperationContext)login.Args[0];
             Assert.Equal(context.CorrelationId, received.CorrelationId);
@@ -178,7 +180,7 @@ namespace Velraren.Zalrivo.Tests
             }
         }
 
-        private static MessageFactory NewFactory()
+        internal static MessageFactory NewFactory()
         {
             var factory = new MessageFactory(Crc);
             factory.RegisterMessages(new IZalrivoEngineConnectionPointMessageFactoryHelper());
@@ -193,7 +195,7 @@ namespace Velraren.Zalrivo.Tests
             return Assert.Throws<MessagingCorruptException>(() => factory.BuildMessage(broken)).ErrorCode;
         }
 
-        private static byte[] ReadFrame(Stream stream)
+        internal static byte[] ReadFrame(Stream stream)
         {
             var start = ReadExactly(stream, 8);
             return start.Concat(ReadExactly(stream, BitConverter.ToInt32(start, 4) - 8)).ToArray();
@@ -212,7 +214,7 @@ namespace Velraren.Zalrivo.Tests
             return buffer;
         }
 
-        private class SendBuffer : ISendBuffer
+        internal class SendBuffer : ISendBuffer
         {
             public readonly List<byte[]> Frames = new List<byte[]>();
             public bool Fails;
@@ -228,7 +230,7 @@ namespace Velraren.Zalrivo.Tests
         /// <summary>
         /// Records each call made on an interface and answers with default values.
         /// </summary>
-        private class Recorder<T> : RealProxy
+        internal class Recorder<T> : RealProxy
         {
             public readonly List<IMethodCallMessage> Calls = new List<IMethodCallMessage>();
             public Action<IMethodCallMessage> OnCall;

@@ -84,7 +84,7 @@ namespace Velraren.Zalrivo.Tests
         }
 
         /// <summary>The SMTP conversation of one client, as the server side receives it.</summary>
-        private static string ReceiveOneMessage(TcpListener listener)
+        internal static string ReceiveOneMessage(TcpListener listener)
         {
             using (var client = listener.AcceptTcpClient())
             using (var reader = new StreamReader(client.GetStream(), Encoding.ASCII))

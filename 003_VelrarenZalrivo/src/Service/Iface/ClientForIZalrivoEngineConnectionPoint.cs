@@ -232,6 +232,17 @@ namespace Velraren.Zalrivo.Service.Iface
             SendMessage(message);
         }
 
+        public void NotifyProviderStatusHistory2(
+            IOperationContext context,
+            Int32 type,
+            Guid computerGUID,
+            string providerName,
+            string data)
+        {
+            var message = new NotifyProviderStatusHistory2Message(_checksumProvider, context.CorrelationId, type, computerGUID, providerName, data);
+            SendMessage(message);
+        }
+
         public void ScanStartConfirmation(
             IOperationContext context,
             Guid taskGuid)

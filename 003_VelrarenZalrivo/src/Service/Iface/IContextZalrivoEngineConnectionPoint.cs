@@ -1,11 +1,13 @@
 using System;
 using System.Net;
+using Velraren.Zalrivo.Management.Iface;
 
 namespace Velraren.Zalrivo.Service.Iface {
     /// <summary>
     /// Every member takes the operation context first, so an implementation can reach the engine
     /// and the correlation id of the call in progress.
     /// </summary>
+    [VelrarenServiceContract(ContractVersion = 1)]
     public interface IContextZalrivoEngineConnectionPoint {
         /// <summary>
         /// This is the only member that carries an endpoint, so it is the only one here that names
@@ -33,6 +35,7 @@ namespace Velraren.Zalrivo.Service.Iface {
         /// computer GUID, so check positional calls carefully.
         /// </summary>
         void NotifyProviderStatusHistory(IOperationContext context, DateTime start, int type, Guid computerGUID, string providerName, int numOfScanned, int numOfInfected);
+        void NotifyProviderStatusHistory2(IOperationContext context, int type, Guid computerGUID, string providerName, string data);
         /// <summary>
         /// These confirmations carry only the task GUID, so the computer can only be known from the
         /// task or the context.

@@ -187,6 +187,53 @@ namespace Velraren.Zalrivo.Service.Iface {
         }    
 	} // class end
 
+    public class NotifyProviderStatusHistory2Message : Messaging.Message {
+        private int _type;
+        
+        private Guid _computerGUID;
+        
+        private string _providerName;
+        
+        private string _data;
+        
+        internal NotifyProviderStatusHistory2Message(Messaging.MessageHeader header, System.IO.BinaryReader __reader) : 
+                base(header, __reader) {
+            _type = __reader.ReadInt32();
+            _computerGUID = new Guid(__reader.ReadBytes(16));
+            _providerName = Messaging.MessageUtil.ReadMessageString(__reader);
+            _data = Messaging.MessageUtil.ReadMessageString(__reader);
+        }
+        
+        internal NotifyProviderStatusHistory2Message(Messaging.IChecksumProvider checksumProvider, System.Guid correlationId, int type, Guid computerGUID, string providerName, string data) {
+            System.IO.MemoryStream __memoryStream = new System.IO.MemoryStream();
+            using (System.IO.BinaryWriter __writer = new System.IO.BinaryWriter(__memoryStream)) {
+ 				Messaging.MessageUtil.WriteMessageString(__writer, "NotifyProviderStatusHistory2Message");
+                _type = type;
+                __writer.Write(type);
+                _computerGUID = computerGUID;
+                __writer.Write(computerGUID.ToByteArray());
+                _providerName = providerName;
+                Messaging.MessageUtil.WriteMessageString(__writer, providerName);
+                _data = data;
+                Messaging.MessageUtil.WriteMessageString(__writer, data);
+
+                __writer.Flush();
+                
+                _rawBody = __memoryStream.ToArray();
+                _raw = CreateRawMessage(_rawBody, checksumProvider, correlationId, false, 0, 0);
+                BuildHeader();
+            }
+        }
+
+        public void Invoke(IContextZalrivoEngineConnectionPoint implementation, IOperationContext operationContext) {
+            implementation.NotifyProviderStatusHistory2(operationContext, _type, _computerGUID, _providerName, _data);
+        }
+
+        protected override void SetStaticInformation() {
+            RemoveDuplicates = true;
+        }    
+	} // class end
+
     /// <summary>
     /// This confirmation carries only the task GUID, giving a 16-byte payload after the name
     /// string.
@@ -431,6 +478,7 @@ namespace Velraren.Zalrivo.Service.Iface {
 			// GetConstructor returns null and the entry holds null instead of a reader.
 			_messages.Add("ReportOSVersionMessage", typeof(ReportOSVersionMessage).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(Messaging.MessageHeader), typeof(System.IO.BinaryReader) }, null));
 			_messages.Add("NotifyProviderStatusHistoryMessage", typeof(NotifyProviderStatusHistoryMessage).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(Messaging.MessageHeader), typeof(System.IO.BinaryReader) }, null));
+			_messages.Add("NotifyProviderStatusHistory2Message", typeof(NotifyProviderStatusHistory2Message).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(Messaging.MessageHeader), typeof(System.IO.BinaryReader) }, null));
 			_messages.Add("ScanStartConfirmationMessage", typeof(ScanStartConfirmationMessage).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(Messaging.MessageHeader), typeof(System.IO.BinaryReader) }, null));
 			_messages.Add("StopScanConfirmationMessage", typeof(StopScanConfirmationMessage).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(Messaging.MessageHeader), typeof(System.IO.BinaryReader) }, null));
 			_messages.Add("PauseScanConfirmationMessage", typeof(PauseScanConfirmationMessage).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(Messaging.MessageHeader), typeof(System.IO.BinaryReader) }, null));

@@ -142,6 +142,13 @@ namespace Velraren.Zalrivo.Service.Iface
 			SendMessage(msg);
 		}
 
+		public void NotifyProviderStatusHistory2(IOperationContext context, int type, Guid computerGUID, string providerName, string data)
+		{
+			NotifyProviderStatusHistory2Message msg = new NotifyProviderStatusHistory2Message( _checksumProvider, context.CorrelationId, type, computerGUID, providerName, data );
+
+			SendMessage(msg);
+		}
+
 		public void ScanStartConfirmation(IOperationContext context, Guid taskGuid)
 		{
 			ScanStartConfirmationMessage msg = new ScanStartConfirmationMessage( _checksumProvider, context.CorrelationId, taskGuid );

@@ -101,6 +101,8 @@ namespace Velraren.Zalrivo.Service.Iface
                 return HandleReportOSVersion(message as ReportOSVersionMessage);
             if (message is NotifyProviderStatusHistoryMessage)
                 return HandleNotifyProviderStatusHistory(message as NotifyProviderStatusHistoryMessage);
+            if (message is NotifyProviderStatusHistory2Message)
+                return HandleNotifyProviderStatusHistory2(message as NotifyProviderStatusHistory2Message);
             
             if (message is ScanStartConfirmationMessage)
                 return HandleScanStartConfirmation(message as ScanStartConfirmationMessage);
@@ -255,6 +257,16 @@ namespace Velraren.Zalrivo.Service.Iface
         }
 
         private int HandleNotifyProviderStatusHistory(NotifyProviderStatusHistoryMessage message)
+        {
+            message.Invoke(_implementation, CreateOperationContext(message));
+            if (_confirmationMessageNames.Contains(message.Header.MessageName) && ClientEngine.MessageQueue != null)
+            {
+                ClientEngine.MessageQueue.Confirmed(message);
+            }
+            return message.Header.Length;
+        }
+
+        private int HandleNotifyProviderStatusHistory2(NotifyProviderStatusHistory2Message message)
         {
             message.Invoke(_implementation, CreateOperationContext(message));
             if (_confirmationMessageNames.Contains(message.Header.MessageName) && ClientEngine.MessageQueue != null)

@@ -58,6 +58,7 @@ namespace Velraren.Net.Console.Web
         {
             silverlightControlHost.Visible = false;
             ErrorPanel.Visible = true;
+            ExceptionLabel.Text = error;
             //refresh after 60s
             Response.AddHeader("Refresh", "60");
         }
@@ -113,21 +114,21 @@ namespace Velraren.Net.Console.Web
             }
         }
 
-        public static void Save(ZalrivoWebserviceConfigurationSection section)
+        public static void Save(ZalrivoWebserviceConfigurationSection section, string applicationPath)
         {
             try
             {
-                Configuration config = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(null);
+                Configuration config = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(applicationPath);
                 var currentSection = (ZalrivoWebserviceConfigurationSection) config.Sections.Get(SectionName);
                 if (currentSection != null)
                 {
                     currentSection.SettingsFileName = section.SettingsFileName;
-                    config.Save();
                 }
                 else
                 {
                     config.Sections.Add(SectionName, section);
                 }
+                config.Save();
             }
             catch (Exception)
             {

@@ -16,6 +16,7 @@ namespace Velraren.Net.Console.Web
 
         public WebConfig()
         {
+            _configuration = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(System.Web.HttpRuntime.AppDomainAppVirtualPath);
         }
 
 
@@ -41,7 +42,7 @@ namespace Velraren.Net.Console.Web
             }
             
             config.SettingsFileName = textWebServerIdFile.Text;
-            ZalrivoWebserviceConfigurationSection.Save(config);
+            ZalrivoWebserviceConfigurationSection.Save(config, Request.ApplicationPath);
         }
     }
 }

@@ -1,0 +1,21 @@
+// Stand-in for the Silverlight Toolkit's Chart (System.Windows.Controls.DataVisualization.Charting,
+// System.Windows.Controls.DataVisualization.Toolkit.dll). Silverlight does not run here: the console
+// compiles against WPF, which does not run under Mono and has no charts. The console's XAML only names
+// the chart and puts a series into it (Series is the content property), so it is a plain control that
+// holds its series.
+using System.Collections.ObjectModel;
+using System.Windows.Markup;
+
+namespace System.Windows.Controls.DataVisualization.Charting
+{
+    [ContentProperty("Series")]
+    public class Chart : Control
+    {
+        private readonly Collection<PieSeries> _series = new Collection<PieSeries>();
+
+        public Collection<PieSeries> Series
+        {
+            get { return _series; }
+        }
+    }
+}

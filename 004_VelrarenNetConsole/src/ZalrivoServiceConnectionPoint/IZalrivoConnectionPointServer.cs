@@ -34,7 +34,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         System.Collections.ObjectModel.ObservableCollection<string> EndGetNetworkGroups(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/CatalogGetNodes", ReplyAction="Silverlight/IZalrivoConnectionPointServer/CatalogGetNodesResponse")]
-        System.IAsyncResult BeginCatalogGetNodes(System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCatalogGetNodes(bool onlyManaged, System.AsyncCallback callback, object asyncState);
         
         System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Node> EndCatalogGetNodes(System.IAsyncResult result);
         
@@ -114,15 +114,15 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/GetZalrivoProductInfo", ReplyAction="Silverlight/IZalrivoConnectionPointServer/GetZalrivoProductInfoResponse")]
         System.IAsyncResult BeginGetZalrivoProductInfo(System.AsyncCallback callback, object asyncState);
         
-        ZalrivoProductInfo EndGetZalrivoProductInfo(System.IAsyncResult result);
+        Velraren.Zalrivo.Model.ZalrivoProductInfo EndGetZalrivoProductInfo(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/GetLogFiles", ReplyAction="Silverlight/IZalrivoConnectionPointServer/GetLogFilesResponse")]
         System.IAsyncResult BeginGetLogFiles(System.AsyncCallback callback, object asyncState);
         
-        System.Collections.ObjectModel.ObservableCollection<LogFileInfo> EndGetLogFiles(System.IAsyncResult result);
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.LogFileInfo> EndGetLogFiles(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/PackLogFiles", ReplyAction="Silverlight/IZalrivoConnectionPointServer/PackLogFilesResponse")]
-        System.IAsyncResult BeginPackLogFiles(System.Collections.ObjectModel.ObservableCollection<LogFileInfo> logFiles, Velraren.Zalrivo.Model.User me, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginPackLogFiles(System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.LogFileInfo> logFiles, Velraren.Zalrivo.Model.User me, System.AsyncCallback callback, object asyncState);
         
         void EndPackLogFiles(System.IAsyncResult result);
         
@@ -144,12 +144,12 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/Login", ReplyAction="Silverlight/IZalrivoConnectionPointServer/LoginResponse")]
         System.IAsyncResult BeginLogin(string userName, string password, System.AsyncCallback callback, object asyncState);
         
-        LoginInfo EndLogin(System.IAsyncResult result);
+        Velraren.Zalrivo.Model.LoginInfo EndLogin(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/GetLocalizedEnum", ReplyAction="Silverlight/IZalrivoConnectionPointServer/GetLocalizedEnumResponse")]
         System.IAsyncResult BeginGetLocalizedEnum(string culture, System.AsyncCallback callback, object asyncState);
         
-        System.Collections.ObjectModel.ObservableCollection<EnumLocalizationInfo> EndGetLocalizedEnum(System.IAsyncResult result);
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.EnumLocalizationInfo> EndGetLocalizedEnum(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/DashboardSubscribeSystemStatusChanged", ReplyAction="Silverlight/IZalrivoConnectionPointServer/DashboardSubscribeSystemStatusChangedResponse")]
         System.IAsyncResult BeginDashboardSubscribeSystemStatusChanged(bool subscribe, System.AsyncCallback callback, object asyncState);
@@ -157,13 +157,13 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         void EndDashboardSubscribeSystemStatusChanged(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/CatalogUpdateNode", ReplyAction="Silverlight/IZalrivoConnectionPointServer/CatalogUpdateNodeResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(ValidationFault), Action="Silverlight/IZalrivoConnectionPointServer/CatalogUpdateNodeValidationFaultFault", Name="ValidationFault", Namespace="http://schemas.datacontract.org/2004/07/Velraren.Zalrivo.Model.Faults")]
+        [System.ServiceModel.FaultContractAttribute(typeof(Velraren.Zalrivo.Model.Faults.ValidationFault), Action="Silverlight/IZalrivoConnectionPointServer/CatalogUpdateNodeValidationFaultFault", Name="ValidationFault", Namespace="http://schemas.datacontract.org/2004/07/Velraren.Zalrivo.Model.Faults")]
         System.IAsyncResult BeginCatalogUpdateNode(Velraren.Zalrivo.Model.Node updatedNode, System.AsyncCallback callback, object asyncState);
         
         void EndCatalogUpdateNode(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/CatalogUpdateNodeGroup", ReplyAction="Silverlight/IZalrivoConnectionPointServer/CatalogUpdateNodeGroupResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(ValidationFault), Action="Silverlight/IZalrivoConnectionPointServer/CatalogUpdateNodeGroupValidationFaultFault", Name="ValidationFault", Namespace="http://schemas.datacontract.org/2004/07/Velraren.Zalrivo.Model.Faults")]
+        [System.ServiceModel.FaultContractAttribute(typeof(Velraren.Zalrivo.Model.Faults.ValidationFault), Action="Silverlight/IZalrivoConnectionPointServer/CatalogUpdateNodeGroupValidationFaultFault", Name="ValidationFault", Namespace="http://schemas.datacontract.org/2004/07/Velraren.Zalrivo.Model.Faults")]
         System.IAsyncResult BeginCatalogUpdateNodeGroup(Velraren.Zalrivo.Model.NodeGroup updatedNodeGroup, System.AsyncCallback callback, object asyncState);
         
         void EndCatalogUpdateNodeGroup(System.IAsyncResult result);
@@ -266,7 +266,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/ActiveDirectoryGetUsers", ReplyAction="Silverlight/IZalrivoConnectionPointServer/ActiveDirectoryGetUsersResponse")]
         System.IAsyncResult BeginActiveDirectoryGetUsers(System.AsyncCallback callback, object asyncState);
         
-        System.Collections.ObjectModel.ObservableCollection<ADUserInfo> EndActiveDirectoryGetUsers(System.IAsyncResult result);
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Management.Iface.ADUserInfo> EndActiveDirectoryGetUsers(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/GetUsers", ReplyAction="Silverlight/IZalrivoConnectionPointServer/GetUsersResponse")]
         System.IAsyncResult BeginGetUsers(System.AsyncCallback callback, object asyncState);
@@ -330,7 +330,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Velraren.ExpressionBuilder.Expressions.EditableMethodCallExpression))]
         System.IAsyncResult BeginGetScanResults(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, System.AsyncCallback callback, object asyncState);
         
-        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ScanResult> EndGetScanResults(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result);
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ScanResultDataItem> EndGetScanResults(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/GetProviderResults", ReplyAction="Silverlight/IZalrivoConnectionPointServer/GetProviderResultsResponse")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Velraren.ExpressionBuilder.Expressions.EditableMemberInitExpression))]
@@ -349,14 +349,15 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Velraren.ExpressionBuilder.Expressions.EditableConditionalExpression))]
         System.IAsyncResult BeginGetProviderResults(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, System.AsyncCallback callback, object asyncState);
         
-        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ProviderResult> EndGetProviderResults(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result);
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ProviderResultDataItem> EndGetProviderResults(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/GetJobSessions", ReplyAction="Silverlight/IZalrivoConnectionPointServer/GetJobSessionsResponse")]
         System.IAsyncResult BeginGetJobSessions(Velraren.Zalrivo.Model.PagingInfo pagingInfo, bool includeDetails, System.AsyncCallback callback, object asyncState);
         
         System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.JobSession> EndGetJobSessions(System.IAsyncResult result);
         
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/GetLogins", ReplyAction="Silverlight/IZalrivoConnectionPointServer/GetLoginsResponse")]
+        // The server has no GetLogins: its GetUserLogins (the query alone, user logins) does this work.
+        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Name="GetUserLogins", Action="Silverlight/IZalrivoConnectionPointServer/GetUserLogins", ReplyAction="Silverlight/IZalrivoConnectionPointServer/GetUserLoginsResponse")]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Velraren.ExpressionBuilder.Expressions.EditableListInitExpression))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Velraren.ExpressionBuilder.Expressions.EditableNewArrayExpression))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Velraren.ExpressionBuilder.Expressions.EditableTypeBinaryExpression))]
@@ -371,7 +372,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Velraren.ExpressionBuilder.Expressions.EditableMethodCallExpression))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Velraren.ExpressionBuilder.Expressions.EditableConstantExpression))]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Velraren.ExpressionBuilder.Expressions.EditableConditionalExpression))]
-        System.IAsyncResult BeginGetLogins(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, bool includeNodes, bool includeUsers, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginGetLogins(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, System.AsyncCallback callback, object asyncState);
         
         System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.LoginAuditTrail> EndGetLogins(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result);
         
@@ -393,6 +394,6 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="Silverlight/IZalrivoConnectionPointServer/GetProviderStatuses", ReplyAction="Silverlight/IZalrivoConnectionPointServer/GetProviderStatusesResponse")]
         System.IAsyncResult BeginGetProviderStatuses(System.Guid granularityId, System.Guid shieldId, System.AsyncCallback callback, object asyncState);
         
-        System.Collections.ObjectModel.ObservableCollection<ProviderStatusData> EndGetProviderStatuses(System.IAsyncResult result);
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.DataAdapters.ProviderStatusData> EndGetProviderStatuses(System.IAsyncResult result);
     }
 }

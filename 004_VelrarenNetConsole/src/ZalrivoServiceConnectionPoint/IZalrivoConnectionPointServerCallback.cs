@@ -12,13 +12,13 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// There are no comments for DashboardSystemStatusChanged in the schema.
         /// </summary>
         [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="Silverlight/IZalrivoConnectionPointServer/DashboardSystemStatusChanged")]
-        void DashboardSystemStatusChanged(System.Collections.ObjectModel.ObservableCollection<Velraren.Net.Console.ZalrivoServiceConnectionPoint.SystemStatusDataItem> updatedStatus);
+        void DashboardSystemStatusChanged(System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Management.Iface.SystemStatusDataItem> updatedStatus);
         
         /// <summary>
         /// There are no comments for VpsVersionsUpdate in the schema.
         /// </summary>
         [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="Silverlight/IZalrivoConnectionPointServer/VpsVersionsUpdate")]
-        void VpsVersionsUpdate(System.Collections.ObjectModel.ObservableCollection<Velraren.Net.Console.ZalrivoServiceConnectionPoint.VpsVersionDataItem> updatedVersions);
+        void VpsVersionsUpdate(System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Management.Iface.VpsVersionDataItem> updatedVersions);
         
         /// <summary>
         /// There are no comments for SchedulerJobChanged in the schema.
@@ -36,7 +36,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// There are no comments for ServerShutdown in the schema.
         /// </summary>
         [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="Silverlight/IZalrivoConnectionPointServer/ServerShutdown")]
-        void ServerShutdown();
+        void ServerShutdown(Velraren.Zalrivo.Model.ShutdownReason shutdownReason);
         
         /// <summary>
         /// There are no comments for RequestLicenceResponse in the schema.
@@ -64,7 +64,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
 		/// There are no comments for MirrorInfoUpdate in the schema.
 		/// </summary>
 		[System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="Silverlight/IZalrivoConnectionPointServer/MirrorInfoUpdate")]
-		void MirrorInfoUpdate(MirrorInfo info);
+		void MirrorInfoUpdate(Velraren.Zalrivo.Model.MirrorInfo info);
 		
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
     using System.ServiceModel.Channels;
     using System.Collections.ObjectModel;
     using Velraren.Zalrivo.Model;
-    using Velraren.Zalrivo.Iface;
+    using Velraren.Zalrivo.Management.Iface;
     using System.ServiceModel;
     using System.ServiceModel.Dispatcher;
     
@@ -263,11 +263,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
                 this.proxy.OnGenerateReportResponseReceived(args);
             }
 
-            public void ServerShutdown()
+            public void ServerShutdown(Velraren.Zalrivo.Model.ShutdownReason shutdownReason)
             {
-                // An empty array rather than null, because the notice carries no arguments. The
-                // forwarding call still follows the same shape as the other notices.
-                object[] args = new object[0];
+                // One element, the reason the server gives for going away, at index 0.
+                object[] args = new object[] {
+                        shutdownReason};
                 this.proxy.OnServerShutdownReceived(args);
             }
 
@@ -427,9 +427,10 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
                 return _result;
             }
             
-            public System.IAsyncResult BeginCatalogGetNodes(System.AsyncCallback callback, object asyncState)
+            public System.IAsyncResult BeginCatalogGetNodes(bool onlyManaged, System.AsyncCallback callback, object asyncState)
             {
-                object[] _args = new object[0];
+                object[] _args = new object[1];
+                _args[0] = onlyManaged;
                 System.IAsyncResult _result = base.BeginInvoke("CatalogGetNodes", _args, callback, asyncState);
                 return _result;
             }
@@ -947,6 +948,374 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
             {
                 object[] _args = new object[0];
                 base.EndInvoke("AdminSaveConfiguration", _args, result);
+            }
+            
+            public System.IAsyncResult BeginAdminSubscribeMirrorInfo(bool subscribe, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = subscribe;
+                System.IAsyncResult _result = base.BeginInvoke("AdminSubscribeMirrorInfo", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public void EndAdminSubscribeMirrorInfo(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                base.EndInvoke("AdminSubscribeMirrorInfo", _args, result);
+            }
+            
+            public System.IAsyncResult BeginSchedulerGetAllJobTypes(System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[0];
+                System.IAsyncResult _result = base.BeginInvoke("SchedulerGetAllJobTypes", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.TaskType> EndSchedulerGetAllJobTypes(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.TaskType> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.TaskType>)(base.EndInvoke("SchedulerGetAllJobTypes", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGenerateReport(string reportName, Velraren.Zalrivo.Model.ReportFormat format, string languageCode, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[3];
+                _args[0] = reportName;
+                _args[1] = format;
+                _args[2] = languageCode;
+                System.IAsyncResult _result = base.BeginInvoke("GenerateReport", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public void EndGenerateReport(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                base.EndInvoke("GenerateReport", _args, result);
+            }
+            
+            public System.IAsyncResult BeginGetReports(System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[0];
+                System.IAsyncResult _result = base.BeginInvoke("GetReports", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Report> EndGetReports(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Report> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Report>)(base.EndInvoke("GetReports", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginCatalogDeleteNodeGroup(Velraren.Zalrivo.Model.NodeGroup nodeGroup, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = nodeGroup;
+                System.IAsyncResult _result = base.BeginInvoke("CatalogDeleteNodeGroup", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public void EndCatalogDeleteNodeGroup(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                base.EndInvoke("CatalogDeleteNodeGroup", _args, result);
+            }
+            
+            public System.IAsyncResult BeginCatalogDeleteNode(Velraren.Zalrivo.Model.Node node, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = node;
+                System.IAsyncResult _result = base.BeginInvoke("CatalogDeleteNode", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public void EndCatalogDeleteNode(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                base.EndInvoke("CatalogDeleteNode", _args, result);
+            }
+            
+            public System.IAsyncResult BeginActiveDirectoryGetDomains(System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[0];
+                System.IAsyncResult _result = base.BeginInvoke("ActiveDirectoryGetDomains", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<string> EndActiveDirectoryGetDomains(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                System.Collections.ObjectModel.ObservableCollection<string> _result = ((System.Collections.ObjectModel.ObservableCollection<string>)(base.EndInvoke("ActiveDirectoryGetDomains", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginActiveDirectoryGetUsers(System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[0];
+                System.IAsyncResult _result = base.BeginInvoke("ActiveDirectoryGetUsers", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Management.Iface.ADUserInfo> EndActiveDirectoryGetUsers(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Management.Iface.ADUserInfo> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Management.Iface.ADUserInfo>)(base.EndInvoke("ActiveDirectoryGetUsers", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGetUsers(System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[0];
+                System.IAsyncResult _result = base.BeginInvoke("GetUsers", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.User> EndGetUsers(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.User> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.User>)(base.EndInvoke("GetUsers", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginSaveUser(Velraren.Zalrivo.Model.User user, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = user;
+                System.IAsyncResult _result = base.BeginInvoke("SaveUser", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public bool EndSaveUser(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                bool _result = ((bool)(base.EndInvoke("SaveUser", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginDeleteUser(Velraren.Zalrivo.Model.User user, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = user;
+                System.IAsyncResult _result = base.BeginInvoke("DeleteUser", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public void EndDeleteUser(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                base.EndInvoke("DeleteUser", _args, result);
+            }
+            
+            public System.IAsyncResult BeginGetCurrentUser(System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[0];
+                System.IAsyncResult _result = base.BeginInvoke("GetCurrentUser", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public Velraren.Zalrivo.Model.User EndGetCurrentUser(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                Velraren.Zalrivo.Model.User _result = ((Velraren.Zalrivo.Model.User)(base.EndInvoke("GetCurrentUser", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGetNodeById(System.Guid id, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = id;
+                System.IAsyncResult _result = base.BeginInvoke("GetNodeById", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public Velraren.Zalrivo.Model.Node EndGetNodeById(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                Velraren.Zalrivo.Model.Node _result = ((Velraren.Zalrivo.Model.Node)(base.EndInvoke("GetNodeById", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGetNodeGroupById(System.Guid id, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = id;
+                System.IAsyncResult _result = base.BeginInvoke("GetNodeGroupById", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public Velraren.Zalrivo.Model.NodeGroup EndGetNodeGroupById(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                Velraren.Zalrivo.Model.NodeGroup _result = ((Velraren.Zalrivo.Model.NodeGroup)(base.EndInvoke("GetNodeGroupById", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginSchedulerGetAllJobs(System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[0];
+                System.IAsyncResult _result = base.BeginInvoke("SchedulerGetAllJobs", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Job> EndSchedulerGetAllJobs(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Job> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Job>)(base.EndInvoke("SchedulerGetAllJobs", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginSchedulerGetJobById(System.Guid id, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = id;
+                System.IAsyncResult _result = base.BeginInvoke("SchedulerGetJobById", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public Velraren.Zalrivo.Model.Job EndSchedulerGetJobById(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                Velraren.Zalrivo.Model.Job _result = ((Velraren.Zalrivo.Model.Job)(base.EndInvoke("SchedulerGetJobById", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginCatalogGetNodesWithOperatingSystemAndGroup(System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[0];
+                System.IAsyncResult _result = base.BeginInvoke("CatalogGetNodesWithOperatingSystemAndGroup", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Node> EndCatalogGetNodesWithOperatingSystemAndGroup(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Node> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Node>)(base.EndInvoke("CatalogGetNodesWithOperatingSystemAndGroup", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGetScanResults(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = remoteQuery;
+                System.IAsyncResult _result = base.BeginInvoke("GetScanResults", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ScanResultDataItem> EndGetScanResults(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result)
+            {
+                object[] _args = new object[1];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ScanResultDataItem> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ScanResultDataItem>)(base.EndInvoke("GetScanResults", _args, result)));
+                queryResult = ((Velraren.Zalrivo.Model.RemoteQueryResult)(_args[0]));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGetProviderResults(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = remoteQuery;
+                System.IAsyncResult _result = base.BeginInvoke("GetProviderResults", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ProviderResultDataItem> EndGetProviderResults(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result)
+            {
+                object[] _args = new object[1];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ProviderResultDataItem> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ProviderResultDataItem>)(base.EndInvoke("GetProviderResults", _args, result)));
+                queryResult = ((Velraren.Zalrivo.Model.RemoteQueryResult)(_args[0]));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGetJobSessions(Velraren.Zalrivo.Model.PagingInfo pagingInfo, bool includeDetails, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[2];
+                _args[0] = pagingInfo;
+                _args[1] = includeDetails;
+                System.IAsyncResult _result = base.BeginInvoke("GetJobSessions", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.JobSession> EndGetJobSessions(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.JobSession> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.JobSession>)(base.EndInvoke("GetJobSessions", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGetLogins(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = remoteQuery;
+                System.IAsyncResult _result = base.BeginInvoke("GetLogins", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.LoginAuditTrail> EndGetLogins(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result)
+            {
+                object[] _args = new object[1];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.LoginAuditTrail> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.LoginAuditTrail>)(base.EndInvoke("GetLogins", _args, result)));
+                queryResult = ((Velraren.Zalrivo.Model.RemoteQueryResult)(_args[0]));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGetUserById(System.Guid id, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = id;
+                System.IAsyncResult _result = base.BeginInvoke("GetUserById", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public Velraren.Zalrivo.Model.User EndGetUserById(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                Velraren.Zalrivo.Model.User _result = ((Velraren.Zalrivo.Model.User)(base.EndInvoke("GetUserById", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGetHelpSteps(string helpClass, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[1];
+                _args[0] = helpClass;
+                System.IAsyncResult _result = base.BeginInvoke("GetHelpSteps", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.HelpStep> EndGetHelpSteps(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.HelpStep> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.HelpStep>)(base.EndInvoke("GetHelpSteps", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGetGranularities(System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[0];
+                System.IAsyncResult _result = base.BeginInvoke("GetGranularities", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Granularity> EndGetGranularities(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Granularity> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Granularity>)(base.EndInvoke("GetGranularities", _args, result)));
+                return _result;
+            }
+            
+            public System.IAsyncResult BeginGetProviderStatuses(System.Guid granularityId, System.Guid shieldId, System.AsyncCallback callback, object asyncState)
+            {
+                object[] _args = new object[2];
+                _args[0] = granularityId;
+                _args[1] = shieldId;
+                System.IAsyncResult _result = base.BeginInvoke("GetProviderStatuses", _args, callback, asyncState);
+                return _result;
+            }
+            
+            public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.DataAdapters.ProviderStatusData> EndGetProviderStatuses(System.IAsyncResult result)
+            {
+                object[] _args = new object[0];
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.DataAdapters.ProviderStatusData> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.DataAdapters.ProviderStatusData>)(base.EndInvoke("GetProviderStatuses", _args, result)));
+                return _result;
             }
         }
     }

@@ -7,40 +7,292 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
     public partial class ZalrivoConnectionPointServerClient : System.ServiceModel.DuplexClientBase<IZalrivoConnectionPointServer>, IZalrivoConnectionPointServer {
         
         /// <remarks/>
-        public event System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> DashboardSystemStatusChangedReceived;
+        public event System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> DashboardSystemStatusChangedReceived {
+            add {
+                System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> inValue = this.mh;
+                System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> newValue = ((System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mh, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> inValue = this.mh;
+                System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> newValue = ((System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mh, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
-        public event System.EventHandler<VpsVersionsUpdateReceivedEventArgs> VpsVersionsUpdateReceived;
+        public event System.EventHandler<VpsVersionsUpdateReceivedEventArgs> VpsVersionsUpdateReceived {
+            add {
+                System.EventHandler<VpsVersionsUpdateReceivedEventArgs> inValue = this.mi;
+                System.EventHandler<VpsVersionsUpdateReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<VpsVersionsUpdateReceivedEventArgs> newValue = ((System.EventHandler<VpsVersionsUpdateReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mi, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<VpsVersionsUpdateReceivedEventArgs> inValue = this.mi;
+                System.EventHandler<VpsVersionsUpdateReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<VpsVersionsUpdateReceivedEventArgs> newValue = ((System.EventHandler<VpsVersionsUpdateReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mi, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
-        public event System.EventHandler<SchedulerJobChangedReceivedEventArgs> SchedulerJobChangedReceived;
+        public event System.EventHandler<SchedulerJobChangedReceivedEventArgs> SchedulerJobChangedReceived {
+            add {
+                System.EventHandler<SchedulerJobChangedReceivedEventArgs> inValue = this.mj;
+                System.EventHandler<SchedulerJobChangedReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<SchedulerJobChangedReceivedEventArgs> newValue = ((System.EventHandler<SchedulerJobChangedReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mj, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<SchedulerJobChangedReceivedEventArgs> inValue = this.mj;
+                System.EventHandler<SchedulerJobChangedReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<SchedulerJobChangedReceivedEventArgs> newValue = ((System.EventHandler<SchedulerJobChangedReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mj, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
-        public event System.EventHandler<GenerateReportResponseReceivedEventArgs> GenerateReportResponseReceived;
+        public event System.EventHandler<GenerateReportResponseReceivedEventArgs> GenerateReportResponseReceived {
+            add {
+                System.EventHandler<GenerateReportResponseReceivedEventArgs> inValue = this.mk;
+                System.EventHandler<GenerateReportResponseReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<GenerateReportResponseReceivedEventArgs> newValue = ((System.EventHandler<GenerateReportResponseReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mk, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<GenerateReportResponseReceivedEventArgs> inValue = this.mk;
+                System.EventHandler<GenerateReportResponseReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<GenerateReportResponseReceivedEventArgs> newValue = ((System.EventHandler<GenerateReportResponseReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mk, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ServerShutdownReceived;
+        public event System.EventHandler<ServerShutdownReceivedEventArgs> ServerShutdownReceived {
+            add {
+                System.EventHandler<ServerShutdownReceivedEventArgs> inValue = this.ml;
+                System.EventHandler<ServerShutdownReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<ServerShutdownReceivedEventArgs> newValue = ((System.EventHandler<ServerShutdownReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ml, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<ServerShutdownReceivedEventArgs> inValue = this.ml;
+                System.EventHandler<ServerShutdownReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<ServerShutdownReceivedEventArgs> newValue = ((System.EventHandler<ServerShutdownReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ml, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
-        public event System.EventHandler<RequestLicenceResponseReceivedEventArgs> RequestLicenceResponseReceived;
+        public event System.EventHandler<RequestLicenceResponseReceivedEventArgs> RequestLicenceResponseReceived {
+            add {
+                System.EventHandler<RequestLicenceResponseReceivedEventArgs> inValue = this.mm;
+                System.EventHandler<RequestLicenceResponseReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<RequestLicenceResponseReceivedEventArgs> newValue = ((System.EventHandler<RequestLicenceResponseReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mm, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<RequestLicenceResponseReceivedEventArgs> inValue = this.mm;
+                System.EventHandler<RequestLicenceResponseReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<RequestLicenceResponseReceivedEventArgs> newValue = ((System.EventHandler<RequestLicenceResponseReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mm, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
-        public event System.EventHandler<CatalogNodesChangedReceivedEventArgs> CatalogNodesChangedReceived;
+        public event System.EventHandler<CatalogNodesChangedReceivedEventArgs> CatalogNodesChangedReceived {
+            add {
+                System.EventHandler<CatalogNodesChangedReceivedEventArgs> inValue = this.mn;
+                System.EventHandler<CatalogNodesChangedReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<CatalogNodesChangedReceivedEventArgs> newValue = ((System.EventHandler<CatalogNodesChangedReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mn, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<CatalogNodesChangedReceivedEventArgs> inValue = this.mn;
+                System.EventHandler<CatalogNodesChangedReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<CatalogNodesChangedReceivedEventArgs> newValue = ((System.EventHandler<CatalogNodesChangedReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mn, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
-        public event System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> CatalogNodeGroupChangedReceived;
+        public event System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> CatalogNodeGroupChangedReceived {
+            add {
+                System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> inValue = this.mo;
+                System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> newValue = ((System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mo, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> inValue = this.mo;
+                System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> newValue = ((System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mo, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
-        public event System.EventHandler<MirrorInfoUpdateReceivedEventArgs> MirrorInfoUpdateReceived;
+        public event System.EventHandler<MirrorInfoUpdateReceivedEventArgs> MirrorInfoUpdateReceived {
+            add {
+                System.EventHandler<MirrorInfoUpdateReceivedEventArgs> inValue = this.mp;
+                System.EventHandler<MirrorInfoUpdateReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<MirrorInfoUpdateReceivedEventArgs> newValue = ((System.EventHandler<MirrorInfoUpdateReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mp, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<MirrorInfoUpdateReceivedEventArgs> inValue = this.mp;
+                System.EventHandler<MirrorInfoUpdateReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<MirrorInfoUpdateReceivedEventArgs> newValue = ((System.EventHandler<MirrorInfoUpdateReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mp, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
-        public event System.EventHandler<SystemMessageSentReceivedEventArgs> SystemMessageSentReceived;
+        public event System.EventHandler<SystemMessageSentReceivedEventArgs> SystemMessageSentReceived {
+            add {
+                System.EventHandler<SystemMessageSentReceivedEventArgs> inValue = this.mq;
+                System.EventHandler<SystemMessageSentReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<SystemMessageSentReceivedEventArgs> newValue = ((System.EventHandler<SystemMessageSentReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mq, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<SystemMessageSentReceivedEventArgs> inValue = this.mq;
+                System.EventHandler<SystemMessageSentReceivedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<SystemMessageSentReceivedEventArgs> newValue = ((System.EventHandler<SystemMessageSentReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mq, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted;
+        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted {
+            add {
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.mr;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mr, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.mr;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mr, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted;
+        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted {
+            add {
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.ms;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ms, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+            remove {
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.ms;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
+                do {
+                    comparandValue = inValue;
+                    System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ms, newValue, comparandValue);
+                }
+                while ((inValue != comparandValue));
+            }
+        }
         
         /// <remarks/>
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -80,12 +332,12 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// dropped, and that includes any Error.
         /// </summary>
         private void OnRequestLicenceCompleted(object state) {
-            if ((this.RequestLicenceCompleted != null)) {
+            if ((this.ju != null)) {
                 // The state passed in is always the InvokeAsyncCompletedEventArgs built by
                 // ClientBase.InvokeAsync. Only Error, Cancelled and UserState are forwarded
                 // because this operation has no results.
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.RequestLicenceCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.ju(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -144,9 +396,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnUploadLicenceCompleted(object state) {
-            if ((this.UploadLicenceCompleted != null)) {
+            if ((this.jv != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.UploadLicenceCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.jv(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -205,9 +457,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// the result.
         /// </summary>
         private void OnGetLicenseInfoCompleted(object state) {
-            if ((this.GetLicenseInfoCompleted != null)) {
+            if ((this.jw != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.GetLicenseInfoCompleted(this, new GetLicenseInfoCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.jw(this, new GetLicenseInfoCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -259,9 +511,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetReportFilesCompleted(object state) {
-            if ((this.GetReportFilesCompleted != null)) {
+            if ((this.jx != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.GetReportFilesCompleted(this, new GetReportFilesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.jx(this, new GetReportFilesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -318,9 +570,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnCatalogSubscribeNodeGroupChangedCompleted(object state) {
-            if ((this.CatalogSubscribeNodeGroupChangedCompleted != null)) {
+            if ((this.jy != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.CatalogSubscribeNodeGroupChangedCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.jy(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         

@@ -54,11 +54,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// silently, including any error it carries.
         /// </summary>
         private void OnGetNetworkGroupsCompleted(object state) {
-            if ((this.GetNetworkGroupsCompleted != null)) {
+            if ((this.jz != null)) {
                 // The cast holds because InvokeAsync always posts its completion state as
                 // InvokeAsyncCompletedEventArgs.
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.GetNetworkGroupsCompleted(this, new GetNetworkGroupsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.jz(this, new GetNetworkGroupsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -88,8 +88,8 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// Same forwarding pattern as BeginGetNetworkGroups, but for catalog nodes.
         /// </summary>
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.IAsyncResult IZalrivoConnectionPointServer.BeginCatalogGetNodes(System.AsyncCallback callback, object asyncState) {
-            return base.Channel.BeginCatalogGetNodes(callback, asyncState);
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginCatalogGetNodes(bool onlyManaged, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginCatalogGetNodes(onlyManaged, callback, asyncState);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -98,11 +98,12 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         /// <summary>
-        /// Takes no arguments; CatalogGetNodesAsync passes null for inValues.
+        /// Slot 0 is the onlyManaged flag packed by CatalogGetNodesAsync (the server's parameter).
         /// </summary>
         private System.IAsyncResult OnBeginCatalogGetNodes(object[] inValues, System.AsyncCallback callback, object asyncState) {
             this.VerifyCallbackEvents();
-            return ((IZalrivoConnectionPointServer)(this)).BeginCatalogGetNodes(callback, asyncState);
+            bool onlyManaged = ((bool)(inValues[0]));
+            return ((IZalrivoConnectionPointServer)(this)).BeginCatalogGetNodes(onlyManaged, callback, asyncState);
         }
         
         /// <summary>
@@ -119,21 +120,21 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// error are discarded.
         /// </summary>
         private void OnCatalogGetNodesCompleted(object state) {
-            if ((this.CatalogGetNodesCompleted != null)) {
+            if ((this.ka != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.CatalogGetNodesCompleted(this, new CatalogGetNodesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.ka(this, new CatalogGetNodesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
-        public void CatalogGetNodesAsync() {
-            this.CatalogGetNodesAsync(null);
+        public void CatalogGetNodesAsync(bool onlyManaged) {
+            this.CatalogGetNodesAsync(onlyManaged, null);
         }
         
         /// <summary>
         /// The delegates are cached after the first call. userState is passed through to the
         /// completed event.
         /// </summary>
-        public void CatalogGetNodesAsync(object userState) {
+        public void CatalogGetNodesAsync(bool onlyManaged, object userState) {
             if ((this.onBeginCatalogGetNodesDelegate == null)) {
                 this.onBeginCatalogGetNodesDelegate = new BeginOperationDelegate(this.OnBeginCatalogGetNodes);
             }
@@ -143,7 +144,8 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
             if ((this.onCatalogGetNodesCompletedDelegate == null)) {
                 this.onCatalogGetNodesCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnCatalogGetNodesCompleted);
             }
-            base.InvokeAsync(this.onBeginCatalogGetNodesDelegate, null, this.onEndCatalogGetNodesDelegate, this.onCatalogGetNodesCompletedDelegate, userState);
+            base.InvokeAsync(this.onBeginCatalogGetNodesDelegate, new object[] {
+                        onlyManaged}, this.onEndCatalogGetNodesDelegate, this.onCatalogGetNodesCompletedDelegate, userState);
         }
 
         /// <summary>
@@ -181,9 +183,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// Posted through SendOrPostCallback. It does nothing when no handler is attached.
         /// </summary>
         private void OnGetAllSystemMessagesCompleted(object state) {
-            if ((this.GetAllSystemMessagesCompleted != null)) {
+            if ((this.kb != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.GetAllSystemMessagesCompleted(this, new GetAllSystemMessagesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kb(this, new GetAllSystemMessagesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -256,9 +258,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// e.Error, and they are lost when there is no handler.
         /// </summary>
         private void OnGetAllSystemMessageExtCompleted(object state) {
-            if ((this.GetAllSystemMessageExtCompleted != null)) {
+            if ((this.kc != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.GetAllSystemMessageExtCompleted(this, new GetAllSystemMessageExtCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kc(this, new GetAllSystemMessageExtCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -318,9 +320,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// Posted through SendOrPostCallback. It does nothing without a subscriber.
         /// </summary>
         private void OnGetUnreadSystemMessagesCompleted(object state) {
-            if ((this.GetUnreadSystemMessagesCompleted != null)) {
+            if ((this.kd != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.GetUnreadSystemMessagesCompleted(this, new GetUnreadSystemMessagesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kd(this, new GetUnreadSystemMessagesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -382,9 +384,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// Handlers get only Error, Cancelled and UserState, since there is no result payload.
         /// </summary>
         private void OnMarkSystemMessageAsReadCompleted(object state) {
-            if ((this.MarkSystemMessageAsReadCompleted != null)) {
+            if ((this.ke != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.MarkSystemMessageAsReadCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.ke(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -448,9 +450,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// subscription state.
         /// </summary>
         private void OnSubscribeSystemMessagesChangedCompleted(object state) {
-            if ((this.SubscribeSystemMessagesChangedCompleted != null)) {
+            if ((this.kf != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.SubscribeSystemMessagesChangedCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.kf(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -510,9 +512,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// Only Error, Cancelled and UserState reach handlers.
         /// </summary>
         private void OnRunJobCompleted(object state) {
-            if ((this.RunJobCompleted != null)) {
+            if ((this.kg != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.RunJobCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.kg(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -572,9 +574,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// Handlers receive only completion status and UserState.
         /// </summary>
         private void OnStopJobCompleted(object state) {
-            if ((this.StopJobCompleted != null)) {
+            if ((this.kh != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.StopJobCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.kh(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -641,9 +643,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// dropped.
         /// </summary>
         private void OnGetJobSessionsHistoryCompleted(object state) {
-            if ((this.GetJobSessionsHistoryCompleted != null)) {
+            if ((this.ki != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.GetJobSessionsHistoryCompleted(this, new GetJobSessionsHistoryCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.ki(this, new GetJobSessionsHistoryCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         

@@ -1,5 +1,6 @@
 namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
     using System;
+    using Velraren.Zalrivo.Model;
     
     
     public partial class ZalrivoConnectionPointServerClient : System.ServiceModel.DuplexClientBase<IZalrivoConnectionPointServer>, IZalrivoConnectionPointServer {
@@ -49,7 +50,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         private void OnGetNodeSessionsByJobSessionIdCompleted(object state) {
             // If nothing is subscribed, the completion is dropped silently, including any error in
             // e.Error. Nothing else in this class observes a failed call.
-            if ((this.GetNodeSessionsByJobSessionIdCompleted != null)) {
+            if ((this.kj != null)) {
                 // ClientBase.InvokeAsync passes its InvokeAsyncCompletedEventArgs as the
                 // SendOrPostCallback state. It posts it through the SynchronizationContext
                 // captured when the call started, so a call begun on the UI thread raises this
@@ -59,7 +60,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
                 // instead of being thrown to whoever called the Async method. That includes server
                 // faults and failed casts in OnBegin. Handlers should check e.Error and
                 // e.Cancelled before reading the result.
-                this.GetNodeSessionsByJobSessionIdCompleted(this, new GetNodeSessionsByJobSessionIdCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kj(this, new GetNodeSessionsByJobSessionIdCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -115,9 +116,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetZalrivoProductInfoCompleted(object state) {
-            if ((this.GetZalrivoProductInfoCompleted != null)) {
+            if ((this.kk != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.GetZalrivoProductInfoCompleted(this, new GetZalrivoProductInfoCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kk(this, new GetZalrivoProductInfoCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -162,9 +163,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetLogFilesCompleted(object state) {
-            if ((this.GetLogFilesCompleted != null)) {
+            if ((this.kl != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.GetLogFilesCompleted(this, new GetLogFilesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kl(this, new GetLogFilesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -215,11 +216,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnPackLogFilesCompleted(object state) {
-            if ((this.PackLogFilesCompleted != null)) {
+            if ((this.km != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // These args carry only error, cancellation and userState. A null e.Error means
                 // EndPackLogFiles returned without throwing, and there is no result to read.
-                this.PackLogFilesCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.km(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -270,11 +271,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnUpdateNodesCompleted(object state) {
-            if ((this.UpdateNodesCompleted != null)) {
+            if ((this.kn != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // A handler learns about success only from a null e.Error; the server returns
                 // nothing for an update.
-                this.UpdateNodesCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.kn(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -320,11 +321,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnRemoveNodesCompleted(object state) {
-            if ((this.RemoveNodesCompleted != null)) {
+            if ((this.ko != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Like UpdateNodes, removal reports only an error, cancellation or userState, and
                 // no per-node outcome reaches this event.
-                this.RemoveNodesCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.ko(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -370,9 +371,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetSystemMessageSourcesCompleted(object state) {
-            if ((this.GetSystemMessageSourcesCompleted != null)) {
+            if ((this.kp != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.GetSystemMessageSourcesCompleted(this, new GetSystemMessageSourcesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kp(this, new GetSystemMessageSourcesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -420,9 +421,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnLoginCompleted(object state) {
-            if ((this.LoginCompleted != null)) {
+            if ((this.kq != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.LoginCompleted(this, new LoginCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kq(this, new LoginCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -471,9 +472,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetLocalizedEnumCompleted(object state) {
-            if ((this.GetLocalizedEnumCompleted != null)) {
+            if ((this.kr != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.GetLocalizedEnumCompleted(this, new GetLocalizedEnumCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kr(this, new GetLocalizedEnumCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -520,11 +521,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnDashboardSubscribeSystemStatusChangedCompleted(object state) {
-            if ((this.DashboardSubscribeSystemStatusChangedCompleted != null)) {
+            if ((this.ks != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Completion reports only that the request with the given flag finished; it
                 // carries no status values.
-                this.DashboardSubscribeSystemStatusChangedCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.ks(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         

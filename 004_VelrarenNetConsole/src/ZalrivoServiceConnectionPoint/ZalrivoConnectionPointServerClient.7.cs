@@ -40,9 +40,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         private void OnCatalogUpdateNodeCompleted(object state) {
             // When nothing is subscribed the event is skipped, and the outcome, including any
             // error, is dropped silently.
-            if ((this.CatalogUpdateNodeCompleted != null)) {
+            if ((this.kt != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.CatalogUpdateNodeCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.kt(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -103,9 +103,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         private void OnCatalogUpdateNodeGroupCompleted(object state) {
             // Without a subscriber to CatalogUpdateNodeGroupCompleted, the outcome is discarded.
-            if ((this.CatalogUpdateNodeGroupCompleted != null)) {
+            if ((this.ku != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.CatalogUpdateNodeGroupCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.ku(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -151,9 +151,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnCatalogSubscribeNodeChangedCompleted(object state) {
-            if ((this.CatalogSubscribeNodeChangedCompleted != null)) {
+            if ((this.kv != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.CatalogSubscribeNodeChangedCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.kv(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -209,11 +209,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnCatalogGetNodeGroupsCompleted(object state) {
-            if ((this.CatalogGetNodeGroupsCompleted != null)) {
+            if ((this.kw != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // e.Results is null when the call failed or was cancelled. Check Error and
                 // Cancelled before reading the result from the event args.
-                this.CatalogGetNodeGroupsCompleted(this, new CatalogGetNodeGroupsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kw(this, new CatalogGetNodeGroupsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -260,10 +260,10 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetShieldsCompleted(object state) {
-            if ((this.GetShieldsCompleted != null)) {
+            if ((this.kx != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Results is forwarded as-is. If Error is set, the array is not populated.
-                this.GetShieldsCompleted(this, new GetShieldsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kx(this, new GetShieldsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -307,11 +307,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetOperatingSystemsCompleted(object state) {
-            if ((this.GetOperatingSystemsCompleted != null)) {
+            if ((this.ky != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // As with the other list queries, only read results after checking Error and
                 // Cancelled.
-                this.GetOperatingSystemsCompleted(this, new GetOperatingSystemsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.ky(this, new GetOperatingSystemsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -357,11 +357,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnSchedulerSaveJobCompleted(object state) {
-            if ((this.SchedulerSaveJobCompleted != null)) {
+            if ((this.kz != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Results holds the boxed bool only when the call completed without error or
                 // cancellation.
-                this.SchedulerSaveJobCompleted(this, new SchedulerSaveJobCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.kz(this, new SchedulerSaveJobCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -412,11 +412,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnSchedulerDeleteJobCompleted(object state) {
-            if ((this.SchedulerDeleteJobCompleted != null)) {
+            if ((this.la != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Results holds the boxed bool only when the call completed without error or
                 // cancellation.
-                this.SchedulerDeleteJobCompleted(this, new SchedulerDeleteJobCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.la(this, new SchedulerDeleteJobCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -470,9 +470,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnSchedulerSubscribeJobsChangedCompleted(object state) {
-            if ((this.SchedulerSubscribeJobsChangedCompleted != null)) {
+            if ((this.lb != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.SchedulerSubscribeJobsChangedCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.lb(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -526,11 +526,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnSchedulerGetJobTypeFamiliesCompleted(object state) {
-            if ((this.SchedulerGetJobTypeFamiliesCompleted != null)) {
+            if ((this.lc != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Read the list of families only after checking Error and Cancelled, because
                 // Results is not populated on failure.
-                this.SchedulerGetJobTypeFamiliesCompleted(this, new SchedulerGetJobTypeFamiliesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.lc(this, new SchedulerGetJobTypeFamiliesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         

@@ -46,12 +46,12 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         private void OnSchedulerGetJobTypesCompleted(object state) {
             // With no handler subscribed the outcome is dropped, and that includes a failure
             // reported in e.Error.
-            if ((this.SchedulerGetJobTypesCompleted != null)) {
+            if ((this.ld != null)) {
                 // InvokeAsync always hands this args type back as the state. The cast unpacks the
                 // array built by OnEndSchedulerGetJobTypes, together with the error, the
                 // cancellation flag and the caller's userState.
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.SchedulerGetJobTypesCompleted(this, new SchedulerGetJobTypesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.ld(this, new SchedulerGetJobTypesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -103,9 +103,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnAdminConfigurationGetClassesCompleted(object state) {
-            if ((this.AdminConfigurationGetClassesCompleted != null)) {
+            if ((this.le != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.AdminConfigurationGetClassesCompleted(this, new AdminConfigurationGetClassesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.le(this, new AdminConfigurationGetClassesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -152,9 +152,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnAdminConfigurationGetClassDataCompleted(object state) {
-            if ((this.AdminConfigurationGetClassDataCompleted != null)) {
+            if ((this.lf != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.AdminConfigurationGetClassDataCompleted(this, new AdminConfigurationGetClassDataCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.lf(this, new AdminConfigurationGetClassDataCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -208,11 +208,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnAdminSaveConfigurationCompleted(object state) {
-            if ((this.AdminSaveConfigurationCompleted != null)) {
+            if ((this.lg != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // The operation returns nothing, so plain AsyncCompletedEventArgs is raised.
                 // Handlers learn only the error, the cancellation and the userState.
-                this.AdminSaveConfigurationCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.lg(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -262,11 +262,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnAdminSubscribeMirrorInfoCompleted(object state) {
-            if ((this.AdminSubscribeMirrorInfoCompleted != null)) {
+            if ((this.lh != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // The subscription call returns nothing. The event tells only whether it failed or
                 // was cancelled, whichever value of subscribe was sent.
-                this.AdminSubscribeMirrorInfoCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.lh(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -313,9 +313,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnSchedulerGetAllJobTypesCompleted(object state) {
-            if ((this.SchedulerGetAllJobTypesCompleted != null)) {
+            if ((this.li != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.SchedulerGetAllJobTypesCompleted(this, new SchedulerGetAllJobTypesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.li(this, new SchedulerGetAllJobTypesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -533,6 +533,479 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         public void CatalogDeleteNodeAsync(Velraren.Zalrivo.Model.Node node) {
             // This passes a null userState to the two-argument overload.
             this.CatalogDeleteNodeAsync(node, null);
+        }
+        
+        public void CatalogDeleteNodeAsync(Velraren.Zalrivo.Model.Node node, object userState) {
+            if ((this.onBeginCatalogDeleteNodeDelegate == null)) {
+                this.onBeginCatalogDeleteNodeDelegate = new BeginOperationDelegate(this.OnBeginCatalogDeleteNode);
+            }
+            if ((this.onEndCatalogDeleteNodeDelegate == null)) {
+                this.onEndCatalogDeleteNodeDelegate = new EndOperationDelegate(this.OnEndCatalogDeleteNode);
+            }
+            if ((this.onCatalogDeleteNodeCompletedDelegate == null)) {
+                this.onCatalogDeleteNodeCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnCatalogDeleteNodeCompleted);
+            }
+            base.InvokeAsync(this.onBeginCatalogDeleteNodeDelegate, new object[] {
+                        node}, this.onEndCatalogDeleteNodeDelegate, this.onCatalogDeleteNodeCompletedDelegate, userState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginActiveDirectoryGetDomains(System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginActiveDirectoryGetDomains(callback, asyncState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.Collections.ObjectModel.ObservableCollection<string> IZalrivoConnectionPointServer.EndActiveDirectoryGetDomains(System.IAsyncResult result) {
+            return base.Channel.EndActiveDirectoryGetDomains(result);
+        }
+        
+        private System.IAsyncResult OnBeginActiveDirectoryGetDomains(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            this.VerifyCallbackEvents();
+            return ((IZalrivoConnectionPointServer)(this)).BeginActiveDirectoryGetDomains(callback, asyncState);
+        }
+        
+        private object[] OnEndActiveDirectoryGetDomains(System.IAsyncResult result) {
+            System.Collections.ObjectModel.ObservableCollection<string> retVal = ((IZalrivoConnectionPointServer)(this)).EndActiveDirectoryGetDomains(result);
+            return new object[] {
+                    retVal};
+        }
+        
+        private void OnActiveDirectoryGetDomainsCompleted(object state) {
+            if ((this.ActiveDirectoryGetDomainsCompleted != null)) {
+                System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
+                this.ActiveDirectoryGetDomainsCompleted(this, new ActiveDirectoryGetDomainsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+        
+        public void ActiveDirectoryGetDomainsAsync() {
+            this.ActiveDirectoryGetDomainsAsync(null);
+        }
+        
+        public void ActiveDirectoryGetDomainsAsync(object userState) {
+            if ((this.onBeginActiveDirectoryGetDomainsDelegate == null)) {
+                this.onBeginActiveDirectoryGetDomainsDelegate = new BeginOperationDelegate(this.OnBeginActiveDirectoryGetDomains);
+            }
+            if ((this.onEndActiveDirectoryGetDomainsDelegate == null)) {
+                this.onEndActiveDirectoryGetDomainsDelegate = new EndOperationDelegate(this.OnEndActiveDirectoryGetDomains);
+            }
+            if ((this.onActiveDirectoryGetDomainsCompletedDelegate == null)) {
+                this.onActiveDirectoryGetDomainsCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnActiveDirectoryGetDomainsCompleted);
+            }
+            base.InvokeAsync(this.onBeginActiveDirectoryGetDomainsDelegate, null, this.onEndActiveDirectoryGetDomainsDelegate, this.onActiveDirectoryGetDomainsCompletedDelegate, userState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginActiveDirectoryGetUsers(System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginActiveDirectoryGetUsers(callback, asyncState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Management.Iface.ADUserInfo> IZalrivoConnectionPointServer.EndActiveDirectoryGetUsers(System.IAsyncResult result) {
+            return base.Channel.EndActiveDirectoryGetUsers(result);
+        }
+        
+        private System.IAsyncResult OnBeginActiveDirectoryGetUsers(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            this.VerifyCallbackEvents();
+            return ((IZalrivoConnectionPointServer)(this)).BeginActiveDirectoryGetUsers(callback, asyncState);
+        }
+        
+        private object[] OnEndActiveDirectoryGetUsers(System.IAsyncResult result) {
+            System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Management.Iface.ADUserInfo> retVal = ((IZalrivoConnectionPointServer)(this)).EndActiveDirectoryGetUsers(result);
+            return new object[] {
+                    retVal};
+        }
+        
+        private void OnActiveDirectoryGetUsersCompleted(object state) {
+            if ((this.ActiveDirectoryGetUsersCompleted != null)) {
+                System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
+                this.ActiveDirectoryGetUsersCompleted(this, new ActiveDirectoryGetUsersCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+        
+        public void ActiveDirectoryGetUsersAsync() {
+            this.ActiveDirectoryGetUsersAsync(null);
+        }
+        
+        public void ActiveDirectoryGetUsersAsync(object userState) {
+            if ((this.onBeginActiveDirectoryGetUsersDelegate == null)) {
+                this.onBeginActiveDirectoryGetUsersDelegate = new BeginOperationDelegate(this.OnBeginActiveDirectoryGetUsers);
+            }
+            if ((this.onEndActiveDirectoryGetUsersDelegate == null)) {
+                this.onEndActiveDirectoryGetUsersDelegate = new EndOperationDelegate(this.OnEndActiveDirectoryGetUsers);
+            }
+            if ((this.onActiveDirectoryGetUsersCompletedDelegate == null)) {
+                this.onActiveDirectoryGetUsersCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnActiveDirectoryGetUsersCompleted);
+            }
+            base.InvokeAsync(this.onBeginActiveDirectoryGetUsersDelegate, null, this.onEndActiveDirectoryGetUsersDelegate, this.onActiveDirectoryGetUsersCompletedDelegate, userState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginGetUsers(System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginGetUsers(callback, asyncState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.User> IZalrivoConnectionPointServer.EndGetUsers(System.IAsyncResult result) {
+            return base.Channel.EndGetUsers(result);
+        }
+        
+        private System.IAsyncResult OnBeginGetUsers(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            this.VerifyCallbackEvents();
+            return ((IZalrivoConnectionPointServer)(this)).BeginGetUsers(callback, asyncState);
+        }
+        
+        private object[] OnEndGetUsers(System.IAsyncResult result) {
+            System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.User> retVal = ((IZalrivoConnectionPointServer)(this)).EndGetUsers(result);
+            return new object[] {
+                    retVal};
+        }
+        
+        private void OnGetUsersCompleted(object state) {
+            if ((this.GetUsersCompleted != null)) {
+                System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
+                this.GetUsersCompleted(this, new GetUsersCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+        
+        public void GetUsersAsync() {
+            this.GetUsersAsync(null);
+        }
+        
+        public void GetUsersAsync(object userState) {
+            if ((this.onBeginGetUsersDelegate == null)) {
+                this.onBeginGetUsersDelegate = new BeginOperationDelegate(this.OnBeginGetUsers);
+            }
+            if ((this.onEndGetUsersDelegate == null)) {
+                this.onEndGetUsersDelegate = new EndOperationDelegate(this.OnEndGetUsers);
+            }
+            if ((this.onGetUsersCompletedDelegate == null)) {
+                this.onGetUsersCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnGetUsersCompleted);
+            }
+            base.InvokeAsync(this.onBeginGetUsersDelegate, null, this.onEndGetUsersDelegate, this.onGetUsersCompletedDelegate, userState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginSaveUser(Velraren.Zalrivo.Model.User user, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginSaveUser(user, callback, asyncState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        bool IZalrivoConnectionPointServer.EndSaveUser(System.IAsyncResult result) {
+            return base.Channel.EndSaveUser(result);
+        }
+        
+        private System.IAsyncResult OnBeginSaveUser(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            this.VerifyCallbackEvents();
+            Velraren.Zalrivo.Model.User user = ((Velraren.Zalrivo.Model.User)(inValues[0]));
+            return ((IZalrivoConnectionPointServer)(this)).BeginSaveUser(user, callback, asyncState);
+        }
+        
+        private object[] OnEndSaveUser(System.IAsyncResult result) {
+            bool retVal = ((IZalrivoConnectionPointServer)(this)).EndSaveUser(result);
+            return new object[] {
+                    retVal};
+        }
+        
+        private void OnSaveUserCompleted(object state) {
+            if ((this.SaveUserCompleted != null)) {
+                System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
+                this.SaveUserCompleted(this, new SaveUserCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+        
+        public void SaveUserAsync(Velraren.Zalrivo.Model.User user) {
+            this.SaveUserAsync(user, null);
+        }
+        
+        public void SaveUserAsync(Velraren.Zalrivo.Model.User user, object userState) {
+            if ((this.onBeginSaveUserDelegate == null)) {
+                this.onBeginSaveUserDelegate = new BeginOperationDelegate(this.OnBeginSaveUser);
+            }
+            if ((this.onEndSaveUserDelegate == null)) {
+                this.onEndSaveUserDelegate = new EndOperationDelegate(this.OnEndSaveUser);
+            }
+            if ((this.onSaveUserCompletedDelegate == null)) {
+                this.onSaveUserCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnSaveUserCompleted);
+            }
+            base.InvokeAsync(this.onBeginSaveUserDelegate, new object[] {
+                        user}, this.onEndSaveUserDelegate, this.onSaveUserCompletedDelegate, userState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginDeleteUser(Velraren.Zalrivo.Model.User user, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginDeleteUser(user, callback, asyncState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        void IZalrivoConnectionPointServer.EndDeleteUser(System.IAsyncResult result) {
+            base.Channel.EndDeleteUser(result);
+        }
+        
+        private System.IAsyncResult OnBeginDeleteUser(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            this.VerifyCallbackEvents();
+            Velraren.Zalrivo.Model.User user = ((Velraren.Zalrivo.Model.User)(inValues[0]));
+            return ((IZalrivoConnectionPointServer)(this)).BeginDeleteUser(user, callback, asyncState);
+        }
+        
+        private object[] OnEndDeleteUser(System.IAsyncResult result) {
+            ((IZalrivoConnectionPointServer)(this)).EndDeleteUser(result);
+            return null;
+        }
+        
+        private void OnDeleteUserCompleted(object state) {
+            if ((this.DeleteUserCompleted != null)) {
+                System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
+                this.DeleteUserCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+            }
+        }
+        
+        public void DeleteUserAsync(Velraren.Zalrivo.Model.User user) {
+            this.DeleteUserAsync(user, null);
+        }
+        
+        public void DeleteUserAsync(Velraren.Zalrivo.Model.User user, object userState) {
+            if ((this.onBeginDeleteUserDelegate == null)) {
+                this.onBeginDeleteUserDelegate = new BeginOperationDelegate(this.OnBeginDeleteUser);
+            }
+            if ((this.onEndDeleteUserDelegate == null)) {
+                this.onEndDeleteUserDelegate = new EndOperationDelegate(this.OnEndDeleteUser);
+            }
+            if ((this.onDeleteUserCompletedDelegate == null)) {
+                this.onDeleteUserCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnDeleteUserCompleted);
+            }
+            base.InvokeAsync(this.onBeginDeleteUserDelegate, new object[] {
+                        user}, this.onEndDeleteUserDelegate, this.onDeleteUserCompletedDelegate, userState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginGetCurrentUser(System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginGetCurrentUser(callback, asyncState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Velraren.Zalrivo.Model.User IZalrivoConnectionPointServer.EndGetCurrentUser(System.IAsyncResult result) {
+            return base.Channel.EndGetCurrentUser(result);
+        }
+        
+        private System.IAsyncResult OnBeginGetCurrentUser(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            this.VerifyCallbackEvents();
+            return ((IZalrivoConnectionPointServer)(this)).BeginGetCurrentUser(callback, asyncState);
+        }
+        
+        private object[] OnEndGetCurrentUser(System.IAsyncResult result) {
+            Velraren.Zalrivo.Model.User retVal = ((IZalrivoConnectionPointServer)(this)).EndGetCurrentUser(result);
+            return new object[] {
+                    retVal};
+        }
+        
+        private void OnGetCurrentUserCompleted(object state) {
+            if ((this.GetCurrentUserCompleted != null)) {
+                System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
+                this.GetCurrentUserCompleted(this, new GetCurrentUserCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+        
+        public void GetCurrentUserAsync() {
+            this.GetCurrentUserAsync(null);
+        }
+        
+        public void GetCurrentUserAsync(object userState) {
+            if ((this.onBeginGetCurrentUserDelegate == null)) {
+                this.onBeginGetCurrentUserDelegate = new BeginOperationDelegate(this.OnBeginGetCurrentUser);
+            }
+            if ((this.onEndGetCurrentUserDelegate == null)) {
+                this.onEndGetCurrentUserDelegate = new EndOperationDelegate(this.OnEndGetCurrentUser);
+            }
+            if ((this.onGetCurrentUserCompletedDelegate == null)) {
+                this.onGetCurrentUserCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnGetCurrentUserCompleted);
+            }
+            base.InvokeAsync(this.onBeginGetCurrentUserDelegate, null, this.onEndGetCurrentUserDelegate, this.onGetCurrentUserCompletedDelegate, userState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginGetNodeById(System.Guid id, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginGetNodeById(id, callback, asyncState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Velraren.Zalrivo.Model.Node IZalrivoConnectionPointServer.EndGetNodeById(System.IAsyncResult result) {
+            return base.Channel.EndGetNodeById(result);
+        }
+        
+        private System.IAsyncResult OnBeginGetNodeById(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            this.VerifyCallbackEvents();
+            System.Guid id = ((System.Guid)(inValues[0]));
+            return ((IZalrivoConnectionPointServer)(this)).BeginGetNodeById(id, callback, asyncState);
+        }
+        
+        private object[] OnEndGetNodeById(System.IAsyncResult result) {
+            Velraren.Zalrivo.Model.Node retVal = ((IZalrivoConnectionPointServer)(this)).EndGetNodeById(result);
+            return new object[] {
+                    retVal};
+        }
+        
+        private void OnGetNodeByIdCompleted(object state) {
+            if ((this.GetNodeByIdCompleted != null)) {
+                System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
+                this.GetNodeByIdCompleted(this, new GetNodeByIdCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+        
+        public void GetNodeByIdAsync(System.Guid id) {
+            this.GetNodeByIdAsync(id, null);
+        }
+        
+        public void GetNodeByIdAsync(System.Guid id, object userState) {
+            if ((this.onBeginGetNodeByIdDelegate == null)) {
+                this.onBeginGetNodeByIdDelegate = new BeginOperationDelegate(this.OnBeginGetNodeById);
+            }
+            if ((this.onEndGetNodeByIdDelegate == null)) {
+                this.onEndGetNodeByIdDelegate = new EndOperationDelegate(this.OnEndGetNodeById);
+            }
+            if ((this.onGetNodeByIdCompletedDelegate == null)) {
+                this.onGetNodeByIdCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnGetNodeByIdCompleted);
+            }
+            base.InvokeAsync(this.onBeginGetNodeByIdDelegate, new object[] {
+                        id}, this.onEndGetNodeByIdDelegate, this.onGetNodeByIdCompletedDelegate, userState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginGetNodeGroupById(System.Guid id, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginGetNodeGroupById(id, callback, asyncState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Velraren.Zalrivo.Model.NodeGroup IZalrivoConnectionPointServer.EndGetNodeGroupById(System.IAsyncResult result) {
+            return base.Channel.EndGetNodeGroupById(result);
+        }
+        
+        private System.IAsyncResult OnBeginGetNodeGroupById(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            this.VerifyCallbackEvents();
+            System.Guid id = ((System.Guid)(inValues[0]));
+            return ((IZalrivoConnectionPointServer)(this)).BeginGetNodeGroupById(id, callback, asyncState);
+        }
+        
+        private object[] OnEndGetNodeGroupById(System.IAsyncResult result) {
+            Velraren.Zalrivo.Model.NodeGroup retVal = ((IZalrivoConnectionPointServer)(this)).EndGetNodeGroupById(result);
+            return new object[] {
+                    retVal};
+        }
+        
+        private void OnGetNodeGroupByIdCompleted(object state) {
+            if ((this.GetNodeGroupByIdCompleted != null)) {
+                System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
+                this.GetNodeGroupByIdCompleted(this, new GetNodeGroupByIdCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+        
+        public void GetNodeGroupByIdAsync(System.Guid id) {
+            this.GetNodeGroupByIdAsync(id, null);
+        }
+        
+        public void GetNodeGroupByIdAsync(System.Guid id, object userState) {
+            if ((this.onBeginGetNodeGroupByIdDelegate == null)) {
+                this.onBeginGetNodeGroupByIdDelegate = new BeginOperationDelegate(this.OnBeginGetNodeGroupById);
+            }
+            if ((this.onEndGetNodeGroupByIdDelegate == null)) {
+                this.onEndGetNodeGroupByIdDelegate = new EndOperationDelegate(this.OnEndGetNodeGroupById);
+            }
+            if ((this.onGetNodeGroupByIdCompletedDelegate == null)) {
+                this.onGetNodeGroupByIdCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnGetNodeGroupByIdCompleted);
+            }
+            base.InvokeAsync(this.onBeginGetNodeGroupByIdDelegate, new object[] {
+                        id}, this.onEndGetNodeGroupByIdDelegate, this.onGetNodeGroupByIdCompletedDelegate, userState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginSchedulerGetAllJobs(System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginSchedulerGetAllJobs(callback, asyncState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Job> IZalrivoConnectionPointServer.EndSchedulerGetAllJobs(System.IAsyncResult result) {
+            return base.Channel.EndSchedulerGetAllJobs(result);
+        }
+        
+        private System.IAsyncResult OnBeginSchedulerGetAllJobs(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            this.VerifyCallbackEvents();
+            return ((IZalrivoConnectionPointServer)(this)).BeginSchedulerGetAllJobs(callback, asyncState);
+        }
+        
+        private object[] OnEndSchedulerGetAllJobs(System.IAsyncResult result) {
+            System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Job> retVal = ((IZalrivoConnectionPointServer)(this)).EndSchedulerGetAllJobs(result);
+            return new object[] {
+                    retVal};
+        }
+        
+        private void OnSchedulerGetAllJobsCompleted(object state) {
+            if ((this.SchedulerGetAllJobsCompleted != null)) {
+                System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
+                this.SchedulerGetAllJobsCompleted(this, new SchedulerGetAllJobsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+        
+        public void SchedulerGetAllJobsAsync() {
+            this.SchedulerGetAllJobsAsync(null);
+        }
+        
+        public void SchedulerGetAllJobsAsync(object userState) {
+            if ((this.onBeginSchedulerGetAllJobsDelegate == null)) {
+                this.onBeginSchedulerGetAllJobsDelegate = new BeginOperationDelegate(this.OnBeginSchedulerGetAllJobs);
+            }
+            if ((this.onEndSchedulerGetAllJobsDelegate == null)) {
+                this.onEndSchedulerGetAllJobsDelegate = new EndOperationDelegate(this.OnEndSchedulerGetAllJobs);
+            }
+            if ((this.onSchedulerGetAllJobsCompletedDelegate == null)) {
+                this.onSchedulerGetAllJobsCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnSchedulerGetAllJobsCompleted);
+            }
+            base.InvokeAsync(this.onBeginSchedulerGetAllJobsDelegate, null, this.onEndSchedulerGetAllJobsDelegate, this.onSchedulerGetAllJobsCompletedDelegate, userState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginSchedulerGetJobById(System.Guid id, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginSchedulerGetJobById(id, callback, asyncState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Velraren.Zalrivo.Model.Job IZalrivoConnectionPointServer.EndSchedulerGetJobById(System.IAsyncResult result) {
+            return base.Channel.EndSchedulerGetJobById(result);
+        }
+        
+        private System.IAsyncResult OnBeginSchedulerGetJobById(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            this.VerifyCallbackEvents();
+            System.Guid id = ((System.Guid)(inValues[0]));
+            return ((IZalrivoConnectionPointServer)(this)).BeginSchedulerGetJobById(id, callback, asyncState);
+        }
+        
+        private object[] OnEndSchedulerGetJobById(System.IAsyncResult result) {
+            Velraren.Zalrivo.Model.Job retVal = ((IZalrivoConnectionPointServer)(this)).EndSchedulerGetJobById(result);
+            return new object[] {
+                    retVal};
+        }
+        
+        private void OnSchedulerGetJobByIdCompleted(object state) {
+            if ((this.SchedulerGetJobByIdCompleted != null)) {
+                System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
+                this.SchedulerGetJobByIdCompleted(this, new SchedulerGetJobByIdCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+        
+        public void SchedulerGetJobByIdAsync(System.Guid id) {
+            this.SchedulerGetJobByIdAsync(id, null);
+        }
+        
+        public void SchedulerGetJobByIdAsync(System.Guid id, object userState) {
+            if ((this.onBeginSchedulerGetJobByIdDelegate == null)) {
+                this.onBeginSchedulerGetJobByIdDelegate = new BeginOperationDelegate(this.OnBeginSchedulerGetJobById);
+            }
+            if ((this.onEndSchedulerGetJobByIdDelegate == null)) {
+                this.onEndSchedulerGetJobByIdDelegate = new EndOperationDelegate(this.OnEndSchedulerGetJobById);
+            }
+            if ((this.onSchedulerGetJobByIdCompletedDelegate == null)) {
+                this.onSchedulerGetJobByIdCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnSchedulerGetJobByIdCompleted);
+            }
+            base.InvokeAsync(this.onBeginSchedulerGetJobByIdDelegate, new object[] {
+                        id}, this.onEndSchedulerGetJobByIdDelegate, this.onSchedulerGetJobByIdCompletedDelegate, userState);
         }
     }
 }

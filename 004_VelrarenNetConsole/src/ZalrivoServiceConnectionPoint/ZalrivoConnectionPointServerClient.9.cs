@@ -1,6 +1,16 @@
 namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
     public partial class ZalrivoConnectionPointServerClient : System.ServiceModel.DuplexClientBase<IZalrivoConnectionPointServer>, IZalrivoConnectionPointServer {
 
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.IAsyncResult IZalrivoConnectionPointServer.BeginCatalogGetNodesWithOperatingSystemAndGroup(System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginCatalogGetNodesWithOperatingSystemAndGroup(callback, asyncState);
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.Node> IZalrivoConnectionPointServer.EndCatalogGetNodesWithOperatingSystemAndGroup(System.IAsyncResult result) {
+            return base.Channel.EndCatalogGetNodesWithOperatingSystemAndGroup(result);
+        }
+
         private System.IAsyncResult OnBeginCatalogGetNodesWithOperatingSystemAndGroup(object[] inValues, System.AsyncCallback callback, object asyncState) {
             // Every OnBegin method calls VerifyCallbackEvents before the request goes out on the
             // channel. A new operation should keep that order.
@@ -71,7 +81,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
 
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ScanResult> Velraren.Net.Console.ZalrivoServiceConnectionPoint.IZalrivoConnectionPointServer.EndGetScanResults(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result) {
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ScanResultDataItem> Velraren.Net.Console.ZalrivoServiceConnectionPoint.IZalrivoConnectionPointServer.EndGetScanResults(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result) {
             return base.Channel.EndGetScanResults(out queryResult, result);
         }
 
@@ -86,7 +96,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
             // queryResult gets a default value first; EndGetScanResults then overwrites it through
             // the out parameter.
             queryResult = base.GetDefaultValueForInitialization<Velraren.Zalrivo.Model.RemoteQueryResult>();
-            System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ScanResult> retVal = ((IZalrivoConnectionPointServer)(this)).EndGetScanResults(out queryResult, result);
+            System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ScanResultDataItem> retVal = ((IZalrivoConnectionPointServer)(this)).EndGetScanResults(out queryResult, result);
             // queryResult sits at index 0 and the collection at index 1. InvokeAsync hands this
             // array on as e.Results to GetScanResultsCompletedEventArgs, so anything reading the
             // results by index depends on this order.
@@ -131,7 +141,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
 
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ProviderResult> Velraren.Net.Console.ZalrivoServiceConnectionPoint.IZalrivoConnectionPointServer.EndGetProviderResults(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result) {
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ProviderResultDataItem> Velraren.Net.Console.ZalrivoServiceConnectionPoint.IZalrivoConnectionPointServer.EndGetProviderResults(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result) {
             return base.Channel.EndGetProviderResults(out queryResult, result);
         }
 
@@ -144,7 +154,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         private object[] OnEndGetProviderResults(System.IAsyncResult result) {
             Velraren.Zalrivo.Model.RemoteQueryResult queryResult;
             queryResult = base.GetDefaultValueForInitialization<Velraren.Zalrivo.Model.RemoteQueryResult>();
-            System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ProviderResult> retVal = ((IZalrivoConnectionPointServer)(this)).EndGetProviderResults(out queryResult, result);
+            System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.ProviderResultDataItem> retVal = ((IZalrivoConnectionPointServer)(this)).EndGetProviderResults(out queryResult, result);
             // The order matches OnEndGetScanResults: query result first, then the collection. Code
             // reading both operations' results by the same index relies on it.
             return new object[] {
@@ -237,8 +247,8 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
 
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.IAsyncResult Velraren.Net.Console.ZalrivoServiceConnectionPoint.IZalrivoConnectionPointServer.BeginGetLogins(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, bool includeNodes, bool includeUsers, System.AsyncCallback callback, object asyncState) {
-            return base.Channel.BeginGetLogins(remoteQuery, includeNodes, includeUsers, callback, asyncState);
+        System.IAsyncResult Velraren.Net.Console.ZalrivoServiceConnectionPoint.IZalrivoConnectionPointServer.BeginGetLogins(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginGetLogins(remoteQuery, callback, asyncState);
         }
 
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -249,10 +259,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         private System.IAsyncResult OnBeginGetLogins(object[] inValues, System.AsyncCallback callback, object asyncState) {
             this.VerifyCallbackEvents();
             Velraren.Zalrivo.Model.RemoteQuery remoteQuery = ((Velraren.Zalrivo.Model.RemoteQuery)(inValues[0]));
-            bool includeNodes = ((bool)(inValues[1]));
-            // Both flags are unboxed in the order GetLoginsAsync packed them.
-            bool includeUsers = ((bool)(inValues[2]));
-            return ((IZalrivoConnectionPointServer)(this)).BeginGetLogins(remoteQuery, includeNodes, includeUsers, callback, asyncState);
+            return ((IZalrivoConnectionPointServer)(this)).BeginGetLogins(remoteQuery, callback, asyncState);
         }
 
         private object[] OnEndGetLogins(System.IAsyncResult result) {
@@ -273,14 +280,14 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
             }
         }
 
-        public void GetLoginsAsync(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, bool includeNodes, bool includeUsers) {
-            this.GetLoginsAsync(remoteQuery, includeNodes, includeUsers, null);
+        public void GetLoginsAsync(Velraren.Zalrivo.Model.RemoteQuery remoteQuery) {
+            this.GetLoginsAsync(remoteQuery, null);
         }
 
         /// <summary>
-        /// All four login calls share one set of cached delegates and one GetLoginsCompleted event.
+        /// All login calls share one set of cached delegates and one GetLoginsCompleted event.
         /// </summary>
-        public void GetLoginsAsync(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, bool includeNodes, bool includeUsers, object userState) {
+        public void GetLoginsAsync(Velraren.Zalrivo.Model.RemoteQuery remoteQuery, object userState) {
             if ((this.onBeginGetLoginsDelegate == null)) {
                 this.onBeginGetLoginsDelegate = new System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.BeginOperationDelegate(this.OnBeginGetLogins);
             }
@@ -290,13 +297,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
             if ((this.onGetLoginsCompletedDelegate == null)) {
                 this.onGetLoginsCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnGetLoginsCompleted);
             }
-            // Entries are read back at indexes 0, 1 and 2. includeNodes and includeUsers are both
-            // boxed bools, so swapping them raises no cast error but silently swaps their meaning
-            // on the server.
+            // The server's GetUserLogins takes the query alone; it is read back at index 0.
             base.InvokeAsync(this.onBeginGetLoginsDelegate, new object[] {
-                        remoteQuery,
-                        includeNodes,
-                        includeUsers}, this.onEndGetLoginsDelegate, this.onGetLoginsCompletedDelegate, userState);
+                        remoteQuery}, this.onEndGetLoginsDelegate, this.onGetLoginsCompletedDelegate, userState);
         }
 
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -457,7 +460,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
 
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Collections.ObjectModel.ObservableCollection<ProviderStatusData> Velraren.Net.Console.ZalrivoServiceConnectionPoint.IZalrivoConnectionPointServer.EndGetProviderStatuses(System.IAsyncResult result) {
+        System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.DataAdapters.ProviderStatusData> Velraren.Net.Console.ZalrivoServiceConnectionPoint.IZalrivoConnectionPointServer.EndGetProviderStatuses(System.IAsyncResult result) {
             return base.Channel.EndGetProviderStatuses(result);
         }
 
@@ -471,7 +474,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
 
         private object[] OnEndGetProviderStatuses(System.IAsyncResult result) {
-            System.Collections.ObjectModel.ObservableCollection<ProviderStatusData> retVal = ((IZalrivoConnectionPointServer)(this)).EndGetProviderStatuses(result);
+            System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.DataAdapters.ProviderStatusData> retVal = ((IZalrivoConnectionPointServer)(this)).EndGetProviderStatuses(result);
             return new object[] {
                     retVal};
         }
@@ -514,19 +517,19 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// channel is open and without any prior request.
         /// </summary>
         private void OnDashboardSystemStatusChangedReceived(object state) {
-            if ((this.DashboardSystemStatusChangedReceived != null)) {
+            if ((this.mh != null)) {
                 // For a notification pushed by the server, state is the object[] of the received
                 // message's arguments. It is passed on as the results, with no error, not
                 // cancelled and a null userState, because no client request stands behind it.
                 object[] data = ((object[])(state));
-                this.DashboardSystemStatusChangedReceived(this, new DashboardSystemStatusChangedReceivedEventArgs(data, null, false, null));
+                this.mh(this, new DashboardSystemStatusChangedReceivedEventArgs(data, null, false, null));
             }
         }
 
         private void OnVpsVersionsUpdateReceived(object state) {
-            if ((this.VpsVersionsUpdateReceived != null)) {
+            if ((this.mi != null)) {
                 object[] data = ((object[])(state));
-                this.VpsVersionsUpdateReceived(this, new VpsVersionsUpdateReceivedEventArgs(data, null, false, null));
+                this.mi(this, new VpsVersionsUpdateReceivedEventArgs(data, null, false, null));
             }
         }
 
@@ -535,16 +538,16 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// not queued for later.
         /// </summary>
         private void OnSchedulerJobChangedReceived(object state) {
-            if ((this.SchedulerJobChangedReceived != null)) {
+            if ((this.mj != null)) {
                 object[] data = ((object[])(state));
-                this.SchedulerJobChangedReceived(this, new SchedulerJobChangedReceivedEventArgs(data, null, false, null));
+                this.mj(this, new SchedulerJobChangedReceivedEventArgs(data, null, false, null));
             }
         }
 
         private void OnGenerateReportResponseReceived(object state) {
-            if ((this.GenerateReportResponseReceived != null)) {
+            if ((this.mk != null)) {
                 object[] data = ((object[])(state));
-                this.GenerateReportResponseReceived(this, new GenerateReportResponseReceivedEventArgs(data, null, false, null));
+                this.mk(this, new GenerateReportResponseReceivedEventArgs(data, null, false, null));
             }
         }
 
@@ -553,11 +556,10 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// changes the state of the client.
         /// </summary>
         private void OnServerShutdownReceived(object state) {
-            if ((this.ServerShutdownReceived != null)) {
+            if ((this.ml != null)) {
                 object[] data = ((object[])(state));
-                // This notification carries no payload, so plain AsyncCompletedEventArgs is raised
-                // with no error, not cancelled and a null userState.
-                this.ServerShutdownReceived(this, new System.ComponentModel.AsyncCompletedEventArgs(null, false, null));
+                // The notification carries the shutdown reason at index 0.
+                this.ml(this, new ServerShutdownReceivedEventArgs(data, null, false, null));
             }
         }
 
@@ -567,9 +569,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// through userState.
         /// </summary>
         private void OnRequestLicenceResponseReceived(object state) {
-            if ((this.RequestLicenceResponseReceived != null)) {
+            if ((this.mm != null)) {
                 object[] data = ((object[])(state));
-                this.RequestLicenceResponseReceived(this, new RequestLicenceResponseReceivedEventArgs(data, null, false, null));
+                this.mm(this, new RequestLicenceResponseReceivedEventArgs(data, null, false, null));
             }
         }
 
@@ -578,30 +580,30 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// inspection.
         /// </summary>
         private void OnCatalogNodesChangedReceived(object state) {
-            if ((this.CatalogNodesChangedReceived != null)) {
+            if ((this.mn != null)) {
                 object[] data = ((object[])(state));
-                this.CatalogNodesChangedReceived(this, new CatalogNodesChangedReceivedEventArgs(data, null, false, null));
+                this.mn(this, new CatalogNodesChangedReceivedEventArgs(data, null, false, null));
             }
         }
 
         private void OnCatalogNodeGroupChangedReceived(object state) {
-            if ((this.CatalogNodeGroupChangedReceived != null)) {
+            if ((this.mo != null)) {
                 object[] data = ((object[])(state));
-                this.CatalogNodeGroupChangedReceived(this, new CatalogNodeGroupChangedReceivedEventArgs(data, null, false, null));
+                this.mo(this, new CatalogNodeGroupChangedReceivedEventArgs(data, null, false, null));
             }
         }
 
         private void OnMirrorInfoUpdateReceived(object state) {
-            if ((this.MirrorInfoUpdateReceived != null)) {
+            if ((this.mp != null)) {
                 object[] data = ((object[])(state));
-                this.MirrorInfoUpdateReceived(this, new MirrorInfoUpdateReceivedEventArgs(data, null, false, null));
+                this.mp(this, new MirrorInfoUpdateReceivedEventArgs(data, null, false, null));
             }
         }
 
         private void OnSystemMessageSentReceived(object state) {
-            if ((this.SystemMessageSentReceived != null)) {
+            if ((this.mq != null)) {
                 object[] data = ((object[])(state));
-                this.SystemMessageSentReceived(this, new SystemMessageSentReceivedEventArgs(data, null, false, null));
+                this.mq(this, new SystemMessageSentReceivedEventArgs(data, null, false, null));
             }
         }
     }

@@ -404,87 +404,113 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         private System.Threading.SendOrPostCallback onCloseCompletedDelegate;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> RequestLicenceCompleted;
+        // Backing fields of the events whose add and remove are written out (the .2, .3 and .4
+        // pieces); the Completed and Received methods raise those events through them.
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ju;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> UploadLicenceCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> jv;
         
-        public event System.EventHandler<GetLicenseInfoCompletedEventArgs> GetLicenseInfoCompleted;
+        private System.EventHandler<GetLicenseInfoCompletedEventArgs> jw;
         
-        public event System.EventHandler<GetReportFilesCompletedEventArgs> GetReportFilesCompleted;
+        private System.EventHandler<GetReportFilesCompletedEventArgs> jx;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CatalogSubscribeNodeGroupChangedCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> jy;
         
-        public event System.EventHandler<GetNetworkGroupsCompletedEventArgs> GetNetworkGroupsCompleted;
+        private System.EventHandler<GetNetworkGroupsCompletedEventArgs> jz;
         
-        public event System.EventHandler<CatalogGetNodesCompletedEventArgs> CatalogGetNodesCompleted;
+        private System.EventHandler<CatalogGetNodesCompletedEventArgs> ka;
         
-        public event System.EventHandler<GetAllSystemMessagesCompletedEventArgs> GetAllSystemMessagesCompleted;
+        private System.EventHandler<GetAllSystemMessagesCompletedEventArgs> kb;
         
-        public event System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> GetAllSystemMessageExtCompleted;
+        private System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> kc;
         
-        public event System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> GetUnreadSystemMessagesCompleted;
+        private System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> kd;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> MarkSystemMessageAsReadCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ke;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> SubscribeSystemMessagesChangedCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kf;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> RunJobCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kg;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> StopJobCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kh;
         
-        public event System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> GetJobSessionsHistoryCompleted;
+        private System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> ki;
         
-        public event System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> GetNodeSessionsByJobSessionIdCompleted;
+        private System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> kj;
         
-        public event System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> GetZalrivoProductInfoCompleted;
+        private System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> kk;
         
-        public event System.EventHandler<GetLogFilesCompletedEventArgs> GetLogFilesCompleted;
+        private System.EventHandler<GetLogFilesCompletedEventArgs> kl;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> PackLogFilesCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> km;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> UpdateNodesCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kn;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> RemoveNodesCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ko;
         
-        public event System.EventHandler<GetSystemMessageSourcesCompletedEventArgs> GetSystemMessageSourcesCompleted;
+        private System.EventHandler<GetSystemMessageSourcesCompletedEventArgs> kp;
         
-        public event System.EventHandler<LoginCompletedEventArgs> LoginCompleted;
+        private System.EventHandler<LoginCompletedEventArgs> kq;
         
-        public event System.EventHandler<GetLocalizedEnumCompletedEventArgs> GetLocalizedEnumCompleted;
+        private System.EventHandler<GetLocalizedEnumCompletedEventArgs> kr;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> DashboardSubscribeSystemStatusChangedCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ks;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CatalogUpdateNodeCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kt;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CatalogUpdateNodeGroupCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ku;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CatalogSubscribeNodeChangedCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kv;
         
-        public event System.EventHandler<CatalogGetNodeGroupsCompletedEventArgs> CatalogGetNodeGroupsCompleted;
+        private System.EventHandler<CatalogGetNodeGroupsCompletedEventArgs> kw;
         
-        public event System.EventHandler<GetShieldsCompletedEventArgs> GetShieldsCompleted;
+        private System.EventHandler<GetShieldsCompletedEventArgs> kx;
         
-        public event System.EventHandler<GetOperatingSystemsCompletedEventArgs> GetOperatingSystemsCompleted;
+        private System.EventHandler<GetOperatingSystemsCompletedEventArgs> ky;
         
-        public event System.EventHandler<SchedulerSaveJobCompletedEventArgs> SchedulerSaveJobCompleted;
+        private System.EventHandler<SchedulerSaveJobCompletedEventArgs> kz;
         
-        public event System.EventHandler<SchedulerDeleteJobCompletedEventArgs> SchedulerDeleteJobCompleted;
+        private System.EventHandler<SchedulerDeleteJobCompletedEventArgs> la;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> SchedulerSubscribeJobsChangedCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> lb;
         
-        public event System.EventHandler<SchedulerGetJobTypeFamiliesCompletedEventArgs> SchedulerGetJobTypeFamiliesCompleted;
+        private System.EventHandler<SchedulerGetJobTypeFamiliesCompletedEventArgs> lc;
         
-        public event System.EventHandler<SchedulerGetJobTypesCompletedEventArgs> SchedulerGetJobTypesCompleted;
+        private System.EventHandler<SchedulerGetJobTypesCompletedEventArgs> ld;
         
-        public event System.EventHandler<AdminConfigurationGetClassesCompletedEventArgs> AdminConfigurationGetClassesCompleted;
+        private System.EventHandler<AdminConfigurationGetClassesCompletedEventArgs> le;
         
-        public event System.EventHandler<AdminConfigurationGetClassDataCompletedEventArgs> AdminConfigurationGetClassDataCompleted;
+        private System.EventHandler<AdminConfigurationGetClassDataCompletedEventArgs> lf;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> AdminSaveConfigurationCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> lg;
         
-        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> AdminSubscribeMirrorInfoCompleted;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> lh;
         
-        public event System.EventHandler<SchedulerGetAllJobTypesCompletedEventArgs> SchedulerGetAllJobTypesCompleted;
+        private System.EventHandler<SchedulerGetAllJobTypesCompletedEventArgs> li;
+        
+        private System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> mh;
+        
+        private System.EventHandler<VpsVersionsUpdateReceivedEventArgs> mi;
+        
+        private System.EventHandler<SchedulerJobChangedReceivedEventArgs> mj;
+        
+        private System.EventHandler<GenerateReportResponseReceivedEventArgs> mk;
+        
+        private System.EventHandler<ServerShutdownReceivedEventArgs> ml;
+        
+        private System.EventHandler<RequestLicenceResponseReceivedEventArgs> mm;
+        
+        private System.EventHandler<CatalogNodesChangedReceivedEventArgs> mn;
+        
+        private System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> mo;
+        
+        private System.EventHandler<MirrorInfoUpdateReceivedEventArgs> mp;
+        
+        private System.EventHandler<SystemMessageSentReceivedEventArgs> mq;
+        
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> mr;
+        
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ms;
         
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> GenerateReportCompleted;
         
@@ -532,25 +558,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<GetProviderStatusesCompletedEventArgs> GetProviderStatusesCompleted;
         
-        public event System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> DashboardSystemStatusChangedReceived;
-        
-        public event System.EventHandler<VpsVersionsUpdateReceivedEventArgs> OnVpsVersionsUpdateReceived;
-        
-        public event System.EventHandler<SchedulerJobChangedReceivedEventArgs> OnSchedulerJobChangedReceived;
-        
-        public event System.EventHandler<GenerateReportResponseReceivedEventArgs> OnGenerateReportResponseReceived;
-        
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> Pong;
-        
-        public event System.EventHandler<RequestLicenceResponseReceivedEventArgs> OnRequestLicenceResponseReceived;
-        
-        public event System.EventHandler<CatalogNodesChangedReceivedEventArgs> OnCatalogNodesChangedReceived;
-        
-        public event System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> OnCatalogNodeGroupChangedReceived;
-        
-        public event System.EventHandler<MirrorInfoUpdateReceivedEventArgs> OnMirrorInfoUpdateReceived;
-        
-        public event System.EventHandler<SystemMessageSentReceivedEventArgs> OnSystemMessageSentReceived;
         
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> LoggedOut;
         

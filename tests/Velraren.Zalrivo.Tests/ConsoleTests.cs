@@ -6,7 +6,9 @@ using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
+using System.Threading.Tasks;
 using log4net;
+using ConsoleClient = Velraren.Net.Console.ZalrivoServiceConnectionPoint;
 using Velraren.Net.Util;
 using Velraren.Zalrivo.Management.Iface;
 using Velraren.Zalrivo.Model;
@@ -73,6 +75,43 @@ namespace Velraren.Zalrivo.Tests
             RemoteQueryResult result;
             var logins = console.Server.GetUserLogins(Query(new RemoteQueryable<LoginAuditTrail>().OrderByDescending(l => l.AttemptDateTime)), out result);
             Assert.Equal(new[] { true, false }, logins.Take(2).Select(l => l.Success));
+        }
+
+        [Fact]
+        public void TheConsolesGeneratedClientLogsInAndReadsTheLoginAudit()
+        {
+            // The console's own client, as its screens call it: each operation's Async method and
+            // its Completed event.
+            var client = new ConsoleClient.ZalrivoConnectionPointServerClient(new NetTcpBinding(SecurityMode.None), _server.Address);
+            try
+            {
+                client.Open();
+                System.Transactions.Transaction.Current = null;
+                var login = Task.Run(() => Call<ConsoleClient.LoginCompletedEventArgs>(h => client.LoginCompleted += h, () => client.LoginAsync("admin", ServiceTests.Hash("Secret1")))).Result;
+                Assert.Null(login.Error);
+                Assert.True(login.Result.Success);
+
+                // GetLogins is the server's GetUserLogins: the audit holds the login just made.
+                var query = Query(new RemoteQueryable<LoginAuditTrail>().OrderByDescending(l => l.AttemptDateTime));
+                var logins = Task.Run(() => Call<ConsoleClient.GetLoginsCompletedEventArgs>(h => client.GetLoginsCompleted += h, () => client.GetLoginsAsync(query))).Result;
+                Assert.Null(logins.Error);
+                Assert.True(logins.Result.First().Success);
+                Assert.True(logins.queryResult.TotalCount > 0);
+            }
+            finally
+            {
+                client.Abort();
+            }
+        }
+
+        private static T Call<T>(Action<EventHandler<T>> subscribe, Action call) where T : EventArgs
+        {
+            T result = null;
+            var done = new ManualResetEvent(false);
+            subscribe((s, e) => { result = e; done.Set(); });
+            call();
+            Assert.True(done.WaitOne(TimeSpan.FromSeconds(60)));
+            return result;
         }
 
         [Fact]
@@ -222,6 +261,8 @@ namespace Velraren.Zalrivo.Tests
             }
 
             public IniStreamData Settings { get; private set; }
+
+            public EndpointAddress Address { get { return _address; } }
 
             /// <summary>
             /// A new console session, not logged in.

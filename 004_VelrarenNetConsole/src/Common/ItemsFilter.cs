@@ -76,7 +76,7 @@ namespace Velraren.Net.Console.Common
 
 		/// <summary>
 		/// Detaches handlers from the old mappings before rebuilding, so discarded mappings stop
-		/// raising IsDirty. The filter option is reset to Equal and all selections are cleared.
+		/// raising IsDirty. The filter option is reset to Included and all selections are cleared.
 		/// </summary>
 		public sealed override void Clear()
 		{
@@ -86,7 +86,7 @@ namespace Velraren.Net.Console.Common
 			}
 
 			Items.Clear();
-			FilterOption = FilterOption.Equal;
+			FilterOption = FilterOption.Included;
 			foreach( var item in _sourceCollection )
 			{
 				// The source enumerable is enumerated again on every Clear, so it must be
@@ -132,9 +132,9 @@ namespace Velraren.Net.Console.Common
 
 			var selectedItems = SelectedItems.ToList();
 
-			// Equal matches any selected item: the conditions are ORed starting from false. With
+			// Included matches any selected item: the conditions are ORed starting from false. With
 			// nothing selected the result matches no rows.
-			if( this.FilterOption == FilterOption.Equal )
+			if( this.FilterOption == FilterOption.Included )
 			{
 				var aggregatedExpression = PredicateBuilder.False< TExpression >();
 				foreach( var item in selectedItems )

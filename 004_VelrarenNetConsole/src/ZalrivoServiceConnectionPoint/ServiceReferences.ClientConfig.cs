@@ -1246,14 +1246,14 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
             {
                 object[] _args = new object[1];
                 _args[0] = remoteQuery;
-                System.IAsyncResult _result = base.BeginInvoke("GetLogins", _args, callback, asyncState);
+                System.IAsyncResult _result = base.BeginInvoke("GetUserLogins", _args, callback, asyncState);
                 return _result;
             }
             
             public System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.LoginAuditTrail> EndGetLogins(out Velraren.Zalrivo.Model.RemoteQueryResult queryResult, System.IAsyncResult result)
             {
                 object[] _args = new object[1];
-                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.LoginAuditTrail> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.LoginAuditTrail>)(base.EndInvoke("GetLogins", _args, result)));
+                System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.LoginAuditTrail> _result = ((System.Collections.ObjectModel.ObservableCollection<Velraren.Zalrivo.Model.LoginAuditTrail>)(base.EndInvoke("GetUserLogins", _args, result)));
                 queryResult = ((Velraren.Zalrivo.Model.RemoteQueryResult)(_args[0]));
                 return _result;
             }

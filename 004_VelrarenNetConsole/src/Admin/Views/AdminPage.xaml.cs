@@ -7,7 +7,7 @@ using Velraren.Net.Console.Admin.ViewModels;
 
 namespace Velraren.Net.Console.Admin.Views
 {
-    public partial class AdminPage : Page
+    public partial class AdminPage
     {
         #region Private Fields
 

@@ -9,7 +9,7 @@ using Velraren.Net.Console.Jobs.ViewModels;
 
 namespace Velraren.Net.Console.Jobs.Views
 {
-    public partial class JobHistoryPage : Page
+    public partial class JobHistoryPage
     {
         #region Properties
 

@@ -15,7 +15,7 @@ namespace Velraren.Net.Console.Jobs.Views
     /// <summary>
     /// Jobs page
     /// </summary>
-    public partial class JobsPage : Page
+    public partial class JobsPage
     {
         /// <summary>
         /// This is used as a data context in xaml.

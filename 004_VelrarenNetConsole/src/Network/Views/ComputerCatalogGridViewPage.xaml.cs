@@ -6,7 +6,7 @@ using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Zalrivo.Model;
 namespace Velraren.Net.Console.Network.Views
 {
-	public partial class ComputerCatalogGridViewPage : Page
+	public partial class ComputerCatalogGridViewPage
 	{
 		public ComputerCatalogViewModel ViewModel { get; set;}
 

@@ -5,7 +5,7 @@ using Velraren.Net.Console.Reports.ViewModels;
 
 namespace Velraren.Net.Console.Reports.Views
 {
-    public partial class ReportsArchivePage : Page
+    public partial class ReportsArchivePage
     {
         public ReportsArchiveViewModel ViewModel { get; set; }
 

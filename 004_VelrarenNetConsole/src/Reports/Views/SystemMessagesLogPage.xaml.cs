@@ -6,7 +6,7 @@ using Velraren.Net.Console.Reports.ViewModels;
 
 namespace Velraren.Net.Console.Reports.Views
 {
-    public partial class SystemMessagesLogPage : Page
+    public partial class SystemMessagesLogPage
     {
         public SystemMessagesLogPage()
         {

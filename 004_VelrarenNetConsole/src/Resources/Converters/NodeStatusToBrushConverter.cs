@@ -27,16 +27,16 @@ namespace Velraren.Net.Console.Resources.Converters
             {
                 switch (nodeStatus.Value)
                 {
-                    case NodeStatusEnum.Red:
+                    case NodeStatusEnum.NodeRed:
                         return RED;
 
-                    case NodeStatusEnum.Green:
+                    case NodeStatusEnum.NodeGreen:
                         return GREEN;
 
-                    case NodeStatusEnum.Amber:
+                    case NodeStatusEnum.NodeAmber:
                         return AMBER;
 
-                    case NodeStatusEnum.Gray:
+                    case NodeStatusEnum.Unknown:
                         return GRAY;
 
                     default:

@@ -26,18 +26,18 @@ namespace Velraren.Net.Console.Resources.Converters
             {
                 switch (nodeStatus.Value)
                 {
-                    case NodeStatusEnum.Red:
+                    case NodeStatusEnum.NodeRed:
                         // A new BitmapImage is created on every call, so each bound element gets
                         // its own image.
                         return new BitmapImage(RED);
 
-                    case NodeStatusEnum.Green:
+                    case NodeStatusEnum.NodeGreen:
                         return new BitmapImage(GREEN);
 
-                    case NodeStatusEnum.Amber:
+                    case NodeStatusEnum.NodeAmber:
                         return new BitmapImage(AMBER);
 
-                    case NodeStatusEnum.Gray:
+                    case NodeStatusEnum.Unknown:
                         return new BitmapImage(GRAY);
 
                     default:

@@ -3,7 +3,7 @@ using Velraren.Net.Console.Shell.ViewModels;
 
 namespace Velraren.Net.Console.Shell.Views
 {
-    public partial class MainPage : Page
+    public partial class MainPage
     {
         public MainPage()
         {

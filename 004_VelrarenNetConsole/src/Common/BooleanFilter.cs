@@ -1,3 +1,6 @@
+using System;
+using System.Linq.Expressions;
+
 namespace Velraren.Net.Console.Common
 {
     /// <summary>
@@ -66,5 +69,30 @@ namespace Velraren.Net.Console.Common
             Enabled = null;
         }
         #endregion
+    }
+
+    /// <summary>
+    /// A boolean filter whose condition on T is built from the chosen value.
+    /// </summary>
+    public class BooleanFilter<T> : BooleanFilter, IExpressionFilter<T>
+    {
+        public BooleanFilter(string displayName, string text) : base(displayName, text)
+        {
+        }
+
+        public Func<bool, Expression<Func<T, bool>>> IsCheckedFilterExpression { get; set; }
+
+        /// <summary>
+        /// Asked only while the filter applies, that is while Enabled has a value.
+        /// </summary>
+        public Expression<Func<T, bool>> GetFilterExpression()
+        {
+            if (IsCheckedFilterExpression == null)
+            {
+                throw new InvalidOperationException("You have to define IsCheckedFilterExpression");
+            }
+
+            return IsCheckedFilterExpression(Enabled.Value);
+        }
     }
 }

@@ -4,6 +4,7 @@ using System.Windows.Input;
 using Velraren.Net.Console.Infrastructure.Commands;
 using System.Collections.Specialized;
 using Velraren.Net.Console.Infrastructure.Common;
+using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.Infrastructure.Events;
 using System.Collections.Generic;
 using System.Linq;

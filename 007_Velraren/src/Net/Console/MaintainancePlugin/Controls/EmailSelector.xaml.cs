@@ -8,7 +8,6 @@ using Velraren.Net.Console.Infrastructure.Events;
 namespace Velraren.Net.Console.MaintainancePlugin.Controls
 {
     using Velraren.Net.Console.Infrastructure.Common;
-    using Velraren.Net.Console.Strings.Resources;
     using Velraren.Zalrivo.Model;
 
     public partial class EmailSelector : ChildWindow

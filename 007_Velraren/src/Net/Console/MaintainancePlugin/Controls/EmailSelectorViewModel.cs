@@ -4,6 +4,7 @@ using System.Windows.Input;
 using Velraren.Net.Console.Common;
 using Velraren.Net.Console.Infrastructure.Commands;
 using Velraren.Net.Console.Infrastructure.Common;
+using Velraren.Zalrivo.Util;
 using Velraren.Zalrivo.Model;
 
 namespace Velraren.Net.Console.MaintainancePlugin.Controls
@@ -14,7 +15,7 @@ namespace Velraren.Net.Console.MaintainancePlugin.Controls
     /// </summary>
     public class EmailSelectorViewModel : DialogViewModelBase
     {
-        private ObservableCollection<Velraren.Net.Console.ZalrivoServiceConnectionPoint.ADUserInfo> _activeDirectoryUsers;
+        private ObservableCollection<Velraren.Zalrivo.Management.Iface.ADUserInfo> _activeDirectoryUsers;
         private ObservableCollection<User> _zalrivoUsers;
         private ICommand _addEmailCommand;
         private ICommand _removeEmailCommand;
@@ -44,11 +45,11 @@ namespace Velraren.Net.Console.MaintainancePlugin.Controls
             ActiveDirectoryUsers = e.Result.Where(x => !string.IsNullOrEmpty(x.EmailAddress)).ToObservableCollection();
         }
 
-        public ObservableCollection<Velraren.Net.Console.ZalrivoServiceConnectionPoint.ADUserInfo> ActiveDirectoryUsers
+        public ObservableCollection<Velraren.Zalrivo.Management.Iface.ADUserInfo> ActiveDirectoryUsers
         {
             // Created lazily, so bindings see an empty list rather than null until the directory
             // reply arrives.
-            get { return _activeDirectoryUsers ?? (_activeDirectoryUsers = new ObservableCollection<Velraren.Net.Console.ZalrivoServiceConnectionPoint.ADUserInfo>()); }
+            get { return _activeDirectoryUsers ?? (_activeDirectoryUsers = new ObservableCollection<Velraren.Zalrivo.Management.Iface.ADUserInfo>()); }
             set
             {
                 _activeDirectoryUsers = value;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Velraren.Net.Console.Infrastructure.Common;
+using Velraren.Zalrivo.Util;
 using Velraren.Zalrivo.MaintainancePlugin.Iface;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;

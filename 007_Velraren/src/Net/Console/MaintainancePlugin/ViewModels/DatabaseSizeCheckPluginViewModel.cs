@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using Velraren.Net.Console.Infrastructure.Common;
+using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.MaintainancePlugin.Controls;
 using Velraren.Zalrivo.MaintainancePlugin.Iface;
 using Velraren.Zalrivo.Model;

@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Velraren.Net.Console.Infrastructure.Common;
+using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.MaintainancePlugin.Controls;
 using Velraren.Zalrivo.MaintainancePlugin.Iface;
 using System.ComponentModel.DataAnnotations;

@@ -27,7 +27,7 @@ namespace Velraren.Net.Console.MaintainancePlugin.ViewModels
       }
 
       // Text format cannot be combined with e-mail recipients, even when web publishing is on.
-      if (reportsPluginViewModel.ReportFormat == ReportFormat.Text && !String.IsNullOrEmpty(reportsPluginViewModel.EmailsExpression))
+      if (reportsPluginViewModel.ReportFormat.ToString() == "Text" && !String.IsNullOrEmpty(reportsPluginViewModel.EmailsExpression))
       {
         return new ValidationResult(Strings.Strings.L0979);
       }

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Linq;
 using Velraren.Net.Console.Controls;
 using Velraren.Net.Console.Infrastructure.Common;
+using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
 using Velraren.Zalrivo.MaintainancePlugin.Iface;
 using Velraren.Zalrivo.Model;

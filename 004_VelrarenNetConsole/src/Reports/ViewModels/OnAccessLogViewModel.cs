@@ -18,10 +18,10 @@ namespace Velraren.Net.Console.Reports.ViewModels
     using Velraren.Net.Console.Controls;
 
     /// <summary>
-    /// Lists the detection log page by page from the server; the same ProviderResult type serves as
-    /// both the item type and the query type.
+    /// Lists the detection log page by page from the server; the query is built over ProviderResult
+    /// and the server sends each page back as ProviderResultDataItem.
     /// </summary>
-    public class OnAccessLogViewModel : ServerFilteredViewModel<ProviderResult, ProviderResult>
+    public class OnAccessLogViewModel : ServerFilteredViewModel<ProviderResult, ProviderResultDataItem>
     {
         #region Filters
         private TextFilter _virusNameFilter;
@@ -122,8 +122,8 @@ namespace Velraren.Net.Console.Reports.ViewModels
 
             // The view sorts newest first by TimeStamp; the sort travels in the query expression
             // sent to the server.
-            this.LoadOperation = new LoadOperation<ProviderResult>();
-            this.CollectionView = new RemoteCollectionView<ProviderResult>(this.LoadOperation, true, new SortDescription("TimeStamp", ListSortDirection.Descending));
+            this.LoadOperation = new LoadOperation<ProviderResult, ProviderResultDataItem>();
+            this.CollectionView = new RemoteCollectionView<ProviderResultDataItem>(this.LoadOperation, true, new SortDescription("TimeStamp", ListSortDirection.Descending));
 
             this.LoadOperation.CreateQuery = () => new RemoteQueryable<ProviderResult>();
 

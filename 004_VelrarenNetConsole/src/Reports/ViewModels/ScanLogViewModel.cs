@@ -15,7 +15,7 @@ namespace Velraren.Net.Console.Reports.ViewModels
     /// Server-paged, sortable log of scan results, filtered by computer name, path or threat name,
     /// with the filtering done by the server.
     /// </summary>
-    public class ScanLogViewModel : ServerFilteredViewModel<ScanResult, ScanResult>
+    public class ScanLogViewModel : ServerFilteredViewModel<ScanResult, ScanResultDataItem>
     {
         private TextFilter<ScanResult> _virusNameFilter;
         public TextFilter<ScanResult> VirusNameFilter
@@ -101,9 +101,9 @@ namespace Velraren.Net.Console.Reports.ViewModels
         {
             ZalrivoApplication.ZalrivoConnectionPoint.GetScanResultsCompleted += OnGetScanResultsCompleted;
 
-            LoadOperation = new LoadOperation<ScanResult>();
+            LoadOperation = new LoadOperation<ScanResult, ScanResultDataItem>();
             // The first load is sorted newest first by the Time field.
-            CollectionView = new RemoteCollectionView<ScanResult>(LoadOperation, true, new SortDescription("Time", ListSortDirection.Descending));
+            CollectionView = new RemoteCollectionView<ScanResultDataItem>(LoadOperation, true, new SortDescription("Time", ListSortDirection.Descending));
 
             LoadOperation.CreateQuery = () => new RemoteQueryable<ScanResult>();
             // Starts from an always-true predicate, so with filtering off or no dirty filter every

@@ -5,6 +5,7 @@ using Velraren.Net.Console.Infrastructure.Commands;
 using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Net.Console.Services;
 using Velraren.Zalrivo.Model;
+using Velraren.Zalrivo.Util;
 
 namespace Velraren.Net.Console.Reports.ViewModels
 {

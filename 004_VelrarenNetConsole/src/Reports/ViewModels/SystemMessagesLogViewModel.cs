@@ -13,7 +13,7 @@ using System.Windows;
 using Velraren.Net.Console.Reports.Views;
 using Velraren.Net.Console.Resources.Converters;
 using Velraren.Net.Console.Services;
-using Velraren.Net.Console.Iface;
+using Velraren.Zalrivo.Util;
 
 namespace Velraren.Net.Console.Reports.ViewModels
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Velraren.Net.Console.Infrastructure.Commands;
-using Velraren.Net.Console.Infrastructure.Common;
+using Velraren.Zalrivo.Util;
 using Velraren.Zalrivo.Model;
 
 namespace Velraren.Net.Console.Commands

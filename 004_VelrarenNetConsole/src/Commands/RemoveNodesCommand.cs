@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using Velraren.Net.Console.Controls;
 using Velraren.Net.Console.Infrastructure.Commands;
-using Velraren.Net.Console.Infrastructure.Common;
+using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.Strings;
 using Velraren.Zalrivo.Model;
 

@@ -15,6 +15,7 @@ using Velraren.Net.Console.Resources.Converters;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
 using Velraren.Zalrivo.ComputerCatalog.Iface;
 using Velraren.Zalrivo.Model;
+using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.Strings;
 
 namespace Velraren.Net.Console.Network.ViewModels
@@ -429,7 +430,7 @@ namespace Velraren.Net.Console.Network.ViewModels
                     case ComputerCatalogChange.NodeAdded:
                         AddItem(updatedNode);
                         break;
-                    case ComputerCatalogChange.NodeDeleted:
+                    case ComputerCatalogChange.MultipleNodesDeleted:
                         // SingleOrDefault throws if two local nodes share a NodeId, so the source
                         // collection is expected to hold each NodeId once. A delete for an unknown
                         // node is ignored.
@@ -439,7 +440,7 @@ namespace Velraren.Net.Console.Network.ViewModels
                             RemoveItem(nodeToBeDeleted);
                         }
                         break;
-                    case ComputerCatalogChange.NodeModified:
+                    case ComputerCatalogChange.NodeUpdated:
                         var nodeToBeReplaced = SourceCollection.SingleOrDefault(node => node.NodeId == updatedNode.NodeId);
 
                         // A modification of a node that is not in the list is ignored rather than
@@ -449,7 +450,7 @@ namespace Velraren.Net.Console.Network.ViewModels
                             ReplaceItem(nodeToBeReplaced, updatedNode);
                         }
                         break;
-                    case ComputerCatalogChange.NodeStatusChangedEvent:
+                    case ComputerCatalogChange.NodeSynchronizationStatusChanged:
                         var nodeToBeUpdatedStatus = SourceCollection.SingleOrDefault(node => node.NodeId == updatedNode.NodeId);
                         if (nodeToBeUpdatedStatus != null)
                         {
@@ -468,7 +469,7 @@ namespace Velraren.Net.Console.Network.ViewModels
                         // changed.
                         UpdateItem(updatedNode);
                         break;
-                    case ComputerCatalogChange.NodeGroupModified:
+                    case ComputerCatalogChange.NodeMergedToDefaultGroup:
                     case ComputerCatalogChange.NodeGroupDeleted:
                         // For group changes only the owning group id is copied onto the local
                         // node.
@@ -515,7 +516,7 @@ namespace Velraren.Net.Console.Network.ViewModels
         {
             switch (e.changeType)
             {
-                case ComputerCatalogChange.NodeGroupModified:
+                case ComputerCatalogChange.NodeGroupUpdated:
                         // Groups are matched by NodeGroupId; a modification of an unknown group
                         // does not add it here, but NetworkListViewModel is updated anyway.
                         var nodeGroupToBeReplaced = NodeGroups.IndexOf(group => group.NodeGroupId == e.updatedNodeGroup.NodeGroupId);
@@ -836,12 +837,12 @@ namespace Velraren.Net.Console.Network.ViewModels
             // A node is shown only if it passes every filter; the search text is trimmed, so
             // leading or trailing spaces never affect matching. All filters have to be set, which
             // for shields and operating systems happens only after their server answers arrive.
-            return _filter.ByNodeGroups(item, NodeGroupsFilter.SelectedItems, NodeGroupsFilter.FilterOption) &&
-                   _filter.ByOperatingSystems(item, OperatingSystemsFilter.SelectedItems, OperatingSystemsFilter.FilterOption) &&
+            return _filter.ByNodeGroups(item, NodeGroupsFilter.SelectedItems, (Velraren.Zalrivo.Util.FilterOption)NodeGroupsFilter.FilterOption) &&
+                   _filter.ByOperatingSystems(item, OperatingSystemsFilter.SelectedItems, (Velraren.Zalrivo.Util.FilterOption)OperatingSystemsFilter.FilterOption) &&
                    _filter.BySearchPattern(item, SearchPatternFilter.TextPattern.Trim(), SearchPatternFilter.MatchCase) &&
                    _filter.ByAutoDiscoveryEnabled(item, AutoDiscoveryFilter.Enabled) &&
-                   _filter.ByShields(item, ShieldsFilter.SelectedItems, ShieldsFilter.FilterOption) &&
-                   _filter.ByStatus(item, StatusesFilter.SelectedItems, StatusesFilter.FilterOption);
+                   _filter.ByShields(item, ShieldsFilter.SelectedItems, (Velraren.Zalrivo.Util.FilterOption)ShieldsFilter.FilterOption) &&
+                   _filter.ByStatus(item, StatusesFilter.SelectedItems, (Velraren.Zalrivo.Util.FilterOption)StatusesFilter.FilterOption);
         }
 
         protected override void Dispose(bool disposing)

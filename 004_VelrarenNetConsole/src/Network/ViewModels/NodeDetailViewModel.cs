@@ -11,7 +11,11 @@ using Velraren.Net.Console.Controls;
 using Velraren.Net.Console.Infrastructure.Commands;
 using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Net.Console.Network.Views;
+using Velraren.Net.Console.Resources.Converters;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
+using Velraren.Zalrivo.Model;
+using Velraren.Zalrivo.Model.Faults;
+using Velraren.Zalrivo.Util;
 
 namespace Velraren.Net.Console.Network.ViewModels
 {
@@ -84,7 +88,7 @@ namespace Velraren.Net.Console.Network.ViewModels
                 _node = value;
                 // Each assignment adds a handler to the new node. A replaced node keeps its
                 // handler, so HasErrors changes on it still reach this view model.
-                _node.PropertyChanged += HandleHasErrorsChanged;
+                ((INotifyPropertyChanged)_node).PropertyChanged += HandleHasErrorsChanged;
 
                 RaisePropertyChanged("Node");
                 // The dependent properties read through Node, so bindings must be told they
@@ -282,7 +286,7 @@ namespace Velraren.Net.Console.Network.ViewModels
         {
             // Only additions count, and only after the dialog closed with success. Any added group
             // is appended to the list, but only the one with the matching id is selected.
-            if (_chooseGroup && e.changeType == Zalrivo.Model.ComputerCatalogChange.Added)
+            if (_chooseGroup && e.changeType == Zalrivo.Model.ComputerCatalogChange.NodeGroupAdded)
             {
                 var newNodeGroup = e.updatedNodeGroup;
                 NodeGroups.Add(newNodeGroup);
@@ -334,7 +338,7 @@ namespace Velraren.Net.Console.Network.ViewModels
                 var faultException = (FaultException<ValidationFault>)e.Error;
 
                 // Validation error
-                new ValidationErrorWindow(faultException.Detail.ValidationItems).Show();
+                new ValidationErrorWindow(faultException.Detail.ValidationItems.Select(item => new ValidationResult(ResourceLookupConverter.Convert(item.ErrorMessage), new[] { item.PropertyName }))).Show();
             }
             else
             {

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.ServiceModel;
 using System.Windows.Input;
@@ -10,6 +11,8 @@ using Velraren.Net.Console.Infrastructure.Commands;
 using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Net.Console.Resources.Converters;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
+using Velraren.Zalrivo.Model.Faults;
+using Velraren.Zalrivo.Util;
 using Zalrivo = Velraren.Zalrivo;
 
 namespace Velraren.Net.Console.Network.ViewModels
@@ -84,7 +87,7 @@ namespace Velraren.Net.Console.Network.ViewModels
             {
                 _nodeGroup = value;
                 // Like Node in the computer dialog, a replaced group keeps its handler.
-                _nodeGroup.PropertyChanged += HandleHasErrorsChanged;
+                ((INotifyPropertyChanged)_nodeGroup).PropertyChanged += HandleHasErrorsChanged;
 
                 RaisePropertyChanged("NodeGroup");
             }
@@ -409,7 +412,7 @@ namespace Velraren.Net.Console.Network.ViewModels
                 var faultException = (FaultException<ValidationFault>)e.Error;
 
                 // validation error
-                new ValidationErrorWindow(faultException.Detail.ValidationItems).Show();
+                new ValidationErrorWindow(faultException.Detail.ValidationItems.Select(item => new ValidationResult(ResourceLookupConverter.Convert(item.ErrorMessage), new[] { item.PropertyName }))).Show();
             }
             else
             {

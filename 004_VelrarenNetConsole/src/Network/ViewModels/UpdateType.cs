@@ -1,9 +1,7 @@
 using System;
 using Velraren.Net.Console.Common;
-using Velraren.Net.Console.Common.Models;
 using Velraren.Net.Console.Infrastructure.Commands;
 using Velraren.Net.Console.Infrastructure.Common;
-using Velraren.Net.Console.Network.Model;
 
 namespace Velraren.Net.Console.Network.ViewModels
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Windows.Controls;
 using Velraren.Net.Console.Controls;
 using Velraren.Net.Console.Network.ViewModels;
-using Velraren.Net.Console.Infrastructure.Common;
+using Velraren.Zalrivo.Util;
 using Velraren.Zalrivo.Model;
 namespace Velraren.Net.Console.Network.Views
 {

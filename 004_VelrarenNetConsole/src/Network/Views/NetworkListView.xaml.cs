@@ -14,7 +14,7 @@ namespace Velraren.Net.Console.Network.Views
         private void OnKeyUp(object sender, KeyEventArgs e)
         {
             // Only releasing Ctrl ends multi-selection; other key releases leave it unchanged.
-            if(e.Key == Key.Ctrl)
+            if(e.Key == Key.LeftCtrl || e.Key == Key.RightCtrl)
             {
                 // A null or differently typed DataContext makes the release a no-op.
                 ComputerCatalogViewModel catalogViewModel = DataContext as ComputerCatalogViewModel;

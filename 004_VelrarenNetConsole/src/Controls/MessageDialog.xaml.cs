@@ -4,8 +4,6 @@ using Velraren.Net.Console.Common;
 
 namespace Velraren.Net.Console.Controls
 {
-	public enum MessageDialogButtons { OK, Yes_No };
-
 	public partial class MessageDialog : ChildWindow
 	{
 		private MessageDialogButtons _buttons;
@@ -25,7 +23,7 @@ namespace Velraren.Net.Console.Controls
 			get { return _buttons; }
 			set
 			{
-				if (value == MessageDialogButtons.OK)
+				if (value == MessageDialogButtons.OkCancel)
 				{
 					OKButton.Visibility = Visibility.Visible;
 					CancelButton.Visibility = Visibility.Visible;

@@ -5,7 +5,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Velraren.Net.Console.Common;
 using Velraren.Net.Console.Infrastructure.Commands;
-using Velraren.Net.Console.Navigation;
 using Velraren.Zalrivo.Model;
 
 namespace Velraren.Net.Console.Controls

@@ -1,5 +1,6 @@
 using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
+using Velraren.Zalrivo.Model;
 
 namespace Velraren.Net.Console.Admin.ViewModels
 {

@@ -1,4 +1,4 @@
-using Velraren.Net.Console.Iface;
+using Velraren.Zalrivo.Util;
 using Velraren.Zalrivo.Model;
 
 namespace Velraren.Net.Console.Admin.ViewModels

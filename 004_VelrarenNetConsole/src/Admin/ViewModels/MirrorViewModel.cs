@@ -2,6 +2,7 @@ using System;
 using Velraren.Net.Console.Controls;
 using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
+using Velraren.Zalrivo.Model;
 
 namespace Velraren.Net.Console.Admin.ViewModels
 {

@@ -8,7 +8,6 @@ using Velraren.Net.Console.Controls;
 using Velraren.Net.Console.Infrastructure.Commands;
 using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
-using Velraren.Zalrivo.Iface;
 using Velraren.Zalrivo.Model;
 
 namespace Velraren.Net.Console.Admin.ViewModels

@@ -3,6 +3,7 @@ using System.Linq;
 using Velraren.Net.Console.Controls;
 using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
+using Velraren.Zalrivo.Management.Iface;
 
 namespace Velraren.Net.Console.Dashboard.ViewModels
 {

@@ -9,6 +9,7 @@ using Velraren.Net.Console.Controls;
 using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
 using Velraren.Net.Console.Strings;
+using Velraren.Zalrivo.Management.Iface;
 
 #endregion
 

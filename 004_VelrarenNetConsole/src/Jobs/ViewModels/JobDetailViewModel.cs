@@ -12,14 +12,15 @@ using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Net.Console.Resources.Converters;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
 using Velraren.Zalrivo.Model;
-using CollectionExtensions = Velraren.Net.Console.Infrastructure.Common.CollectionExtensions;
-using Strings = Velraren.Net.Console.Strings.Strings;
+using Velraren.Zalrivo.Util;
 
 #endregion
 
 namespace Velraren.Net.Console.Jobs.ViewModels
 {
     #region
+
+    using Strings = Velraren.Net.Console.Strings.Strings;
 
     #endregion
 
@@ -62,7 +63,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
             set
             {
                 _job = value;
-                _job.PropertyChanged += HandleHasErrorsChanged;
+                ((System.ComponentModel.INotifyPropertyChanged)_job).PropertyChanged += HandleHasErrorsChanged;
                 RaisePropertyChanged("Job");
             }
         }
@@ -284,7 +285,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
             if (ZalrivoApplication.Current.IsLogged)
             {
                 ZalrivoApplication.ZalrivoConnectionPoint.CatalogGetNodesCompleted += OnCatalogGetNodesCompleted;
-                ZalrivoApplication.ZalrivoConnectionPoint.CatalogGetNodesAsync();
+                ZalrivoApplication.ZalrivoConnectionPoint.CatalogGetNodesAsync(false);
 
                 ZalrivoApplication.ZalrivoConnectionPoint.CatalogGetNodeGroupsCompleted += OnCatalogNodesGroupsUpdateReceived;
                 ZalrivoApplication.ZalrivoConnectionPoint.CatalogGetNodeGroupsAsync();

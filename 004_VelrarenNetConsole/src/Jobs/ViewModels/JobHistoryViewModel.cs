@@ -8,7 +8,7 @@ using System.Windows.Input;
 using Velraren.Net.Console.Common;
 using Velraren.Net.Console.Infrastructure;
 using Velraren.Net.Console.Infrastructure.Commands;
-using Velraren.Net.Console.Iface;
+using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.Jobs.Views;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
 using Velraren.Zalrivo.Model;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Velraren.Net.Console.Iface;
+using Velraren.Zalrivo.Util;
 using Velraren.Zalrivo.Model;
 
 namespace Velraren.Net.Console.Jobs.ViewModels

@@ -29,7 +29,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 				_scheduler = value;
 				// Keeps IsValid current with the schedule's errors; this subscribes again on every
 				// assignment.
-				_scheduler.PropertyChanged += HandleHasErrorsChanged;
+				((System.ComponentModel.INotifyPropertyChanged)_scheduler).PropertyChanged += HandleHasErrorsChanged;
 				RaisePropertyChanged("Scheduler");
 			}
 		}
@@ -158,7 +158,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 		public JobSchedulingViewModel(ScheduleItem scheduleItem)
 		{
 			DaysOfWeekCollection =
-				EnumHelper.GetValues<DaysOfWeek>(DaysOfWeek.All, DaysOfWeek.DayOfMonth).ToObservableCollection();
+				EnumHelper.GetValues<DaysOfWeek>(DaysOfWeek.All, DaysOfWeek.None).ToObservableCollection();
 			ReoccurencePatternCollection = EnumHelper.GetValues<ReoccurencePattern>().ToObservableCollection();
 
 			// The launch fields are set through their backing fields, so loading does not call
@@ -183,14 +183,15 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 					break;
 				case ReoccurencePattern.Monthly:
 					Scheduler.Months = MonthsEnum.All;
-					Scheduler.Days = DaysOfWeek.DayOfMonth;
+					Scheduler.Days = DaysOfWeek.All;
 					break;
 				// The annual pattern also resets the launch time to 00:00, which in turn updates
 				// StartTime.
-				case ReoccurencePattern.Annually:
-					LaunchHour = 0;
-					LaunchMinute = 0;
-					break;
+				// The library's ReoccurencePattern has no annual member.
+				//case ReoccurencePattern.Annually:
+				//	LaunchHour = 0;
+				//	LaunchMinute = 0;
+				//	break;
 			}
 		}
 

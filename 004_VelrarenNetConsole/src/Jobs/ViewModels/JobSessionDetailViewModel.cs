@@ -2,7 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using Velraren.Net.Console.Common;
 using Velraren.Net.Console.Infrastructure;
-using Velraren.Net.Console.Iface;
+using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
 using Velraren.Zalrivo.Model;
 
@@ -121,7 +121,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 		protected override bool DoFilter(JobNodeSessionDataItem item)
 		{
 			return _filter.ByComputerName(item, NodeNameFilter.TextPattern, NodeNameFilter.MatchCase) &&
-			       _filter.ByJobResult(item, NodeSessionResultFilter.SelectedItems, NodeSessionResultFilter.FilterOption);
+			       _filter.ByJobResult(item, NodeSessionResultFilter.SelectedItems, (FilterOption)NodeSessionResultFilter.FilterOption);
 		}
 	}
 }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Velraren.Net.Console.Iface;
+using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.Strings;
 using Velraren.Zalrivo.Model;
 

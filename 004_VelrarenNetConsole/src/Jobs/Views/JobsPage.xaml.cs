@@ -1,12 +1,10 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Modeling.Expression;
 using Velraren.Net.Console.Jobs.ViewModels;
 using Velraren.Zalrivo.Model;
 using Velraren.Net.Console.Strings;
 using Velraren.Net.Console.Controls;
-using Velraren.Net.Console.Navigation;
 using System.Windows.Data;
 using System.Globalization;
 

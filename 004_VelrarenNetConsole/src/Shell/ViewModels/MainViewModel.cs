@@ -1,6 +1,5 @@
 using System;
 using Velraren.Net.Console.Common;
-using Velraren.Net.Console.Common.Models;
 using Velraren.Net.Console.Infrastructure.Commands;
 using Velraren.Net.Console.Infrastructure.Common;
 using System.Windows.Input;

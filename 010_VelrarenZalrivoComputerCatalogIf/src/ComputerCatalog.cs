@@ -473,7 +473,13 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
                         case ObjectState.Deleted:
                             throw new NotSupportedException("Direct node group deletion is not supported");
                         case ObjectState.Unchanged:
-                            // nema sa co update-ovat
+                            // The group's own fields are unchanged, but its shields or its
+                            // settings (native properties) may have changed, as the group
+                            // dialog's settings pages change them.
+                            if (shieldsToStart.Any() || shieldsToStop.Any() || changedNativeProperties.Any())
+                            {
+                                eventType = ComputerCatalogChange.NodeGroupUpdated;
+                            }
                             break;
                         default:
                             throw new ArgumentOutOfRangeException();

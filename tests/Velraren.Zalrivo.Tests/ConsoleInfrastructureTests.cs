@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Windows.Input;
 using Velraren.Net.Console.Common;
-using Velraren.Net.Console.Iface;
+using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.Infrastructure.Commands;
 using Velraren.Net.Console.Infrastructure.Common;
 using Xunit;
@@ -34,6 +34,42 @@ namespace Velraren.Zalrivo.Tests
             filter.Clear();
             Assert.Equal(FilterOption.Included, filter.FilterOption);
             Assert.False(filter.IsDirty);
+        }
+
+        [Fact]
+        public void TextAndBooleanFiltersApplyOnlyWithAValue()
+        {
+            var names = new[] { "alpha", "beta", "gamma" }.AsQueryable();
+            var text = new TextFilter<string>("name") { TextFilterExpression = pattern => name => name.Contains(pattern) };
+            text.TextPattern = "   ";
+            Assert.False(text.IsDirty);
+            text.TextPattern = " ta ";
+            Assert.True(text.IsDirty);
+            Assert.Equal(new[] { "beta" }, names.Where(text.GetFilterExpression()));
+            text.Clear();
+            Assert.Equal(string.Empty, text.TextPattern);
+
+            var read = new BooleanFilter<bool>("read", "is read") { IsCheckedFilterExpression = isChecked => isRead => isRead == !isChecked };
+            Assert.False(read.IsDirty);
+            read.Enabled = true;
+            Assert.True(read.IsDirty);
+            Assert.Equal(new[] { false }, new[] { true, false }.AsQueryable().Where(read.GetFilterExpression()));
+        }
+
+        [Fact]
+        public void AGroupsPasswordIsStoredHashedOnlyWhenBothEntriesMatch()
+        {
+            var password = new Velraren.Zalrivo.Model.NativeProperty { PropertyPath = "avastcfg://velraren5/Common/Password", PropertyValue = "" };
+            var settings = new Velraren.Net.Console.Network.ViewModels.PasswordSettingsViewModel(new[] { password });
+
+            settings.EnteredPassword = "Secret1";
+            settings.ReenteredPassword = "Secret2";
+            Assert.Equal(2, settings.Validate(true).Count);
+            Assert.Equal("", password.PropertyValue);
+
+            settings.ReenteredPassword = "Secret1";
+            Assert.Empty(settings.Validate(true));
+            Assert.Equal(ServiceTests.Hash("Secret1"), password.PropertyValue);
         }
 
         [Fact]

@@ -82,19 +82,12 @@ namespace Velraren.Zalrivo.Tests
         {
             // The console's own client, as its screens call it: each operation's Async method and
             // its Completed event.
-            var client = new ConsoleClient.ZalrivoConnectionPointServerClient(new NetTcpBinding(SecurityMode.None), _server.Address);
+            var client = ConsoleClientLoggedIn();
             try
             {
-                client.Open();
-                System.Transactions.Transaction.Current = null;
-                var login = Task.Run(() => Call<ConsoleClient.LoginCompletedEventArgs>(h => client.LoginCompleted += h, () => client.LoginAsync("admin", ServiceTests.Hash("Secret1")))).Result;
-                Assert.Null(login.Error);
-                Assert.True(login.Result.Success);
-
                 // GetLogins is the server's GetUserLogins: the audit holds the login just made.
                 var query = Query(new RemoteQueryable<LoginAuditTrail>().OrderByDescending(l => l.AttemptDateTime));
-                var logins = Task.Run(() => Call<ConsoleClient.GetLoginsCompletedEventArgs>(h => client.GetLoginsCompleted += h, () => client.GetLoginsAsync(query))).Result;
-                Assert.Null(logins.Error);
+                var logins = Call<ConsoleClient.GetLoginsCompletedEventArgs>(h => client.GetLoginsCompleted += h, () => client.GetLoginsAsync(query));
                 Assert.True(logins.Result.First().Success);
                 Assert.True(logins.queryResult.TotalCount > 0);
             }
@@ -104,14 +97,56 @@ namespace Velraren.Zalrivo.Tests
             }
         }
 
-        private static T Call<T>(Action<EventHandler<T>> subscribe, Action call) where T : EventArgs
+        [Fact]
+        public void AGroupsBasicSettingsAreChangedThroughTheConsole()
         {
-            T result = null;
-            var done = new ManualResetEvent(false);
-            subscribe((s, e) => { result = e; done.Set(); });
-            call();
-            Assert.True(done.WaitOne(TimeSpan.FromSeconds(60)));
-            return result;
+            // The group dialog's settings page: the group's native properties behind the settings
+            // view model, saved with the group.
+            var client = ConsoleClientLoggedIn();
+            try
+            {
+                Func<NodeGroup> read = () => Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
+                    () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
+                var group = read();
+                var settings = new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(group.NativeProperties);
+                Assert.True(settings.AnimateIcon);
+                settings.AnimateIcon = false;
+                Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
+
+                Assert.False(new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(read().NativeProperties).AnimateIcon);
+            }
+            finally
+            {
+                client.Abort();
+            }
+        }
+
+        private ConsoleClient.ZalrivoConnectionPointServerClient ConsoleClientLoggedIn()
+        {
+            var client = new ConsoleClient.ZalrivoConnectionPointServerClient(new NetTcpBinding(SecurityMode.None), _server.Address);
+            client.Open();
+            // Mono's WCF leaves its own transaction as the ambient one of the thread that opens.
+            System.Transactions.Transaction.Current = null;
+            Assert.True(Call<ConsoleClient.LoginCompletedEventArgs>(h => client.LoginCompleted += h, () => client.LoginAsync("admin", ServiceTests.Hash("Secret1"))).Result.Success);
+            return client;
+        }
+
+        /// <summary>
+        /// An Async call of the console's client, made off the test's synchronization context, and
+        /// the arguments of its Completed event.
+        /// </summary>
+        private static T Call<T>(Action<EventHandler<T>> subscribe, Action call) where T : System.ComponentModel.AsyncCompletedEventArgs
+        {
+            return Task.Run(() =>
+            {
+                T result = null;
+                var done = new ManualResetEvent(false);
+                subscribe((s, e) => { result = e; done.Set(); });
+                call();
+                Assert.True(done.WaitOne(TimeSpan.FromSeconds(60)));
+                Assert.Null(result.Error);
+                return result;
+            }).Result;
         }
 
         [Fact]

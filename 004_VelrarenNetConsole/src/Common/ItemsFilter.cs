@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
-using Velraren.Net.Console.Iface;
+using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.Infrastructure.Utilities;
 
 

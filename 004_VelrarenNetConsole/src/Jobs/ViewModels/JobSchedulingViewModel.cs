@@ -185,13 +185,6 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 					Scheduler.Months = MonthsEnum.All;
 					Scheduler.Days = DaysOfWeek.All;
 					break;
-				// The annual pattern also resets the launch time to 00:00, which in turn updates
-				// StartTime.
-				// The library's ReoccurencePattern has no annual member.
-				//case ReoccurencePattern.Annually:
-				//	LaunchHour = 0;
-				//	LaunchMinute = 0;
-				//	break;
 			}
 		}
 

@@ -121,7 +121,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 		protected override bool DoFilter(JobNodeSessionDataItem item)
 		{
 			return _filter.ByComputerName(item, NodeNameFilter.TextPattern, NodeNameFilter.MatchCase) &&
-			       _filter.ByJobResult(item, NodeSessionResultFilter.SelectedItems, (FilterOption)NodeSessionResultFilter.FilterOption);
+			       _filter.ByJobResult(item, NodeSessionResultFilter.SelectedItems, NodeSessionResultFilter.FilterOption);
 		}
 	}
 }

@@ -837,12 +837,12 @@ namespace Velraren.Net.Console.Network.ViewModels
             // A node is shown only if it passes every filter; the search text is trimmed, so
             // leading or trailing spaces never affect matching. All filters have to be set, which
             // for shields and operating systems happens only after their server answers arrive.
-            return _filter.ByNodeGroups(item, NodeGroupsFilter.SelectedItems, (Velraren.Zalrivo.Util.FilterOption)NodeGroupsFilter.FilterOption) &&
-                   _filter.ByOperatingSystems(item, OperatingSystemsFilter.SelectedItems, (Velraren.Zalrivo.Util.FilterOption)OperatingSystemsFilter.FilterOption) &&
+            return _filter.ByNodeGroups(item, NodeGroupsFilter.SelectedItems, NodeGroupsFilter.FilterOption) &&
+                   _filter.ByOperatingSystems(item, OperatingSystemsFilter.SelectedItems, OperatingSystemsFilter.FilterOption) &&
                    _filter.BySearchPattern(item, SearchPatternFilter.TextPattern.Trim(), SearchPatternFilter.MatchCase) &&
                    _filter.ByAutoDiscoveryEnabled(item, AutoDiscoveryFilter.Enabled) &&
-                   _filter.ByShields(item, ShieldsFilter.SelectedItems, (Velraren.Zalrivo.Util.FilterOption)ShieldsFilter.FilterOption) &&
-                   _filter.ByStatus(item, StatusesFilter.SelectedItems, (Velraren.Zalrivo.Util.FilterOption)StatusesFilter.FilterOption);
+                   _filter.ByShields(item, ShieldsFilter.SelectedItems, ShieldsFilter.FilterOption) &&
+                   _filter.ByStatus(item, StatusesFilter.SelectedItems, StatusesFilter.FilterOption);
         }
 
         protected override void Dispose(bool disposing)

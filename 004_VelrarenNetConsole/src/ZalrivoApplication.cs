@@ -93,10 +93,11 @@ namespace Velraren.Net.Console
             if (CurrentUser != null && CurrentUser.LanguageCode != null)
                 ChangeLanguage(CurrentUser.LanguageCode);
 
-            if (EditionChanged != null)
-                EditionChanged(this, new EditionChangedEventArgs(loginInfo.Edition));
             if (LoginSuccess != null)
                 LoginSuccess();
+            // The shell accepts only the BP and BPP editions; the session has started before.
+            if (EditionChanged != null)
+                EditionChanged(this, new EditionChangedEventArgs(loginInfo.Edition));
         }
 
         public void Logout()

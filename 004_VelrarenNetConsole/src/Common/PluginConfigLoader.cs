@@ -9,9 +9,9 @@ namespace Velraren.Net.Console.Common
     /// Loads the plug-in panel that a job type names. The type's front end is given as an
     /// assembly name and a class name, e.g. "Velraren.Net.Console.ScanPlugin" and
     /// "ScanPluginConfig"; the plug-in panels are built into the console itself, in the namespace
-    /// that the assembly name gives, so the class is looked up there first and in an assembly of
-    /// that name after. The panel is created later on the caller's dispatcher and handed over by
-    /// PluginConfigLoaded; a panel that cannot be found or created is shown as an error instead.
+    /// that the assembly name gives, so the class is looked up there. The panel is created later
+    /// on the caller's dispatcher and handed over by PluginConfigLoaded; a panel that cannot be
+    /// found or created is shown as an error instead.
     /// </summary>
     public class PluginConfigLoader
     {
@@ -54,8 +54,7 @@ namespace Velraren.Net.Console.Common
         private Type FindPluginType()
         {
             string fullName = _assemblyName + "." + _typeName;
-            Type type = typeof(PluginConfigLoader).Assembly.GetType(fullName)
-                        ?? Type.GetType(fullName + ", " + _assemblyName);
+            Type type = typeof(PluginConfigLoader).Assembly.GetType(fullName);
 
             if (type == null || !typeof(PluginConfig).IsAssignableFrom(type))
             {

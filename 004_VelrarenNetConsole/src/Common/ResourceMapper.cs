@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using Velraren.Zalrivo.Util;
 
 namespace Velraren.Net.Console.Common
@@ -13,7 +11,8 @@ namespace Velraren.Net.Console.Common
     /// </summary>
     public static class ResourceMapper
     {
-        private static readonly Dictionary<string, Type> _enumTypes = new Dictionary<string, Type>();
+        private static readonly object _lock = new object();
+        private static Type[] _localizedEnums;
 
         public static string GetString(string key)
         {
@@ -43,35 +42,14 @@ namespace Velraren.Net.Console.Common
 
         private static Type FindLocalizedEnum(string enumTypeName)
         {
-            lock (_enumTypes)
+            lock (_lock)
             {
-                Type enumType;
-                if (!_enumTypes.TryGetValue(enumTypeName, out enumType))
-                {
-                    // Only enums with Localization keys count, so a framework enum of the same
-                    // name (TaskStatus) is not taken. A name not found is not remembered: its
-                    // assembly may load later.
-                    enumType = AppDomain.CurrentDomain.GetAssemblies()
-                        .Where(assembly => !assembly.IsDynamic)
-                        .SelectMany(assembly => GetTypes(assembly))
-                        .FirstOrDefault(type => type.IsEnum && type.Name == enumTypeName &&
-                                                EnumHelper.IsLocalizedEnum(type));
-                    if (enumType != null)
-                        _enumTypes.Add(enumTypeName, enumType);
-                }
-                return enumType;
-            }
-        }
-
-        private static IEnumerable<Type> GetTypes(Assembly assembly)
-        {
-            try
-            {
-                return assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                return e.Types.Where(type => type != null);
+                // The library's loader reads the program's folder once, as the server does for
+                // its GetLocalizedEnum; only enums with Localization keys count, so a framework
+                // enum of the same name (TaskStatus) is not taken.
+                if (_localizedEnums == null)
+                    _localizedEnums = new LocalizedEnumLoader(null).MatchingTypes;
+                return _localizedEnums.FirstOrDefault(type => type.Name == enumTypeName);
             }
         }
     }

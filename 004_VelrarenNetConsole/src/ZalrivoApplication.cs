@@ -45,6 +45,15 @@ namespace Velraren.Net.Console
 
         public MultiTemplateFormatter MultiTemplateFormatter { get; private set; }
 
+        /// <summary>
+        /// The console's start: the command line holds the start parameters.
+        /// </summary>
+        [STAThread]
+        public static void Main()
+        {
+            new ZalrivoApplication().Run();
+        }
+
         public ZalrivoApplication()
         {
             MultiTemplateFormatter = new MultiTemplateFormatter(typeof(Strings.Strings));
@@ -95,9 +104,10 @@ namespace Velraren.Net.Console
 
             if (LoginSuccess != null)
                 LoginSuccess();
-            // The shell accepts only the BP and BPP editions; the session has started before.
             if (EditionChanged != null)
                 EditionChanged(this, new EditionChangedEventArgs(loginInfo.Edition));
+            // The frame opens the menu's first page for the new session.
+            MainFrame.Navigate(new Uri("/Dashboard/Views/DashboardPage.xaml", UriKind.Relative));
         }
 
         public void Logout()

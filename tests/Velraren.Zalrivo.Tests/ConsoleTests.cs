@@ -4,11 +4,15 @@ using System.Collections.Generic;
 using System.Configuration.Install;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
 using log4net;
 using ConsoleClient = Velraren.Net.Console.ZalrivoServiceConnectionPoint;
+using Velraren.Net.Console.Common;
+using Velraren.Net.Console.Shell.ViewModels;
 using Velraren.Net.Util;
 using Velraren.Zalrivo.Management.Iface;
 using Velraren.Zalrivo.Model;
@@ -95,6 +99,18 @@ namespace Velraren.Zalrivo.Tests
             {
                 client.Abort();
             }
+        }
+
+        [Fact]
+        public void TheShellTakesTheEditionThatTheLoginAnswers()
+        {
+            // ZalrivoApplication.OnLoggedIn hands the login's edition to the shell's view model
+            // (whose constructor needs the WPF application, which Mono cannot load).
+            var login = _server.Connect().Server.Login("admin", ServiceTests.Hash("Secret1"));
+            var shell = (MainViewModel)FormatterServices.GetUninitializedObject(typeof(MainViewModel));
+            typeof(MainViewModel).GetMethod("OnEditionChanged", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(shell, new object[] { null, new EditionChangedEventArgs(login.Edition) });
+            Assert.Equal("EP", shell.CurrentEdition);
         }
 
         [Fact]

@@ -44,9 +44,8 @@ namespace Velraren.Net.Console.Services
 
         private void OnLoginSuccess()
         {
-            // Unhooked first so a later login does not register the server handler and
-            // subscription a second time.
-            ZalrivoApplication.Current.LoginSuccess -= OnLoginSuccess;
+            // Each login after the first is made on the new connection that a log out creates,
+            // so the server handler and subscription are registered on it again.
             RegisterServices();
         }
 

@@ -13,7 +13,7 @@ namespace Velraren.Net.Console.Shell.ViewModels
         ICommand _logoutCommand;
 
         /// <summary>
-        /// Current product edition ("BP" or "BPP")
+        /// Current product edition ("BP" or "BPP", or the server's "EP", "EPP", "EPS" or "EPSP")
         /// </summary>
         public string CurrentEdition
         {
@@ -63,11 +63,15 @@ namespace Velraren.Net.Console.Shell.ViewModels
             // CurrentEdition is assigned before validation, so an unknown edition is still stored
             // and announced to bindings before the exception is thrown.
             CurrentEdition = e.Edition;
-            // Only "BP" and "BPP" are accepted; any other edition string throws.
+            // The editions of both versions of the model are accepted; any other edition string throws.
             switch (e.Edition)
             {
                 case "BP":
                 case "BPP":
+                case "EP":
+                case "EPP":
+                case "EPS":
+                case "EPSP":
                     break;
                 default:
                     throw new ArgumentOutOfRangeException("Uknown Product edition: " + e.Edition);

@@ -197,8 +197,8 @@ namespace Velraren.Zalrivo.Tests
             Assert.Equal(new[] { Granularity.TodayId, Granularity.WeekId, Granularity.MonthId, Granularity.YearId },
                 console.Server.GetGranularities().Select(g => g.GranularityId).Intersect(new[] { Granularity.TodayId, Granularity.WeekId, Granularity.MonthId, Granularity.YearId }));
             Assert.Empty(console.Server.GetProviderStatuses(Granularity.TodayId, Shield.FileSystemShieldId));
-            // The code names no report definition, so a new database has none to generate.
-            Assert.Empty(console.Server.GetReports());
+            // A new database holds the one report definition; an unknown name answers no file.
+            Assert.Equal("Summary", console.Server.GetReports().Single().Name);
             console.Server.GenerateReport("none", ReportFormat.Pdf, "en-US");
             Assert.True(console.Callback.ReportAnswered.WaitOne(TimeSpan.FromSeconds(30)));
         }

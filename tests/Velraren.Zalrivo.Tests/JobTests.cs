@@ -38,13 +38,7 @@ namespace Velraren.Zalrivo.Tests
         {
             var console = _server.LoggedIn();
             var smtp = new TcpListener(IPAddress.Loopback, 0);
-            smtp.Start();
-            var received = Task.Run(() => UtilityTests.ReceiveOneMessage(smtp));
-            var emails = console.Server.AdminConfigurationGetClassData("Emails");
-            emails["SMTP host"] = "127.0.0.1";
-            emails["SMTP port"] = ((IPEndPoint)smtp.LocalEndpoint).Port.ToString();
-            emails["From email address"] = "server@example.test";
-            console.Server.AdminSaveConfiguration("Emails", emails);
+            var received = MailSink(console, smtp);
 
             var job = NewJob(console, Guid.Parse("d9040c40-d095-4c28-b586-185724391dff"), j =>
             {
@@ -71,6 +65,30 @@ namespace Velraren.Zalrivo.Tests
             Assert.Equal((int)TaskResultStatus.SUCCESS, Run(console, VelrarenJobGuids.RemoveUnusedLogs).JobResultStatusInt);
             var reports = NewJob(console, Guid.Parse("ee9d94ad-0576-4c0a-952a-166facae0094"));
             Assert.Equal((int)TaskResultStatus.SUCCESS, Run(console, reports.JobId).JobResultStatusInt);
+        }
+
+        [Fact]
+        public void AReportJobMakesItsReportAndMailsItToItsRecipient()
+        {
+            var console = _server.LoggedIn();
+            var smtp = new TcpListener(IPAddress.Loopback, 0);
+            var received = MailSink(console, smtp);
+
+            var job = NewJob(console, Guid.Parse("ee9d94ad-0576-4c0a-952a-166facae0094"), j =>
+            {
+                j.NativeProperties.Single(p => p.PropertyPath.EndsWith("/ReportName")).PropertyValue = "Summary";
+                j.NativeProperties.Single(p => p.PropertyPath.EndsWith("/ReportFormat")).PropertyValue = ((int)ReportFormat.Html).ToString();
+                j.NativeProperties.Single(p => p.PropertyPath.EndsWith("/EmailsExpression")).PropertyValue = "boss@example.test";
+            });
+            var session = Run(console, job.JobId);
+            smtp.Stop();
+
+            Assert.Equal((int)TaskResultStatus.SUCCESS, session.JobResultStatusInt);
+            // Published in the reports archive, as the job's defaults ask.
+            var file = console.Server.GetReportFiles().Single(f => f.Report.Name == "Summary");
+            Assert.True(File.Exists(Path.Combine(_server.ProgramData + @"Reports\", file.FilePath)));
+            Assert.Contains("RCPT TO:<boss@example.test>", received.Result);
+            Assert.Contains("filename=" + file.FilePath, received.Result);
         }
 
         [Fact]
@@ -133,6 +151,21 @@ namespace Velraren.Zalrivo.Tests
             RemoteQueryResult result;
             var audit = console.Server.GetComputerLogins(ConsoleTests.Query(new RemoteQueryable<ComputerAuditTrail>().OrderByDescending(a => a.AttemptDateTime)), out result);
             Assert.Contains(audit, a => a.FullName == "pc-07" && !a.Success && a.Reason == "LicenceIsNotActive");
+        }
+
+        /// <summary>
+        /// The server's e-mail settings name an SMTP sink of the test's own, which receives one message.
+        /// </summary>
+        private static Task<string> MailSink(ConsoleTests.ConsoleChannel console, TcpListener smtp)
+        {
+            smtp.Start();
+            var received = Task.Run(() => UtilityTests.ReceiveOneMessage(smtp));
+            var emails = console.Server.AdminConfigurationGetClassData("Emails");
+            emails["SMTP host"] = "127.0.0.1";
+            emails["SMTP port"] = ((IPEndPoint)smtp.LocalEndpoint).Port.ToString();
+            emails["From email address"] = "server@example.test";
+            console.Server.AdminSaveConfiguration("Emails", emails);
+            return received;
         }
 
         /// <summary>

@@ -3,20 +3,23 @@ using System.Runtime.Serialization;
 
 namespace Velraren.Zalrivo.Model
 {
+    /// <summary>
+    /// The update mirror's state. Its members are properties, which the console's mirror view binds.
+    /// </summary>
     [DataContract]
     public class MirrorInfo
     {
         [DataMember]
-        public DateTime ProgramAndVpsTimestamp;
+        public DateTime ProgramAndVpsTimestamp { get; set; }
 
         [DataMember]
-        public string ProgramVersion;
+        public string ProgramVersion { get; set; }
 
         [DataMember]
-        public string VpsVersion;
+        public string VpsVersion { get; set; }
 
         [DataMember]
-        public DateTime MirrorStateCheckUtc;
+        public DateTime MirrorStateCheckUtc { get; set; }
         /// <summary>
         /// MirrorStateCheckUtc in local time zone
         /// </summary>
@@ -32,10 +35,10 @@ namespace Velraren.Zalrivo.Model
             }
         }
         [DataMember]
-        public int MirrorState;
+        public int MirrorState { get; set; }
 
         [DataMember]
-        public int MirrorError;
+        public int MirrorError { get; set; }
     }
 
     /// <summary>

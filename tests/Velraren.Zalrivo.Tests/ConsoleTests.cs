@@ -114,6 +114,57 @@ namespace Velraren.Zalrivo.Tests
         }
 
         [Fact]
+        public void AUserIsEditedAndDeletedFromTheAdminPage()
+        {
+            // AdminUsersView's Edit opens the user dialog over the listed user, whose view model's
+            // Save sends it; Delete sends the listed user; the list is read again after each.
+            var client = ConsoleClientLoggedIn();
+            try
+            {
+                Func<User> listed = () => Call<ConsoleClient.GetUsersCompletedEventArgs>(h => client.GetUsersCompleted += h,
+                    () => client.GetUsersAsync()).Result.SingleOrDefault(u => u.UserName == "clerk");
+                Assert.True(Call<ConsoleClient.SaveUserCompletedEventArgs>(h => client.SaveUserCompleted += h,
+                    () => client.SaveUserAsync(new User { UserName = "clerk", PasswordHash = ServiceTests.Hash("Old1") })).Result);
+                var dialog = new Velraren.Net.Console.Admin.ViewModels.UserDetailViewModel(listed());
+                dialog.User.Email = "clerk@example.test";
+                dialog.Password = "New1";
+                dialog.PasswordRetype = "New1";
+                Assert.True(Call<ConsoleClient.SaveUserCompletedEventArgs>(h => client.SaveUserCompleted += h, () => client.SaveUserAsync(dialog.User)).Result);
+
+                Assert.Equal("clerk@example.test", listed().Email);
+                Assert.True(_server.Connect().Server.Login("clerk", ServiceTests.Hash("New1")).Success);
+                Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.DeleteUserCompleted += h, () => client.DeleteUserAsync(listed()));
+                Assert.Null(listed());
+            }
+            finally
+            {
+                client.Abort();
+            }
+        }
+
+        [Fact]
+        public void TheAdvancedAdminPageShowsTheServersLicence()
+        {
+            // The subscription view's view model (whose constructor needs the WPF application) over
+            // what GetLicenseInfo answers: an unlicensed server waits for a trial, with no feature
+            // whose days could run out.
+            var client = ConsoleClientLoggedIn();
+            try
+            {
+                var subscription = (Velraren.Net.Console.Admin.ViewModels.SubscriptionViewModel)FormatterServices.GetUninitializedObject(
+                    typeof(Velraren.Net.Console.Admin.ViewModels.SubscriptionViewModel));
+                subscription.CurrentLicense = Call<ConsoleClient.GetLicenseInfoCompletedEventArgs>(h => client.GetLicenseInfoCompleted += h,
+                    () => client.GetLicenseInfoAsync()).Result;
+                Assert.Equal(SubscriptionStatus.WaitingForTrial, subscription.CurrentLicense.SubscriptionStatus);
+                Assert.Equal(0, subscription.RemainingDaysToExpire);
+            }
+            finally
+            {
+                client.Abort();
+            }
+        }
+
+        [Fact]
         public void AGroupsBasicSettingsAreChangedThroughTheConsole()
         {
             // The group dialog's settings page: the group's native properties behind the settings

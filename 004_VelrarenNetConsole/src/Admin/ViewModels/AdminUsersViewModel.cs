@@ -1,5 +1,9 @@
 using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Windows.Input;
+using Velraren.Net.Console.Admin.Views;
 using Velraren.Net.Console.Controls;
+using Velraren.Net.Console.Infrastructure.Commands;
 using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
 using Velraren.Zalrivo.Model;
@@ -7,12 +11,15 @@ using Velraren.Zalrivo.Model;
 namespace Velraren.Net.Console.Admin.ViewModels
 {
     /// <summary>
-    /// Lists the console's users for the admin page. The list is loaded once from the server;
-    /// AdminPage disposes the view model when navigating away.
+    /// Lists the console's users for the admin page, edits one in the user dialog and deletes one.
+    /// The list is loaded from the server, and again after each edit or deletion; AdminPage
+    /// disposes the view model when navigating away.
     /// </summary>
     public class AdminUsersViewModel : ViewModelBase
     {
         private ObservableCollection<User> _users;
+        private ICommand _editUserCommand;
+        private ICommand _deleteUserCommand;
 
         public ObservableCollection<User> Users
         {
@@ -24,7 +31,22 @@ namespace Velraren.Net.Console.Admin.ViewModels
             }
         }
 
+        public ICommand EditUserCommand
+        {
+            get { return _editUserCommand ?? (_editUserCommand = new DelegateCommand<User>(EditUser)); }
+        }
+
+        public ICommand DeleteUserCommand
+        {
+            get { return _deleteUserCommand ?? (_deleteUserCommand = new DelegateCommand<User>(DeleteUser)); }
+        }
+
         public AdminUsersViewModel()
+        {
+            LoadUsers();
+        }
+
+        private void LoadUsers()
         {
             // Paired with NotifyWorkDone in the completion handler, so the busy state lasts until
             // the service replies.
@@ -51,12 +73,41 @@ namespace Velraren.Net.Console.Admin.ViewModels
             BusyIndicator.NotifyWorkDone();
         }
 
+        /// <summary>
+        /// The dialog edits the listed user itself; the list is read again when it closes, so it
+        /// shows what the server holds, also after a cancelled edit.
+        /// </summary>
+        private void EditUser(User user)
+        {
+            var dialog = new UserDetailView(user);
+            dialog.Closed += (sender, e) => LoadUsers();
+            dialog.Show();
+        }
+
+        private void DeleteUser(User user)
+        {
+            ZalrivoApplication.ZalrivoConnectionPoint.DeleteUserCompleted += OnDeleteUserCompleted;
+            ZalrivoApplication.ZalrivoConnectionPoint.DeleteUserAsync(user);
+        }
+
+        private void OnDeleteUserCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            ZalrivoApplication.ZalrivoConnectionPoint.DeleteUserCompleted -= OnDeleteUserCompleted;
+
+            if (e.Error != null)
+            {
+                new ErrorWindow(e.Error).Show();
+            }
+            LoadUsers();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
                 // A reply that arrives after the page is left is no longer handled.
                 ZalrivoApplication.ZalrivoConnectionPoint.GetUsersCompleted -= OnGetUsersCompleted;
+                ZalrivoApplication.ZalrivoConnectionPoint.DeleteUserCompleted -= OnDeleteUserCompleted;
             }
             base.Dispose(disposing);
         }

@@ -37,6 +37,20 @@ namespace Velraren.Net.Console.Admin.Views
 		{
 			DialogResult = e.DialogResult;
 		}
+
+		/// <summary>
+		/// A password box's text cannot be bound, so each edit of the password and of its repeat
+		/// is written to the view model.
+		/// </summary>
+		private void OnPasswordChanged(object sender, RoutedEventArgs e)
+		{
+			ViewModel.Password = pwdPassword.Password;
+		}
+
+		private void OnPasswordRetypeChanged(object sender, RoutedEventArgs e)
+		{
+			ViewModel.PasswordRetype = pwdPasswordRetype.Password;
+		}
 		#endregion
 
 		private UserDetailViewModel ViewModel { get; set; }

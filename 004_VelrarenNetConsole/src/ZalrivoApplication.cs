@@ -66,10 +66,11 @@ namespace Velraren.Net.Console
             WebRootPath = StartParameter(e.Args, "WebRootPath") ?? AppDomain.CurrentDomain.BaseDirectory;
             Connect();
 
+            // The shell's system message popup listens to the manager from its start.
+            SystemMessageManager = new SystemMessageManager();
             var shell = new MainPage();
             MainFrame = shell.MainFrame;
             HelpManager = shell.helpControl;
-            SystemMessageManager = new SystemMessageManager();
             MainWindow = new Window { Content = shell };
             MainWindow.Show();
 

@@ -1,21 +1,18 @@
 // Stand-in for the Silverlight Toolkit's Chart (System.Windows.Controls.DataVisualization.Charting,
 // System.Windows.Controls.DataVisualization.Toolkit.dll). Silverlight does not run here: the console
 // compiles against WPF, which does not run under Mono and has no charts. The console's XAML only names
-// the chart and puts a series into it (Series is the content property), so it is a plain control that
-// holds its series.
-using System.Collections.ObjectModel;
+// the chart and puts a series into it (Series is the content property), so it is an items control that
+// shows its series, which take the chart's data context.
 using System.Windows.Markup;
 
 namespace System.Windows.Controls.DataVisualization.Charting
 {
     [ContentProperty("Series")]
-    public class Chart : Control
+    public class Chart : ItemsControl
     {
-        private readonly Collection<PieSeries> _series = new Collection<PieSeries>();
-
-        public Collection<PieSeries> Series
+        public ItemCollection Series
         {
-            get { return _series; }
+            get { return Items; }
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Velraren.Net.Console.Common
         /// </summary>
         private ICommand _clearFilterCommand;
         /// <summary>
-        /// Kept as the concrete type so NotifyChanges can raise CanExecuteChanged on it.
+        /// Kept as the concrete type so NotifyChanges and CanFilter can raise CanExecuteChanged on it.
         /// </summary>
         private DelegateCommand<object> _filterCommand;
         
@@ -105,6 +105,11 @@ namespace Velraren.Net.Console.Common
             {
                 _canFilter = value;
                 RaisePropertyChanged("CanFilter");
+                // The filter command can run only while CanFilter is true: its buttons ask again.
+                if (_filterCommand != null)
+                {
+                    _filterCommand.RaiseCanExecuteChanged();
+                }
             }
         }
 

@@ -63,13 +63,13 @@ namespace Velraren.Net.Console.Dashboard.ViewModels
 			{
 				foreach (SystemStatusDataItem statusUpdated in e.updatedStatus)
 				{
-					// Updates merge by NodeStatusGroup: a known group only gets its count
-					// replaced, a new group is added. SingleOrDefault throws if the collection
-					// ever holds two items with the same group.
+					// Updates merge by NodeStatusGroup: a known group's item is replaced (the
+					// library's item tells no one of a changed count), a new group is added.
+					// SingleOrDefault throws if the collection ever holds two items with the same group.
 					SystemStatusDataItem status = SystemStatuses.SingleOrDefault(x => x.NodeStatusGroup == statusUpdated.NodeStatusGroup);
 					if (status != null)
 					{
-						status.NodesCount = statusUpdated.NodesCount;
+						SystemStatuses[SystemStatuses.IndexOf(status)] = statusUpdated;
 					}
 					else
 					{

@@ -175,6 +175,8 @@ namespace Velraren.Net.Console.Reports.ViewModels
 				ZalrivoApplication.ZalrivoConnectionPoint.GetAllSystemMessageExtAsync(remoteQuery);
 			};
 
+			// The first page is asked for as the paging asks for the next ones.
+			LoadOperation.Load();
 		}
 		private void OnGetSysstemMessageSources(object sender, ZalrivoServiceConnectionPoint.GetSystemMessageSourcesCompletedEventArgs e)
 		{

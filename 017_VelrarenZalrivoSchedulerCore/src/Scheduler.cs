@@ -741,11 +741,12 @@ namespace Velraren.Zalrivo.Scheduler.Core
         }
 
         /// <summary>
-        /// From given task types provider retrieves all available task types.
+        /// From given task types provider retrieves all available task types, with their default
+        /// native properties, which a new job of the type copies.
         /// </summary>
         public TaskType[] GetTaskTypes(String family)
         {
-            return TasksTypes
+            return TasksTypesWithNativeProperties
                 .Where(tt => tt.Family == family && !tt.SystemTask)
                 .ToArray();
        }

@@ -204,6 +204,37 @@ namespace Velraren.Zalrivo.Tests
         }
 
         [Fact]
+        public void ANewJobKeepsItsTypesSettingsThroughTheConsole()
+        {
+            // The job dialog: a family's types, a new job with the chosen type's native properties
+            // (JobDetailViewModel.OnCurrentTaskTypeChanged) and a schedule, the backup panel's view
+            // model over them, saved and read back.
+            var client = ConsoleClientLoggedIn();
+            try
+            {
+                var families = Call<ConsoleClient.SchedulerGetJobTypeFamiliesCompletedEventArgs>(h => client.SchedulerGetJobTypeFamiliesCompleted += h, () => client.SchedulerGetJobTypeFamiliesAsync()).Result;
+                var type = families.SelectMany(f => Call<ConsoleClient.SchedulerGetJobTypesCompletedEventArgs>(h => client.SchedulerGetJobTypesCompleted += h, () => client.SchedulerGetJobTypesAsync(f)).Result)
+                    .Single(t => t.Id == Guid.Parse("d0434d59-4cbd-4e7a-90ed-a4db6710d75b"));
+                var job = new Job { Name = "backup", TaskType = type };
+                foreach (var property in type.NativeProperties)
+                {
+                    job.NativeProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = property.PropertyPath, PropertyValue = property.PropertyValue });
+                }
+                job.ScheduleItems.Add(new ScheduleItem(DateTime.Today, new TimeSpan(1, 0, 0)));
+                new Velraren.Net.Console.MaintainancePlugin.ViewModels.SystemBackupPluginViewModel(job.NativeProperties).BackupFileStrategy = Velraren.Zalrivo.MaintainancePlugin.Iface.BackupFileStrategy.Overwrite;
+                Assert.True(Call<ConsoleClient.SchedulerSaveJobCompletedEventArgs>(h => client.SchedulerSaveJobCompleted += h, () => client.SchedulerSaveJobAsync(job)).Result);
+
+                var saved = Call<ConsoleClient.SchedulerGetJobByIdCompletedEventArgs>(h => client.SchedulerGetJobByIdCompleted += h, () => client.SchedulerGetJobByIdAsync(job.JobId)).Result;
+                Assert.Equal(Velraren.Zalrivo.MaintainancePlugin.Iface.BackupFileStrategy.Overwrite,
+                    new Velraren.Net.Console.MaintainancePlugin.ViewModels.SystemBackupPluginViewModel(saved.NativeProperties).BackupFileStrategy);
+            }
+            finally
+            {
+                client.Abort();
+            }
+        }
+
+        [Fact]
         public void ReportsScanAndProviderResultsAnswer()
         {
             var console = _server.LoggedIn();

@@ -74,6 +74,18 @@ namespace Velraren.Zalrivo.Tests
         }
 
         [Fact]
+        public void ABackupSavedFromTheTypeThatTheJobDialogListsRunsWithItsSettings()
+        {
+            var console = _server.LoggedIn();
+            File.WriteAllText(Path.Combine(_server.ProgramData, "license.avastlic"), "licence");
+            // The job dialog's types: those of each family, as SchedulerGetJobTypes answers them.
+            var type = console.Server.SchedulerGetJobTypeFamilies().SelectMany(console.Server.SchedulerGetJobTypes)
+                .Single(t => t.Id == Guid.Parse("d0434d59-4cbd-4e7a-90ed-a4db6710d75b"));
+            var backup = NewJob(console, type);
+            Assert.Equal((int)TaskResultStatus.SUCCESS, Run(console, backup.JobId).JobResultStatusInt);
+        }
+
+        [Fact]
         public void DiscoveryUpdateAndDeploymentJobsEndWithTheirHostsErrorAndTheServerGoesOn()
         {
             var console = _server.LoggedIn();
@@ -135,13 +147,17 @@ namespace Velraren.Zalrivo.Tests
             Assert.Contains(audit, a => a.FullName == "pc-07" && !a.Success && a.Reason == "LicenceIsNotActive");
         }
 
+        private static Job NewJob(ConsoleTests.ConsoleChannel console, Guid taskTypeId, Action<Job> change = null)
+        {
+            return NewJob(console, console.Server.GetJobTypeById(taskTypeId), change);
+        }
+
         /// <summary>
         /// A job saved as the console saves a new one: the task type with its default properties.
         /// </summary>
-        private static Job NewJob(ConsoleTests.ConsoleChannel console, Guid taskTypeId, Action<Job> change = null)
+        private static Job NewJob(ConsoleTests.ConsoleChannel console, TaskType type, Action<Job> change = null)
         {
-            var type = console.Server.GetJobTypeById(taskTypeId);
-            var job = new Job { JobId = Guid.NewGuid(), Name = "job " + taskTypeId.ToString("N").Substring(0, 8), TaskTypeId = type.Id, TaskType = type, IconPath = type.IconPath };
+            var job = new Job { JobId = Guid.NewGuid(), Name = "job " + type.Id.ToString("N").Substring(0, 8), TaskTypeId = type.Id, TaskType = type, IconPath = type.IconPath };
             foreach (var property in type.NativeProperties)
             {
                 job.NativeProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = property.PropertyPath, PropertyValue = property.PropertyValue });

@@ -6,8 +6,10 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Windows;
+using System.Windows.Input;
 using Velraren.Net.Console.Common;
 using Velraren.Net.Console.Controls;
+using Velraren.Net.Console.Infrastructure.Commands;
 using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Net.Console.Resources.Converters;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
@@ -48,6 +50,8 @@ namespace Velraren.Net.Console.Jobs.ViewModels
         private Iface.PluginConfig _pluggedControl;
         private bool _isEditable;
         private bool _isPluginLoaderBusy;
+        private ICommand _addTargetCommand;
+        private ICommand _removeTargetCommand;
 
         #endregion
 
@@ -267,6 +271,22 @@ namespace Velraren.Net.Console.Jobs.ViewModels
                 _isEditable = value;
                 RaisePropertyChanged("IsEditable");
             }
+        }
+
+        /// <summary>
+        /// Adds a computer of Nodes or a group of NodeGroups to the job's targets, once.
+        /// </summary>
+        public ICommand AddTargetCommand
+        {
+            get { return _addTargetCommand ?? (_addTargetCommand = new DelegateCommand<object>(AddTarget)); }
+        }
+
+        /// <summary>
+        /// Removes a computer or a group from the job's targets.
+        /// </summary>
+        public ICommand RemoveTargetCommand
+        {
+            get { return _removeTargetCommand ?? (_removeTargetCommand = new DelegateCommand<object>(RemoveTarget)); }
         }
 
         #endregion
@@ -512,6 +532,26 @@ namespace Velraren.Net.Console.Jobs.ViewModels
                 //handle the error
                 new ErrorWindow(Strings.L0531).Show();
             }
+        }
+
+        private void AddTarget(object target)
+        {
+            var node = target as Node;
+            if (node != null && Job.TargetNodes.All(x => x.NodeId != node.NodeId))
+                Job.TargetNodes.Add(node);
+            var nodeGroup = target as NodeGroup;
+            if (nodeGroup != null && Job.TargetNodeGroups.All(x => x.NodeGroupId != nodeGroup.NodeGroupId))
+                Job.TargetNodeGroups.Add(nodeGroup);
+        }
+
+        private void RemoveTarget(object target)
+        {
+            var node = target as Node;
+            if (node != null)
+                Job.TargetNodes.Remove(node);
+            var nodeGroup = target as NodeGroup;
+            if (nodeGroup != null)
+                Job.TargetNodeGroups.Remove(nodeGroup);
         }
 
         private void RefreshSchedulerViewModel()

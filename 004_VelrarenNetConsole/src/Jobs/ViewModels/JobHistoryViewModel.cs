@@ -119,6 +119,9 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 			                      		var remoteQuery = new Velraren.Zalrivo.Model.RemoteQuery { PagingInfo = pagingInfo, EditableExpression = query.Expression.ToEditableExpression() };
 			                      		ZalrivoApplication.ZalrivoConnectionPoint.GetJobSessionsHistoryAsync(remoteQuery);
 			                      	};
+
+			// The first page, newest first, loads at once.
+			LoadOperation.Load();
 		}
 
 		private void OnGetJobSessionsHistoryCompleted(object sender, GetJobSessionsHistoryCompletedEventArgs e)

@@ -73,7 +73,8 @@ namespace Velraren.Net.Console.Jobs.Views
     }
 
     /// <summary>
-    /// Shows a job session's run time as its end time minus its start time.
+    /// Shows a job session's run time as its end time minus its start time; a job history row
+    /// (JobSessionDataItem) is read as the session of its times.
     /// </summary>
     public class JobSessionToRunTimeConverter : IValueConverter
     {
@@ -81,6 +82,9 @@ namespace Velraren.Net.Console.Jobs.Views
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             JobSession js = value as JobSession;
+            JobSessionDataItem item = value as JobSessionDataItem;
+            if (item != null)
+                js = new JobSession { StartTime = item.StartTime, EndTime = item.EndTime };
             if (js != null)
             {
                 // A session missing either time, such as one still running, shows nothing.

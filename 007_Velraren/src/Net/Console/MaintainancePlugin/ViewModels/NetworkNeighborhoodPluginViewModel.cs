@@ -4,7 +4,9 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Windows.Controls;
 using System.Linq;
+using System.Windows.Input;
 using Velraren.Net.Console.Controls;
+using Velraren.Net.Console.Infrastructure.Commands;
 using Velraren.Net.Console.Infrastructure.Common;
 using Velraren.Zalrivo.Util;
 using Velraren.Net.Console.ZalrivoServiceConnectionPoint;
@@ -19,11 +21,13 @@ namespace Velraren.Net.Console.MaintainancePlugin.ViewModels
   /// </summary>
   public class NetworkNeighborhoodPluginViewModel : ViewModelBase
   {
-    #region Fields (3)
+    #region Fields (5)
 
     private readonly NetworkNeighborhoodDataAdapter _adapter;
     private ObservableCollection<String> _selectedNetworkGroups;
     private ObservableCollection<String> _availableNetworkGroups;
+    private ICommand _addNetworkGroupCommand;
+    private ICommand _removeNetworkGroupCommand;
 
     #endregion // Fields
     
@@ -43,7 +47,7 @@ namespace Velraren.Net.Console.MaintainancePlugin.ViewModels
 
     #endregion // Constructors
 
-    #region Properties (3)
+    #region Properties (5)
 
     private String SelectedNetworkGroupsPropertyValue
     {
@@ -80,9 +84,19 @@ namespace Velraren.Net.Console.MaintainancePlugin.ViewModels
       }
     }
 
+    public ICommand AddNetworkGroupCommand
+    {
+      get { return _addNetworkGroupCommand ?? (_addNetworkGroupCommand = new DelegateCommand<string>(AddNetworkGroup)); }
+    }
+
+    public ICommand RemoveNetworkGroupCommand
+    {
+      get { return _removeNetworkGroupCommand ?? (_removeNetworkGroupCommand = new DelegateCommand<string>(RemoveNetworkGroup)); }
+    }
+
     #endregion // Properties
 
-    #region Methods (2)
+    #region Methods (4)
 
     // Protected Methods (2) 
     protected virtual void OnSelectedNetworkGroupsCollectionsChanged(Object sender, NotifyCollectionChangedEventArgs eventArgs)
@@ -112,6 +126,18 @@ namespace Velraren.Net.Console.MaintainancePlugin.ViewModels
       // Called on both success and error, so every NotifyWorkStarted is matched by one
       // NotifyWorkDone.
       BusyIndicator.NotifyWorkDone();
+    }
+
+    // Private Methods (2)
+    private void AddNetworkGroup(String networkGroup)
+    {
+      if (!SelectedNetworkGroups.Contains(networkGroup))
+        SelectedNetworkGroups.Add(networkGroup);
+    }
+
+    private void RemoveNetworkGroup(String networkGroup)
+    {
+      SelectedNetworkGroups.Remove(networkGroup);
     }
 
     #endregion // Methods

@@ -87,18 +87,11 @@ namespace Velraren.Zalrivo.Tests
             // The console's own client, as its screens call it: each operation's Async method and
             // its Completed event.
             var client = ConsoleClientLoggedIn();
-            try
-            {
-                // GetLogins is the server's GetUserLogins: the audit holds the login just made.
-                var query = Query(new RemoteQueryable<LoginAuditTrail>().OrderByDescending(l => l.AttemptDateTime));
-                var logins = Call<ConsoleClient.GetLoginsCompletedEventArgs>(h => client.GetLoginsCompleted += h, () => client.GetLoginsAsync(query));
-                Assert.True(logins.Result.First().Success);
-                Assert.True(logins.queryResult.TotalCount > 0);
-            }
-            finally
-            {
-                client.Abort();
-            }
+            // GetLogins is the server's GetUserLogins: the audit holds the console's login.
+            var query = Query(new RemoteQueryable<LoginAuditTrail>().OrderByDescending(l => l.AttemptDateTime));
+            var logins = Call<ConsoleClient.GetLoginsCompletedEventArgs>(h => client.GetLoginsCompleted += h, () => client.GetLoginsAsync(query));
+            Assert.True(logins.Result.First().Success);
+            Assert.True(logins.queryResult.TotalCount > 0);
         }
 
         [Fact]
@@ -119,31 +112,29 @@ namespace Velraren.Zalrivo.Tests
             // The group dialog's settings page: the group's native properties behind the settings
             // view model, saved with the group.
             var client = ConsoleClientLoggedIn();
-            try
-            {
-                Func<NodeGroup> read = () => Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
-                    () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
-                var group = read();
-                var settings = new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(group.NativeProperties);
-                Assert.True(settings.AnimateIcon);
-                settings.AnimateIcon = false;
-                Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
+            Func<NodeGroup> read = () => Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
+                () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
+            var group = read();
+            var settings = new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(group.NativeProperties);
+            Assert.True(settings.AnimateIcon);
+            settings.AnimateIcon = false;
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
 
-                Assert.False(new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(read().NativeProperties).AnimateIcon);
-            }
-            finally
-            {
-                client.Abort();
-            }
+            Assert.False(new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(read().NativeProperties).AnimateIcon);
         }
 
         private ConsoleClient.ZalrivoConnectionPointServerClient ConsoleClientLoggedIn()
         {
+            if (_server.KeptConsoleClient != null)
+            {
+                return _server.KeptConsoleClient;
+            }
             var client = new ConsoleClient.ZalrivoConnectionPointServerClient(new NetTcpBinding(SecurityMode.None), _server.Address);
             client.Open();
             // Mono's WCF leaves its own transaction as the ambient one of the thread that opens.
             System.Transactions.Transaction.Current = null;
             Assert.True(Call<ConsoleClient.LoginCompletedEventArgs>(h => client.LoginCompleted += h, () => client.LoginAsync("admin", ServiceTests.Hash("Secret1"))).Result.Success);
+            _server.Keep(client);
             return client;
         }
 
@@ -182,6 +173,48 @@ namespace Velraren.Zalrivo.Tests
             // A second group of the same name is refused with the declared fault.
             Assert.Throws<FaultException<ValidationFault>>(() =>
                 console.Server.CatalogUpdateNodeGroup(new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = "Office" }));
+        }
+
+        [Fact]
+        public void TheCatalogByGroupHoldsEachGroupWithItsNodes()
+        {
+            // The catalog pages' view model (which needs the WPF application) reads the groups, then
+            // the nodes, through the console's client and hands them to the list by group.
+            var client = ConsoleClientLoggedIn();
+            var group = new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = "Lab" };
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
+            var node = new Node { Name = "lab1", FullName = "lab1.example.test", OwnerGroupId = group.NodeGroupId };
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(node));
+
+            var list = new Velraren.Net.Console.Network.ViewModels.NetworkListViewModel();
+            foreach (var nodeGroup in Call<ConsoleClient.CatalogGetNodeGroupsCompletedEventArgs>(h => client.CatalogGetNodeGroupsCompleted += h,
+                () => client.CatalogGetNodeGroupsAsync()).Result)
+            {
+                list.AddGroup(nodeGroup);
+            }
+            list.RefreshNodes(Call<ConsoleClient.CatalogGetNodesWithOperatingSystemAndGroupCompletedEventArgs>(h => client.CatalogGetNodesWithOperatingSystemAndGroupCompleted += h,
+                () => client.CatalogGetNodesWithOperatingSystemAndGroupAsync()).Result);
+
+            Assert.Contains(list.NodeGroups, g => g.NodeGroupId == group.NodeGroupId);
+            Assert.Equal("lab1", list.Nodes.Single(n => n.OwnerGroupId == group.NodeGroupId).Name);
+        }
+
+        [Fact]
+        public void AGroupsMaintenanceNumbersAreChangedThroughTheConsole()
+        {
+            // The maintenance settings page reads and writes its numbers as the text of the group's
+            // native properties, saved with the group.
+            var client = ConsoleClientLoggedIn();
+            Func<NodeGroup> read = () => Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
+                () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
+            var group = read();
+            var settings = new Velraren.Net.Console.Network.ViewModels.MaintenanceSettingsViewModel(group.NativeProperties);
+            Assert.Equal(30, settings.DeleteLogsOlderThan);
+            Assert.Equal(4096, settings.MaxLogSize);
+            settings.MaxLogSize = 8192;
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
+
+            Assert.Equal("8192", read().NativeProperties.Single(p => p.PropertyPath == "avastcfg://velraren5/Common/LogMaxSize").PropertyValue);
         }
 
         [Fact]
@@ -314,6 +347,19 @@ namespace Velraren.Zalrivo.Tests
             public IniStreamData Settings { get; private set; }
 
             public EndpointAddress Address { get { return _address; } }
+
+            /// <summary>
+            /// The console's client that the tests share, left open until the server stops: Mono's
+            /// listener can drop a connection that arrives while it is still closing an aborted one,
+            /// and it serves ten sessions at most.
+            /// </summary>
+            public ConsoleClient.ZalrivoConnectionPointServerClient KeptConsoleClient { get; private set; }
+
+            public void Keep(ConsoleClient.ZalrivoConnectionPointServerClient client)
+            {
+                KeptConsoleClient = client;
+                _channels.Add(client);
+            }
 
             /// <summary>
             /// A new console session, not logged in.

@@ -1,4 +1,7 @@
 using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Controls;
 using Velraren.Net.Console.Infrastructure.Events;
 using Velraren.Net.Console.Network.ViewModels;
 using Velraren.Zalrivo.Model;
@@ -22,8 +25,12 @@ namespace Velraren.Net.Console.Network.Views
 			InitializeComponent();
 			ViewModel = new NodeGroupDetailViewModel(nodeGroup);
 			ViewModel.CloseDialogRequested += ViewModel_CloseDialogRequested;
+			ViewModel.PropertyChanged += OnViewModelPropertyChanged;
 			DataContext = ViewModel;
 		}
+
+		// set while the shields list takes the group's shields, whose selection is not written back
+		private bool _selectingShields;
 
 		/// <summary>
 		/// Parameterless form for XAML use; the view model then receives a null group.
@@ -36,6 +43,46 @@ namespace Velraren.Net.Console.Network.Views
 			// has no effect.
 			ViewModel.CloseDialogRequested -= ViewModel_CloseDialogRequested;
 			DialogResult = e.DialogResult;
+		}
+
+		/// <summary>
+		/// The group, its copied shields and the shield list arrive in any order: once an answer
+		/// has been handled, the shields list selects the shields of the group (SelectedShields).
+		/// </summary>
+		private void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+		{
+			Dispatcher.BeginInvoke(new Action(SelectShields));
+		}
+
+		private void SelectShields()
+		{
+			if (ViewModel.SelectedShields == null) return;
+
+			_selectingShields = true;
+			lstShields.SelectedItems.Clear();
+			foreach (var shield in ViewModel.Shields.Where(item => ViewModel.SelectedShields.Any(selected => selected.ShieldID == item.ShieldID)))
+			{
+				lstShields.SelectedItems.Add(shield);
+			}
+			_selectingShields = false;
+		}
+
+		/// <summary>
+		/// The user's choice changes the group's own shields in place, matched by id, so that they
+		/// are saved with the group.
+		/// </summary>
+		private void OnShieldsSelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			if (_selectingShields || ViewModel.SelectedShields == null) return;
+
+			foreach (Shield shield in e.RemovedItems)
+			{
+				ViewModel.SelectedShields.Remove(ViewModel.SelectedShields.Single(selected => selected.ShieldID == shield.ShieldID));
+			}
+			foreach (Shield shield in e.AddedItems)
+			{
+				ViewModel.SelectedShields.Add(shield);
+			}
 		}
 	}
 }

@@ -87,18 +87,11 @@ namespace Velraren.Zalrivo.Tests
             // The console's own client, as its screens call it: each operation's Async method and
             // its Completed event.
             var client = ConsoleClientLoggedIn();
-            try
-            {
-                // GetLogins is the server's GetUserLogins: the audit holds the login just made.
-                var query = Query(new RemoteQueryable<LoginAuditTrail>().OrderByDescending(l => l.AttemptDateTime));
-                var logins = Call<ConsoleClient.GetLoginsCompletedEventArgs>(h => client.GetLoginsCompleted += h, () => client.GetLoginsAsync(query));
-                Assert.True(logins.Result.First().Success);
-                Assert.True(logins.queryResult.TotalCount > 0);
-            }
-            finally
-            {
-                client.Abort();
-            }
+            // GetLogins is the server's GetUserLogins: the audit holds the console's login.
+            var query = Query(new RemoteQueryable<LoginAuditTrail>().OrderByDescending(l => l.AttemptDateTime));
+            var logins = Call<ConsoleClient.GetLoginsCompletedEventArgs>(h => client.GetLoginsCompleted += h, () => client.GetLoginsAsync(query));
+            Assert.True(logins.Result.First().Success);
+            Assert.True(logins.queryResult.TotalCount > 0);
         }
 
         [Fact]
@@ -119,27 +112,20 @@ namespace Velraren.Zalrivo.Tests
             // AdminUsersView's Edit opens the user dialog over the listed user, whose view model's
             // Save sends it; Delete sends the listed user; the list is read again after each.
             var client = ConsoleClientLoggedIn();
-            try
-            {
-                Func<User> listed = () => Call<ConsoleClient.GetUsersCompletedEventArgs>(h => client.GetUsersCompleted += h,
-                    () => client.GetUsersAsync()).Result.SingleOrDefault(u => u.UserName == "clerk");
-                Assert.True(Call<ConsoleClient.SaveUserCompletedEventArgs>(h => client.SaveUserCompleted += h,
-                    () => client.SaveUserAsync(new User { UserName = "clerk", PasswordHash = ServiceTests.Hash("Old1") })).Result);
-                var dialog = new Velraren.Net.Console.Admin.ViewModels.UserDetailViewModel(listed());
-                dialog.User.Email = "clerk@example.test";
-                dialog.Password = "New1";
-                dialog.PasswordRetype = "New1";
-                Assert.True(Call<ConsoleClient.SaveUserCompletedEventArgs>(h => client.SaveUserCompleted += h, () => client.SaveUserAsync(dialog.User)).Result);
+            Func<User> listed = () => Call<ConsoleClient.GetUsersCompletedEventArgs>(h => client.GetUsersCompleted += h,
+                () => client.GetUsersAsync()).Result.SingleOrDefault(u => u.UserName == "clerk");
+            Assert.True(Call<ConsoleClient.SaveUserCompletedEventArgs>(h => client.SaveUserCompleted += h,
+                () => client.SaveUserAsync(new User { UserName = "clerk", PasswordHash = ServiceTests.Hash("Old1") })).Result);
+            var dialog = new Velraren.Net.Console.Admin.ViewModels.UserDetailViewModel(listed());
+            dialog.User.Email = "clerk@example.test";
+            dialog.Password = "New1";
+            dialog.PasswordRetype = "New1";
+            Assert.True(Call<ConsoleClient.SaveUserCompletedEventArgs>(h => client.SaveUserCompleted += h, () => client.SaveUserAsync(dialog.User)).Result);
 
-                Assert.Equal("clerk@example.test", listed().Email);
-                Assert.True(_server.Connect().Server.Login("clerk", ServiceTests.Hash("New1")).Success);
-                Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.DeleteUserCompleted += h, () => client.DeleteUserAsync(listed()));
-                Assert.Null(listed());
-            }
-            finally
-            {
-                client.Abort();
-            }
+            Assert.Equal("clerk@example.test", listed().Email);
+            Assert.True(_server.Connect().Server.Login("clerk", ServiceTests.Hash("New1")).Success);
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.DeleteUserCompleted += h, () => client.DeleteUserAsync(listed()));
+            Assert.Null(listed());
         }
 
         [Fact]
@@ -149,19 +135,12 @@ namespace Velraren.Zalrivo.Tests
             // what GetLicenseInfo answers: an unlicensed server waits for a trial, with no feature
             // whose days could run out.
             var client = ConsoleClientLoggedIn();
-            try
-            {
-                var subscription = (Velraren.Net.Console.Admin.ViewModels.SubscriptionViewModel)FormatterServices.GetUninitializedObject(
-                    typeof(Velraren.Net.Console.Admin.ViewModels.SubscriptionViewModel));
-                subscription.CurrentLicense = Call<ConsoleClient.GetLicenseInfoCompletedEventArgs>(h => client.GetLicenseInfoCompleted += h,
-                    () => client.GetLicenseInfoAsync()).Result;
-                Assert.Equal(SubscriptionStatus.WaitingForTrial, subscription.CurrentLicense.SubscriptionStatus);
-                Assert.Equal(0, subscription.RemainingDaysToExpire);
-            }
-            finally
-            {
-                client.Abort();
-            }
+            var subscription = (Velraren.Net.Console.Admin.ViewModels.SubscriptionViewModel)FormatterServices.GetUninitializedObject(
+                typeof(Velraren.Net.Console.Admin.ViewModels.SubscriptionViewModel));
+            subscription.CurrentLicense = Call<ConsoleClient.GetLicenseInfoCompletedEventArgs>(h => client.GetLicenseInfoCompleted += h,
+                () => client.GetLicenseInfoAsync()).Result;
+            Assert.Equal(SubscriptionStatus.WaitingForTrial, subscription.CurrentLicense.SubscriptionStatus);
+            Assert.Equal(0, subscription.RemainingDaysToExpire);
         }
 
         [Fact]
@@ -170,31 +149,29 @@ namespace Velraren.Zalrivo.Tests
             // The group dialog's settings page: the group's native properties behind the settings
             // view model, saved with the group.
             var client = ConsoleClientLoggedIn();
-            try
-            {
-                Func<NodeGroup> read = () => Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
-                    () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
-                var group = read();
-                var settings = new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(group.NativeProperties);
-                Assert.True(settings.AnimateIcon);
-                settings.AnimateIcon = false;
-                Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
+            Func<NodeGroup> read = () => Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
+                () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
+            var group = read();
+            var settings = new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(group.NativeProperties);
+            Assert.True(settings.AnimateIcon);
+            settings.AnimateIcon = false;
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
 
-                Assert.False(new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(read().NativeProperties).AnimateIcon);
-            }
-            finally
-            {
-                client.Abort();
-            }
+            Assert.False(new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(read().NativeProperties).AnimateIcon);
         }
 
         private ConsoleClient.ZalrivoConnectionPointServerClient ConsoleClientLoggedIn()
         {
+            if (_server.KeptConsoleClient != null)
+            {
+                return _server.KeptConsoleClient;
+            }
             var client = new ConsoleClient.ZalrivoConnectionPointServerClient(new NetTcpBinding(SecurityMode.None), _server.Address);
             client.Open();
             // Mono's WCF leaves its own transaction as the ambient one of the thread that opens.
             System.Transactions.Transaction.Current = null;
             Assert.True(Call<ConsoleClient.LoginCompletedEventArgs>(h => client.LoginCompleted += h, () => client.LoginAsync("admin", ServiceTests.Hash("Secret1"))).Result.Success);
+            _server.Keep(client);
             return client;
         }
 
@@ -236,6 +213,48 @@ namespace Velraren.Zalrivo.Tests
         }
 
         [Fact]
+        public void TheCatalogByGroupHoldsEachGroupWithItsNodes()
+        {
+            // The catalog pages' view model (which needs the WPF application) reads the groups, then
+            // the nodes, through the console's client and hands them to the list by group.
+            var client = ConsoleClientLoggedIn();
+            var group = new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = "Lab" };
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
+            var node = new Node { Name = "lab1", FullName = "lab1.example.test", OwnerGroupId = group.NodeGroupId };
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(node));
+
+            var list = new Velraren.Net.Console.Network.ViewModels.NetworkListViewModel();
+            foreach (var nodeGroup in Call<ConsoleClient.CatalogGetNodeGroupsCompletedEventArgs>(h => client.CatalogGetNodeGroupsCompleted += h,
+                () => client.CatalogGetNodeGroupsAsync()).Result)
+            {
+                list.AddGroup(nodeGroup);
+            }
+            list.RefreshNodes(Call<ConsoleClient.CatalogGetNodesWithOperatingSystemAndGroupCompletedEventArgs>(h => client.CatalogGetNodesWithOperatingSystemAndGroupCompleted += h,
+                () => client.CatalogGetNodesWithOperatingSystemAndGroupAsync()).Result);
+
+            Assert.Contains(list.NodeGroups, g => g.NodeGroupId == group.NodeGroupId);
+            Assert.Equal("lab1", list.Nodes.Single(n => n.OwnerGroupId == group.NodeGroupId).Name);
+        }
+
+        [Fact]
+        public void AGroupsMaintenanceNumbersAreChangedThroughTheConsole()
+        {
+            // The maintenance settings page reads and writes its numbers as the text of the group's
+            // native properties, saved with the group.
+            var client = ConsoleClientLoggedIn();
+            Func<NodeGroup> read = () => Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
+                () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
+            var group = read();
+            var settings = new Velraren.Net.Console.Network.ViewModels.MaintenanceSettingsViewModel(group.NativeProperties);
+            Assert.Equal(30, settings.DeleteLogsOlderThan);
+            Assert.Equal(4096, settings.MaxLogSize);
+            settings.MaxLogSize = 8192;
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
+
+            Assert.Equal("8192", read().NativeProperties.Single(p => p.PropertyPath == "avastcfg://velraren5/Common/LogMaxSize").PropertyValue);
+        }
+
+        [Fact]
         public void AJobRunsAndItsSessionIsReadBack()
         {
             var console = _server.LoggedIn();
@@ -261,28 +280,21 @@ namespace Velraren.Zalrivo.Tests
             // (JobDetailViewModel.OnCurrentTaskTypeChanged) and a schedule, the backup panel's view
             // model over them, saved and read back.
             var client = ConsoleClientLoggedIn();
-            try
+            var families = Call<ConsoleClient.SchedulerGetJobTypeFamiliesCompletedEventArgs>(h => client.SchedulerGetJobTypeFamiliesCompleted += h, () => client.SchedulerGetJobTypeFamiliesAsync()).Result;
+            var type = families.SelectMany(f => Call<ConsoleClient.SchedulerGetJobTypesCompletedEventArgs>(h => client.SchedulerGetJobTypesCompleted += h, () => client.SchedulerGetJobTypesAsync(f)).Result)
+                .Single(t => t.Id == Guid.Parse("d0434d59-4cbd-4e7a-90ed-a4db6710d75b"));
+            var job = new Job { Name = "backup", TaskType = type };
+            foreach (var property in type.NativeProperties)
             {
-                var families = Call<ConsoleClient.SchedulerGetJobTypeFamiliesCompletedEventArgs>(h => client.SchedulerGetJobTypeFamiliesCompleted += h, () => client.SchedulerGetJobTypeFamiliesAsync()).Result;
-                var type = families.SelectMany(f => Call<ConsoleClient.SchedulerGetJobTypesCompletedEventArgs>(h => client.SchedulerGetJobTypesCompleted += h, () => client.SchedulerGetJobTypesAsync(f)).Result)
-                    .Single(t => t.Id == Guid.Parse("d0434d59-4cbd-4e7a-90ed-a4db6710d75b"));
-                var job = new Job { Name = "backup", TaskType = type };
-                foreach (var property in type.NativeProperties)
-                {
-                    job.NativeProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = property.PropertyPath, PropertyValue = property.PropertyValue });
-                }
-                job.ScheduleItems.Add(new ScheduleItem(DateTime.Today, new TimeSpan(1, 0, 0)));
-                new Velraren.Net.Console.MaintainancePlugin.ViewModels.SystemBackupPluginViewModel(job.NativeProperties).BackupFileStrategy = Velraren.Zalrivo.MaintainancePlugin.Iface.BackupFileStrategy.Overwrite;
-                Assert.True(Call<ConsoleClient.SchedulerSaveJobCompletedEventArgs>(h => client.SchedulerSaveJobCompleted += h, () => client.SchedulerSaveJobAsync(job)).Result);
+                job.NativeProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = property.PropertyPath, PropertyValue = property.PropertyValue });
+            }
+            job.ScheduleItems.Add(new ScheduleItem(DateTime.Today, new TimeSpan(1, 0, 0)));
+            new Velraren.Net.Console.MaintainancePlugin.ViewModels.SystemBackupPluginViewModel(job.NativeProperties).BackupFileStrategy = Velraren.Zalrivo.MaintainancePlugin.Iface.BackupFileStrategy.Overwrite;
+            Assert.True(Call<ConsoleClient.SchedulerSaveJobCompletedEventArgs>(h => client.SchedulerSaveJobCompleted += h, () => client.SchedulerSaveJobAsync(job)).Result);
 
-                var saved = Call<ConsoleClient.SchedulerGetJobByIdCompletedEventArgs>(h => client.SchedulerGetJobByIdCompleted += h, () => client.SchedulerGetJobByIdAsync(job.JobId)).Result;
-                Assert.Equal(Velraren.Zalrivo.MaintainancePlugin.Iface.BackupFileStrategy.Overwrite,
-                    new Velraren.Net.Console.MaintainancePlugin.ViewModels.SystemBackupPluginViewModel(saved.NativeProperties).BackupFileStrategy);
-            }
-            finally
-            {
-                client.Abort();
-            }
+            var saved = Call<ConsoleClient.SchedulerGetJobByIdCompletedEventArgs>(h => client.SchedulerGetJobByIdCompleted += h, () => client.SchedulerGetJobByIdAsync(job.JobId)).Result;
+            Assert.Equal(Velraren.Zalrivo.MaintainancePlugin.Iface.BackupFileStrategy.Overwrite,
+                new Velraren.Net.Console.MaintainancePlugin.ViewModels.SystemBackupPluginViewModel(saved.NativeProperties).BackupFileStrategy);
         }
 
         [Fact]
@@ -368,6 +380,7 @@ namespace Velraren.Zalrivo.Tests
             private readonly ZalrivoService _service = new ZalrivoService();
             private readonly List<ICommunicationObject> _channels = new List<ICommunicationObject>();
             private readonly EndpointAddress _address;
+            private ConsoleChannel _loggedIn;
 
             public InstalledServer()
             {
@@ -398,6 +411,19 @@ namespace Velraren.Zalrivo.Tests
             public EndpointAddress Address { get { return _address; } }
 
             /// <summary>
+            /// The console's client that the tests share, left open until the server stops: Mono's
+            /// listener can drop a connection that arrives while it is still closing an aborted one,
+            /// and it serves ten sessions at most.
+            /// </summary>
+            public ConsoleClient.ZalrivoConnectionPointServerClient KeptConsoleClient { get; private set; }
+
+            public void Keep(ConsoleClient.ZalrivoConnectionPointServerClient client)
+            {
+                KeptConsoleClient = client;
+                _channels.Add(client);
+            }
+
+            /// <summary>
             /// A new console session, not logged in.
             /// </summary>
             public ConsoleChannel Connect()
@@ -413,11 +439,18 @@ namespace Velraren.Zalrivo.Tests
                 return new ConsoleChannel { Server = server, Callback = callback };
             }
 
+            /// <summary>
+            /// The administrator's session, logged in once and kept, as the console's client is:
+            /// Mono's listener takes at most ten sessions.
+            /// </summary>
             public ConsoleChannel LoggedIn()
             {
-                var console = Connect();
-                Assert.True(console.Server.Login("admin", ServiceTests.Hash("Secret1")).Success);
-                return console;
+                if (_loggedIn == null)
+                {
+                    _loggedIn = Connect();
+                    Assert.True(_loggedIn.Server.Login("admin", ServiceTests.Hash("Secret1")).Success);
+                }
+                return _loggedIn;
             }
 
             public override void Dispose()

@@ -86,7 +86,7 @@ namespace Velraren.Zalrivo.Tests
         {
             // The console's own client, as its screens call it: each operation's Async method and
             // its Completed event.
-            var client = ConsoleClientLoggedIn();
+            var client = _server.ConsoleClientLoggedIn();
             // GetLogins is the server's GetUserLogins: the audit holds the console's login.
             var query = Query(new RemoteQueryable<LoginAuditTrail>().OrderByDescending(l => l.AttemptDateTime));
             var logins = Call<ConsoleClient.GetLoginsCompletedEventArgs>(h => client.GetLoginsCompleted += h, () => client.GetLoginsAsync(query));
@@ -111,7 +111,7 @@ namespace Velraren.Zalrivo.Tests
         {
             // AdminUsersView's Edit opens the user dialog over the listed user, whose view model's
             // Save sends it; Delete sends the listed user; the list is read again after each.
-            var client = ConsoleClientLoggedIn();
+            var client = _server.ConsoleClientLoggedIn();
             Func<User> listed = () => Call<ConsoleClient.GetUsersCompletedEventArgs>(h => client.GetUsersCompleted += h,
                 () => client.GetUsersAsync()).Result.SingleOrDefault(u => u.UserName == "clerk");
             Assert.True(Call<ConsoleClient.SaveUserCompletedEventArgs>(h => client.SaveUserCompleted += h,
@@ -134,7 +134,7 @@ namespace Velraren.Zalrivo.Tests
             // The subscription view's view model (whose constructor needs the WPF application) over
             // what GetLicenseInfo answers: an unlicensed server waits for a trial, with no feature
             // whose days could run out.
-            var client = ConsoleClientLoggedIn();
+            var client = _server.ConsoleClientLoggedIn();
             var subscription = (Velraren.Net.Console.Admin.ViewModels.SubscriptionViewModel)FormatterServices.GetUninitializedObject(
                 typeof(Velraren.Net.Console.Admin.ViewModels.SubscriptionViewModel));
             subscription.CurrentLicense = Call<ConsoleClient.GetLicenseInfoCompletedEventArgs>(h => client.GetLicenseInfoCompleted += h,
@@ -148,7 +148,7 @@ namespace Velraren.Zalrivo.Tests
         {
             // The group dialog's settings page: the group's native properties behind the settings
             // view model, saved with the group.
-            var client = ConsoleClientLoggedIn();
+            var client = _server.ConsoleClientLoggedIn();
             Func<NodeGroup> read = () => Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
                 () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
             var group = read();
@@ -158,21 +158,6 @@ namespace Velraren.Zalrivo.Tests
             Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
 
             Assert.False(new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(read().NativeProperties).AnimateIcon);
-        }
-
-        private ConsoleClient.ZalrivoConnectionPointServerClient ConsoleClientLoggedIn()
-        {
-            if (_server.KeptConsoleClient != null)
-            {
-                return _server.KeptConsoleClient;
-            }
-            var client = new ConsoleClient.ZalrivoConnectionPointServerClient(new NetTcpBinding(SecurityMode.None), _server.Address);
-            client.Open();
-            // Mono's WCF leaves its own transaction as the ambient one of the thread that opens.
-            System.Transactions.Transaction.Current = null;
-            Assert.True(Call<ConsoleClient.LoginCompletedEventArgs>(h => client.LoginCompleted += h, () => client.LoginAsync("admin", ServiceTests.Hash("Secret1"))).Result.Success);
-            _server.Keep(client);
-            return client;
         }
 
         /// <summary>
@@ -217,7 +202,7 @@ namespace Velraren.Zalrivo.Tests
         {
             // The catalog pages' view model (which needs the WPF application) reads the groups, then
             // the nodes, through the console's client and hands them to the list by group.
-            var client = ConsoleClientLoggedIn();
+            var client = _server.ConsoleClientLoggedIn();
             var group = new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = "Lab" };
             Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
             var node = new Node { Name = "lab1", FullName = "lab1.example.test", OwnerGroupId = group.NodeGroupId };
@@ -241,7 +226,7 @@ namespace Velraren.Zalrivo.Tests
         {
             // The maintenance settings page reads and writes its numbers as the text of the group's
             // native properties, saved with the group.
-            var client = ConsoleClientLoggedIn();
+            var client = _server.ConsoleClientLoggedIn();
             Func<NodeGroup> read = () => Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
                 () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
             var group = read();
@@ -279,7 +264,7 @@ namespace Velraren.Zalrivo.Tests
             // The job dialog: a family's types, a new job with the chosen type's native properties
             // (JobDetailViewModel.OnCurrentTaskTypeChanged) and a schedule, the backup panel's view
             // model over them, saved and read back.
-            var client = ConsoleClientLoggedIn();
+            var client = _server.ConsoleClientLoggedIn();
             var families = Call<ConsoleClient.SchedulerGetJobTypeFamiliesCompletedEventArgs>(h => client.SchedulerGetJobTypeFamiliesCompleted += h, () => client.SchedulerGetJobTypeFamiliesAsync()).Result;
             var type = families.SelectMany(f => Call<ConsoleClient.SchedulerGetJobTypesCompletedEventArgs>(h => client.SchedulerGetJobTypesCompleted += h, () => client.SchedulerGetJobTypesAsync(f)).Result)
                 .Single(t => t.Id == Guid.Parse("d0434d59-4cbd-4e7a-90ed-a4db6710d75b"));
@@ -381,6 +366,7 @@ namespace Velraren.Zalrivo.Tests
             private readonly List<ICommunicationObject> _channels = new List<ICommunicationObject>();
             private readonly EndpointAddress _address;
             private ConsoleChannel _loggedIn;
+            private ConsoleClient.ZalrivoConnectionPointServerClient _consoleClient;
 
             public InstalledServer()
             {
@@ -407,21 +393,6 @@ namespace Velraren.Zalrivo.Tests
             }
 
             public IniStreamData Settings { get; private set; }
-
-            public EndpointAddress Address { get { return _address; } }
-
-            /// <summary>
-            /// The console's client that the tests share, left open until the server stops: Mono's
-            /// listener can drop a connection that arrives while it is still closing an aborted one,
-            /// and it serves ten sessions at most.
-            /// </summary>
-            public ConsoleClient.ZalrivoConnectionPointServerClient KeptConsoleClient { get; private set; }
-
-            public void Keep(ConsoleClient.ZalrivoConnectionPointServerClient client)
-            {
-                KeptConsoleClient = client;
-                _channels.Add(client);
-            }
 
             /// <summary>
             /// A new console session, not logged in.
@@ -451,6 +422,26 @@ namespace Velraren.Zalrivo.Tests
                     Assert.True(_loggedIn.Server.Login("admin", ServiceTests.Hash("Secret1")).Success);
                 }
                 return _loggedIn;
+            }
+
+            /// <summary>
+            /// The console's client, logged in, that the tests share and leave open until the server
+            /// stops: Mono's listener can drop a connection that arrives while it is still closing an
+            /// aborted one, and it serves ten sessions at most.
+            /// </summary>
+            public ConsoleClient.ZalrivoConnectionPointServerClient ConsoleClientLoggedIn()
+            {
+                if (_consoleClient == null)
+                {
+                    var client = new ConsoleClient.ZalrivoConnectionPointServerClient(new NetTcpBinding(SecurityMode.None), _address);
+                    client.Open();
+                    // Mono's WCF leaves its own transaction as the ambient one of the thread that opens.
+                    System.Transactions.Transaction.Current = null;
+                    _channels.Add(client);
+                    Assert.True(Call<ConsoleClient.LoginCompletedEventArgs>(h => client.LoginCompleted += h, () => client.LoginAsync("admin", ServiceTests.Hash("Secret1"))).Result.Success);
+                    _consoleClient = client;
+                }
+                return _consoleClient;
             }
 
             public override void Dispose()

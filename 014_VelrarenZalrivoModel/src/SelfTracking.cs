@@ -236,6 +236,11 @@ namespace Velraren.Zalrivo.Model
             return SetState(trackingItem, ObjectState.Unchanged);
         }
 
+        public static T MarkAsModified<T>(this T trackingItem) where T : IObjectWithChangeTracker
+        {
+            return SetState(trackingItem, ObjectState.Modified);
+        }
+
         public static void StartTracking(this IObjectWithChangeTracker trackingItem)
         {
             Tracker(trackingItem).ChangeTrackingEnabled = true;

@@ -283,6 +283,25 @@ namespace Velraren.Zalrivo.Tests
         }
 
         [Fact]
+        public void AListedJobsSettingIsSavedFromTheJobDialog()
+        {
+            // The job dialog over a listed job: the job read again, one setting changed through its
+            // panel's view model, and the job sent as JobDetailViewModel.Save sends it: marked as
+            // modified, though only its native properties changed.
+            var client = _server.ConsoleClientLoggedIn();
+            Func<Job> read = () => Call<ConsoleClient.SchedulerGetJobByIdCompletedEventArgs>(h => client.SchedulerGetJobByIdCompleted += h,
+                () => client.SchedulerGetJobByIdAsync(VelrarenJobGuids.UnattendedInstallAll)).Result;
+            var job = read();
+            var panel = new Velraren.Net.Console.MaintainancePlugin.ViewModels.UnattendedDeploymentPluginViewModel(job.NativeProperties);
+            Assert.False(panel.ForceInstallOnExisting);
+            panel.ForceInstallOnExisting = true;
+            job.MarkAsModified();
+            Assert.True(Call<ConsoleClient.SchedulerSaveJobCompletedEventArgs>(h => client.SchedulerSaveJobCompleted += h, () => client.SchedulerSaveJobAsync(job)).Result);
+
+            Assert.True(new Velraren.Net.Console.MaintainancePlugin.ViewModels.UnattendedDeploymentPluginViewModel(read().NativeProperties).ForceInstallOnExisting);
+        }
+
+        [Fact]
         public void ReportsScanAndProviderResultsAnswer()
         {
             var console = _server.LoggedIn();

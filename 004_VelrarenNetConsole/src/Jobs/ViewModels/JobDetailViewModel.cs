@@ -353,6 +353,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
                 IsNew = false;
                 IsCompleted = true;
                 Job = e.Result;
+                RefreshSchedulerViewModel();
                 DisplayTitle = string.Format(IsEditable ? Strings.L0530 : Strings.L0597,
                                              ResourceLookupConverter.Convert(Job.Name));
                 if (Job.TaskType != null)
@@ -507,8 +508,10 @@ namespace Velraren.Net.Console.Jobs.ViewModels
                 return;
             }
             
-            // The save request is sent and the base save runs straight away; the dialog closes
-            // only when the service reports success.
+            // A listed job goes as modified, as its settings, schedule or targets may have changed
+            // while it stayed unchanged itself. The save request is sent and the base save runs
+            // straight away; the dialog closes only when the service reports success.
+            if (!IsNew) Job.MarkAsModified();
             ZalrivoApplication.ZalrivoConnectionPoint.SchedulerSaveJobCompleted += OnSaveJobCompleted;
             ZalrivoApplication.ZalrivoConnectionPoint.SchedulerSaveJobAsync(Job);
             base.Save();

@@ -222,6 +222,77 @@ namespace Velraren.Zalrivo.Tests
         }
 
         [Fact]
+        public void ANodeIsEditedFromTheCatalog()
+        {
+            // A row's Edit: the node dialog reads the node again and saves it as NodeDetailViewModel.Save does.
+            var client = _server.ConsoleClientLoggedIn();
+            var node = new Node { Name = "pc1", FullName = "pc1.example.test", OwnerGroupId = NodeGroup.RootNodeGroupId };
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(node));
+            Func<Node> read = () => Call<ConsoleClient.GetNodeByIdCompletedEventArgs>(h => client.GetNodeByIdCompleted += h,
+                () => client.GetNodeByIdAsync(node.NodeId)).Result;
+            var edited = read();
+            edited.NodeDescription = "front desk";
+            edited.StopTracking();
+            edited.Cleanup();
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(edited));
+
+            Assert.Equal("front desk", read().NodeDescription);
+        }
+
+        [Fact]
+        public void TheGridsSelectedNodesAreMovedToAGroupAndRemoved()
+        {
+            // The grid's rows, as MoveNodesToGroupCommand sends them to another group and
+            // RemoveNodesCommand removes them.
+            var client = _server.ConsoleClientLoggedIn();
+            var group = new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = "Moved" };
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
+            var names = new[] { "move1", "move2" };
+            foreach (var name in names)
+            {
+                var node = new Node { Name = name, FullName = name + ".example.test", OwnerGroupId = NodeGroup.RootNodeGroupId };
+                Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(node));
+            }
+            Func<List<Node>> rows = () => Call<ConsoleClient.CatalogGetNodesWithOperatingSystemAndGroupCompletedEventArgs>(h => client.CatalogGetNodesWithOperatingSystemAndGroupCompleted += h,
+                () => client.CatalogGetNodesWithOperatingSystemAndGroupAsync()).Result.Where(n => names.Contains(n.Name)).ToList();
+            var selected = rows();
+            foreach (var node in selected)
+            {
+                node.OwnerGroupId = group.NodeGroupId;
+                node.StopTracking();
+                node.Cleanup();
+            }
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.UpdateNodesCompleted += h, () => client.UpdateNodesAsync(selected.ToObservableCollection()));
+
+            selected = rows();
+            Assert.Equal(new[] { "Moved", "Moved" }, selected.Select(n => n.NodeGroup.Name));
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.RemoveNodesCompleted += h, () => client.RemoveNodesAsync(selected.ToObservableCollection()));
+            Assert.Empty(rows());
+        }
+
+        [Fact]
+        public void ANodeAndAGroupAreDeletedFromTheCatalog()
+        {
+            // The Delete of a grid row and of a group of the catalog by group, once confirmed.
+            var client = _server.ConsoleClientLoggedIn();
+            var group = new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = "Gone" };
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
+            var node = new Node { Name = "gone1", FullName = "gone1.example.test", OwnerGroupId = group.NodeGroupId };
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(node));
+            var row = Call<ConsoleClient.CatalogGetNodesWithOperatingSystemAndGroupCompletedEventArgs>(h => client.CatalogGetNodesWithOperatingSystemAndGroupCompleted += h,
+                () => client.CatalogGetNodesWithOperatingSystemAndGroupAsync()).Result.Single(n => n.NodeId == node.NodeId);
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogDeleteNodeCompleted += h, () => client.CatalogDeleteNodeAsync(row));
+            var groups = Call<ConsoleClient.CatalogGetNodeGroupsCompletedEventArgs>(h => client.CatalogGetNodeGroupsCompleted += h, () => client.CatalogGetNodeGroupsAsync()).Result;
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogDeleteNodeGroupCompleted += h,
+                () => client.CatalogDeleteNodeGroupAsync(groups.Single(g => g.NodeGroupId == group.NodeGroupId)));
+
+            // A deleted node stays in the catalog, marked deleted.
+            Assert.True(Call<ConsoleClient.GetNodeByIdCompletedEventArgs>(h => client.GetNodeByIdCompleted += h, () => client.GetNodeByIdAsync(node.NodeId)).Result.Deleted);
+            Assert.DoesNotContain(Call<ConsoleClient.CatalogGetNodeGroupsCompletedEventArgs>(h => client.CatalogGetNodeGroupsCompleted += h,
+                () => client.CatalogGetNodeGroupsAsync()).Result, g => g.NodeGroupId == group.NodeGroupId);
+        }
+
+        [Fact]
         public void AGroupsMaintenanceNumbersAreChangedThroughTheConsole()
         {
             // The maintenance settings page reads and writes its numbers as the text of the group's

@@ -203,19 +203,15 @@ namespace Velraren.Zalrivo.Tests
             // The catalog pages' view model (which needs the WPF application) reads the groups, then
             // the nodes, through the console's client and hands them to the list by group.
             var client = _server.ConsoleClientLoggedIn();
-            var group = new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = "Lab" };
-            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
-            var node = new Node { Name = "lab1", FullName = "lab1.example.test", OwnerGroupId = group.NodeGroupId };
-            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(node));
+            var group = NewGroup(client, "Lab");
+            NewNode(client, "lab1", group.NodeGroupId);
 
             var list = new Velraren.Net.Console.Network.ViewModels.NetworkListViewModel();
-            foreach (var nodeGroup in Call<ConsoleClient.CatalogGetNodeGroupsCompletedEventArgs>(h => client.CatalogGetNodeGroupsCompleted += h,
-                () => client.CatalogGetNodeGroupsAsync()).Result)
+            foreach (var nodeGroup in Groups(client))
             {
                 list.AddGroup(nodeGroup);
             }
-            list.RefreshNodes(Call<ConsoleClient.CatalogGetNodesWithOperatingSystemAndGroupCompletedEventArgs>(h => client.CatalogGetNodesWithOperatingSystemAndGroupCompleted += h,
-                () => client.CatalogGetNodesWithOperatingSystemAndGroupAsync()).Result);
+            list.RefreshNodes(Rows(client));
 
             Assert.Contains(list.NodeGroups, g => g.NodeGroupId == group.NodeGroupId);
             Assert.Equal("lab1", list.Nodes.Single(n => n.OwnerGroupId == group.NodeGroupId).Name);
@@ -226,8 +222,7 @@ namespace Velraren.Zalrivo.Tests
         {
             // A row's Edit: the node dialog reads the node again and saves it as NodeDetailViewModel.Save does.
             var client = _server.ConsoleClientLoggedIn();
-            var node = new Node { Name = "pc1", FullName = "pc1.example.test", OwnerGroupId = NodeGroup.RootNodeGroupId };
-            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(node));
+            var node = NewNode(client, "pc1", NodeGroup.RootNodeGroupId);
             Func<Node> read = () => Call<ConsoleClient.GetNodeByIdCompletedEventArgs>(h => client.GetNodeByIdCompleted += h,
                 () => client.GetNodeByIdAsync(node.NodeId)).Result;
             var edited = read();
@@ -245,16 +240,13 @@ namespace Velraren.Zalrivo.Tests
             // The grid's rows, as MoveNodesToGroupCommand sends them to another group and
             // RemoveNodesCommand removes them.
             var client = _server.ConsoleClientLoggedIn();
-            var group = new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = "Moved" };
-            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
+            var group = NewGroup(client, "Moved");
             var names = new[] { "move1", "move2" };
             foreach (var name in names)
             {
-                var node = new Node { Name = name, FullName = name + ".example.test", OwnerGroupId = NodeGroup.RootNodeGroupId };
-                Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(node));
+                NewNode(client, name, NodeGroup.RootNodeGroupId);
             }
-            Func<List<Node>> rows = () => Call<ConsoleClient.CatalogGetNodesWithOperatingSystemAndGroupCompletedEventArgs>(h => client.CatalogGetNodesWithOperatingSystemAndGroupCompleted += h,
-                () => client.CatalogGetNodesWithOperatingSystemAndGroupAsync()).Result.Where(n => names.Contains(n.Name)).ToList();
+            Func<List<Node>> rows = () => Rows(client).Where(n => names.Contains(n.Name)).ToList();
             var selected = rows();
             foreach (var node in selected)
             {
@@ -275,21 +267,45 @@ namespace Velraren.Zalrivo.Tests
         {
             // The Delete of a grid row and of a group of the catalog by group, once confirmed.
             var client = _server.ConsoleClientLoggedIn();
-            var group = new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = "Gone" };
-            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
-            var node = new Node { Name = "gone1", FullName = "gone1.example.test", OwnerGroupId = group.NodeGroupId };
-            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(node));
-            var row = Call<ConsoleClient.CatalogGetNodesWithOperatingSystemAndGroupCompletedEventArgs>(h => client.CatalogGetNodesWithOperatingSystemAndGroupCompleted += h,
-                () => client.CatalogGetNodesWithOperatingSystemAndGroupAsync()).Result.Single(n => n.NodeId == node.NodeId);
+            var group = NewGroup(client, "Gone");
+            var node = NewNode(client, "gone1", group.NodeGroupId);
+            var row = Rows(client).Single(n => n.NodeId == node.NodeId);
             Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogDeleteNodeCompleted += h, () => client.CatalogDeleteNodeAsync(row));
-            var groups = Call<ConsoleClient.CatalogGetNodeGroupsCompletedEventArgs>(h => client.CatalogGetNodeGroupsCompleted += h, () => client.CatalogGetNodeGroupsAsync()).Result;
             Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogDeleteNodeGroupCompleted += h,
-                () => client.CatalogDeleteNodeGroupAsync(groups.Single(g => g.NodeGroupId == group.NodeGroupId)));
+                () => client.CatalogDeleteNodeGroupAsync(Groups(client).Single(g => g.NodeGroupId == group.NodeGroupId)));
 
             // A deleted node stays in the catalog, marked deleted.
             Assert.True(Call<ConsoleClient.GetNodeByIdCompletedEventArgs>(h => client.GetNodeByIdCompleted += h, () => client.GetNodeByIdAsync(node.NodeId)).Result.Deleted);
-            Assert.DoesNotContain(Call<ConsoleClient.CatalogGetNodeGroupsCompletedEventArgs>(h => client.CatalogGetNodeGroupsCompleted += h,
-                () => client.CatalogGetNodeGroupsAsync()).Result, g => g.NodeGroupId == group.NodeGroupId);
+            Assert.DoesNotContain(Groups(client), g => g.NodeGroupId == group.NodeGroupId);
+        }
+
+        /// <summary>
+        /// A new group and a new node, saved as the group and node dialogs save them; the catalog's
+        /// groups and the grid's rows, as the catalog pages read them.
+        /// </summary>
+        private static NodeGroup NewGroup(ConsoleClient.ZalrivoConnectionPointServerClient client, string name)
+        {
+            var group = new NodeGroup { NodeGroupId = Guid.NewGuid(), Name = name };
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
+            return group;
+        }
+
+        private static Node NewNode(ConsoleClient.ZalrivoConnectionPointServerClient client, string name, Guid groupId)
+        {
+            var node = new Node { Name = name, FullName = name + ".example.test", OwnerGroupId = groupId };
+            Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(node));
+            return node;
+        }
+
+        private static IEnumerable<NodeGroup> Groups(ConsoleClient.ZalrivoConnectionPointServerClient client)
+        {
+            return Call<ConsoleClient.CatalogGetNodeGroupsCompletedEventArgs>(h => client.CatalogGetNodeGroupsCompleted += h, () => client.CatalogGetNodeGroupsAsync()).Result;
+        }
+
+        private static IEnumerable<Node> Rows(ConsoleClient.ZalrivoConnectionPointServerClient client)
+        {
+            return Call<ConsoleClient.CatalogGetNodesWithOperatingSystemAndGroupCompletedEventArgs>(h => client.CatalogGetNodesWithOperatingSystemAndGroupCompleted += h,
+                () => client.CatalogGetNodesWithOperatingSystemAndGroupAsync()).Result;
         }
 
         [Fact]

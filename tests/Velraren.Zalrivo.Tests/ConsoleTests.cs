@@ -149,15 +149,13 @@ namespace Velraren.Zalrivo.Tests
             // The group dialog's settings page: the group's native properties behind the settings
             // view model, saved with the group.
             var client = _server.ConsoleClientLoggedIn();
-            Func<NodeGroup> read = () => Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
-                () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
-            var group = read();
+            var group = RootGroup(client);
             var settings = new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(group.NativeProperties);
             Assert.True(settings.AnimateIcon);
             settings.AnimateIcon = false;
             Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
 
-            Assert.False(new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(read().NativeProperties).AnimateIcon);
+            Assert.False(new Velraren.Net.Console.Network.ViewModels.BasicSettingsViewModel(RootGroup(client).NativeProperties).AnimateIcon);
         }
 
         /// <summary>
@@ -223,15 +221,13 @@ namespace Velraren.Zalrivo.Tests
             // A row's Edit: the node dialog reads the node again and saves it as NodeDetailViewModel.Save does.
             var client = _server.ConsoleClientLoggedIn();
             var node = NewNode(client, "pc1", NodeGroup.RootNodeGroupId);
-            Func<Node> read = () => Call<ConsoleClient.GetNodeByIdCompletedEventArgs>(h => client.GetNodeByIdCompleted += h,
-                () => client.GetNodeByIdAsync(node.NodeId)).Result;
-            var edited = read();
+            var edited = NodeById(client, node.NodeId);
             edited.NodeDescription = "front desk";
             edited.StopTracking();
             edited.Cleanup();
             Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeCompleted += h, () => client.CatalogUpdateNodeAsync(edited));
 
-            Assert.Equal("front desk", read().NodeDescription);
+            Assert.Equal("front desk", NodeById(client, node.NodeId).NodeDescription);
         }
 
         [Fact]
@@ -275,13 +271,14 @@ namespace Velraren.Zalrivo.Tests
                 () => client.CatalogDeleteNodeGroupAsync(Groups(client).Single(g => g.NodeGroupId == group.NodeGroupId)));
 
             // A deleted node stays in the catalog, marked deleted.
-            Assert.True(Call<ConsoleClient.GetNodeByIdCompletedEventArgs>(h => client.GetNodeByIdCompleted += h, () => client.GetNodeByIdAsync(node.NodeId)).Result.Deleted);
+            Assert.True(NodeById(client, node.NodeId).Deleted);
             Assert.DoesNotContain(Groups(client), g => g.NodeGroupId == group.NodeGroupId);
         }
 
         /// <summary>
         /// A new group and a new node, saved as the group and node dialogs save them; the catalog's
-        /// groups and the grid's rows, as the catalog pages read them.
+        /// groups and the grid's rows, as the catalog pages read them; the root group and a node,
+        /// as the group and node dialogs read them again.
         /// </summary>
         private static NodeGroup NewGroup(ConsoleClient.ZalrivoConnectionPointServerClient client, string name)
         {
@@ -308,22 +305,31 @@ namespace Velraren.Zalrivo.Tests
                 () => client.CatalogGetNodesWithOperatingSystemAndGroupAsync()).Result;
         }
 
+        private static NodeGroup RootGroup(ConsoleClient.ZalrivoConnectionPointServerClient client)
+        {
+            return Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
+                () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
+        }
+
+        private static Node NodeById(ConsoleClient.ZalrivoConnectionPointServerClient client, Guid nodeId)
+        {
+            return Call<ConsoleClient.GetNodeByIdCompletedEventArgs>(h => client.GetNodeByIdCompleted += h, () => client.GetNodeByIdAsync(nodeId)).Result;
+        }
+
         [Fact]
         public void AGroupsMaintenanceNumbersAreChangedThroughTheConsole()
         {
             // The maintenance settings page reads and writes its numbers as the text of the group's
             // native properties, saved with the group.
             var client = _server.ConsoleClientLoggedIn();
-            Func<NodeGroup> read = () => Call<ConsoleClient.GetNodeGroupByIdCompletedEventArgs>(h => client.GetNodeGroupByIdCompleted += h,
-                () => client.GetNodeGroupByIdAsync(NodeGroup.RootNodeGroupId)).Result;
-            var group = read();
+            var group = RootGroup(client);
             var settings = new Velraren.Net.Console.Network.ViewModels.MaintenanceSettingsViewModel(group.NativeProperties);
             Assert.Equal(30, settings.DeleteLogsOlderThan);
             Assert.Equal(4096, settings.MaxLogSize);
             settings.MaxLogSize = 8192;
             Call<System.ComponentModel.AsyncCompletedEventArgs>(h => client.CatalogUpdateNodeGroupCompleted += h, () => client.CatalogUpdateNodeGroupAsync(group));
 
-            Assert.Equal("8192", read().NativeProperties.Single(p => p.PropertyPath == "avastcfg://velraren5/Common/LogMaxSize").PropertyValue);
+            Assert.Equal("8192", RootGroup(client).NativeProperties.Single(p => p.PropertyPath == "avastcfg://velraren5/Common/LogMaxSize").PropertyValue);
         }
 
         [Fact]
@@ -364,7 +370,7 @@ namespace Velraren.Zalrivo.Tests
             new Velraren.Net.Console.MaintainancePlugin.ViewModels.SystemBackupPluginViewModel(job.NativeProperties).BackupFileStrategy = Velraren.Zalrivo.MaintainancePlugin.Iface.BackupFileStrategy.Overwrite;
             Assert.True(Call<ConsoleClient.SchedulerSaveJobCompletedEventArgs>(h => client.SchedulerSaveJobCompleted += h, () => client.SchedulerSaveJobAsync(job)).Result);
 
-            var saved = Call<ConsoleClient.SchedulerGetJobByIdCompletedEventArgs>(h => client.SchedulerGetJobByIdCompleted += h, () => client.SchedulerGetJobByIdAsync(job.JobId)).Result;
+            var saved = JobById(client, job.JobId);
             Assert.Equal(Velraren.Zalrivo.MaintainancePlugin.Iface.BackupFileStrategy.Overwrite,
                 new Velraren.Net.Console.MaintainancePlugin.ViewModels.SystemBackupPluginViewModel(saved.NativeProperties).BackupFileStrategy);
         }
@@ -376,16 +382,22 @@ namespace Velraren.Zalrivo.Tests
             // panel's view model, and the job sent as JobDetailViewModel.Save sends it: marked as
             // modified, though only its native properties changed.
             var client = _server.ConsoleClientLoggedIn();
-            Func<Job> read = () => Call<ConsoleClient.SchedulerGetJobByIdCompletedEventArgs>(h => client.SchedulerGetJobByIdCompleted += h,
-                () => client.SchedulerGetJobByIdAsync(VelrarenJobGuids.UnattendedInstallAll)).Result;
-            var job = read();
+            var job = JobById(client, VelrarenJobGuids.UnattendedInstallAll);
             var panel = new Velraren.Net.Console.MaintainancePlugin.ViewModels.UnattendedDeploymentPluginViewModel(job.NativeProperties);
             Assert.False(panel.ForceInstallOnExisting);
             panel.ForceInstallOnExisting = true;
             job.MarkAsModified();
             Assert.True(Call<ConsoleClient.SchedulerSaveJobCompletedEventArgs>(h => client.SchedulerSaveJobCompleted += h, () => client.SchedulerSaveJobAsync(job)).Result);
 
-            Assert.True(new Velraren.Net.Console.MaintainancePlugin.ViewModels.UnattendedDeploymentPluginViewModel(read().NativeProperties).ForceInstallOnExisting);
+            Assert.True(new Velraren.Net.Console.MaintainancePlugin.ViewModels.UnattendedDeploymentPluginViewModel(JobById(client, job.JobId).NativeProperties).ForceInstallOnExisting);
+        }
+
+        /// <summary>
+        /// A job, as the job dialog reads a listed job again.
+        /// </summary>
+        private static Job JobById(ConsoleClient.ZalrivoConnectionPointServerClient client, Guid jobId)
+        {
+            return Call<ConsoleClient.SchedulerGetJobByIdCompletedEventArgs>(h => client.SchedulerGetJobByIdCompleted += h, () => client.SchedulerGetJobByIdAsync(jobId)).Result;
         }
 
         [Fact]

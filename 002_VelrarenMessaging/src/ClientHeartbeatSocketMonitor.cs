@@ -459,6 +459,8 @@ namespace Velraren.Messaging
 
         private void AcceptCallback(IAsyncResult ar)
         {
+            ISocket acceptedSocket = null;
+            var acceptPending = false;
             try
             {
                 // Skip all this if we're shutting down.
@@ -467,7 +469,9 @@ namespace Velraren.Messaging
                 // EndAccept runs before the next BeginAccept so that exactly one accept is pending
                 // at any time.
                 var socket = new NetSocket(_listenSocket.EndAccept(ar));
+                acceptedSocket = socket;
                 _listenSocket.BeginAccept(AcceptCallback, null);
+                acceptPending = true;
 
                 _log.Debug("Socket has been accepted from " + socket.RemoteEndPoint.Serialize());
                 // Create a channel for this socket in the map.
@@ -492,7 +496,39 @@ namespace Velraren.Messaging
                     return;
                 }
                 _log.Error("Stop not signalled but exception caught in a callback.", ex);
-                _listenSocket = null;
+                if (acceptedSocket != null)
+                {
+                    try
+                    {
+                        acceptedSocket.Close();
+                    }
+                    catch (Exception closeEx)
+                    {
+                        _log.Warn("Problem closing an accepted socket.", closeEx);
+                    }
+                }
+                if (!acceptPending)
+                {
+                    var listenSocket = _listenSocket;
+                    try
+                    {
+                        if (listenSocket != null)
+                            listenSocket.BeginAccept(AcceptCallback, null);
+                    }
+                    catch (Exception acceptEx)
+                    {
+                        _log.Error("Unable to continue accepting connections.", acceptEx);
+                        _listenSocket = null;
+                        try
+                        {
+                            listenSocket.Close();
+                        }
+                        catch (Exception closeEx)
+                        {
+                            _log.Warn("Problem closing the listen socket.", closeEx);
+                        }
+                    }
+                }
             }
         }
 

@@ -155,6 +155,21 @@ namespace Velraren.Zalrivo.Tests
                     Assert.Same(serverContext.ZalrivoEngine, failedKeys.Single());
                     Assert.Single(implementation.Calls);
                 }
+
+                // Clients that hang up at once leave the monitor accepting the next one.
+                for (var i = 0; i < 20; i++)
+                {
+                    new TcpClient("127.0.0.1", port) { LingerState = new LingerOption(true, 0) }.Close();
+                }
+                using (var client = new TcpClient("127.0.0.1", port))
+                {
+                    var stream = client.GetStream();
+                    stream.ReadTimeout = 10000;
+                    var sent = new SendBuffer();
+                    new ClientForIZalrivoEngineConnectionPoint(sent, Crc).LoginRequest(new ZalrivoOperationContext(), "PC-03", Guid.NewGuid(), 1, "EP");
+                    stream.Write(sent.Frames.Single(), 0, sent.Frames.Single().Length);
+                    Assert.IsType<LoginResponseMessage>(NewFactory().BuildMessage(ReadFrame(stream)));
+                }
             }
             finally
             {

@@ -53,7 +53,14 @@ namespace Velraren.Messaging
                     // A socket that is neither bound nor connected is treated as already closed.
                     if (!_socket.IsBound && !_socket.Connected)
                         return;
-                    _socket.Shutdown(SocketShutdown.Both);
+                    try
+                    {
+                        _socket.Shutdown(SocketShutdown.Both);
+                    }
+                    catch (SocketException)
+                    {
+                        _log.Debug("Socket was no longer connected at shutdown.");
+                    }
                     _socket.Close();
                 }
                 catch (ObjectDisposedException)

@@ -70,9 +70,9 @@ namespace Velraren.Net.Console.Admin.ViewModels
             // connection point does not keep this view model alive.
             ZalrivoApplication.ZalrivoConnectionPoint.GetZalrivoProductInfoCompleted -= OnGetZalrivoProductInfoCompleted;
 
-            // A null result leaves the previous product info in place, but the busy indicator is
-            // still released below.
-            if (e.Result != null)
+            // A failed or null reply leaves the previous product info in place, but the busy
+            // indicator is still released below.
+            if (e.Error == null && !e.Cancelled && e.Result != null)
             {
                 ProductInfo = e.Result;
             }

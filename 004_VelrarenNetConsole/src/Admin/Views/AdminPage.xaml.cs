@@ -55,7 +55,10 @@ namespace Velraren.Net.Console.Admin.Views
             // Unsubscribes first so this page handles only one completion per request and the
             // shared connection point keeps no reference to it.
             ZalrivoApplication.ZalrivoConnectionPoint.GetHelpStepsCompleted -= OnGetHelpStepsCompleted;
-            ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
+            if (e.Error == null && !e.Cancelled)
+            {
+                ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
+            }
         }
 
         protected override void OnNavigatingFrom(System.Windows.Navigation.NavigatingCancelEventArgs e)

@@ -74,7 +74,10 @@ namespace Velraren.Net.Console.Dashboard.Views
         private void OnGetHelpStepsCompleted(object sender, GetHelpStepsCompletedEventArgs e)
         {
             ZalrivoApplication.ZalrivoConnectionPoint.GetHelpStepsCompleted -= OnGetHelpStepsCompleted;
-            ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
+            if (e.Error == null)
+            {
+                ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
+            }
         }
 
         private void LoginSuccessHandler()

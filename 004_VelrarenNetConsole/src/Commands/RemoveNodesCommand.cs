@@ -34,8 +34,8 @@ namespace Velraren.Net.Console.Commands
 
 		public override void Execute(object parameter)
 		{
-			// This snapshot only fills the confirmation text with the count and the
-			// comma-separated names.
+			// This snapshot fills the confirmation text with the count and the
+			// comma-separated names, and is the set removed on confirmation.
 			var selectedItems = _selectedNodesDelegate().ToList();
 			var dialog = new MessageDialog
 			{
@@ -49,9 +49,8 @@ namespace Velraren.Net.Console.Commands
 				if (dialog.DialogResult != null && dialog.DialogResult.Value)
 				{
 					ZalrivoApplication.ZalrivoConnectionPoint.RemoveNodesCompleted += OnRemoveNodesCompleted;
-					// The delegate is called again here, so the nodes removed are the selection at
-					// confirmation time, which may differ from the listed names.
-					ZalrivoApplication.ZalrivoConnectionPoint.RemoveNodesAsync(_selectedNodesDelegate().ToObservableCollection());
+					// The nodes removed are the ones listed in the confirmation text.
+					ZalrivoApplication.ZalrivoConnectionPoint.RemoveNodesAsync(selectedItems.ToObservableCollection());
 				}
 			};
 

@@ -123,6 +123,10 @@ namespace Velraren.Net.Console.Common
         private void UpdateCollectionView()
         {
             CollectionView = new PagedCollectionView(SourceCollection);
+            if (IsFiltering)
+            {
+                _collectionView.Filter = item => DoFilter(item as T);
+            }
             NotifyChanges();
         }
 
@@ -210,9 +214,9 @@ namespace Velraren.Net.Console.Common
         
         protected void UpdateItem(T item)
         {
-            // The view refreshes only for items that currently pass the filter, so an edit that
-            // makes a hidden item match will not show it.
-            if (IsFiltering && _collectionView.PassesFilter(item))
+            // The view refreshes when the edited item now passes the filter or is still shown, so
+            // an item that stops matching is hidden and one that starts matching is shown.
+            if (IsFiltering && (_collectionView.PassesFilter(item) || _collectionView.Contains(item)))
             {
                 CollectionView.Refresh();
             }

@@ -95,6 +95,18 @@ public class RemoteCollectionView< T > : ObservableObject, IRemoteCollectionView
 			// page.
 			ItemCount = e.QueryResult.ResultCount;
 			TotalItemCount = e.QueryResult.ResultCount;
+
+			// New items replace the old ones, so the view returns to before-first.
+			CurrentItem = null;
+			CurrentPosition = -1;
+			RaisePropertyChanged( "CurrentItem" );
+			RaisePropertyChanged( "CurrentPosition" );
+			RaisePropertyChanged( "IsCurrentBeforeFirst" );
+			var currentChangedHandler = _currentChanged;
+			if( currentChangedHandler != null )
+			{
+				currentChangedHandler( this, EventArgs.Empty );
+			}
 		}
 	}
 
@@ -136,9 +148,19 @@ public class RemoteCollectionView< T > : ObservableObject, IRemoteCollectionView
 		else
 		{
 			int count = Count;
-			// Keeps the position when it is still in range, otherwise clamps it to the last item.
+			// Follows the current item when it is still present; otherwise keeps the position when
+			// it is still in range, or clamps it to the last item.
 			// Example: with 3 items left and position 3, it becomes 2.
 			int newPosition = CurrentPosition < count ? CurrentPosition : count - 1;
+			int index = CurrentItem is T ? _sourceCollection.IndexOf( (T)CurrentItem ) : -1;
+			if( index >= 0 )
+			{
+				newPosition = index;
+			}
+			else if( newPosition == CurrentPosition && newPosition >= 0 )
+			{
+				CurrentPosition = -1;
+			}
 
 			MoveCurrentToPosition( newPosition );
 		}
@@ -369,7 +391,7 @@ public class RemoteCollectionView< T > : ObservableObject, IRemoteCollectionView
 
 	public bool MoveCurrentToPrevious()
 	{
-		if( CurrentPosition == 0 )
+		if( CurrentPosition <= 0 )
 		{
 			return false;
 		}

@@ -50,6 +50,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
         private Iface.PluginConfig _pluggedControl;
         private bool _isEditable;
         private bool _isPluginLoaderBusy;
+        private int _pendingTaskTypeRequests;
         private ICommand _addTargetCommand;
         private ICommand _removeTargetCommand;
 
@@ -371,6 +372,11 @@ namespace Velraren.Net.Console.Jobs.ViewModels
         private void OnCatalogGetNodesCompleted(object sender, CatalogGetNodesCompletedEventArgs e)
         {
             ZalrivoApplication.ZalrivoConnectionPoint.CatalogGetNodesCompleted -= OnCatalogGetNodesCompleted;
+            if (e.Error != null)
+            {
+                new ErrorWindow(e.Error).Show();
+                return;
+            }
             Nodes = e.Result.OrderBy(node => node.Name).ToObservableCollection();
         }
 
@@ -380,6 +386,11 @@ namespace Velraren.Net.Console.Jobs.ViewModels
         private void OnCatalogNodesGroupsUpdateReceived(object sender, CatalogGetNodeGroupsCompletedEventArgs e)
         {
             ZalrivoApplication.ZalrivoConnectionPoint.CatalogGetNodeGroupsCompleted -= OnCatalogNodesGroupsUpdateReceived;
+            if (e.Error != null)
+            {
+                new ErrorWindow(e.Error).Show();
+                return;
+            }
             NodeGroups = e.Result.Where(x => x.NodeGroupId != NodeGroup.UnmanagedNodeGroupId).OrderBy(group => group.Name).ToObservableCollection();
         }
 
@@ -389,7 +400,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
             ZalrivoApplication.ZalrivoConnectionPoint.SchedulerGetJobTypeFamiliesCompleted -=
                 OnSchedulerGetJobTypeFamiliesCompleted;
             
-            if (e.Result == null) return;
+            if (e.Error != null || e.Result == null) return;
             TaskFamilies = e.Result;
         }
 
@@ -400,7 +411,9 @@ namespace Velraren.Net.Console.Jobs.ViewModels
         private void OnSchedulerGetJobTypesCompleted(object sender,
                                                      SchedulerGetJobTypesCompletedEventArgs e)
         {
+            if (--_pendingTaskTypeRequests > 0) return;
             ZalrivoApplication.ZalrivoConnectionPoint.SchedulerGetJobTypesCompleted -= OnSchedulerGetJobTypesCompleted;
+            if (e.Error != null) return;
             TaskTypes = e.Result;
 
             if (CurrentTaskType == null || CurrentTaskType.Family != SelectedTaskFamily)
@@ -415,14 +428,16 @@ namespace Velraren.Net.Console.Jobs.ViewModels
         #region private methods
 
         /// <summary>
-        /// Each call adds a handler that detaches itself on completion. Two quick calls add two
-        /// handlers, and each one handles the first completion.
+        /// Each call keeps a single handler attached; it applies only the reply to the latest
+        /// request and then detaches itself.
         /// </summary>
         private void RefreshTaskTypes()
         {
             if (string.IsNullOrEmpty(SelectedTaskFamily)) return;
 
+            ZalrivoApplication.ZalrivoConnectionPoint.SchedulerGetJobTypesCompleted -= OnSchedulerGetJobTypesCompleted;
             ZalrivoApplication.ZalrivoConnectionPoint.SchedulerGetJobTypesCompleted += OnSchedulerGetJobTypesCompleted;
+            _pendingTaskTypeRequests++;
             ZalrivoApplication.ZalrivoConnectionPoint.SchedulerGetJobTypesAsync(SelectedTaskFamily);
         }
 
@@ -526,7 +541,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
             //unregister the handler
             ZalrivoApplication.ZalrivoConnectionPoint.SchedulerSaveJobCompleted -= OnSaveJobCompleted;
 
-            if (e.Result)
+            if (e.Error == null && e.Result)
             {
                 RaiseCloseDialogRequested(true);
             }

@@ -128,6 +128,11 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 		{
 			// Completion passes the page and its counts to the load operation and enables
 			// filtering only once a result has arrived.
+			if (e.Error != null || e.Cancelled)
+			{
+				BusyIndicator.NotifyWorkDone();
+				return;
+			}
 			LoadOperation.OperationCompleted(e.Result, e.remoteQueryResult);
 			FilteredItemsCount = e.remoteQueryResult.ResultCount;
 			TotalItemsCount = e.remoteQueryResult.TotalCount;
@@ -140,6 +145,10 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 		{
 			// The help handler detaches itself, so help is shown only once per view model.
 			ZalrivoApplication.ZalrivoConnectionPoint.GetHelpStepsCompleted -= OnGetHelpStepsCompleted;
+			if (e.Error != null || e.Cancelled)
+			{
+				return;
+			}
 			ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
 		}
 

@@ -104,7 +104,10 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 		private void OnGetHelpStepsCompleted(object sender, GetHelpStepsCompletedEventArgs e)
 		{
 			ZalrivoApplication.ZalrivoConnectionPoint.GetHelpStepsCompleted -= OnGetHelpStepsCompleted;
-			ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
+			if (e.Error == null)
+			{
+				ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
+			}
 		}
 
 		private void OnGetNodeSessionsByJobSessionIdCompleted(object sender,

@@ -595,7 +595,10 @@ namespace Velraren.Net.Console.Network.ViewModels
             // unregister service
             ZalrivoApplication.ZalrivoConnectionPoint.GetHelpStepsCompleted -= OnGetHelpStepsCompleted;
             
-            ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
+            if (e.Error == null)
+            {
+                ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
+            }
         }
 
         /// <summary>
@@ -607,6 +610,11 @@ namespace Velraren.Net.Console.Network.ViewModels
         {
             // unregister service
             ZalrivoApplication.ZalrivoConnectionPoint.CatalogGetNodesWithOperatingSystemAndGroupCompleted -= OnCatalogGetNodesCompleted;
+            if (e.Error != null)
+            {
+                BusyIndicator.NotifyWorkDone();
+                return;
+            }
 
             // retrieved values
             SourceCollection = e.Result;
@@ -835,13 +843,13 @@ namespace Velraren.Net.Console.Network.ViewModels
         protected override bool DoFilter(Node item)
         {
             // A node is shown only if it passes every filter; the search text is trimmed, so
-            // leading or trailing spaces never affect matching. All filters have to be set, which
-            // for shields and operating systems happens only after their server answers arrive.
+            // leading or trailing spaces never affect matching. The shields and operating systems
+            // filters are set only after their server answers arrive; until then they pass every node.
             return _filter.ByNodeGroups(item, NodeGroupsFilter.SelectedItems, NodeGroupsFilter.FilterOption) &&
-                   _filter.ByOperatingSystems(item, OperatingSystemsFilter.SelectedItems, OperatingSystemsFilter.FilterOption) &&
+                   (OperatingSystemsFilter == null || _filter.ByOperatingSystems(item, OperatingSystemsFilter.SelectedItems, OperatingSystemsFilter.FilterOption)) &&
                    _filter.BySearchPattern(item, SearchPatternFilter.TextPattern.Trim(), SearchPatternFilter.MatchCase) &&
                    _filter.ByAutoDiscoveryEnabled(item, AutoDiscoveryFilter.Enabled) &&
-                   _filter.ByShields(item, ShieldsFilter.SelectedItems, ShieldsFilter.FilterOption) &&
+                   (ShieldsFilter == null || _filter.ByShields(item, ShieldsFilter.SelectedItems, ShieldsFilter.FilterOption)) &&
                    _filter.ByStatus(item, StatusesFilter.SelectedItems, StatusesFilter.FilterOption);
         }
 

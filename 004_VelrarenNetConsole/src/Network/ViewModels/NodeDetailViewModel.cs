@@ -227,9 +227,11 @@ namespace Velraren.Net.Console.Network.ViewModels
         {
             _connectionPoint.GetShieldsCompleted -= OnGetShieldsCompleted;
 
-            // Internal shields are hidden from the user. This assumes e.Result is non-null; a
-            // failed call would throw here.
-            Shields = e.Result.Where(s => s.Internal == false).ToObservableCollection();
+            // Internal shields are hidden from the user. A failed call leaves the list as it is.
+            if (e.Error == null)
+            {
+                Shields = e.Result.Where(s => s.Internal == false).ToObservableCollection();
+            }
 
             BusyIndicator.NotifyWorkDone();
         }
@@ -237,6 +239,11 @@ namespace Velraren.Net.Console.Network.ViewModels
         private void OnCatalogGetNodeGroupsCompleted(object sender, CatalogGetNodeGroupsCompletedEventArgs e)
         {
             _connectionPoint.CatalogGetNodeGroupsCompleted -= OnCatalogGetNodeGroupsCompleted;
+            if (e.Error != null)
+            {
+                BusyIndicator.NotifyWorkDone();
+                return;
+            }
 
             NodeGroups = e.Result;
 

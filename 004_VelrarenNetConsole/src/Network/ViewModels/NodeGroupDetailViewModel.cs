@@ -331,7 +331,8 @@ namespace Velraren.Net.Console.Network.ViewModels
             ZalrivoApplication.ZalrivoConnectionPoint.CatalogGetNodeGroupsCompleted -= OnCatalogGetNodeGroupsCompleted;
 
             // The unmanaged group is not offered as a source to copy settings from.
-            NodeGroups = e.Result.Where(x => x.NodeGroupId != Zalrivo.Model.NodeGroup.UnmanagedNodeGroupId).ToObservableCollection();
+            if (e.Error == null)
+                NodeGroups = e.Result.Where(x => x.NodeGroupId != Zalrivo.Model.NodeGroup.UnmanagedNodeGroupId).ToObservableCollection();
         }
 
         private void OnGetNodeGroupByIdCompleted(object sender, GetNodeGroupByIdCompletedEventArgs e)
@@ -341,6 +342,7 @@ namespace Velraren.Net.Console.Network.ViewModels
             if (e.Error == null)
             {
                 NodeGroup = e.Result;
+                RaisePropertyChanged("SelectedShields");
 
                 // The group name is passed through the resource lookup, so built-in group names
                 // are shown localized.
@@ -425,7 +427,8 @@ namespace Velraren.Net.Console.Network.ViewModels
             ZalrivoApplication.ZalrivoConnectionPoint.GetShieldsCompleted -= OnGetShieldsCompleted;
 
             // Internal shields are never offered for selection.
-            Shields = e.Result.Where(s => s.Internal == false).ToObservableCollection();
+            if (e.Error == null)
+                Shields = e.Result.Where(s => s.Internal == false).ToObservableCollection();
         }
     }
 }

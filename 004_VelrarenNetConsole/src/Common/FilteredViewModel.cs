@@ -179,8 +179,11 @@ namespace Velraren.Net.Console.Common
             foreach (FilterViewModel filter in Filters)
             {
                 // Each filter definition is reset before filtering is switched off, so the view is
-                // rebuilt without stale criteria.
-                filter.Clear();
+                // rebuilt without stale criteria. A filter whose items have not arrived is null.
+                if (filter != null)
+                {
+                    filter.Clear();
+                }
             }
             
             SuspendFilter();

@@ -137,7 +137,7 @@ namespace Velraren.Net.Console.Reports.ViewModels
                     {
                         // Only filters the user has changed are combined, and each one is ANDed
                         // in, so a record must satisfy all of them.
-                        var filters = Filters.Where(x => x.IsDirty).ToList();
+                        var filters = Filters.Where(x => x != null && x.IsDirty).ToList();
                         // The foreach casts each filter to IExpressionFilter<ProviderResult>; a
                         // filter in Filters that does not implement it throws here.
                         foreach (IExpressionFilter<ProviderResult> filter in filters)
@@ -165,12 +165,19 @@ namespace Velraren.Net.Console.Reports.ViewModels
         private void OnGetHelpStepsCompleted(object sender, GetHelpStepsCompletedEventArgs e)
         {
             ZalrivoApplication.ZalrivoConnectionPoint.GetHelpStepsCompleted -= this.OnGetHelpStepsCompleted;
-            ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
+            if (e.Error == null)
+            {
+                ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
+            }
         }
 
         void OnGetShieldsCompleted(object sender, GetShieldsCompletedEventArgs e)
         {
             ZalrivoApplication.ZalrivoConnectionPoint.GetShieldsCompleted -= this.OnGetShieldsCompleted;
+            if (e.Error != null)
+            {
+                return;
+            }
             // Shields marked Internal are left out, so the user cannot filter on them.
             this.ShieldsFilter = new ItemsFilter<Shield, ProviderResult>(e.Result.Where(s => !s.Internal), Strings.L0067, shield => shield.ShieldName.Lookup())
             {
@@ -183,6 +190,13 @@ namespace Velraren.Net.Console.Reports.ViewModels
         {
             // Hands the page to the load operation first, then updates the counts and re-enables
             // filtering.
+            if (e.Error != null || e.Cancelled)
+            {
+                this.CanFilter = true;
+                this.BusyIndicator.NotifyWorkDone();
+                return;
+            }
+
             this.LoadOperation.OperationCompleted(e.Result, e.queryResult);
 
             this.FilteredItemsCount = e.queryResult.ResultCount;

@@ -19,6 +19,7 @@ namespace Velraren.Net.Console.Reports.ViewModels
 	{
 		private ObservableCollection<Report> _reports;
 		private Report _selectedReport;
+		private int _pendingReportCount;
 		ICommand _generateWordReportCommand;
 		ICommand _generatePdfReportCommand;
 		ICommand _generatePowerpointReportCommand;
@@ -148,6 +149,9 @@ namespace Velraren.Net.Console.Reports.ViewModels
 		{
 			ZalrivoApplication.ZalrivoConnectionPoint.GetHelpStepsCompleted -= OnGetHelpStepsCompleted;
 
+			if (e.Error != null)
+				return;
+
 			ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
 		}
 
@@ -169,13 +173,14 @@ namespace Velraren.Net.Console.Reports.ViewModels
 
 		/// <summary>
 		/// The busy indicator and the handler subscription come before the call so the response
-		/// cannot arrive with no handler attached. Two generations started before the first reply
-		/// each add a handler, and the first reply fires both.
+		/// cannot arrive with no handler attached. The handler is attached once while any
+		/// generation is pending, so each reply fires it exactly once.
 		/// </summary>
 		private void GenerateReport(Report report, ReportFormat reportFormat)
 		{
 			BusyIndicator.NotifyWorkStarted();
-			ZalrivoApplication.ZalrivoConnectionPoint.GenerateReportResponseReceived += OnGenerateReportUpdateReceived;
+			if (_pendingReportCount++ == 0)
+				ZalrivoApplication.ZalrivoConnectionPoint.GenerateReportResponseReceived += OnGenerateReportUpdateReceived;
 
 			ZalrivoApplication.ZalrivoConnectionPoint.GenerateReportAsync(report.Name, reportFormat,
 				(ZalrivoApplication.Current.CurrentUser.LanguageCode ?? System.Threading.Thread.CurrentThread.CurrentCulture.Name));
@@ -183,9 +188,9 @@ namespace Velraren.Net.Console.Reports.ViewModels
 
 		private void OnGenerateReportUpdateReceived(object sender, GenerateReportResponseReceivedEventArgs e)
 		{
-			// Unsubscribed on the first reply, so each GenerateReport call expects exactly one
-			// response.
-			ZalrivoApplication.ZalrivoConnectionPoint.GenerateReportResponseReceived -= OnGenerateReportUpdateReceived;
+			// Unsubscribed once every pending GenerateReport call has had its one response.
+			if (--_pendingReportCount == 0)
+				ZalrivoApplication.ZalrivoConnectionPoint.GenerateReportResponseReceived -= OnGenerateReportUpdateReceived;
 
 			// Must run on both success and failure to balance NotifyWorkStarted.
 			BusyIndicator.NotifyWorkDone();

@@ -94,6 +94,9 @@ namespace Velraren.Net.Console.Reports.ViewModels
             // elsewhere on the shared connection point.
             ZalrivoApplication.ZalrivoConnectionPoint.GetHelpStepsCompleted -= OnGetHelpStepsCompleted;
 
+            if (e.Error != null || e.Cancelled)
+                return;
+
             ZalrivoApplication.Current.HelpManager.TryShowHelp(e.Result);
         }
 
@@ -140,6 +143,12 @@ namespace Velraren.Net.Console.Reports.ViewModels
 
         void OnGetScanResultsCompleted(object sender, ZalrivoServiceConnectionPoint.GetScanResultsCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                BusyIndicator.NotifyWorkDone();
+                return;
+            }
+
             LoadOperation.OperationCompleted(e.Result, e.queryResult);
             // ResultCount is the count after filtering; TotalCount is the count before, so the
             // view can show "x of y".

@@ -97,6 +97,7 @@ namespace Velraren.Net.Console.Reports.ViewModels
 		/// </summary>
 		private void Hide()
 		{
+			_timer.Stop();
 			IsShown = false;
 			SystemMessages.Clear();
 		}

@@ -104,6 +104,11 @@ namespace Velraren.Net.Console.Reports.ViewModels
         {
             // Unhooked so the handler runs once per request.
             ZalrivoApplication.ZalrivoConnectionPoint.GetUnreadSystemMessagesCompleted -= OnGetUnreadSystemMessagesCompleted;
+            if (e.Error != null)
+            {
+                BusyIndicator.NotifyWorkDone();
+                return;
+            }
 
             // Replaces the whole collection rather than merging, so messages received before this
             // reply are dropped.

@@ -151,7 +151,7 @@ namespace Velraren.Net.Console.Reports.ViewModels
 				Expression<Func<SystemMessage, bool>> baseExpression = PredicateBuilder.True<SystemMessage>();
 				if (IsFiltering)
 				{
-					var filters = Filters.Where(x => x.IsDirty).ToList();
+					var filters = Filters.Where(x => x != null && x.IsDirty).ToList();
 					foreach (IExpressionFilter<SystemMessage> expressionFilter in filters)
 					{
 						var expression = expressionFilter.GetFilterExpression();
@@ -183,6 +183,10 @@ namespace Velraren.Net.Console.Reports.ViewModels
 			// Sources are loaded once; the handler detaches so a later call cannot rebuild the
 			// filter.
 			ZalrivoApplication.ZalrivoConnectionPoint.GetSystemMessageSourcesCompleted -= OnGetSysstemMessageSources;
+			if (e.Error != null || e.Cancelled)
+			{
+				return;
+			}
 	
 			MessageSourceFilter = new ItemsFilter<string, SystemMessage>(e.Result, Strings.Strings.L1043, x => ResourceLookupConverter.Convert(x))
 			{
@@ -194,6 +198,11 @@ namespace Velraren.Net.Console.Reports.ViewModels
 
 		private void OnGetAllSystemMessageExtCompleted(object sender, ZalrivoServiceConnectionPoint.GetAllSystemMessageExtCompletedEventArgs e)
 		{
+			if (e.Error != null || e.Cancelled)
+			{
+				BusyIndicator.NotifyWorkDone();
+				return;
+			}
 			LoadOperation.OperationCompleted(e.Result.Select(x => new SystemMessageViewModel(x)).ToList(), e.remoteQueryResult);
 			// ResultCount is the filtered count and TotalCount the unfiltered one; both come from
 			// the same reply as the page.

@@ -12,8 +12,20 @@ namespace Velraren.Net.Console.Reports.Views
         {
             InitializeComponent();
             base.Unloaded += OnUnloaded;
+            base.Loaded += OnLoaded;
             // Set after the Unloaded handler is attached, which casts DataContext to IDisposable.
             DataContext = new SystemMessagesDashboardViewModel(ZalrivoApplication.Current.SystemMessageManager);
+        }
+
+        /// <summary>
+        /// A view loaded again after Unloaded gets a new view model.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            if (DataContext == null)
+            {
+                DataContext = new SystemMessagesDashboardViewModel(ZalrivoApplication.Current.SystemMessageManager);
+            }
         }
 
         /// <summary>

@@ -96,9 +96,8 @@ namespace Velraren.Zalrivo.Model
     
         protected virtual void OnPropertyChanged(string propertyName)
         {
-            // Added and Deleted are kept; any other state becomes Modified. This also runs for
-            // "HasErrors" from UpdateError, so a GetErrors call moves an Unchanged entity to
-            // Modified.
+            // Added and Deleted are kept; any other state becomes Modified. UpdateError does not
+            // come through here, so a GetErrors call leaves the state as it is.
             if (ChangeTracker.State != ObjectState.Added && ChangeTracker.State != ObjectState.Deleted)
             {
                 ChangeTracker.State = ObjectState.Modified;
@@ -252,7 +251,7 @@ namespace Velraren.Zalrivo.Model
     	        Errors.Add(propertyName, errors);
     	    }
     
-    	    OnPropertyChanged("HasErrors");
+    	    OnNavigationPropertyChanged("HasErrors");
     	}
     	protected virtual IEnumerable<ValidationResult> ValidateProperty(string propertyName)
     	{

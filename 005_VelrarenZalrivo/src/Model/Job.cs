@@ -640,8 +640,8 @@ namespace Velraren.Zalrivo.Model
         {
             // An Added object stays Added so it is still inserted, and a Deleted one stays
             // Deleted. Any other state, Unchanged included, becomes Modified on every property
-            // notification. That includes the HasErrors notice sent by UpdateError, so validating
-            // a property also marks the job Modified.
+            // notification. The HasErrors notice sent by UpdateError does not come through here,
+            // so validating a property leaves the state as it is.
             if (ChangeTracker.State != ObjectState.Added && ChangeTracker.State != ObjectState.Deleted)
             {
                 ChangeTracker.State = ObjectState.Modified;
@@ -1190,7 +1190,7 @@ namespace Velraren.Zalrivo.Model
 
             // This goes through OnPropertyChanged, so it changes the tracker state as described
             // there. It raises HasErrors even when the error set did not change.
-            OnPropertyChanged("HasErrors");
+            OnNavigationPropertyChanged("HasErrors");
         }
 
         protected virtual IEnumerable<ValidationResult> ValidateProperty(string propertyName)

@@ -188,9 +188,9 @@ namespace Velraren.Zalrivo.Model
     
         protected virtual void OnPropertyChanged(String propertyName)
         {
-            // Any change notice moves an Unchanged object to Modified, including the HasErrors
-            // notice from UpdateError, so running validation through GetErrors also marks the
-            // object Modified. Added and Deleted are kept as they are.
+            // Any change notice moves an Unchanged object to Modified; the HasErrors notice from
+            // UpdateError does not come through here, so running validation through GetErrors
+            // leaves the state. Added and Deleted are kept as they are.
             if (ChangeTracker.State != ObjectState.Added && ChangeTracker.State != ObjectState.Deleted)
             {
                 ChangeTracker.State = ObjectState.Modified;
@@ -461,7 +461,7 @@ namespace Velraren.Zalrivo.Model
             {
                 Errors.Add(propertyName, errors);
             }
-            OnPropertyChanged("HasErrors");
+            OnNavigationPropertyChanged("HasErrors");
         }
 
         protected virtual IEnumerable<ValidationResult> ValidateProperty(string propertyName)

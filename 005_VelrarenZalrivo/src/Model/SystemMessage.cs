@@ -356,7 +356,7 @@ namespace Velraren.Zalrivo.Model
             // OnPropertyChanged does not raise ErrorsChanged for HasErrors; otherwise this notice
             // would prompt another GetErrors and loop. It still passes the state check there, so
             // validating an Unchanged entity marks it Modified.
-            OnPropertyChanged("HasErrors");
+            OnNavigationPropertyChanged("HasErrors");
         }
 
         /// <summary>

@@ -287,7 +287,7 @@ namespace Velraren.Zalrivo.Model
 
             // This notice does not raise ErrorsChanged, which avoids a GetErrors loop. It does
             // move an Unchanged argument to Modified.
-            OnPropertyChanged("HasErrors");
+            OnNavigationPropertyChanged("HasErrors");
         }
 
         /// <summary>

@@ -59,7 +59,7 @@ namespace Velraren.Zalrivo.Model
                 {
                     return 7;
                 }
-            } while ((current & mask) == DaysOfWeek.None);
+            } while ((int)(current & mask) == 0);
 
             return count;
         }

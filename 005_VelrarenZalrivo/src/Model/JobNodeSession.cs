@@ -437,7 +437,7 @@ namespace Velraren.Zalrivo.Model
             if (errors != null && errors.Count() > 0)
                 Errors.Add(propertyName, errors);
 
-            OnPropertyChanged("HasErrors");
+            OnNavigationPropertyChanged("HasErrors");
         }
 
         protected virtual IEnumerable<ValidationResult> ValidateProperty(string propertyName)

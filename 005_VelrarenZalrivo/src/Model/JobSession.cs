@@ -497,7 +497,7 @@ namespace Velraren.Zalrivo.Model
             {
                 Errors.Add(propertyName, errors);
             }
-            OnPropertyChanged("HasErrors");
+            OnNavigationPropertyChanged("HasErrors");
         }
         /// <summary>
         /// Runs the DataAnnotations attributes of the named property. A property without a getter

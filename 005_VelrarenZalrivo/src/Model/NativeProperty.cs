@@ -263,7 +263,7 @@ namespace Velraren.Zalrivo.Model
         protected virtual void OnPropertyChanged(String propertyName)
         {
             // Added and Deleted are kept as they are. Any other state becomes Modified on every
-            // change, including the HasErrors notification raised by validation.
+            // change passed through here.
             if (ChangeTracker.State != ObjectState.Added && ChangeTracker.State != ObjectState.Deleted)
             {
                 ChangeTracker.State = ObjectState.Modified;
@@ -593,7 +593,7 @@ namespace Velraren.Zalrivo.Model
             {
                 this.Errors.Add(propertyName, errors);
             }
-            this.OnPropertyChanged("HasErrors");
+            this.OnNavigationPropertyChanged("HasErrors");
         }
         
         protected virtual IEnumerable<ValidationResult> ValidateProperty(string propertyName)

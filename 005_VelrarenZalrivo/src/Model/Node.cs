@@ -1350,7 +1350,7 @@ namespace Velraren.Zalrivo.Model
                 Errors.Add(propertyName, errors);
             }
 
-            OnPropertyChanged("HasErrors");
+            OnNavigationPropertyChanged("HasErrors");
         }
 
         /// <summary>

@@ -621,7 +621,7 @@ namespace Velraren.Zalrivo.Model
             // An empty or null result leaves no entry, so HasErrors turns false once a property
             // validates cleanly.
             if (errors != null && errors.Count() > 0) Errors.Add(propertyName, errors);
-            OnPropertyChanged("HasErrors");
+            OnNavigationPropertyChanged("HasErrors");
         }
 
         protected virtual IEnumerable<ValidationResult> ValidateProperty(string propertyName)
@@ -647,6 +647,7 @@ namespace Velraren.Zalrivo.Model
         private IEnumerable<ValidationResult> ValidatePropertyInternal(string propertyName)
         {
             IEnumerable<ValidationResult> res;
+            if (propertyName == null) return null;
             res = ValidateProperty(propertyName);
             UpdateError(propertyName, res);
             return res;

@@ -372,7 +372,7 @@ namespace Velraren.Zalrivo.Model
     	}
     	public System.Collections.IEnumerable GetErrors(string propertyName)
     	{
-    	    return ValidatePropertyInternal(propertyName);
+    	    return ValidatePropertyInternal(propertyName ?? string.Empty);
     	}
     
     	public bool HasErrors

@@ -360,7 +360,7 @@ namespace Velraren.Zalrivo.Model
         /// <returns>Array of errors for the propety</returns> 
         public System.Collections.IEnumerable GetErrors(string propertyName)
         {
-            return ValidatePropertyInternal(propertyName);
+            return ValidatePropertyInternal(propertyName ?? string.Empty);
         }
     
         /// <summary> 

@@ -1133,7 +1133,7 @@ namespace Velraren.Zalrivo.Model
         /// </summary>
         public IEnumerable GetErrors(string propertyName)
         {
-            return ValidatePropertyInternal(propertyName);
+            return ValidatePropertyInternal(propertyName ?? string.Empty);
         }
 
         public bool HasErrors

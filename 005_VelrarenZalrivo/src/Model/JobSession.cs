@@ -440,7 +440,7 @@ namespace Velraren.Zalrivo.Model
         /// </summary>
         public System.Collections.IEnumerable GetErrors(string propertyName)
         {
-            return ValidatePropertyInternal(propertyName);
+            return ValidatePropertyInternal(propertyName ?? string.Empty);
         }
     
         /// <summary>

@@ -1279,7 +1279,7 @@ namespace Velraren.Zalrivo.Model
         {
             // Each call validates anew and stores the result, so reading errors also refreshes
             // HasErrors.
-            return this.ValidatePropertyInternal(propertyName);
+            return this.ValidatePropertyInternal(propertyName ?? string.Empty);
         }
 
         /// <summary>

@@ -275,7 +275,7 @@ namespace Velraren.Zalrivo.Model
 
         public System.Collections.IEnumerable GetErrors(string propertyName)
         {
-            return this.ValidatePropertyInternal(propertyName);
+            return this.ValidatePropertyInternal(propertyName ?? string.Empty);
         }
 
         #endregion
@@ -336,7 +336,7 @@ namespace Velraren.Zalrivo.Model
             {
                 this.Errors.Add(propertyName, errors);
             }
-            this.OnPropertyChanged("HasErrors");
+            this.OnNavigationPropertyChanged("HasErrors");
         }
 
         protected virtual IEnumerable<ValidationResult> ValidateProperty(string propertyName)

@@ -351,7 +351,7 @@ namespace Velraren.Zalrivo.Model
 
         public System.Collections.IEnumerable GetErrors(string propertyName)
         {
-            return this.ValidatePropertyInternal(propertyName);
+            return this.ValidatePropertyInternal(propertyName ?? string.Empty);
         }
 
         #endregion

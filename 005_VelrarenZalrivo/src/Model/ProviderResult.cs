@@ -579,7 +579,7 @@ namespace Velraren.Zalrivo.Model
         /// </summary>
         public IEnumerable GetErrors(string propertyName)
         {
-            return (IEnumerable<ValidationResult>)this.ValidatePropertyInternal(propertyName);
+            return (IEnumerable<ValidationResult>)this.ValidatePropertyInternal(propertyName ?? string.Empty);
         }
 
         public bool HasErrors

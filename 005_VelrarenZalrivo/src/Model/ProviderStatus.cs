@@ -504,7 +504,7 @@ namespace Velraren.Zalrivo.Model
 
         public IEnumerable GetErrors(string propertyName)
         {
-            return this.ValidatePropertyInternal(propertyName);
+            return this.ValidatePropertyInternal(propertyName ?? string.Empty);
         }
 
         public bool HasErrors

@@ -357,7 +357,7 @@ namespace Velraren.Zalrivo.Model
 
         public IEnumerable GetErrors(string propertyName)
         {
-            return ValidatePropertyInternal(propertyName);
+            return ValidatePropertyInternal(propertyName ?? string.Empty);
         }
 
         public bool HasErrors

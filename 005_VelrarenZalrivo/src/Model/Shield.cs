@@ -397,7 +397,7 @@ namespace Velraren.Zalrivo.Model
         /// </summary>
         public System.Collections.IEnumerable GetErrors(string propertyName)
         {
-            return ValidatePropertyInternal(propertyName);
+            return ValidatePropertyInternal(propertyName ?? string.Empty);
         }
     
         public bool HasErrors

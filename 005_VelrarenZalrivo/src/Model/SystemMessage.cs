@@ -278,7 +278,7 @@ namespace Velraren.Zalrivo.Model
         /// <returns>The errors associated with a specific property.</returns>
         public System.Collections.IEnumerable GetErrors(string propertyName)
         {
-            return ValidatePropertyInternal(propertyName);
+            return ValidatePropertyInternal(propertyName ?? string.Empty);
         }
 
         /// <summary>

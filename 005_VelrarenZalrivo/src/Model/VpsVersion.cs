@@ -169,7 +169,7 @@ namespace Velraren.Zalrivo.Model
         /// <returns>The validation errors for the property or entity.</returns>
         public System.Collections.IEnumerable GetErrors(string propertyName)
         {
-            var errors = this.ValidatePropertyInternal(propertyName);
+            var errors = this.ValidatePropertyInternal(propertyName ?? string.Empty);
             return errors;
         }
         

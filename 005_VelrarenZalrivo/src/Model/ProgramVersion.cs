@@ -204,7 +204,7 @@ namespace Velraren.Zalrivo.Model
         /// </summary>
         public IEnumerable GetErrors(string propertyName)
         {
-            return (IEnumerable<ValidationResult>)this.ValidatePropertyInternal(propertyName);
+            return (IEnumerable<ValidationResult>)this.ValidatePropertyInternal(propertyName ?? string.Empty);
         }
 
         public bool HasErrors
@@ -257,7 +257,7 @@ namespace Velraren.Zalrivo.Model
                 this.Errors.Add(propertyName, errors);
             }
             
-            this.OnPropertyChanged("HasErrors");
+            this.OnNavigationPropertyChanged("HasErrors");
         }
 
         protected virtual IEnumerable<ValidationResult> ValidateProperty(string propertyName)

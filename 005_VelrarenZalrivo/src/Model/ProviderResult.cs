@@ -626,7 +626,7 @@ namespace Velraren.Zalrivo.Model
                 this.Errors.Add(propertyName, errors);
             }
             
-            this.OnPropertyChanged("HasErrors");
+            this.OnNavigationPropertyChanged("HasErrors");
         }
 
         protected virtual IEnumerable<ValidationResult> ValidateProperty(string propertyName)

@@ -568,7 +568,7 @@ namespace Velraren.Zalrivo.Model
                 this.Errors.Add(propertyName, errors);
             }
 
-            this.OnPropertyChanged("HasErrors");
+            this.OnNavigationPropertyChanged("HasErrors");
         }
 
 

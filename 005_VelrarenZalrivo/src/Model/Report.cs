@@ -394,7 +394,7 @@ namespace Velraren.Zalrivo.Model
                 Errors.Add(propertyName, errors);
             }
 
-            OnPropertyChanged("HasErrors");
+            OnNavigationPropertyChanged("HasErrors");
         }
 
         protected virtual IEnumerable<ValidationResult> ValidateProperty(string propertyName)

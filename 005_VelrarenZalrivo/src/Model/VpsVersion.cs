@@ -232,7 +232,7 @@ namespace Velraren.Zalrivo.Model
             {
                 this.Errors.Add(propertyName, errors);
             }
-            this.OnPropertyChanged("HasErrors");
+            this.OnNavigationPropertyChanged("HasErrors");
         }
         
         /// <summary>

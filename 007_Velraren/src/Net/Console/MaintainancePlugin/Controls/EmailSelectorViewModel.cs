@@ -34,6 +34,8 @@ namespace Velraren.Net.Console.MaintainancePlugin.Controls
         private void OnGetUsersCompleted(object sender, Velraren.Net.Console.ZalrivoServiceConnectionPoint.GetUsersCompletedEventArgs e)
         {
             ZalrivoApplication.ZalrivoConnectionPoint.GetUsersCompleted -= OnGetUsersCompleted;
+            if (e.Error != null || e.Cancelled)
+                return;
             // Users with a null or empty Email are dropped, so every listed entry can be added as
             // an address.
             ZalrivoUsers = e.Result.Where(x => !string.IsNullOrEmpty(x.Email)).ToObservableCollection();
@@ -42,6 +44,8 @@ namespace Velraren.Net.Console.MaintainancePlugin.Controls
         private void OnActiveDirectoryGetUsersCompleted(object sender, Velraren.Net.Console.ZalrivoServiceConnectionPoint.ActiveDirectoryGetUsersCompletedEventArgs e)
         {
             ZalrivoApplication.ZalrivoConnectionPoint.ActiveDirectoryGetUsersCompleted -= OnActiveDirectoryGetUsersCompleted;
+            if (e.Error != null || e.Cancelled)
+                return;
             ActiveDirectoryUsers = e.Result.Where(x => !string.IsNullOrEmpty(x.EmailAddress)).ToObservableCollection();
         }
 

@@ -63,8 +63,8 @@ namespace Velraren.Net.Console.MaintainancePlugin.ViewModels
         public ActiveDirectoryPluginViewModel(IEnumerable<Velraren.Zalrivo.Model.NativeProperty> nativeProperties)
         {
             _activeDirectoryDataAdapter = new ActiveDirectoryDataAdapter(nativeProperties);
-            // The busy indicator stays on until the domain list arrives; it is turned off only on
-            // success.
+            // The busy indicator stays on until the domain list request completes, with success or
+            // error.
             BusyIndicator.NotifyWorkStarted();
             ZalrivoApplication.ZalrivoConnectionPoint.ActiveDirectoryGetDomainsCompleted += OnActiveDirectoryGetDomainsCompleted;
             ZalrivoApplication.ZalrivoConnectionPoint.ActiveDirectoryGetDomainsAsync();
@@ -77,6 +77,7 @@ namespace Velraren.Net.Console.MaintainancePlugin.ViewModels
             {
                 var window = new Velraren.Net.Console.Controls.ErrorWindow(e.Error);
                 window.Show();
+                BusyIndicator.NotifyWorkDone();
                 return;
             }
 

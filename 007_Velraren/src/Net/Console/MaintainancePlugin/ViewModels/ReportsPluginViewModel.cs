@@ -84,10 +84,10 @@ namespace Velraren.Net.Console.MaintainancePlugin.ViewModels
         // Publish the list before choosing a default so the combobox has the item when ReportName
         // changes.
         ReportNames = e.Result;
-        if (String.IsNullOrEmpty(ReportName))
+        if (String.IsNullOrEmpty(ReportName) && e.Result.Count > 0)
         {
-          // Only a missing name gets a default: the first report returned. An empty result makes
-          // First throw.
+          // Only a missing name gets a default: the first report returned. An empty result leaves
+          // the name empty.
           ReportName = e.Result.First().Name;
         }
       }

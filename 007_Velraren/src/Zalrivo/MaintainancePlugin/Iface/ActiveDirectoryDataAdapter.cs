@@ -33,13 +33,19 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             {
                 if (_discoveredDomainsExpressionProperty == null)
                 {
-                    // The property is looked up lazily on the first read, so assigning before any
-                    // read dereferences a null field.
+                    // The property is looked up lazily on the first access.
                     _discoveredDomainsExpressionProperty = _adapter.FindProperty("avastcfg://zalrivo/catalog/AdDiscovery/DiscoveredDomains");
                 }
                 return _discoveredDomainsExpressionProperty.PropertyValue;
             }
-            set { _discoveredDomainsExpressionProperty.PropertyValue = value; }
+            set
+            {
+                if (_discoveredDomainsExpressionProperty == null)
+                {
+                    _discoveredDomainsExpressionProperty = _adapter.FindProperty("avastcfg://zalrivo/catalog/AdDiscovery/DiscoveredDomains");
+                }
+                _discoveredDomainsExpressionProperty.PropertyValue = value;
+            }
         }
 
         public IEnumerable<string> Domains

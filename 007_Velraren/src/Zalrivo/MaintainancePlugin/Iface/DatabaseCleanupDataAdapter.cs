@@ -38,14 +38,20 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
       {
         if (_cleanupAgressionProperty == null)
         {
-          // Resolved on first read only; the setter relies on a prior read to have filled this
-          // field.
+          // Resolved on first access; the setter resolves this field too when it is still empty.
           _cleanupAgressionProperty = _adapter.FindProperty(PropertyNames.CLEANUP_AGRESSION);
         }
         // No range check: an integer outside the enum's defined members is returned as-is.
         return (DatabaseCleanupAgression)_adapter.ConvertToInt(_cleanupAgressionProperty.PropertyValue);
       }
-      set { _cleanupAgressionProperty.PropertyValue= _adapter.ConvertToString((int)value); }
+      set
+      {
+        if (_cleanupAgressionProperty == null)
+        {
+          _cleanupAgressionProperty = _adapter.FindProperty(PropertyNames.CLEANUP_AGRESSION);
+        }
+        _cleanupAgressionProperty.PropertyValue= _adapter.ConvertToString((int)value);
+      }
     }
     #endregion
 

@@ -41,10 +41,14 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 				return _adapter.ConvertToInt(_warningPercentProperty.PropertyValue);
 			}
 
-			// The setter uses the cached property without looking it up, so the getter must have
-			// run first or this throws on a null field.
+			// The setter looks the property up itself when the getter has not cached it yet.
 			set
 			{
+				if (_warningPercentProperty == null)
+				{
+					_warningPercentProperty = _adapter.FindProperty("avastcfg://zalrivo/DbMaintainance/DbSize/WarningPercent");
+				}
+
 				_warningPercentProperty.PropertyValue = _adapter.ConvertToString(value);
 			}
 		}
@@ -63,6 +67,11 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 
 			set
 			{
+				if (_recipientsExpressionProperty == null)
+				{
+					_recipientsExpressionProperty = _adapter.FindProperty("avastcfg://zalrivo/DbMaintainance/DbSize/Recipients");
+				}
+
 				_recipientsExpressionProperty.PropertyValue = value;
 			}
 		}
@@ -81,6 +90,11 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 
 			set
 			{
+				if (_warnInConsoleProperty == null)
+				{
+					_warnInConsoleProperty = _adapter.FindProperty("avastcfg://zalrivo/DbMaintainance/DbSize/WarnInConsole");
+				}
+
 				_warnInConsoleProperty.PropertyValue = _adapter.ConvertToString(value);
 			}
 		}

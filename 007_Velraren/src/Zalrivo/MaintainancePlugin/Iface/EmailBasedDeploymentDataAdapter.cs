@@ -40,13 +40,21 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             {
                 if (_recipientsExpressionProperty == null)
                 {
-                    // Lazy lookup; the setter needs a prior read to have resolved this property.
+                    // Lazy lookup; the setter resolves this property the same way if no read came first.
                     _recipientsExpressionProperty = _adapter.FindProperty("avastcfg://zalrivo/deployment/email/Recipients");
                 }
 
                 return _recipientsExpressionProperty.PropertyValue;
             }
-            set { _recipientsExpressionProperty.PropertyValue = value; }
+            set
+            {
+                if (_recipientsExpressionProperty == null)
+                {
+                    _recipientsExpressionProperty = _adapter.FindProperty("avastcfg://zalrivo/deployment/email/Recipients");
+                }
+
+                _recipientsExpressionProperty.PropertyValue = value;
+            }
         }
 
         public IEnumerable<string> Recipients

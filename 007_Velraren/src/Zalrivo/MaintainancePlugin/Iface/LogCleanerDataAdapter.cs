@@ -42,12 +42,19 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
       {
         if (_agressionLevelProperty == null)
         {
-          // Looked up on the first read; writing before any read finds the field still null.
+          // Looked up on the first access, whether read or write.
           _agressionLevelProperty = _adapter.FindProperty("avastcfg://zalrivo/maintainance/logCleanup/AgressionLevel");
         }
         return (CleanupAgressionLevel)_adapter.ConvertToInt(_agressionLevelProperty.PropertyValue);
       }
-      set { _agressionLevelProperty.PropertyValue= _adapter.ConvertToString((int)value); }
+      set
+      {
+        if (_agressionLevelProperty == null)
+        {
+          _agressionLevelProperty = _adapter.FindProperty("avastcfg://zalrivo/maintainance/logCleanup/AgressionLevel");
+        }
+        _agressionLevelProperty.PropertyValue= _adapter.ConvertToString((int)value);
+      }
     }
 
     #endregion

@@ -44,13 +44,21 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
       {
         if (_networkGroupNamesProperty == null)
         {
-          // Lazy lookup; the setter depends on the getter having run first.
+          // Lazy lookup; the setter performs the same lookup when needed.
           _networkGroupNamesProperty = _adapter.FindProperty(PropertyNames.NETWORK_GROUP_NAMES);
         }
 
         return _networkGroupNamesProperty.PropertyValue;
       }
-      set { _networkGroupNamesProperty.PropertyValue = value; }
+      set
+      {
+        if (_networkGroupNamesProperty == null)
+        {
+          _networkGroupNamesProperty = _adapter.FindProperty(PropertyNames.NETWORK_GROUP_NAMES);
+        }
+
+        _networkGroupNamesProperty.PropertyValue = value;
+      }
     }
 
     public IList<string> NetworkGroupNames

@@ -152,8 +152,8 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
                 throw new InvalidOperationException("Cannot remove system group");
             }
 
-            // Unlike the other write methods, failures here are only logged and never reach the
-            // caller, so the caller cannot tell whether the group was removed.
+            // Like the other write methods, failures here are logged and reach the caller as a
+            // ComputerCatalogException, so the caller can tell whether the group was removed.
             try
             {
                 IEnumerable<Node> affectedNodes = null;
@@ -195,6 +195,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
             catch (Exception ex)
             {
                 _log.Error("Error while removing a node group from the catalog.", ex);
+                throw new ComputerCatalogException("Error while trying to remove node group.", ex);
             }
         }
 

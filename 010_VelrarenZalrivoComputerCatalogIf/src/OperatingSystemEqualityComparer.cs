@@ -32,7 +32,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 		#endregion
 
 		/// <summary>
-		/// If the OS has version number, hash it. If not, return 856431 - that number is arbitrary.
+		/// Hashes the OsId, which Equals compares.
 		/// </summary>
 		/// <param name="obj"></param>
 		/// <returns></returns>
@@ -42,8 +42,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 				throw new ArgumentNullException("obj");
 
 
-			// The hash comes from VersionNumber, while Equals compares OsId.
-			return obj.VersionNumber == null ? 856431 : obj.VersionNumber.GetHashCode();
+			return obj.OsId.GetHashCode();
 		}
 	}
 }

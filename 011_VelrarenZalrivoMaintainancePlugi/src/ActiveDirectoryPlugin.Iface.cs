@@ -176,40 +176,42 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             IList<ComputerRecord> computers = new List<ComputerRecord>();
             try
             {
-                var entry = new System.DirectoryServices.DirectoryEntry("LDAP://" + domain);
-                var mySearcher = new System.DirectoryServices.DirectorySearcher(entry)
+                using (var entry = new System.DirectoryServices.DirectoryEntry("LDAP://" + domain))
+                using (var mySearcher = new System.DirectoryServices.DirectorySearcher(entry)
                                      {
-                                         Filter = "(&(objectCategory=Computer))"
-                                     };
-                mySearcher.PropertiesToLoad.Add("cn"); // puts the Common Name in collection
-                mySearcher.PropertiesToLoad.Add("dNSHostName"); // puts the DNS Host Name in collection
-
-                try
+                                         Filter = "(&(objectCategory=Computer))",
+                                         PageSize = 1000
+                                     })
                 {
-                    System.DirectoryServices.SearchResultCollection results = mySearcher.FindAll();
+                    mySearcher.PropertiesToLoad.Add("cn"); // puts the Common Name in collection
+                    mySearcher.PropertiesToLoad.Add("dNSHostName"); // puts the DNS Host Name in collection
 
-                    foreach (System.DirectoryServices.SearchResult result in results)
+                    try
                     {
-                        var computerRecord = new ComputerRecord(result.Properties);
+                        using (System.DirectoryServices.SearchResultCollection results = mySearcher.FindAll())
+                            foreach (System.DirectoryServices.SearchResult result in results)
+                            {
+                                var computerRecord = new ComputerRecord(result.Properties);
 
-                        // Entries lacking both cn and dNSHostName are dropped, because they cannot
-                        // be matched against catalog nodes.
-                        if (computerRecord.UniqueName != null)
-                        {
-                            computers.Add(computerRecord);
-                        }
+                                // Entries lacking both cn and dNSHostName are dropped, because they cannot
+                                // be matched against catalog nodes.
+                                if (computerRecord.UniqueName != null)
+                                {
+                                    computers.Add(computerRecord);
+                                }
+                            }
                     }
-                }
-                catch (System.Runtime.InteropServices.COMException)
-                {
-                    // BUG: this sometimes happens and it looks like a timeout
-                    // when trying to get the search results.
-                    // Silently ignore it, because the Root Domain will very
-                    // likely tell the same info.
-                }
+                    catch (System.Runtime.InteropServices.COMException)
+                    {
+                        // BUG: this sometimes happens and it looks like a timeout
+                        // when trying to get the search results.
+                        // Silently ignore it, because the Root Domain will very
+                        // likely tell the same info.
+                    }
 
 
-                return computers;
+                    return computers;
+                }
             }
             catch (System.DirectoryServices.ActiveDirectory.ActiveDirectoryOperationException exDs)
             {

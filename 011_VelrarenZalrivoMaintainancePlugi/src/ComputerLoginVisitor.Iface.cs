@@ -152,11 +152,10 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 
             // Once a day at baseHour, report computers that had trouble to log in
             DateTime now = DateTime.UtcNow;
-            // The run falls in the daily window if it is in BaseHour and within RepeatInterval mod
-            // 60 minutes of the hour's start. With 15 minutes, a 9:00 to 9:15 run matches; runs at
-            // 9:00 and 9:15 both match and report twice. With 60 minutes the window is only minute
-            // 0.
-            if (now.Hour == nativeData.BaseHour && now.Minute <= nativeData.RepeatInterval % 60)
+            // The run falls in the daily window if it is in BaseHour and less than RepeatInterval
+            // minutes after the hour's start. With 15 minutes, a 9:00 to 9:14 run matches, so only
+            // one run per day reports. With 60 minutes or more the window is the whole hour.
+            if (now.Hour == nativeData.BaseHour && now.Minute < nativeData.RepeatInterval)
             {
                 // Looks back 24 hours from now, so consecutive daily reports cover adjacent
                 // windows.

@@ -31,8 +31,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 
         NativeProperty _discoveredDomainsExpressionProperty;
         /// <summary>
-        /// The setter uses the cached property, so it only works after the getter has run at least
-        /// once.
+        /// Both accessors look up and cache the property on first use.
         /// </summary>
         public string DiscoveredDomainsExpression
         {
@@ -48,6 +47,11 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             }
             set
             {
+                if (_discoveredDomainsExpressionProperty == null)
+                {
+                    _discoveredDomainsExpressionProperty = _adapter.FindProperty("avastcfg://zalrivo/catalog/AdDiscovery/DiscoveredDomains");
+                }
+
                 _discoveredDomainsExpressionProperty.PropertyValue = value;
             }
         }

@@ -42,8 +42,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 
         private NativeProperty _repeatInterval;
         /// <summary>
-        /// Minutes between runs. Parse throws on empty or non-numeric text, and the setter needs a
-        /// prior read to have cached the property.
+        /// Minutes between runs. Parse throws on empty or non-numeric text.
         /// </summary>
         public int RepeatInterval
         {
@@ -59,6 +58,11 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 
             set
             {
+                if (_repeatInterval == null)
+                {
+                    _repeatInterval = _adapter.FindProperty(PropertyNames.RepeatInterval);
+                }
+
                 _repeatInterval.PropertyValue = value.ToString();
             }
         }
@@ -82,6 +86,11 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 
             set
             {
+                if (_baseHour == null)
+                {
+                    _baseHour = _adapter.FindProperty(PropertyNames.BaseHour);
+                }
+
                 _baseHour.PropertyValue = value.ToString();
             }
         }

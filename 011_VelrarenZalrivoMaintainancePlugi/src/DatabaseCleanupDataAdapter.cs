@@ -33,7 +33,7 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 
         NativeProperty _cleanupAgressionProperty;
         /// <summary>
-        /// The setter relies on the getter having cached the property first. The cast does not
+        /// Both accessors look up and cache the property on first use. The cast does not
         /// check the range, so any stored integer becomes an enum value.
         /// </summary>
         public DatabaseCleanupAgression CleanupAgression
@@ -50,6 +50,11 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             }
             set
             {
+                if (_cleanupAgressionProperty == null)
+                {
+                    _cleanupAgressionProperty = _adapter.FindProperty(PropertyNames.CLEANUP_AGRESSION);
+                }
+
                 _cleanupAgressionProperty.PropertyValue = _adapter.ConvertToString((int)value);
             }
         }

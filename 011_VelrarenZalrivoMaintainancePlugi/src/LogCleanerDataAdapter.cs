@@ -66,8 +66,11 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
 
             set
             {
-                // Writes through the cached property, so the getter must have run once before a
-                // set.
+                // Looks the property up as the getter does when no read came first.
+                if (_agressionLevelProperty == null)
+                {
+                    _agressionLevelProperty = _adapter.FindProperty("avastcfg://zalrivo/maintainance/logCleanup/AgressionLevel");
+                }
                 _agressionLevelProperty.PropertyValue = _adapter.ConvertToString((int)value);
             }
         }

@@ -44,7 +44,11 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             }
             set
             {
-                // Relies on the getter having run first to populate the cached property.
+                // Looks up the property on first use if the getter has not cached it yet.
+                if (_networkGroupNamesProperty == null)
+                {
+                    _networkGroupNamesProperty = _adapter.FindProperty(PropertyNames.NETWORK_GROUP_NAMES);
+                }
                 _networkGroupNamesProperty.PropertyValue = value;
             }
         }

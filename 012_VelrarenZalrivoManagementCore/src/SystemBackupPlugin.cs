@@ -73,12 +73,12 @@ namespace Velraren.Zalrivo.Management.Core
         /// <summary>
         /// Gets list of phases.
         /// </summary>
-        private static IList<PluginPhase> _phases;
+        private IList<PluginPhase> _phases;
 
         /// <summary>
         /// Gets phase names that are invalid (won't be executed).
         /// </summary>
-        private static readonly ISet<string> _invalidPhaseNames = new HashSet<string>();
+        private readonly ISet<string> _invalidPhaseNames = new HashSet<string>();
 
         private string _tempFolderPath;
 
@@ -99,8 +99,7 @@ namespace Velraren.Zalrivo.Management.Core
         /// </summary>
         public SystemBackupPlugin()
         {
-            // The phase list is static but rebuilt by every instance, so the latest constructed
-            // plugin sets it for all instances.
+            // Each instance builds its own phase list bound to its own methods.
             _phases = new List<PluginPhase>();
             // Order matters: Prepare creates the temp folder and loads configuration that every
             // later phase reads, and CompressStore zips whatever earlier phases left there.
@@ -135,7 +134,7 @@ namespace Velraren.Zalrivo.Management.Core
             _currentProgress = 0;
             _phaseStartProgress = 0;
 
-            // The skip set is static and shared; it is cleared and refilled from this job's
+            // The skip set belongs to this instance; it is cleared and refilled from this job's
             // properties on each run.
             _invalidPhaseNames.Clear();
             _dataAdapter = new SystemBackupDataAdapter(job.NativeProperties);
@@ -329,7 +328,7 @@ namespace Velraren.Zalrivo.Management.Core
         /// <summary>
         /// Checks if phases specification is valid.
         /// </summary>
-        private static void CheckValidPhases()
+        private void CheckValidPhases()
         {
             // The constructor's ratios are 5 + 5 + 60 + 30 = 100.
             var overallRatio = _phases.Sum(p => p.Ratio);
@@ -361,9 +360,9 @@ namespace Velraren.Zalrivo.Management.Core
         private string GetTargetfileName()
         {
             var currentTime = DateTime.UtcNow;
-            // "hh" is the 12-hour clock without an AM/PM marker, so morning and evening runs on
-            // the same day can produce the same name.
-            var formattedTime = String.Format("{0:yyMMddhhmmss}", currentTime);
+            // "HH" is the 24-hour clock, so morning and evening runs on the same day produce
+            // different names.
+            var formattedTime = String.Format("{0:yyMMddHHmmss}", currentTime);
 
             string filename = null;
 

@@ -28,9 +28,9 @@ namespace Velraren.Zalrivo.Model
             // Not a DataMember, so the receiver computes it from its own time zone.
             get
             {
-                // The offset is taken for the current moment, not for MirrorStateCheckUtc. A check
-                // stored before a daylight-saving change is shifted by today's offset.
-                TimeSpan timeSpan = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.UtcNow);
+                // The offset is taken for MirrorStateCheckUtc itself, so a check stored before a
+                // daylight-saving change keeps the offset that applied at that moment.
+                TimeSpan timeSpan = TimeZoneInfo.Local.GetUtcOffset(DateTime.SpecifyKind(MirrorStateCheckUtc, DateTimeKind.Utc));
 				return MirrorStateCheckUtc.Add(timeSpan);
             }
         }

@@ -473,7 +473,7 @@ public class QueuedMessage: IObjectWithChangeTracker, INotifyPropertyChanged, ID
             result = (result * 397) ^ _delivered.GetHashCode();
             result = (result * 397) ^ _firstSendAttempt.GetHashCode();
             result = (result * 397) ^ _lastSendAttempt.GetHashCode();
-            result = (result * 397) ^ (_rawData != null ? _rawData.GetHashCode() : 0);
+            result = (result * 397) ^ (_rawData != null ? _rawData.Aggregate(0, (h, b) => unchecked((h * 31) + b)) : 0);
             result = (result * 397) ^ (_messageName != null ? _messageName.GetHashCode() : 0);
             return result;
         }

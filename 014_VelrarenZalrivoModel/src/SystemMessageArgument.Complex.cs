@@ -444,6 +444,10 @@ namespace Velraren.Zalrivo.Model
             {
                 // Int32 is widened to Int64 and Single to Double, so an int 7 reads back as the
                 // long 7.
+                Value.LongValue = null;
+                Value.DoubleValue = null;
+                Value.DateTimeValue = null;
+                Value.TextValue = null;
                 if (value is Int32 || value is Int64)
                 {
                     Value.LongValue = Convert.ToInt64(value);
@@ -461,7 +465,7 @@ namespace Velraren.Zalrivo.Model
                     // Any other type, such as decimal, short or bool, is stored as its ToString()
                     // text, which depends on the culture. Example: 1.5m becomes "1,5" under a
                     // German culture.
-                    Value.TextValue = value.ToString();
+                    Value.TextValue = value == null ? null : value.ToString();
                 }
             }
         }
@@ -486,7 +490,7 @@ namespace Velraren.Zalrivo.Model
             }
             else
             {
-                return value.ToString();
+                return value == null ? null : value.ToString();
             }
         }
     }

@@ -106,7 +106,7 @@ namespace Velraren.Zalrivo.Scheduler.Iface
                         // The local copy makes the lambda capture this iteration's value, since C#
                         // 4 shares the foreach variable across iterations.
                         var argument = arg;
-                        var result = coll.Where(a => a.ArgumentValue.Equals(SystemMessageArgument.ConvertValue(argument)));
+                        var result = coll.Where(a => Equals(a.ArgumentValue, SystemMessageArgument.ConvertValue(argument)));
                         if (result.Count() <= 0)
                             match = false;
                     }

@@ -41,6 +41,8 @@ namespace Velraren.Zalrivo.Scheduler.Iface
                                                  });
             //search for all users
             _dSearch.Filter = "(&(objectCategory=user))";
+            // a non-zero page size makes the search page through all results
+            _dSearch.PageSize = 1000;
         }
 
 
@@ -53,7 +55,8 @@ namespace Velraren.Zalrivo.Scheduler.Iface
             var userInfos = new List<ADUserInfo>();
             // Entries without a userPrincipalName end up with an empty login name and are left out
             // of the result.
-            foreach (SearchResult result in _dSearch.FindAll())
+            using (SearchResultCollection results = _dSearch.FindAll())
+            foreach (SearchResult result in results)
             {
                 var info = new ADUserInfo();
                 info.LoginName = GetLoginName(result, "userPrincipalName");

@@ -703,11 +703,14 @@ namespace Velraren.Zalrivo.Service
         /// <summary>
         /// Adds one daily item for each step of rescheduleInterval minutes across a day, so the job
         /// repeats all day. rescheduleInterval must be positive: the counter only grows by it, and
-        /// zero or a negative value never ends the loop. Items are added to whatever the job
-        /// already holds, and nothing removes older items here.
+        /// zero or a negative value never ends the loop. If the job already holds items that are
+        /// not deleted, nothing is added, and nothing removes older items here.
         /// </summary>
         private void BuildRepeatingScheduleItems(Job job, int rescheduleInterval)
         {
+            if (job.ScheduleItems.Any(i => i.Deleted != true))
+                return;
+
             const int minute = 60;
             int elapsedMinutes = 0;
             // The span is one second shorter than the interval, so a window closes just before the

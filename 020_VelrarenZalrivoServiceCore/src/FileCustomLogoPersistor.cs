@@ -142,8 +142,8 @@ namespace Velraren.Zalrivo.Service.Core
                 return null;
             }
 
-            // FileShare.None blocks a concurrent write while the file is being read.
-            using (var fs = new FileStream(imagePath, FileMode.Open, FileAccess.Read, FileShare.None))
+            // FileShare.Read blocks a concurrent write while the file is being read.
+            using (var fs = new FileStream(imagePath, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 var result = new byte[fs.Length];
                 fs.Read(result, 0, (int)fs.Length);

@@ -179,7 +179,7 @@ namespace Velraren.Zalrivo.Service.Core
                     GetPolicyContent();
                 }
 
-                // When the policy file is missing or empty, no response is written or closed.
+                // When the policy file is missing or empty, a 404 is sent.
                 if (!String.IsNullOrEmpty(_clientAccessPolicyContentsString))
                 {
                     using (HttpListenerResponse response = context.Response)
@@ -192,6 +192,10 @@ namespace Velraren.Zalrivo.Service.Core
                         response.OutputStream.Write(buffer, 0, buffer.Length);
 
                     }
+                }
+                else
+                {
+                    Output404Response(context);
                 }
             }
             else

@@ -69,13 +69,31 @@ namespace Velraren.Zalrivo.Service.Core.Mail
 		{
 			_log.DebugFormat("Sending e-mail message with subject {0} to {1}", messageData.Subject, messageData.To);
 
-			using (MailMessage mail = WrapMessage(messageData))
+			MailMessage mail = WrapMessage(messageData);
+			SendCompletedEventHandler onCompleted = null;
+			try
 			{
 				if (!_configured)
 				{
 					Configure();
 				}
+				// The message is disposed once the asynchronous send has completed.
+				onCompleted = (sender, e) =>
+					{
+						_smtpClient.SendCompleted -= onCompleted;
+						mail.Dispose();
+					};
+				_smtpClient.SendCompleted += onCompleted;
 				_smtpClient.SendAsync(mail, token);
+			}
+			catch
+			{
+				if (onCompleted != null)
+				{
+					_smtpClient.SendCompleted -= onCompleted;
+				}
+				mail.Dispose();
+				throw;
 			}
 		}
 

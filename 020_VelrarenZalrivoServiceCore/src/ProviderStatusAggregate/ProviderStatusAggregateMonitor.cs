@@ -98,6 +98,8 @@ namespace Velraren.Zalrivo.Service.Core.ProviderStatusAggregate
                                   && s.TimeStamp <= endTime
                                   && s.NodeId == null
                                   && s.ShieldId == currentShield
+                                  && s.GranularityId == _granularity
+                            orderby s.TimeStamp
                             select s;
 
                         // Get non-aggregated so that we group them (statuses).
@@ -119,6 +121,7 @@ namespace Velraren.Zalrivo.Service.Core.ProviderStatusAggregate
                         var toProcessGrouped =
                             from s in nodeStatuses
                             group s by new { s.TimeStamp } into g
+                            orderby g.Key.TimeStamp
                             select new AggregatedProviderStatus()
                             {
                                 TimeStamp = g.Key.TimeStamp,

@@ -73,6 +73,7 @@ namespace Velraren.Zalrivo.Service.Core.ProviderStatusAggregate
                     {
                         // Skips stored records older than the new timestamp. If no later match
                         // exists, the stored sequence is used up.
+                        ps = null;
                         while (dbrator.MoveNext())
                         {
                             if (dbrator.Current.TimeStamp == ourator.Current.TimeStamp)
@@ -85,11 +86,11 @@ namespace Velraren.Zalrivo.Service.Core.ProviderStatusAggregate
                             else if (dbrator.Current.TimeStamp > ourator.Current.TimeStamp)
                             {
                                 ps = _factory.CreateNewProviderStatus(ourator.Current.TimeStamp);
+                                break;
                             }
                         }
 
-                        // This line is reached only if a sequence's Current is null after it runs
-                        // out.
+                        // ps is null here only if the stored sequence ran out without a match.
                         if (ps == null)
                         {
                             ps = _factory.CreateNewProviderStatus(ourator.Current.TimeStamp);

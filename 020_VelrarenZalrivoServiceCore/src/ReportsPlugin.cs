@@ -96,10 +96,11 @@ namespace Velraren.Zalrivo.Service.Core
                 if (report == null)
                 {
                     _log.WarnFormat("Report {0} not found.", reportName);
-                    // A single unknown name ends the whole job without an error. Reports already
-                    // generated are neither emailed nor reported as failed, and progress never
-                    // reaches 100.
-                    return;
+                    // An unknown name is reported as failed and the remaining reports still run.
+                    unsuccessfullyGeneratedReportsNames.Add(reportName);
+                    progress += progressFactor;
+                    OnProgress(job.JobId, progress);
+                    continue;
                 }
 
                 string localizedReportName = _rm.Format(new[] { report.DisplayName }, culture)[0];
@@ -134,7 +135,9 @@ namespace Velraren.Zalrivo.Service.Core
                                             .Select(x => new Attachment(x)).ToList();
 
             //send report by email
-            if (data.Emails.Count() > 0)
+            // The expression holds one empty entry when no address is given.
+            var emails = data.Emails.Where(recipient => recipient.Trim().Length > 0).ToList();
+            if (emails.Count() > 0)
             {
                 CultureInfo ci = CultureInfo.GetCultureInfo(data.Language);
                 string activity = Strings.ResourceManager.GetString("L0821", ci);
@@ -161,7 +164,7 @@ namespace Velraren.Zalrivo.Service.Core
                 // A malformed address throws FormatException here, outside the try, so it does not
                 // become a TaskException and the attachments are not disposed.
                 IList<MailAddress> emailRecipients =
-                    data.Emails.Select(recipient => new MailAddress(recipient)).ToList();
+                    emails.Select(recipient => new MailAddress(recipient)).ToList();
 
                 try
                 {

@@ -557,8 +557,6 @@ namespace Velraren.Zalrivo.Service.Core
         {
             try
             {
-                _clientCommunicationConfiguration =
-                    Database.ConfigurationDatabase.LoadConfiguration<ZalrivoServerMessagingConfiguration>();
                 _configurations.Add(ConfigurationClassHelpers.Class(_configuration), _configuration);
 
                 _configurations.Add(ConfigurationClassHelpers.Class(_clientCommunicationConfiguration), _clientCommunicationConfiguration);
@@ -914,7 +912,6 @@ namespace Velraren.Zalrivo.Service.Core
                 catch (Exception ex)
                 {
                     _log.Error("Error while updating the client ", ex);
-                    throw;
                 }
                 finally
                 {
@@ -1762,6 +1759,8 @@ namespace Velraren.Zalrivo.Service.Core
                                                 _configuration.EnginePollDelay,
                                                 _configuration.MessageQueuePollTimeout);
 
+            _clientCommunicationConfiguration =
+                _database.ConfigurationDatabase.LoadConfiguration<ZalrivoServerMessagingConfiguration>();
             _engineLocator = new DisconnectedEngineLocator(
                 _engineVisitor, 
                 _clientCommunicationConfiguration,
@@ -2576,7 +2575,7 @@ namespace Velraren.Zalrivo.Service.Core
                 {
                     foreach (var logFile in logFiles)
                     {
-                        archiver.AddFile(Path.Combine(ProductPaths.Instance.LogsFolder, logFile.FileName), null);
+                        archiver.AddFile(Path.Combine(ProductPaths.Instance.LogsFolder, Path.GetFileName(logFile.FileName)), null);
                     }
                 }
             }

@@ -111,7 +111,7 @@ namespace Velraren.Zalrivo.Service.Database
             // between the two checks.
             if (_connection.State != ConnectionState.Closed)
                 throw new InvalidOperationException(string.Format("Invalid internal connection state ({0}).", _connection.State));
-            _log.InfoFormat("Opening connection with connection string: {0}", _connectionString);
+            _log.Info("Opening connection.");
             _connection.ConnectionString = _connectionString;
             _connection.Open();
             // Reads the catalog actually opened after the connection succeeds, so the updater
@@ -657,8 +657,8 @@ namespace Velraren.Zalrivo.Service.Database
         }
 
         /// <summary>
-        /// The context is disposed when this method returns, while the result is an object set
-        /// still bound to it. Enumerating it afterwards goes through a disposed context.
+        /// The context is disposed when this method returns, so the rows are read into a list
+        /// before that and the result does not depend on the context.
         /// </summary>
         public IEnumerable GetEntities(Type entityType, IContextTransaction tx)
         {
@@ -666,7 +666,7 @@ namespace Velraren.Zalrivo.Service.Database
             {
                 var method = ctx.DataContext.GetType().GetMethod(@"CreateObjectSet", new Type[0]);
                 var generic = method.MakeGenericMethod(new[] { entityType });
-                var result = (IEnumerable)generic.Invoke(ctx.DataContext, null);
+                var result = ((IEnumerable)generic.Invoke(ctx.DataContext, null)).Cast<object>().ToList();
 
                 return result;
             }

@@ -253,7 +253,7 @@ namespace Velraren.Zalrivo.Service.Database
 				bool nodeAdd = node.ChangeTracker.State == ObjectState.Added;
 				if (nodeAdd)
 				{
-					bool haveNode = (from x in ctx.Nodes where x.Name.Equals(node.Name, StringComparison.OrdinalIgnoreCase) select x).Any();
+					bool haveNode = (from x in ctx.Nodes where x.Name.ToUpper() == node.Name.ToUpper() select x).Any();
 
 					if (haveNode)
 					{
@@ -685,7 +685,7 @@ namespace Velraren.Zalrivo.Service.Database
             {
                 // SingleOrDefault throws if two requests share a full name when compared without
                 // case.
-                var result = ctx.DataContext.NodeLoginRequests.Where(x => x.FullName.Equals(fullName, StringComparison.OrdinalIgnoreCase)).SingleOrDefault();
+                var result = ctx.DataContext.NodeLoginRequests.Where(x => x.FullName.ToUpper() == fullName.ToUpper()).SingleOrDefault();
                 return result;
             }
         }

@@ -661,7 +661,7 @@ namespace Velraren.Zalrivo.Service.Database
 			{
                 // The key is compared without regard to case and across all classes. More than one
                 // match throws.
-                return ctx.DataContext.Configurations.Where(x => x.ConfigurationItem.Equals(key, StringComparison.OrdinalIgnoreCase)).SingleOrDefault();
+                return ctx.DataContext.Configurations.Where(x => x.ConfigurationItem.ToUpper() == key.ToUpper()).SingleOrDefault();
 			}
 		}
 		

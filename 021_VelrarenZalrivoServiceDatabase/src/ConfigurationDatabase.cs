@@ -40,7 +40,8 @@ namespace Velraren.Zalrivo.Service.Database
         public NativeProperty LoadProperty(string propertyPath, Guid? nodeGroupId, Guid? taskTypeId, Guid? jobId, IContextTransaction tx = null)
         {
             var conditions = new List<Expression<Func<NativeProperty, bool>>>(3);
-            if (nodeGroupId.HasValue)
+            // A job's property is looked up without its node group.
+            if (nodeGroupId.HasValue && !jobId.HasValue)
             {
                 conditions.Add(x => x.NodeGroupId == nodeGroupId.Value);
             }
@@ -60,7 +61,8 @@ namespace Velraren.Zalrivo.Service.Database
 
                 if (conditions.Count > 0)
                 {
-                    query = query.Where(conditions[0]);
+                    foreach (var condition in conditions)
+                        query = query.Where(condition);
                 }
                 NativeProperty res = query.SingleOrDefault();
                 return res;
@@ -125,7 +127,7 @@ namespace Velraren.Zalrivo.Service.Database
 
 				if (globalProperties == null)
 				{
-					lock (lookup)
+					lock (CacheLookupTokens.GlobalProperties)
 					{
 						if (globalProperties == null)
 						{

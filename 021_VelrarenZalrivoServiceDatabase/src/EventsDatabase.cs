@@ -378,12 +378,12 @@ namespace Velraren.Zalrivo.Service.Database
 
             using (var dcw = new DataContextWrapper(_entityConnectionString, tx))
             {
-                // The query runs only when the loop below enumerates it; the returned sequence is
-                // the same query object and runs again if the caller enumerates it after the
-                // context is closed.
+                // The query runs once into a list while the context is open; the returned sequence
+                // holds the same tracked objects and can be enumerated after the context is
+                // closed.
                 sessions = dcw.DataContext.ScanSessions.Where(
                     s => s.NodeId == nodeId && s.InstallationId == installationId &&
-                         s.ClientSessionId == clientSessionId).OrderByDescending(s => s.Started);
+                         s.ClientSessionId == clientSessionId).OrderByDescending(s => s.Started).ToList();
 
                 foreach (var session in sessions)
                 {

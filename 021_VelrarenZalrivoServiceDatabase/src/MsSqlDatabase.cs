@@ -102,6 +102,9 @@ namespace Velraren.Zalrivo.Service.Database
 
                 SqlError sqlError = null;
 
+                bool fireOnUserErrors = conn.FireInfoMessageEventOnUserErrors;
+                SqlInfoMessageEventHandler infoHandler = null;
+
                 // Finally, only set this up if we want to display the progress
                 if (pm != null)
                 {
@@ -109,9 +112,9 @@ namespace Velraren.Zalrivo.Service.Database
                     // of exceptions, so progress keeps flowing; the first such error is captured
                     // below and rethrown once the command ends.
                     conn.FireInfoMessageEventOnUserErrors = true;
-                    // The handler is added to the connection, not the command, and is never
-                    // removed, so it stays attached for later commands on the same connection.
-                    conn.InfoMessage += delegate(object sender, SqlInfoMessageEventArgs e)
+                    // The handler is added to the connection, not the command, and is removed
+                    // once the command ends.
+                    infoHandler = delegate(object sender, SqlInfoMessageEventArgs e)
                     {
                         // Only the first error with severity above 10 is kept; later ones are
                         // ignored.
@@ -133,11 +136,20 @@ namespace Velraren.Zalrivo.Service.Database
                             pm.NotifyProgress(progress.Value);
                         }
                     };
+                    conn.InfoMessage += infoHandler;
                 }
 
                 // Without a progress monitor, errors surface as SqlException from this call
                 // instead of DatabaseException.
-                result = (string)c.ExecuteScalar();
+                try
+                {
+                    result = (string)c.ExecuteScalar();
+                }
+                finally
+                {
+                    conn.InfoMessage -= infoHandler;
+                    conn.FireInfoMessageEventOnUserErrors = fireOnUserErrors;
+                }
                 if (sqlError != null)
                 {
                     throw new DatabaseException(sqlError.Message);
@@ -176,12 +188,14 @@ namespace Velraren.Zalrivo.Service.Database
                 c.Parameters.Add(new SqlParameter("targetFile", targetFile));
 
                 SqlError sqlError = null;
+                bool fireOnUserErrors = conn.FireInfoMessageEventOnUserErrors;
+                SqlInfoMessageEventHandler infoHandler = null;
 
                 // Finally, only set this up if we want to display the progress
                 if (pm != null)
                 {
                     conn.FireInfoMessageEventOnUserErrors = true;
-                    conn.InfoMessage += delegate(object sender, SqlInfoMessageEventArgs e)
+                    infoHandler = delegate(object sender, SqlInfoMessageEventArgs e)
                     {
                         if (e.Errors.Count > 0 && sqlError == null)
                         {
@@ -201,9 +215,18 @@ namespace Velraren.Zalrivo.Service.Database
                             pm.NotifyProgress(progress.Value);
                         }
                     };
+                    conn.InfoMessage += infoHandler;
                 }
 
-                c.ExecuteNonQuery();
+                try
+                {
+                    c.ExecuteNonQuery();
+                }
+                finally
+                {
+                    conn.InfoMessage -= infoHandler;
+                    conn.FireInfoMessageEventOnUserErrors = fireOnUserErrors;
+                }
 
                 if (sqlError != null)
                 {

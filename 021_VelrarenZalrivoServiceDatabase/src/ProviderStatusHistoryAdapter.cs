@@ -29,7 +29,7 @@ namespace Velraren.Zalrivo.Service.Database
             int end = _maxBatchSize - 1;
             while (true)
             {
-                if (_maxBatchSize > batchData.Length - start)
+                if (_maxBatchSize >= batchData.Length - start)
                 {
                     res.Add(batchData.Substring(start));
                     break;

@@ -158,12 +158,15 @@ namespace Velraren.Zalrivo.Service.Database
             _log.DebugFormat("Deleting report {0}.", report.Name);
             using (var dcw = new DataContextWrapper(_entityConnectionString, tx))
             {
+                ObjectStateEntry entry;
+                if (!dcw.DataContext.ObjectStateManager.TryGetObjectStateEntry(report, out entry))
+                    dcw.DataContext.Reports.Attach(report);
                 dcw.DataContext.LoadProperty(report, x => x.ReportFiles);
                 foreach (var file in report.ReportFiles.ToArray())
                 {
-                    DeleteEntity(file, tx);
+                    dcw.DataContext.DeleteObject(file);
                 }
-                DeleteEntity(report, tx);
+                dcw.DataContext.DeleteObject(report);
                 // Saves only when the context was created here; with a caller transaction, the
                 // caller commits.
                 if (dcw.CreatedNew)

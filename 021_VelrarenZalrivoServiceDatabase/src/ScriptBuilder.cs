@@ -1,4 +1,6 @@
 using System.Data.Common;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Velraren.Zalrivo.Service.Database
 {
@@ -27,14 +29,14 @@ namespace Velraren.Zalrivo.Service.Database
         /// <returns>Parts of the builded script.</returns>
         public string[] Build( string toBuild )
         {
-            // Placeholders are replaced before splitting, so a server or database name containing
-            // "GO" would also be split.
+            // Placeholders are replaced before splitting.
             string built = toBuild.Replace( "%%%SERVER%%%", _server );
             built = built.Replace( "%%%DATABASE%%%", _database );
 
-            // Splits on every "GO" substring, not only batch-separator lines, so identifiers
-            // containing GO are cut too; empty pieces are dropped but whitespace-only ones remain.
-            return built.Split( new[] { "GO" }, System.StringSplitOptions.RemoveEmptyEntries );
+            // Splits only on "GO" batch-separator lines; empty pieces are dropped but whitespace-only ones remain.
+            return Regex.Split( built, @"^[ \t]*GO[ \t]*\r?$", RegexOptions.Multiline )
+                .Where( part => part.Length > 0 )
+                .ToArray();
         }
     }
 }

@@ -172,6 +172,7 @@ namespace Velraren.Zalrivo.Service.Database
                         // be one with no upgrade node.
                         if( updateNode == null )
                         { // It may happen there is nothing to update for given version.
+                            failedVersion = i;
                             continue;
                         }
 

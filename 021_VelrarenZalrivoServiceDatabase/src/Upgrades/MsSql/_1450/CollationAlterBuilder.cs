@@ -50,8 +50,8 @@ namespace Velraren.Zalrivo.Service.Database.Upgrades.MsSql._1450
                                 sb.Append("] ");
                                 sb.Append(reader.GetString(1));
 
-                                // ntext takes no length, so the size clause is left out for it.
-                                if ((string)reader[1] != NTEXT)
+                                // ntext and text take no length, so the size clause is left out for them.
+                                if ((string)reader[1] != NTEXT && (string)reader[1] != "text")
                                 {
                                     sb.Append("(");
                                     // A length of -1 means a MAX column, e.g. nvarchar(-1) is

@@ -292,11 +292,7 @@ namespace Velraren.Zalrivo.Service.Database
         {
             try
             {
-                // In upgrade mode this throws, is logged at debug level, and the method returns
-                // -1. RunUpgrade() then starts from version 0.
-                if (upgradeMode)
-                    throw new InvalidOperationException(UpgradeModeOnly);
-
+                // The version is read in both modes over the shared connection.
                 SqlCommand cmd = _connection.CreateCommand();
                 cmd.CommandText = @"SELECT dbo.fnDatabaseVersion()";
                 cmd.CommandType = CommandType.Text;
@@ -373,7 +369,7 @@ namespace Velraren.Zalrivo.Service.Database
         {
             try
             {
-                // In upgrade mode the version reads as -1, so this check always fails there.
+                // A version that cannot be read comes back as -1, so this check fails then.
                 int actualVersion = GetDatabaseVersion();
                 if (actualVersion != RequiredDatabaseVersion)
                     throw new DatabaseVersionException(actualVersion, RequiredDatabaseVersion);
@@ -418,9 +414,9 @@ namespace Velraren.Zalrivo.Service.Database
                     {
                         using (var reader = new StreamReader(stream))
                         {
-                            // A split on "GO" also cuts at GO inside identifiers or strings, for
-                            // example in "CATEGORY", and GO is matched case-sensitively.
-                            var commands = reader.ReadToEnd().Split(new[] { "GO" }, StringSplitOptions.RemoveEmptyEntries);
+                            // Batches are split on lines holding only the GO separator, matched
+                            // case-insensitively.
+                            var commands = Regex.Split(reader.ReadToEnd(), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase);
                             foreach (var commandText in commands)
                             {
                                 try
@@ -603,6 +599,7 @@ namespace Velraren.Zalrivo.Service.Database
             catch (Exception e)
             {
                 _log.Fatal("Unexpected error during upgrade: ", e);
+                throw;
             }
         }
         #endregion

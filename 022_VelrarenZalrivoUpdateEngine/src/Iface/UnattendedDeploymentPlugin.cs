@@ -109,11 +109,6 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
 
             PopulateProgressCollections();
 
-            // The handler has to be attached before the first Install call so early progress
-            // callbacks reach ProgressMonitor. DeployComputers detaches it after the first pass,
-            // so the later passes run without a progress handler.
-            _deploymentWrapper.DeploymentProgress += ProgressMonitor;
-
             //Begin deployment
             MirrorConfiguration config = _configDatabase.LoadConfiguration<MirrorConfiguration>();
 
@@ -147,18 +142,18 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
 
                     // Nodes without a recorded IP drop out here, so their FQDN errors stay in the
                     // dictionary and are reported.
-                    IEnumerable<string> rcs = deploymentTargets.Where(dc => (fqdnErrs.Contains(dc.Name) && !String.IsNullOrEmpty(dc.LastSeenIp))).Select(dc => dc.LastSeenIp).AsEnumerable();
+                    IEnumerable<Node> rcs = deploymentTargets.Where(dc => (fqdnErrs.Contains(dc.Name) && !String.IsNullOrEmpty(dc.LastSeenIp))).ToList();
 
                     if (rcs.Count() > 0)
                     {
-                        foreach (string dc in rcs)
+                        foreach (Node dc in rcs)
                         {
-                            // The dictionary is keyed by node name, while these values are IP
-                            // addresses. Removal only succeeds where a name equals the IP.
-                            _computerError.Remove(dc);
+                            // The dictionary is keyed by node name, not by the IP address that
+                            // this pass deploys to.
+                            _computerError.Remove(dc.Name);
                         }
 
-                        DeploySelectedNodes(rcs, config);
+                        DeploySelectedNodes(rcs.Select(dc => dc.LastSeenIp).ToList(), config);
                     }
                 }
             }
@@ -193,6 +188,23 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
         private void DeployComputers(MirrorConfiguration config, UnattendedDeploymentDataAdapter dataAdapter, string domain, IEnumerable<string> deployedComputers,
                                      ILicenceProvider licenceProvider, bool rebootAfterInstall)
         {
+            // Every computer of this pass starts again at 0% and eUnknown, and the delay timer
+            // restarts, so the monitor waits for this pass's install.
+            foreach (Node node in _targetNodes.Where(tn => deployedComputers.Contains(tn.Name) || deployedComputers.Contains(tn.FullName) || deployedComputers.Contains(tn.LastSeenIp)))
+            {
+                lock (_statusDictionary)
+                {
+                    _statusDictionary[node.Name] = EProgress.eUnknown;
+                }
+
+                lock (_progressDictionary)
+                {
+                    _progressDictionary[node.Name] = 0;
+                }
+            }
+
+            _lastProgressNotification = DateTime.UtcNow;
+
             // Each computer becomes "domain\computer". For example, "CORP" and "WS01" give
             // "CORP\WS01".
             deployedComputers = DomainDecorateComputers(deployedComputers, domain);
@@ -201,6 +213,10 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
             // The edition code passed to Install is 7 for a "BPP" licence and 6 for every other
             // licence.
             int edition = licenceProvider.Edition.ProductCode == "BPP" ? 7 : 6;
+            // The handler has to be attached before each Install call so early progress
+            // callbacks reach ProgressMonitor. It is detached when the pass ends.
+            _deploymentWrapper.DeploymentProgress += ProgressMonitor;
+
             // Install takes 1 concurrent job and a delay of 10. The reboot delay is 60 only when
             // the job asks for a reboot after install, otherwise 0.
             _deploymentWrapper.Install(1, 10, rebootAfterInstall ? 60 : 0, Path.Combine(config.PackagesDirectory, "setup.exe"), Path.Combine(config.PackagesDirectory, "admin.ini"),
@@ -364,9 +380,8 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
                             _computerError = new Dictionary<string, int>();
                         }
 
-                        // Add throws if the same computer reports a second error state in one
-                        // pass.
-                        _computerError.Add(key, errorCode);
+                        // A later error state from the same computer replaces the earlier code.
+                        _computerError[key] = errorCode;
                         break;
                 }
             }
@@ -375,27 +390,27 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
         }
 
         /// <summary>
-        /// Returns null when nothing matches. SingleOrDefault throws if two target nodes share the
-        /// matched name, FQDN or IP.
+        /// Returns null when nothing matches. SingleOrDefault throws if two target nodes with
+        /// different names share the matched FQDN or IP.
         /// </summary>
         private string ResolveComputer(string computer)
         {
             // First look for match to Node.Name
-            string res = _targetNodes.Where(tn => tn.Name == computer).Select(tn => tn.Name).SingleOrDefault();
+            string res = _targetNodes.Where(tn => tn.Name == computer).Select(tn => tn.Name).Distinct().SingleOrDefault();
 
             if (res != null)
             {
                 return res;
             }
 
-            string fqdn = _targetNodes.Where(tn => tn.FullName == computer).Select(tn => tn.Name).SingleOrDefault();
+            string fqdn = _targetNodes.Where(tn => tn.FullName == computer).Select(tn => tn.Name).Distinct().SingleOrDefault();
 
             if (fqdn != null)
             {
                 return fqdn;
             }
 
-            string fqip = _targetNodes.Where(tn => tn.LastSeenIp == computer).Select(tn => tn.Name).SingleOrDefault();
+            string fqip = _targetNodes.Where(tn => tn.LastSeenIp == computer).Select(tn => tn.Name).Distinct().SingleOrDefault();
 
             return fqip;
         }

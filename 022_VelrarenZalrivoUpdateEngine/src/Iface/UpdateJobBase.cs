@@ -66,11 +66,13 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
                     if (_visitorStop.WaitOne(_dataClass.OperationRefreshTimeout))
                         return;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     // Errors are logged and the loop keeps going, so one failed poll never stops
                     // the visitor.
-                    _log.Error("Problem obtaining data from mirror.");
+                    _log.Error("Problem obtaining data from mirror.", ex);
+                    if (_visitorStop.WaitOne(_dataClass.OperationRefreshTimeout))
+                        return;
                 }
             }
         }

@@ -40,7 +40,7 @@ namespace Velraren.Zalrivo.Util
                     buffer.Add(_internalCollection.ElementAt(_currentIndex));
                     _currentIndex++;
 
-                    if (oldIndex == _currentIndex)
+                    if (oldIndex % _internalCollection.Count() == _currentIndex % _internalCollection.Count())
                     {
                         break;
                     }

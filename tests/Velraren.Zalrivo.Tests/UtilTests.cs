@@ -148,6 +148,10 @@ namespace Velraren.Zalrivo.Tests
             Assert.Equal("ab", new string(tokenizer.Next().ToArray()));
             Assert.Equal("ca", new string(tokenizer.Next().ToArray()));
             Assert.Equal("bc", new string(tokenizer.Next().ToArray()));
+            // A batch larger than the collection holds each item once, on every call.
+            var larger = new CircularBatchingTokenizer<char>(new[] { 'a', 'b', 'c' }, 5);
+            Assert.Equal("abc", new string(larger.Next().ToArray()));
+            Assert.Equal("abc", new string(larger.Next().ToArray()));
             Assert.Empty(new CircularBatchingTokenizer<char>(new char[0], 2).Next());
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using Velraren.Zalrivo.Util;
 
@@ -11,7 +12,7 @@ namespace Velraren.Zalrivo.Util
     /// </summary>
     public class ConsoleServiceUtil : IExternalServiceUtil
     {
-        protected const string EXECUTABLE_NAME = "D:\\work\\velraren_current\\zalrivo\\source\\bin\\Debug\\Velraren.Zalrivo.ServiceUtil.exe";
+        protected const string EXECUTABLE_NAME = "Velraren.Zalrivo.ServiceUtil.exe";
 
         private readonly ConsoleServiceUtilConfiguration _configuration;
 
@@ -52,7 +53,7 @@ namespace Velraren.Zalrivo.Util
         {
             Process p = new Process()
             {
-                StartInfo = new ProcessStartInfo(EXECUTABLE_NAME)
+                StartInfo = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, EXECUTABLE_NAME))
                 {
                     Arguments = commandLine,
                     UseShellExecute = false

@@ -19,7 +19,7 @@ namespace Velraren.Zalrivo.Util
             CultureInfo currentCulture = cultureInfo;
             while (!currentCulture.IsNeutralCulture)
             {
-                currentCulture = cultureInfo.Parent;
+                currentCulture = currentCulture.Parent;
                 if (currentCulture.Parent == currentCulture)
                 {
                     throw new InvalidOperationException("Invalid culture!");

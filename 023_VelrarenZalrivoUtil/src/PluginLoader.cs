@@ -95,7 +95,9 @@ namespace Velraren.Zalrivo.Util
         public virtual T CreatePluginInstance(string implementingTypeName, object[] ctorParameters)
         {
             // get the type
-            var res = _foundTypes.Where(t => t.FullName.Contains(implementingTypeName));
+            var res = _foundTypes.Where(t => t.FullName == implementingTypeName || t.Name == implementingTypeName);
+            if (!res.Any())
+                res = _foundTypes.Where(t => t.FullName.Contains(implementingTypeName));
 
             try
             {

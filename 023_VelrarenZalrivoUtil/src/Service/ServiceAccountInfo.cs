@@ -111,8 +111,8 @@ namespace Velraren.Zalrivo.Util.Service
             {
                 return _sddl;
             }
-            // Reading Account throws if uninitialized. Only LocalSystem, NetworkService and User
-            // are handled, and other values throw NotImplementedException.
+            // Reading Account throws if uninitialized. Only LocalSystem, LocalService, NetworkService
+            // and User are handled, and other values throw NotImplementedException.
             switch (Account)
             {
                 case ServiceAccount.LocalSystem:
@@ -122,6 +122,10 @@ namespace Velraren.Zalrivo.Util.Service
                 case ServiceAccount.NetworkService:
                     var networkSecIdent = new SecurityIdentifier(WellKnownSidType.NetworkServiceSid, null);
                     _sddl = CreateSddl(networkSecIdent);
+                    return _sddl;
+                case ServiceAccount.LocalService:
+                    var localServiceSecIdent = new SecurityIdentifier(WellKnownSidType.LocalServiceSid, null);
+                    _sddl = CreateSddl(localServiceSecIdent);
                     return _sddl;
                 case ServiceAccount.User:
                     _sddl = CreateSddl(Username);

@@ -11,7 +11,7 @@ namespace Velraren.Zalrivo.Util
     {
         private const string HTTPFilterServiceName = "HTTPFilter";
 
-        public static bool RunningAsAService => Environment.UserInteractive;
+        public static bool RunningAsAService => !Environment.UserInteractive;
 
         private static readonly ILog _log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 

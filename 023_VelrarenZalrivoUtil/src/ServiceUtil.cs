@@ -10,7 +10,7 @@ namespace Velraren.Zalrivo.Util
 	{
 		private const string HTTPFilterServiceName = "HTTPFilter";
 
-		public static bool RunningAsAService => Environment.UserInteractive;
+		public static bool RunningAsAService => !Environment.UserInteractive;
 
 		private static readonly log4net.ILog _log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 

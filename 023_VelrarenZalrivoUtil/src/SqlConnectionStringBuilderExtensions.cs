@@ -70,6 +70,12 @@ namespace Velraren.Zalrivo.Util
         /// </summary>
         private static string parseSource(string dataSource)
         {
+            int comma = dataSource.IndexOf(",");
+            if (comma >= 0)
+            {
+                dataSource = dataSource.Substring(0, comma);
+            }
+
             if (!dataSource.Contains("\\"))
             {
                 return dataSource;

@@ -120,8 +120,8 @@ namespace Velraren.Zalrivo.Util
 
             foreach (var part in _zipPackage.GetParts())
             {
-                // Only the last URI segment is used, and it stays in escaped form.
-                var fileName = Path.GetFileName(part.Uri.ToString());
+                // Only the last URI segment is used, unescaped back to its original name.
+                var fileName = Path.GetFileName(Uri.UnescapeDataString(part.Uri.ToString()));
                 var targetFile = Path.Combine(targetFolderPath, fileName);
 
                 // use CreateNew to make sure we cannot overwrite existing file

@@ -49,6 +49,7 @@ namespace Velraren.Zalrivo.Conntest
 
                 CommandLineParserSettings parserSettings = new CommandLineParserSettings();
                 parserSettings.CaseSensitive = true;
+                parserSettings.IgnoreUnknownArguments = true;
                 // Usage text is thrown away because a service has no console; a parse failure is
                 // raised as an exception below instead.
                 parserSettings.HelpWriter = new StreamWriter(Stream.Null);

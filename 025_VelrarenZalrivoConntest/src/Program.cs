@@ -38,6 +38,7 @@ namespace Velraren.Zalrivo.Conntest
             CommandLineParserSettings parserSettings = new CommandLineParserSettings();
             parserSettings.CaseSensitive = true;
             parserSettings.HelpWriter = Console.Out;
+            parserSettings.IgnoreUnknownArguments = true;
             ICommandLineParser parser = new CommandLineParser(parserSettings);
             if (!parser.ParseArguments(args, programOptions))
             {

@@ -1,7 +1,7 @@
 // Stand-in for the 1.x Command Line Parser Library: the parser fills the fields of an options
 // object from "-x value", "-xvalue", "--name value" and "--name=value"; a bool option is a switch.
-// One command line may fill several options classes, so each parse passes over what its class
-// does not declare.
+// An option that the class does not declare fails the parse unless IgnoreUnknownArguments is set,
+// with which one command line may fill several options classes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,6 +15,7 @@ namespace CommandLine
     {
         public bool CaseSensitive { get; set; }
         public TextWriter HelpWriter { get; set; }
+        public bool IgnoreUnknownArguments { get; set; }
     }
 
     public interface ICommandLineParser
@@ -33,7 +34,7 @@ namespace CommandLine
 
         /// <summary>
         /// Returns false, after writing the usage text to the HelpWriter, when help is asked for,
-        /// an option has no valid value, or a required option is missing.
+        /// an option is unknown or has no valid value, or a required option is missing.
         /// </summary>
         public bool ParseArguments(string[] args, object options)
         {
@@ -71,7 +72,7 @@ namespace CommandLine
                 if (field == null)
                 {
                     // The help names ask for help unless an option of the class has taken them.
-                    ok = help == null || !Matches(isLong ? help.LongName : help.ShortName, name);
+                    ok = (help == null || !Matches(isLong ? help.LongName : help.ShortName, name)) && _settings.IgnoreUnknownArguments;
                 }
                 else if (field.FieldType == typeof(bool))
                 {

@@ -55,12 +55,16 @@ namespace SystemRestore
                 if (!inputOptions.force)
                 {
                     // Any answer other than y or n, after trimming and ignoring case, asks the
-                    // question again. Console.ReadLine returns null at end of input, which would
-                    // make Trim throw.
+                    // question again. Console.ReadLine returns null at end of input, which ends
+                    // the loop without restoring.
                     while (askNext)
                     {
                         _log.Info("Do you want to proceed? (y/n)");
                         command = Console.ReadLine();
+                        if (command == null)
+                        {
+                            break;
+                        }
                         if (command.Trim().ToLower().Equals("y"))
                         {
                             Restore(inputOptions);

@@ -17,7 +17,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <summary>
         /// Checks, before the channel opens, that event subscriptions and the callback source do
         /// not conflict. It returns silently when useGeneratedCallback is true. Otherwise it throws
-        /// if any of the fields mh through mq is non-null.
+        /// if any field of the Received events is non-null.
         /// </summary>
         private void VerifyCallbackEvents()
         {
@@ -30,16 +30,16 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
             // The test only looks for non-null fields, so a single subscription among the ten
             // fields is enough to reject the open. Removing every subscription before opening
             // avoids the exception.
-            if (((this.mh != null)
-                        || ((this.mi != null)
-                        || ((this.mj != null)
-                        || ((this.mk != null)
-                        || ((this.ml != null)
-                        || ((this.mm != null)
-                        || ((this.mn != null)
-                        || ((this.mo != null)
-                        || ((this.mp != null)
-                        || (this.mq != null)))))))))))
+            if (((this.dashboardSystemStatusChangedReceived != null)
+                        || ((this.vpsVersionsUpdateReceived != null)
+                        || ((this.schedulerJobChangedReceived != null)
+                        || ((this.generateReportResponseReceived != null)
+                        || ((this.serverShutdownReceived != null)
+                        || ((this.requestLicenceResponseReceived != null)
+                        || ((this.catalogNodesChangedReceived != null)
+                        || ((this.catalogNodeGroupChangedReceived != null)
+                        || ((this.mirrorInfoUpdateReceived != null)
+                        || (this.systemMessageSentReceived != null)))))))))))
             {
                 // InvalidOperationException is thrown from inside the open sequence, so it stops
                 // the open before BeginOpen is reached.
@@ -81,9 +81,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// </summary>
         private void OnOpenCompleted(object state)
         {
-            // With mr null, the outcome of the open is not reported through this path, and that
-            // includes any error.
-            if ((this.mr != null))
+            // With openCompleted null, the outcome of the open is not reported through this path,
+            // and that includes any error.
+            if ((this.openCompleted != null))
             {
                 // The cast depends on InvokeAsync always passing its own completion args as state.
                 // Calling this method with any other state object would throw
@@ -91,7 +91,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // The results array is dropped because the open has no results. Only the error,
                 // the cancel flag and the caller's userState reach the handler.
-                this.mr(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.openCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -156,12 +156,12 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// </summary>
         private void OnCloseCompleted(object state)
         {
-            // With ms null, the outcome of the close is not reported through this path, and that
-            // includes any error.
-            if ((this.ms != null))
+            // With closeCompleted null, the outcome of the close is not reported through this path,
+            // and that includes any error.
+            if ((this.closeCompleted != null))
             {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.ms(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.closeCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         

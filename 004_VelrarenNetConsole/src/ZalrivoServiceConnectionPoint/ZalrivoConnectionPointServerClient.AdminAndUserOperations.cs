@@ -46,12 +46,12 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         private void OnSchedulerGetJobTypesCompleted(object state) {
             // With no handler subscribed the outcome is dropped, and that includes a failure
             // reported in e.Error.
-            if ((this.ld != null)) {
+            if ((this.schedulerGetJobTypesCompleted != null)) {
                 // InvokeAsync always hands this args type back as the state. The cast unpacks the
                 // array built by OnEndSchedulerGetJobTypes, together with the error, the
                 // cancellation flag and the caller's userState.
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.ld(this, new SchedulerGetJobTypesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.schedulerGetJobTypesCompleted(this, new SchedulerGetJobTypesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -103,9 +103,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnAdminConfigurationGetClassesCompleted(object state) {
-            if ((this.le != null)) {
+            if ((this.adminConfigurationGetClassesCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.le(this, new AdminConfigurationGetClassesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.adminConfigurationGetClassesCompleted(this, new AdminConfigurationGetClassesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -152,9 +152,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnAdminConfigurationGetClassDataCompleted(object state) {
-            if ((this.lf != null)) {
+            if ((this.adminConfigurationGetClassDataCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.lf(this, new AdminConfigurationGetClassDataCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.adminConfigurationGetClassDataCompleted(this, new AdminConfigurationGetClassDataCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -208,11 +208,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnAdminSaveConfigurationCompleted(object state) {
-            if ((this.lg != null)) {
+            if ((this.adminSaveConfigurationCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // The operation returns nothing, so plain AsyncCompletedEventArgs is raised.
                 // Handlers learn only the error, the cancellation and the userState.
-                this.lg(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.adminSaveConfigurationCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -262,11 +262,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnAdminSubscribeMirrorInfoCompleted(object state) {
-            if ((this.lh != null)) {
+            if ((this.adminSubscribeMirrorInfoCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // The subscription call returns nothing. The event tells only whether it failed or
                 // was cancelled, whichever value of subscribe was sent.
-                this.lh(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.adminSubscribeMirrorInfoCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -313,9 +313,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnSchedulerGetAllJobTypesCompleted(object state) {
-            if ((this.li != null)) {
+            if ((this.schedulerGetAllJobTypesCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.li(this, new SchedulerGetAllJobTypesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.schedulerGetAllJobTypesCompleted(this, new SchedulerGetAllJobTypesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         

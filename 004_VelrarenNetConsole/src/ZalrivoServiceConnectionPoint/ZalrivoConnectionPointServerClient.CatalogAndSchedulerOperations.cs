@@ -40,9 +40,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         private void OnCatalogUpdateNodeCompleted(object state) {
             // When nothing is subscribed the event is skipped, and the outcome, including any
             // error, is dropped silently.
-            if ((this.kt != null)) {
+            if ((this.catalogUpdateNodeCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.kt(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.catalogUpdateNodeCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -103,9 +103,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         private void OnCatalogUpdateNodeGroupCompleted(object state) {
             // Without a subscriber to CatalogUpdateNodeGroupCompleted, the outcome is discarded.
-            if ((this.ku != null)) {
+            if ((this.catalogUpdateNodeGroupCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.ku(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.catalogUpdateNodeGroupCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -151,9 +151,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnCatalogSubscribeNodeChangedCompleted(object state) {
-            if ((this.kv != null)) {
+            if ((this.catalogSubscribeNodeChangedCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.kv(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.catalogSubscribeNodeChangedCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -209,11 +209,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnCatalogGetNodeGroupsCompleted(object state) {
-            if ((this.kw != null)) {
+            if ((this.catalogGetNodeGroupsCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // e.Results is null when the call failed or was cancelled. Check Error and
                 // Cancelled before reading the result from the event args.
-                this.kw(this, new CatalogGetNodeGroupsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.catalogGetNodeGroupsCompleted(this, new CatalogGetNodeGroupsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -260,10 +260,10 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetShieldsCompleted(object state) {
-            if ((this.kx != null)) {
+            if ((this.getShieldsCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Results is forwarded as-is. If Error is set, the array is not populated.
-                this.kx(this, new GetShieldsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getShieldsCompleted(this, new GetShieldsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -307,11 +307,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetOperatingSystemsCompleted(object state) {
-            if ((this.ky != null)) {
+            if ((this.getOperatingSystemsCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // As with the other list queries, only read results after checking Error and
                 // Cancelled.
-                this.ky(this, new GetOperatingSystemsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getOperatingSystemsCompleted(this, new GetOperatingSystemsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -357,11 +357,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnSchedulerSaveJobCompleted(object state) {
-            if ((this.kz != null)) {
+            if ((this.schedulerSaveJobCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Results holds the boxed bool only when the call completed without error or
                 // cancellation.
-                this.kz(this, new SchedulerSaveJobCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.schedulerSaveJobCompleted(this, new SchedulerSaveJobCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -412,11 +412,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnSchedulerDeleteJobCompleted(object state) {
-            if ((this.la != null)) {
+            if ((this.schedulerDeleteJobCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Results holds the boxed bool only when the call completed without error or
                 // cancellation.
-                this.la(this, new SchedulerDeleteJobCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.schedulerDeleteJobCompleted(this, new SchedulerDeleteJobCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -470,9 +470,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnSchedulerSubscribeJobsChangedCompleted(object state) {
-            if ((this.lb != null)) {
+            if ((this.schedulerSubscribeJobsChangedCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.lb(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.schedulerSubscribeJobsChangedCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -526,11 +526,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnSchedulerGetJobTypeFamiliesCompleted(object state) {
-            if ((this.lc != null)) {
+            if ((this.schedulerGetJobTypeFamiliesCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Read the list of families only after checking Error and Cancelled, because
                 // Results is not populated on failure.
-                this.lc(this, new SchedulerGetJobTypeFamiliesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.schedulerGetJobTypeFamiliesCompleted(this, new SchedulerGetJobTypeFamiliesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         

@@ -119,7 +119,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
                 // The field is read once before the loop. Later reads come only from
                 // CompareExchange's return value, so each pass compares against the list it
                 // actually combined.
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.ju;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.requestLicenceCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
@@ -133,12 +133,12 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
                     // another thread added or removed a handler in the meantime, the return
                     // differs from comparandValue and the loop retries from that newer list. So no
                     // subscription is lost, and no lock is taken.
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ju, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.requestLicenceCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.ju;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.requestLicenceCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
@@ -146,7 +146,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
                     // the list, it returns comparandValue unchanged and the loop ends after one
                     // pass. Removing the only handler leaves null.
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ju, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.requestLicenceCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -158,22 +158,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// </summary>
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> UploadLicenceCompleted {
             add {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.jv;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.uploadLicenceCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.jv, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.uploadLicenceCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.jv;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.uploadLicenceCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.jv, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.uploadLicenceCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -185,22 +185,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// </summary>
         public event System.EventHandler<GetLicenseInfoCompletedEventArgs> GetLicenseInfoCompleted {
             add {
-                System.EventHandler<GetLicenseInfoCompletedEventArgs> inValue = this.jw;
+                System.EventHandler<GetLicenseInfoCompletedEventArgs> inValue = this.getLicenseInfoCompleted;
                 System.EventHandler<GetLicenseInfoCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetLicenseInfoCompletedEventArgs> newValue = ((System.EventHandler<GetLicenseInfoCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.jw, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getLicenseInfoCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<GetLicenseInfoCompletedEventArgs> inValue = this.jw;
+                System.EventHandler<GetLicenseInfoCompletedEventArgs> inValue = this.getLicenseInfoCompleted;
                 System.EventHandler<GetLicenseInfoCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetLicenseInfoCompletedEventArgs> newValue = ((System.EventHandler<GetLicenseInfoCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.jw, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getLicenseInfoCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -208,22 +208,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<GetReportFilesCompletedEventArgs> GetReportFilesCompleted {
             add {
-                System.EventHandler<GetReportFilesCompletedEventArgs> inValue = this.jx;
+                System.EventHandler<GetReportFilesCompletedEventArgs> inValue = this.getReportFilesCompleted;
                 System.EventHandler<GetReportFilesCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetReportFilesCompletedEventArgs> newValue = ((System.EventHandler<GetReportFilesCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.jx, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getReportFilesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<GetReportFilesCompletedEventArgs> inValue = this.jx;
+                System.EventHandler<GetReportFilesCompletedEventArgs> inValue = this.getReportFilesCompleted;
                 System.EventHandler<GetReportFilesCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetReportFilesCompletedEventArgs> newValue = ((System.EventHandler<GetReportFilesCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.jx, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getReportFilesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -235,22 +235,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// </summary>
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CatalogSubscribeNodeGroupChangedCompleted {
             add {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.jy;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.catalogSubscribeNodeGroupChangedCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.jy, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.catalogSubscribeNodeGroupChangedCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.jy;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.catalogSubscribeNodeGroupChangedCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.jy, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.catalogSubscribeNodeGroupChangedCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -258,22 +258,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<GetNetworkGroupsCompletedEventArgs> GetNetworkGroupsCompleted {
             add {
-                System.EventHandler<GetNetworkGroupsCompletedEventArgs> inValue = this.jz;
+                System.EventHandler<GetNetworkGroupsCompletedEventArgs> inValue = this.getNetworkGroupsCompleted;
                 System.EventHandler<GetNetworkGroupsCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetNetworkGroupsCompletedEventArgs> newValue = ((System.EventHandler<GetNetworkGroupsCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.jz, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getNetworkGroupsCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<GetNetworkGroupsCompletedEventArgs> inValue = this.jz;
+                System.EventHandler<GetNetworkGroupsCompletedEventArgs> inValue = this.getNetworkGroupsCompleted;
                 System.EventHandler<GetNetworkGroupsCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetNetworkGroupsCompletedEventArgs> newValue = ((System.EventHandler<GetNetworkGroupsCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.jz, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getNetworkGroupsCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -281,22 +281,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<CatalogGetNodesCompletedEventArgs> CatalogGetNodesCompleted {
             add {
-                System.EventHandler<CatalogGetNodesCompletedEventArgs> inValue = this.ka;
+                System.EventHandler<CatalogGetNodesCompletedEventArgs> inValue = this.catalogGetNodesCompleted;
                 System.EventHandler<CatalogGetNodesCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<CatalogGetNodesCompletedEventArgs> newValue = ((System.EventHandler<CatalogGetNodesCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ka, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.catalogGetNodesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<CatalogGetNodesCompletedEventArgs> inValue = this.ka;
+                System.EventHandler<CatalogGetNodesCompletedEventArgs> inValue = this.catalogGetNodesCompleted;
                 System.EventHandler<CatalogGetNodesCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<CatalogGetNodesCompletedEventArgs> newValue = ((System.EventHandler<CatalogGetNodesCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ka, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.catalogGetNodesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -304,22 +304,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<GetAllSystemMessagesCompletedEventArgs> GetAllSystemMessagesCompleted {
             add {
-                System.EventHandler<GetAllSystemMessagesCompletedEventArgs> inValue = this.kb;
+                System.EventHandler<GetAllSystemMessagesCompletedEventArgs> inValue = this.getAllSystemMessagesCompleted;
                 System.EventHandler<GetAllSystemMessagesCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetAllSystemMessagesCompletedEventArgs> newValue = ((System.EventHandler<GetAllSystemMessagesCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kb, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getAllSystemMessagesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<GetAllSystemMessagesCompletedEventArgs> inValue = this.kb;
+                System.EventHandler<GetAllSystemMessagesCompletedEventArgs> inValue = this.getAllSystemMessagesCompleted;
                 System.EventHandler<GetAllSystemMessagesCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetAllSystemMessagesCompletedEventArgs> newValue = ((System.EventHandler<GetAllSystemMessagesCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kb, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getAllSystemMessagesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -327,22 +327,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> GetAllSystemMessageExtCompleted {
             add {
-                System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> inValue = this.kc;
+                System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> inValue = this.getAllSystemMessageExtCompleted;
                 System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> newValue = ((System.EventHandler<GetAllSystemMessageExtCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kc, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getAllSystemMessageExtCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> inValue = this.kc;
+                System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> inValue = this.getAllSystemMessageExtCompleted;
                 System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> newValue = ((System.EventHandler<GetAllSystemMessageExtCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kc, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getAllSystemMessageExtCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -350,22 +350,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> GetUnreadSystemMessagesCompleted {
             add {
-                System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> inValue = this.kd;
+                System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> inValue = this.getUnreadSystemMessagesCompleted;
                 System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> newValue = ((System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kd, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getUnreadSystemMessagesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> inValue = this.kd;
+                System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> inValue = this.getUnreadSystemMessagesCompleted;
                 System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> newValue = ((System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kd, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getUnreadSystemMessagesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -373,22 +373,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> MarkSystemMessageAsReadCompleted {
             add {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.ke;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.markSystemMessageAsReadCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ke, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.markSystemMessageAsReadCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.ke;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.markSystemMessageAsReadCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ke, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.markSystemMessageAsReadCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -400,22 +400,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// </summary>
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> SubscribeSystemMessagesChangedCompleted {
             add {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.kf;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.subscribeSystemMessagesChangedCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kf, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.subscribeSystemMessagesChangedCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.kf;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.subscribeSystemMessagesChangedCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kf, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.subscribeSystemMessagesChangedCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -427,22 +427,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// </summary>
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> RunJobCompleted {
             add {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.kg;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.runJobCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kg, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.runJobCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.kg;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.runJobCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kg, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.runJobCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -450,22 +450,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> StopJobCompleted {
             add {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.kh;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.stopJobCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kh, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.stopJobCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.kh;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.stopJobCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kh, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.stopJobCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -473,22 +473,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> GetJobSessionsHistoryCompleted {
             add {
-                System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> inValue = this.ki;
+                System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> inValue = this.getJobSessionsHistoryCompleted;
                 System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> newValue = ((System.EventHandler<GetJobSessionsHistoryCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ki, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getJobSessionsHistoryCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> inValue = this.ki;
+                System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> inValue = this.getJobSessionsHistoryCompleted;
                 System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> newValue = ((System.EventHandler<GetJobSessionsHistoryCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ki, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getJobSessionsHistoryCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -496,22 +496,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> GetNodeSessionsByJobSessionIdCompleted {
             add {
-                System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> inValue = this.kj;
+                System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> inValue = this.getNodeSessionsByJobSessionIdCompleted;
                 System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> newValue = ((System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kj, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getNodeSessionsByJobSessionIdCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> inValue = this.kj;
+                System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> inValue = this.getNodeSessionsByJobSessionIdCompleted;
                 System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> newValue = ((System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kj, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getNodeSessionsByJobSessionIdCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -519,22 +519,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> GetZalrivoProductInfoCompleted {
             add {
-                System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> inValue = this.kk;
+                System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> inValue = this.getZalrivoProductInfoCompleted;
                 System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> newValue = ((System.EventHandler<GetZalrivoProductInfoCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kk, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getZalrivoProductInfoCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> inValue = this.kk;
+                System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> inValue = this.getZalrivoProductInfoCompleted;
                 System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> newValue = ((System.EventHandler<GetZalrivoProductInfoCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kk, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getZalrivoProductInfoCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -542,22 +542,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         public event System.EventHandler<GetLogFilesCompletedEventArgs> GetLogFilesCompleted {
             add {
-                System.EventHandler<GetLogFilesCompletedEventArgs> inValue = this.kl;
+                System.EventHandler<GetLogFilesCompletedEventArgs> inValue = this.getLogFilesCompleted;
                 System.EventHandler<GetLogFilesCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetLogFilesCompletedEventArgs> newValue = ((System.EventHandler<GetLogFilesCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kl, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getLogFilesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<GetLogFilesCompletedEventArgs> inValue = this.kl;
+                System.EventHandler<GetLogFilesCompletedEventArgs> inValue = this.getLogFilesCompleted;
                 System.EventHandler<GetLogFilesCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GetLogFilesCompletedEventArgs> newValue = ((System.EventHandler<GetLogFilesCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.kl, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.getLogFilesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -569,22 +569,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// </summary>
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> PackLogFilesCompleted {
             add {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.km;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.packLogFilesCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.km, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.packLogFilesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.km;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.packLogFilesCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.km, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.packLogFilesCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }

@@ -50,7 +50,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         private void OnGetNodeSessionsByJobSessionIdCompleted(object state) {
             // If nothing is subscribed, the completion is dropped silently, including any error in
             // e.Error. Nothing else in this class observes a failed call.
-            if ((this.kj != null)) {
+            if ((this.getNodeSessionsByJobSessionIdCompleted != null)) {
                 // ClientBase.InvokeAsync passes its InvokeAsyncCompletedEventArgs as the
                 // SendOrPostCallback state. It posts it through the SynchronizationContext
                 // captured when the call started, so a call begun on the UI thread raises this
@@ -60,7 +60,7 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
                 // instead of being thrown to whoever called the Async method. That includes server
                 // faults and failed casts in OnBegin. Handlers should check e.Error and
                 // e.Cancelled before reading the result.
-                this.kj(this, new GetNodeSessionsByJobSessionIdCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getNodeSessionsByJobSessionIdCompleted(this, new GetNodeSessionsByJobSessionIdCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -116,9 +116,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetZalrivoProductInfoCompleted(object state) {
-            if ((this.kk != null)) {
+            if ((this.getZalrivoProductInfoCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.kk(this, new GetZalrivoProductInfoCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getZalrivoProductInfoCompleted(this, new GetZalrivoProductInfoCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -163,9 +163,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetLogFilesCompleted(object state) {
-            if ((this.kl != null)) {
+            if ((this.getLogFilesCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.kl(this, new GetLogFilesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getLogFilesCompleted(this, new GetLogFilesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -216,11 +216,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnPackLogFilesCompleted(object state) {
-            if ((this.km != null)) {
+            if ((this.packLogFilesCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // These args carry only error, cancellation and userState. A null e.Error means
                 // EndPackLogFiles returned without throwing, and there is no result to read.
-                this.km(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.packLogFilesCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -271,11 +271,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnUpdateNodesCompleted(object state) {
-            if ((this.kn != null)) {
+            if ((this.updateNodesCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // A handler learns about success only from a null e.Error; the server returns
                 // nothing for an update.
-                this.kn(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.updateNodesCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -321,11 +321,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnRemoveNodesCompleted(object state) {
-            if ((this.ko != null)) {
+            if ((this.removeNodesCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Like UpdateNodes, removal reports only an error, cancellation or userState, and
                 // no per-node outcome reaches this event.
-                this.ko(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.removeNodesCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -371,9 +371,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetSystemMessageSourcesCompleted(object state) {
-            if ((this.kp != null)) {
+            if ((this.getSystemMessageSourcesCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.kp(this, new GetSystemMessageSourcesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getSystemMessageSourcesCompleted(this, new GetSystemMessageSourcesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -421,9 +421,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnLoginCompleted(object state) {
-            if ((this.kq != null)) {
+            if ((this.loginCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.kq(this, new LoginCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.loginCompleted(this, new LoginCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -472,9 +472,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetLocalizedEnumCompleted(object state) {
-            if ((this.kr != null)) {
+            if ((this.getLocalizedEnumCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.kr(this, new GetLocalizedEnumCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getLocalizedEnumCompleted(this, new GetLocalizedEnumCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -521,11 +521,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnDashboardSubscribeSystemStatusChangedCompleted(object state) {
-            if ((this.ks != null)) {
+            if ((this.dashboardSubscribeSystemStatusChangedCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
                 // Completion reports only that the request with the given flag finished; it
                 // carries no status values.
-                this.ks(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.dashboardSubscribeSystemStatusChangedCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         

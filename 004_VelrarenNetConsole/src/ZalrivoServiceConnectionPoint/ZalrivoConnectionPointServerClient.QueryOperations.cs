@@ -517,19 +517,19 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// channel is open and without any prior request.
         /// </summary>
         private void OnDashboardSystemStatusChangedReceived(object state) {
-            if ((this.mh != null)) {
+            if ((this.dashboardSystemStatusChangedReceived != null)) {
                 // For a notification pushed by the server, state is the object[] of the received
                 // message's arguments. It is passed on as the results, with no error, not
                 // cancelled and a null userState, because no client request stands behind it.
                 object[] data = ((object[])(state));
-                this.mh(this, new DashboardSystemStatusChangedReceivedEventArgs(data, null, false, null));
+                this.dashboardSystemStatusChangedReceived(this, new DashboardSystemStatusChangedReceivedEventArgs(data, null, false, null));
             }
         }
 
         private void OnVpsVersionsUpdateReceived(object state) {
-            if ((this.mi != null)) {
+            if ((this.vpsVersionsUpdateReceived != null)) {
                 object[] data = ((object[])(state));
-                this.mi(this, new VpsVersionsUpdateReceivedEventArgs(data, null, false, null));
+                this.vpsVersionsUpdateReceived(this, new VpsVersionsUpdateReceivedEventArgs(data, null, false, null));
             }
         }
 
@@ -538,16 +538,16 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// not queued for later.
         /// </summary>
         private void OnSchedulerJobChangedReceived(object state) {
-            if ((this.mj != null)) {
+            if ((this.schedulerJobChangedReceived != null)) {
                 object[] data = ((object[])(state));
-                this.mj(this, new SchedulerJobChangedReceivedEventArgs(data, null, false, null));
+                this.schedulerJobChangedReceived(this, new SchedulerJobChangedReceivedEventArgs(data, null, false, null));
             }
         }
 
         private void OnGenerateReportResponseReceived(object state) {
-            if ((this.mk != null)) {
+            if ((this.generateReportResponseReceived != null)) {
                 object[] data = ((object[])(state));
-                this.mk(this, new GenerateReportResponseReceivedEventArgs(data, null, false, null));
+                this.generateReportResponseReceived(this, new GenerateReportResponseReceivedEventArgs(data, null, false, null));
             }
         }
 
@@ -556,10 +556,10 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// changes the state of the client.
         /// </summary>
         private void OnServerShutdownReceived(object state) {
-            if ((this.ml != null)) {
+            if ((this.serverShutdownReceived != null)) {
                 object[] data = ((object[])(state));
                 // The notification carries the shutdown reason at index 0.
-                this.ml(this, new ServerShutdownReceivedEventArgs(data, null, false, null));
+                this.serverShutdownReceived(this, new ServerShutdownReceivedEventArgs(data, null, false, null));
             }
         }
 
@@ -569,9 +569,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// through userState.
         /// </summary>
         private void OnRequestLicenceResponseReceived(object state) {
-            if ((this.mm != null)) {
+            if ((this.requestLicenceResponseReceived != null)) {
                 object[] data = ((object[])(state));
-                this.mm(this, new RequestLicenceResponseReceivedEventArgs(data, null, false, null));
+                this.requestLicenceResponseReceived(this, new RequestLicenceResponseReceivedEventArgs(data, null, false, null));
             }
         }
 
@@ -580,30 +580,30 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// inspection.
         /// </summary>
         private void OnCatalogNodesChangedReceived(object state) {
-            if ((this.mn != null)) {
+            if ((this.catalogNodesChangedReceived != null)) {
                 object[] data = ((object[])(state));
-                this.mn(this, new CatalogNodesChangedReceivedEventArgs(data, null, false, null));
+                this.catalogNodesChangedReceived(this, new CatalogNodesChangedReceivedEventArgs(data, null, false, null));
             }
         }
 
         private void OnCatalogNodeGroupChangedReceived(object state) {
-            if ((this.mo != null)) {
+            if ((this.catalogNodeGroupChangedReceived != null)) {
                 object[] data = ((object[])(state));
-                this.mo(this, new CatalogNodeGroupChangedReceivedEventArgs(data, null, false, null));
+                this.catalogNodeGroupChangedReceived(this, new CatalogNodeGroupChangedReceivedEventArgs(data, null, false, null));
             }
         }
 
         private void OnMirrorInfoUpdateReceived(object state) {
-            if ((this.mp != null)) {
+            if ((this.mirrorInfoUpdateReceived != null)) {
                 object[] data = ((object[])(state));
-                this.mp(this, new MirrorInfoUpdateReceivedEventArgs(data, null, false, null));
+                this.mirrorInfoUpdateReceived(this, new MirrorInfoUpdateReceivedEventArgs(data, null, false, null));
             }
         }
 
         private void OnSystemMessageSentReceived(object state) {
-            if ((this.mq != null)) {
+            if ((this.systemMessageSentReceived != null)) {
                 object[] data = ((object[])(state));
-                this.mq(this, new SystemMessageSentReceivedEventArgs(data, null, false, null));
+                this.systemMessageSentReceived(this, new SystemMessageSentReceivedEventArgs(data, null, false, null));
             }
         }
     }

@@ -9,22 +9,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> DashboardSystemStatusChangedReceived {
             add {
-                System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> inValue = this.mh;
+                System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> inValue = this.dashboardSystemStatusChangedReceived;
                 System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> newValue = ((System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mh, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.dashboardSystemStatusChangedReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> inValue = this.mh;
+                System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> inValue = this.dashboardSystemStatusChangedReceived;
                 System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> newValue = ((System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mh, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.dashboardSystemStatusChangedReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -33,22 +33,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<VpsVersionsUpdateReceivedEventArgs> VpsVersionsUpdateReceived {
             add {
-                System.EventHandler<VpsVersionsUpdateReceivedEventArgs> inValue = this.mi;
+                System.EventHandler<VpsVersionsUpdateReceivedEventArgs> inValue = this.vpsVersionsUpdateReceived;
                 System.EventHandler<VpsVersionsUpdateReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<VpsVersionsUpdateReceivedEventArgs> newValue = ((System.EventHandler<VpsVersionsUpdateReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mi, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.vpsVersionsUpdateReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<VpsVersionsUpdateReceivedEventArgs> inValue = this.mi;
+                System.EventHandler<VpsVersionsUpdateReceivedEventArgs> inValue = this.vpsVersionsUpdateReceived;
                 System.EventHandler<VpsVersionsUpdateReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<VpsVersionsUpdateReceivedEventArgs> newValue = ((System.EventHandler<VpsVersionsUpdateReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mi, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.vpsVersionsUpdateReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -57,22 +57,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<SchedulerJobChangedReceivedEventArgs> SchedulerJobChangedReceived {
             add {
-                System.EventHandler<SchedulerJobChangedReceivedEventArgs> inValue = this.mj;
+                System.EventHandler<SchedulerJobChangedReceivedEventArgs> inValue = this.schedulerJobChangedReceived;
                 System.EventHandler<SchedulerJobChangedReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<SchedulerJobChangedReceivedEventArgs> newValue = ((System.EventHandler<SchedulerJobChangedReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mj, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.schedulerJobChangedReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<SchedulerJobChangedReceivedEventArgs> inValue = this.mj;
+                System.EventHandler<SchedulerJobChangedReceivedEventArgs> inValue = this.schedulerJobChangedReceived;
                 System.EventHandler<SchedulerJobChangedReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<SchedulerJobChangedReceivedEventArgs> newValue = ((System.EventHandler<SchedulerJobChangedReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mj, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.schedulerJobChangedReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -81,22 +81,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<GenerateReportResponseReceivedEventArgs> GenerateReportResponseReceived {
             add {
-                System.EventHandler<GenerateReportResponseReceivedEventArgs> inValue = this.mk;
+                System.EventHandler<GenerateReportResponseReceivedEventArgs> inValue = this.generateReportResponseReceived;
                 System.EventHandler<GenerateReportResponseReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GenerateReportResponseReceivedEventArgs> newValue = ((System.EventHandler<GenerateReportResponseReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mk, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.generateReportResponseReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<GenerateReportResponseReceivedEventArgs> inValue = this.mk;
+                System.EventHandler<GenerateReportResponseReceivedEventArgs> inValue = this.generateReportResponseReceived;
                 System.EventHandler<GenerateReportResponseReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<GenerateReportResponseReceivedEventArgs> newValue = ((System.EventHandler<GenerateReportResponseReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mk, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.generateReportResponseReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -105,22 +105,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<ServerShutdownReceivedEventArgs> ServerShutdownReceived {
             add {
-                System.EventHandler<ServerShutdownReceivedEventArgs> inValue = this.ml;
+                System.EventHandler<ServerShutdownReceivedEventArgs> inValue = this.serverShutdownReceived;
                 System.EventHandler<ServerShutdownReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<ServerShutdownReceivedEventArgs> newValue = ((System.EventHandler<ServerShutdownReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ml, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.serverShutdownReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<ServerShutdownReceivedEventArgs> inValue = this.ml;
+                System.EventHandler<ServerShutdownReceivedEventArgs> inValue = this.serverShutdownReceived;
                 System.EventHandler<ServerShutdownReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<ServerShutdownReceivedEventArgs> newValue = ((System.EventHandler<ServerShutdownReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ml, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.serverShutdownReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -129,22 +129,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<RequestLicenceResponseReceivedEventArgs> RequestLicenceResponseReceived {
             add {
-                System.EventHandler<RequestLicenceResponseReceivedEventArgs> inValue = this.mm;
+                System.EventHandler<RequestLicenceResponseReceivedEventArgs> inValue = this.requestLicenceResponseReceived;
                 System.EventHandler<RequestLicenceResponseReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<RequestLicenceResponseReceivedEventArgs> newValue = ((System.EventHandler<RequestLicenceResponseReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mm, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.requestLicenceResponseReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<RequestLicenceResponseReceivedEventArgs> inValue = this.mm;
+                System.EventHandler<RequestLicenceResponseReceivedEventArgs> inValue = this.requestLicenceResponseReceived;
                 System.EventHandler<RequestLicenceResponseReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<RequestLicenceResponseReceivedEventArgs> newValue = ((System.EventHandler<RequestLicenceResponseReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mm, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.requestLicenceResponseReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -153,22 +153,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<CatalogNodesChangedReceivedEventArgs> CatalogNodesChangedReceived {
             add {
-                System.EventHandler<CatalogNodesChangedReceivedEventArgs> inValue = this.mn;
+                System.EventHandler<CatalogNodesChangedReceivedEventArgs> inValue = this.catalogNodesChangedReceived;
                 System.EventHandler<CatalogNodesChangedReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<CatalogNodesChangedReceivedEventArgs> newValue = ((System.EventHandler<CatalogNodesChangedReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mn, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.catalogNodesChangedReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<CatalogNodesChangedReceivedEventArgs> inValue = this.mn;
+                System.EventHandler<CatalogNodesChangedReceivedEventArgs> inValue = this.catalogNodesChangedReceived;
                 System.EventHandler<CatalogNodesChangedReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<CatalogNodesChangedReceivedEventArgs> newValue = ((System.EventHandler<CatalogNodesChangedReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mn, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.catalogNodesChangedReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -177,22 +177,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> CatalogNodeGroupChangedReceived {
             add {
-                System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> inValue = this.mo;
+                System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> inValue = this.catalogNodeGroupChangedReceived;
                 System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> newValue = ((System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mo, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.catalogNodeGroupChangedReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> inValue = this.mo;
+                System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> inValue = this.catalogNodeGroupChangedReceived;
                 System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> newValue = ((System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mo, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.catalogNodeGroupChangedReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -201,22 +201,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<MirrorInfoUpdateReceivedEventArgs> MirrorInfoUpdateReceived {
             add {
-                System.EventHandler<MirrorInfoUpdateReceivedEventArgs> inValue = this.mp;
+                System.EventHandler<MirrorInfoUpdateReceivedEventArgs> inValue = this.mirrorInfoUpdateReceived;
                 System.EventHandler<MirrorInfoUpdateReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<MirrorInfoUpdateReceivedEventArgs> newValue = ((System.EventHandler<MirrorInfoUpdateReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mp, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mirrorInfoUpdateReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<MirrorInfoUpdateReceivedEventArgs> inValue = this.mp;
+                System.EventHandler<MirrorInfoUpdateReceivedEventArgs> inValue = this.mirrorInfoUpdateReceived;
                 System.EventHandler<MirrorInfoUpdateReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<MirrorInfoUpdateReceivedEventArgs> newValue = ((System.EventHandler<MirrorInfoUpdateReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mp, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mirrorInfoUpdateReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -225,22 +225,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<SystemMessageSentReceivedEventArgs> SystemMessageSentReceived {
             add {
-                System.EventHandler<SystemMessageSentReceivedEventArgs> inValue = this.mq;
+                System.EventHandler<SystemMessageSentReceivedEventArgs> inValue = this.systemMessageSentReceived;
                 System.EventHandler<SystemMessageSentReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<SystemMessageSentReceivedEventArgs> newValue = ((System.EventHandler<SystemMessageSentReceivedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mq, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.systemMessageSentReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<SystemMessageSentReceivedEventArgs> inValue = this.mq;
+                System.EventHandler<SystemMessageSentReceivedEventArgs> inValue = this.systemMessageSentReceived;
                 System.EventHandler<SystemMessageSentReceivedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<SystemMessageSentReceivedEventArgs> newValue = ((System.EventHandler<SystemMessageSentReceivedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mq, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.systemMessageSentReceived, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -249,22 +249,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted {
             add {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.mr;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.openCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mr, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.openCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.mr;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.openCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.mr, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.openCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -273,22 +273,22 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// <remarks/>
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted {
             add {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.ms;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.closeCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ms, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.closeCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.ms;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> inValue = this.closeCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> comparandValue;
                 do {
                     comparandValue = inValue;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> newValue = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(comparandValue, value)));
-                    inValue = System.Threading.Interlocked.CompareExchange(ref this.ms, newValue, comparandValue);
+                    inValue = System.Threading.Interlocked.CompareExchange(ref this.closeCompleted, newValue, comparandValue);
                 }
                 while ((inValue != comparandValue));
             }
@@ -332,12 +332,12 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// dropped, and that includes any Error.
         /// </summary>
         private void OnRequestLicenceCompleted(object state) {
-            if ((this.ju != null)) {
+            if ((this.requestLicenceCompleted != null)) {
                 // The state passed in is always the InvokeAsyncCompletedEventArgs built by
                 // ClientBase.InvokeAsync. Only Error, Cancelled and UserState are forwarded
                 // because this operation has no results.
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.ju(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.requestLicenceCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -396,9 +396,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnUploadLicenceCompleted(object state) {
-            if ((this.jv != null)) {
+            if ((this.uploadLicenceCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.jv(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.uploadLicenceCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -457,9 +457,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// the result.
         /// </summary>
         private void OnGetLicenseInfoCompleted(object state) {
-            if ((this.jw != null)) {
+            if ((this.getLicenseInfoCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.jw(this, new GetLicenseInfoCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getLicenseInfoCompleted(this, new GetLicenseInfoCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -511,9 +511,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnGetReportFilesCompleted(object state) {
-            if ((this.jx != null)) {
+            if ((this.getReportFilesCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.jx(this, new GetReportFilesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getReportFilesCompleted(this, new GetReportFilesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -570,9 +570,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         }
         
         private void OnCatalogSubscribeNodeGroupChangedCompleted(object state) {
-            if ((this.jy != null)) {
+            if ((this.catalogSubscribeNodeGroupChangedCompleted != null)) {
                 System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<IZalrivoConnectionPointServer>.InvokeAsyncCompletedEventArgs)(state));
-                this.jy(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.catalogSubscribeNodeGroupChangedCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         

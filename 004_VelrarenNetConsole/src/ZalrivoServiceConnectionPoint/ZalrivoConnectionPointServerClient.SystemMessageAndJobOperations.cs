@@ -54,11 +54,11 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// silently, including any error it carries.
         /// </summary>
         private void OnGetNetworkGroupsCompleted(object state) {
-            if ((this.jz != null)) {
+            if ((this.getNetworkGroupsCompleted != null)) {
                 // The cast holds because InvokeAsync always posts its completion state as
                 // InvokeAsyncCompletedEventArgs.
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.jz(this, new GetNetworkGroupsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getNetworkGroupsCompleted(this, new GetNetworkGroupsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -120,9 +120,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// error are discarded.
         /// </summary>
         private void OnCatalogGetNodesCompleted(object state) {
-            if ((this.ka != null)) {
+            if ((this.catalogGetNodesCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.ka(this, new CatalogGetNodesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.catalogGetNodesCompleted(this, new CatalogGetNodesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -183,9 +183,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// Posted through SendOrPostCallback. It does nothing when no handler is attached.
         /// </summary>
         private void OnGetAllSystemMessagesCompleted(object state) {
-            if ((this.kb != null)) {
+            if ((this.getAllSystemMessagesCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.kb(this, new GetAllSystemMessagesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getAllSystemMessagesCompleted(this, new GetAllSystemMessagesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -258,9 +258,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// e.Error, and they are lost when there is no handler.
         /// </summary>
         private void OnGetAllSystemMessageExtCompleted(object state) {
-            if ((this.kc != null)) {
+            if ((this.getAllSystemMessageExtCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.kc(this, new GetAllSystemMessageExtCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getAllSystemMessageExtCompleted(this, new GetAllSystemMessageExtCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -320,9 +320,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// Posted through SendOrPostCallback. It does nothing without a subscriber.
         /// </summary>
         private void OnGetUnreadSystemMessagesCompleted(object state) {
-            if ((this.kd != null)) {
+            if ((this.getUnreadSystemMessagesCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.kd(this, new GetUnreadSystemMessagesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getUnreadSystemMessagesCompleted(this, new GetUnreadSystemMessagesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -384,9 +384,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// Handlers get only Error, Cancelled and UserState, since there is no result payload.
         /// </summary>
         private void OnMarkSystemMessageAsReadCompleted(object state) {
-            if ((this.ke != null)) {
+            if ((this.markSystemMessageAsReadCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.ke(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.markSystemMessageAsReadCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -450,9 +450,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// subscription state.
         /// </summary>
         private void OnSubscribeSystemMessagesChangedCompleted(object state) {
-            if ((this.kf != null)) {
+            if ((this.subscribeSystemMessagesChangedCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.kf(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.subscribeSystemMessagesChangedCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -512,9 +512,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// Only Error, Cancelled and UserState reach handlers.
         /// </summary>
         private void OnRunJobCompleted(object state) {
-            if ((this.kg != null)) {
+            if ((this.runJobCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.kg(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.runJobCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -574,9 +574,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// Handlers receive only completion status and UserState.
         /// </summary>
         private void OnStopJobCompleted(object state) {
-            if ((this.kh != null)) {
+            if ((this.stopJobCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.kh(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.stopJobCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -643,9 +643,9 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         /// dropped.
         /// </summary>
         private void OnGetJobSessionsHistoryCompleted(object state) {
-            if ((this.ki != null)) {
+            if ((this.getJobSessionsHistoryCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.ki(this, new GetJobSessionsHistoryCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getJobSessionsHistoryCompleted(this, new GetJobSessionsHistoryCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         

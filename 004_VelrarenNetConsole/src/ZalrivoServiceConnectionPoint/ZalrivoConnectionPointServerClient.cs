@@ -404,113 +404,114 @@ namespace Velraren.Net.Console.ZalrivoServiceConnectionPoint {
         
         private System.Threading.SendOrPostCallback onCloseCompletedDelegate;
         
-        // Backing fields of the events whose add and remove are written out (the .2, .3 and .4
-        // pieces); the Completed and Received methods raise those events through them.
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ju;
+        // Backing fields of the events whose add and remove are written out (the Constructors,
+        // CompletedEvents and ReceivedEventsAndLicenceOperations pieces); the Completed and
+        // Received methods raise those events through them.
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> requestLicenceCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> jv;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> uploadLicenceCompleted;
         
-        private System.EventHandler<GetLicenseInfoCompletedEventArgs> jw;
+        private System.EventHandler<GetLicenseInfoCompletedEventArgs> getLicenseInfoCompleted;
         
-        private System.EventHandler<GetReportFilesCompletedEventArgs> jx;
+        private System.EventHandler<GetReportFilesCompletedEventArgs> getReportFilesCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> jy;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> catalogSubscribeNodeGroupChangedCompleted;
         
-        private System.EventHandler<GetNetworkGroupsCompletedEventArgs> jz;
+        private System.EventHandler<GetNetworkGroupsCompletedEventArgs> getNetworkGroupsCompleted;
         
-        private System.EventHandler<CatalogGetNodesCompletedEventArgs> ka;
+        private System.EventHandler<CatalogGetNodesCompletedEventArgs> catalogGetNodesCompleted;
         
-        private System.EventHandler<GetAllSystemMessagesCompletedEventArgs> kb;
+        private System.EventHandler<GetAllSystemMessagesCompletedEventArgs> getAllSystemMessagesCompleted;
         
-        private System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> kc;
+        private System.EventHandler<GetAllSystemMessageExtCompletedEventArgs> getAllSystemMessageExtCompleted;
         
-        private System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> kd;
+        private System.EventHandler<GetUnreadSystemMessagesCompletedEventArgs> getUnreadSystemMessagesCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ke;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> markSystemMessageAsReadCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kf;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> subscribeSystemMessagesChangedCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kg;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> runJobCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kh;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> stopJobCompleted;
         
-        private System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> ki;
+        private System.EventHandler<GetJobSessionsHistoryCompletedEventArgs> getJobSessionsHistoryCompleted;
         
-        private System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> kj;
+        private System.EventHandler<GetNodeSessionsByJobSessionIdCompletedEventArgs> getNodeSessionsByJobSessionIdCompleted;
         
-        private System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> kk;
+        private System.EventHandler<GetZalrivoProductInfoCompletedEventArgs> getZalrivoProductInfoCompleted;
         
-        private System.EventHandler<GetLogFilesCompletedEventArgs> kl;
+        private System.EventHandler<GetLogFilesCompletedEventArgs> getLogFilesCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> km;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> packLogFilesCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kn;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> updateNodesCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ko;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> removeNodesCompleted;
         
-        private System.EventHandler<GetSystemMessageSourcesCompletedEventArgs> kp;
+        private System.EventHandler<GetSystemMessageSourcesCompletedEventArgs> getSystemMessageSourcesCompleted;
         
-        private System.EventHandler<LoginCompletedEventArgs> kq;
+        private System.EventHandler<LoginCompletedEventArgs> loginCompleted;
         
-        private System.EventHandler<GetLocalizedEnumCompletedEventArgs> kr;
+        private System.EventHandler<GetLocalizedEnumCompletedEventArgs> getLocalizedEnumCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ks;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> dashboardSubscribeSystemStatusChangedCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kt;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> catalogUpdateNodeCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ku;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> catalogUpdateNodeGroupCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> kv;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> catalogSubscribeNodeChangedCompleted;
         
-        private System.EventHandler<CatalogGetNodeGroupsCompletedEventArgs> kw;
+        private System.EventHandler<CatalogGetNodeGroupsCompletedEventArgs> catalogGetNodeGroupsCompleted;
         
-        private System.EventHandler<GetShieldsCompletedEventArgs> kx;
+        private System.EventHandler<GetShieldsCompletedEventArgs> getShieldsCompleted;
         
-        private System.EventHandler<GetOperatingSystemsCompletedEventArgs> ky;
+        private System.EventHandler<GetOperatingSystemsCompletedEventArgs> getOperatingSystemsCompleted;
         
-        private System.EventHandler<SchedulerSaveJobCompletedEventArgs> kz;
+        private System.EventHandler<SchedulerSaveJobCompletedEventArgs> schedulerSaveJobCompleted;
         
-        private System.EventHandler<SchedulerDeleteJobCompletedEventArgs> la;
+        private System.EventHandler<SchedulerDeleteJobCompletedEventArgs> schedulerDeleteJobCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> lb;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> schedulerSubscribeJobsChangedCompleted;
         
-        private System.EventHandler<SchedulerGetJobTypeFamiliesCompletedEventArgs> lc;
+        private System.EventHandler<SchedulerGetJobTypeFamiliesCompletedEventArgs> schedulerGetJobTypeFamiliesCompleted;
         
-        private System.EventHandler<SchedulerGetJobTypesCompletedEventArgs> ld;
+        private System.EventHandler<SchedulerGetJobTypesCompletedEventArgs> schedulerGetJobTypesCompleted;
         
-        private System.EventHandler<AdminConfigurationGetClassesCompletedEventArgs> le;
+        private System.EventHandler<AdminConfigurationGetClassesCompletedEventArgs> adminConfigurationGetClassesCompleted;
         
-        private System.EventHandler<AdminConfigurationGetClassDataCompletedEventArgs> lf;
+        private System.EventHandler<AdminConfigurationGetClassDataCompletedEventArgs> adminConfigurationGetClassDataCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> lg;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> adminSaveConfigurationCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> lh;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> adminSubscribeMirrorInfoCompleted;
         
-        private System.EventHandler<SchedulerGetAllJobTypesCompletedEventArgs> li;
+        private System.EventHandler<SchedulerGetAllJobTypesCompletedEventArgs> schedulerGetAllJobTypesCompleted;
         
-        private System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> mh;
+        private System.EventHandler<DashboardSystemStatusChangedReceivedEventArgs> dashboardSystemStatusChangedReceived;
         
-        private System.EventHandler<VpsVersionsUpdateReceivedEventArgs> mi;
+        private System.EventHandler<VpsVersionsUpdateReceivedEventArgs> vpsVersionsUpdateReceived;
         
-        private System.EventHandler<SchedulerJobChangedReceivedEventArgs> mj;
+        private System.EventHandler<SchedulerJobChangedReceivedEventArgs> schedulerJobChangedReceived;
         
-        private System.EventHandler<GenerateReportResponseReceivedEventArgs> mk;
+        private System.EventHandler<GenerateReportResponseReceivedEventArgs> generateReportResponseReceived;
         
-        private System.EventHandler<ServerShutdownReceivedEventArgs> ml;
+        private System.EventHandler<ServerShutdownReceivedEventArgs> serverShutdownReceived;
         
-        private System.EventHandler<RequestLicenceResponseReceivedEventArgs> mm;
+        private System.EventHandler<RequestLicenceResponseReceivedEventArgs> requestLicenceResponseReceived;
         
-        private System.EventHandler<CatalogNodesChangedReceivedEventArgs> mn;
+        private System.EventHandler<CatalogNodesChangedReceivedEventArgs> catalogNodesChangedReceived;
         
-        private System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> mo;
+        private System.EventHandler<CatalogNodeGroupChangedReceivedEventArgs> catalogNodeGroupChangedReceived;
         
-        private System.EventHandler<MirrorInfoUpdateReceivedEventArgs> mp;
+        private System.EventHandler<MirrorInfoUpdateReceivedEventArgs> mirrorInfoUpdateReceived;
         
-        private System.EventHandler<SystemMessageSentReceivedEventArgs> mq;
+        private System.EventHandler<SystemMessageSentReceivedEventArgs> systemMessageSentReceived;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> mr;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> openCompleted;
         
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> ms;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> closeCompleted;
         
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> GenerateReportCompleted;
         

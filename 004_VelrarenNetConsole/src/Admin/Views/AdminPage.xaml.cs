@@ -11,7 +11,7 @@ namespace Velraren.Net.Console.Admin.Views
     {
         #region Private Fields
 
-        AdminWarningDialog _warningPage;
+        AdminWarningDialog _warningDialog;
         #endregion
 
         #region Constructor
@@ -91,9 +91,9 @@ namespace Velraren.Net.Console.Admin.Views
             // straight to the advanced page.
             if (!ZalrivoApplication.Current.AdminAdvancedConfirmed)
             {
-                _warningPage = new AdminWarningDialog();
-                _warningPage.Closed += WarningPage_Closed;
-                _warningPage.Show();
+                _warningDialog = new AdminWarningDialog();
+                _warningDialog.Closed += WarningDialog_Closed;
+                _warningDialog.Show();
             }
             else
             {
@@ -102,12 +102,12 @@ namespace Velraren.Net.Console.Admin.Views
         }
 
 
-        void WarningPage_Closed(object sender, EventArgs e)
+        void WarningDialog_Closed(object sender, EventArgs e)
         {
-            _warningPage.Closed -= WarningPage_Closed;
+            _warningDialog.Closed -= WarningDialog_Closed;
             // DialogResult is a nullable bool, and closing without either button leaves it
             // unconfirmed.
-            if (_warningPage.DialogResult == true)
+            if (_warningDialog.DialogResult == true)
             {
                 ZalrivoApplication.Current.AdminAdvancedConfirmed = true;
                 ZalrivoApplication.Current.MainFrame.Navigate(new Uri("/Admin/Views/AdminAdvancedPage.xaml", UriKind.Relative));

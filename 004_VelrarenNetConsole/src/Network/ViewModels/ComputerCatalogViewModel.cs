@@ -420,7 +420,7 @@ namespace Velraren.Net.Console.Network.ViewModels
         /// </summary>
         /// <param name="sender">Event source</param>
         /// <param name="e">Event arguments</param>
-        void ZalrivoConnectionPoint_CatalogNodeChangedReceived(object sender, CatalogNodesChangedReceivedEventArgs e)
+        void ZalrivoConnectionPoint_CatalogNodesChangedReceived(object sender, CatalogNodesChangedReceivedEventArgs e)
         {
             // apply node changes to collection
             foreach (var updatedNode in e.updatedNodes)
@@ -519,10 +519,10 @@ namespace Velraren.Net.Console.Network.ViewModels
                 case ComputerCatalogChange.NodeGroupUpdated:
                         // Groups are matched by NodeGroupId; a modification of an unknown group
                         // does not add it here, but NetworkListViewModel is updated anyway.
-                        var nodeGroupToBeReplaced = NodeGroups.IndexOf(group => group.NodeGroupId == e.updatedNodeGroup.NodeGroupId);
-                        if (nodeGroupToBeReplaced != -1)
+                        var replacedGroupIndex = NodeGroups.IndexOf(group => group.NodeGroupId == e.updatedNodeGroup.NodeGroupId);
+                        if (replacedGroupIndex != -1)
                         {
-                            NodeGroups[nodeGroupToBeReplaced] = e.updatedNodeGroup;
+                            NodeGroups[replacedGroupIndex] = e.updatedNodeGroup;
                         }
                     NetworkListViewModel.UpdateGroup(e.updatedNodeGroup);
                     break;
@@ -627,7 +627,7 @@ namespace Velraren.Net.Console.Network.ViewModels
             if (!_nodeChangesSubscribed)
             {
                 // register to events and subscribe node catalog events
-                ZalrivoApplication.ZalrivoConnectionPoint.CatalogNodesChangedReceived += ZalrivoConnectionPoint_CatalogNodeChangedReceived;
+                ZalrivoApplication.ZalrivoConnectionPoint.CatalogNodesChangedReceived += ZalrivoConnectionPoint_CatalogNodesChangedReceived;
                 ZalrivoApplication.ZalrivoConnectionPoint.CatalogSubscribeNodeChangedAsync(true);
                 _nodeChangesSubscribed = true;
             }
@@ -861,7 +861,7 @@ namespace Velraren.Net.Console.Network.ViewModels
                 // Detaching and unsubscribing here stops server change events from updating a
                 // disposed view model. The completion handlers of the nodes and help steps
                 // requests are not detached here.
-                ZalrivoApplication.ZalrivoConnectionPoint.CatalogNodesChangedReceived -= ZalrivoConnectionPoint_CatalogNodeChangedReceived;
+                ZalrivoApplication.ZalrivoConnectionPoint.CatalogNodesChangedReceived -= ZalrivoConnectionPoint_CatalogNodesChangedReceived;
                 ZalrivoApplication.ZalrivoConnectionPoint.CatalogNodeGroupChangedReceived -= ZalrivoConnectionPoint_CatalogNodeGroupChangedReceived;
                 ZalrivoApplication.ZalrivoConnectionPoint.CatalogGetNodeGroupsCompleted -= OnCatalogGetNodeGroupsCompleted;
 

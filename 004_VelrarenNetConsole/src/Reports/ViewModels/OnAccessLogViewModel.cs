@@ -80,17 +80,17 @@ namespace Velraren.Net.Console.Reports.ViewModels
             {
                 // A fresh collection on each read means callers see the current filter instances,
                 // including ShieldsFilter once the shields have arrived.
-                var rangeFilters = new ObservableCollection<FilterViewModel>();
+                var filters = new ObservableCollection<FilterViewModel>();
 
-                rangeFilters.Add(this.ComputerNameFilter);
-                rangeFilters.Add(this.PathFilter);
-                rangeFilters.Add(this.VirusNameFilter);
+                filters.Add(this.ComputerNameFilter);
+                filters.Add(this.PathFilter);
+                filters.Add(this.VirusNameFilter);
 
                 // ShieldsFilter stays null until OnGetShieldsCompleted runs, so until then this
                 // adds a null entry that readers of Filters must tolerate.
-                rangeFilters.Add(this.ShieldsFilter);
+                filters.Add(this.ShieldsFilter);
 
-                return rangeFilters;
+                return filters;
             }
         }
         #endregion Filters

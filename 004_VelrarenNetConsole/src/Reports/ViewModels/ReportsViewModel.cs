@@ -180,17 +180,17 @@ namespace Velraren.Net.Console.Reports.ViewModels
 		{
 			BusyIndicator.NotifyWorkStarted();
 			if (_pendingReportCount++ == 0)
-				ZalrivoApplication.ZalrivoConnectionPoint.GenerateReportResponseReceived += OnGenerateReportUpdateReceived;
+				ZalrivoApplication.ZalrivoConnectionPoint.GenerateReportResponseReceived += OnGenerateReportResponseReceived;
 
 			ZalrivoApplication.ZalrivoConnectionPoint.GenerateReportAsync(report.Name, reportFormat,
 				(ZalrivoApplication.Current.CurrentUser.LanguageCode ?? System.Threading.Thread.CurrentThread.CurrentCulture.Name));
 		}
 
-		private void OnGenerateReportUpdateReceived(object sender, GenerateReportResponseReceivedEventArgs e)
+		private void OnGenerateReportResponseReceived(object sender, GenerateReportResponseReceivedEventArgs e)
 		{
 			// Unsubscribed once every pending GenerateReport call has had its one response.
 			if (--_pendingReportCount == 0)
-				ZalrivoApplication.ZalrivoConnectionPoint.GenerateReportResponseReceived -= OnGenerateReportUpdateReceived;
+				ZalrivoApplication.ZalrivoConnectionPoint.GenerateReportResponseReceived -= OnGenerateReportResponseReceived;
 
 			// Must run on both success and failure to balance NotifyWorkStarted.
 			BusyIndicator.NotifyWorkDone();

@@ -189,9 +189,9 @@ namespace Velraren.Net.Console.MaintainancePlugin.Controls
         /// <summary>
         /// Removing a row fires CollectionChanged, which rewrites the expression.
         /// </summary>
-        private void RemoveEmailAddress(EmailAddressViewModel clientPath)
+        private void RemoveEmailAddress(EmailAddressViewModel emailAddress)
         {
-            EmailAddresses.Remove(clientPath);
+            EmailAddresses.Remove(emailAddress);
         }
 
         private bool selectingEmails = false;

@@ -244,9 +244,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 
             try
             {
-                var nodeGroup = _database.GetNodeGroupWithNodesAndPropertiesAndShields(id);
-
-                return nodeGroup;
+                return _database.GetNodeGroupWithNodesAndPropertiesAndShields(id);
             }
             catch (Exception ex)
             {
@@ -527,8 +525,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
             try
             {
                 // Browsing failures are logged and return null instead of an empty array.
-                string[] result = NetworkGroup.BrowseNetwork().Select(n => n.Name).ToArray();
-                return result;
+                return NetworkGroup.BrowseNetwork().Select(n => n.Name).ToArray();
             }
             catch (Exception ex)
             {
@@ -634,9 +631,7 @@ namespace Velraren.Zalrivo.ComputerCatalog.Iface
 
             try
             {
-                var node = _database.GetNodeWithOperatingSystemAndGroup(id, null);
-
-                return node;
+                return _database.GetNodeWithOperatingSystemAndGroup(id, null);
             }
             catch (Exception ex)
             {

@@ -84,7 +84,7 @@ namespace Velraren.Zalrivo.Reports.Iface
             sti.ExportDocument(GetExportFormat(reportFormat), fileSaveName, exportSettings);
 
             _log.Info("Report saved sucessfully to path " + fileSaveName);
-            var reportFile = new ReportFile
+            return new ReportFile
             {
                 ReportFileId = Guid.NewGuid(),
                 FilePath = reportFileName,
@@ -93,8 +93,6 @@ namespace Velraren.Zalrivo.Reports.Iface
                 Timestamp = timestamp,
                 Job = null
             };
-
-            return reportFile;
         }
 
         private static StiExportSettings GetSettingsForExportFormat(ReportFormat format)

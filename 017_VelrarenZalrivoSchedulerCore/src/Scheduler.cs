@@ -1182,8 +1182,7 @@ namespace Velraren.Zalrivo.Scheduler.Core
             {
                 if (_monitors.ContainsKey(job.JobId))
                 {
-                    var taskProgressMonitor = _monitors[job.JobId];
-                    return taskProgressMonitor;
+                    return _monitors[job.JobId];
                 }
             }
             return null;

@@ -36,7 +36,7 @@ namespace Velraren.Zalrivo.Service.Core
         public string ExportXml()
         {
             Dictionary<Guid, OperatingSystem> operatingSystemsLookup = _database.ComputerCatalogDatabase.OperatingSystemList.ToDictionary(x => x.OsId, x => x);
-            string result =
+            return
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><Zalrivo>" +
                     GetCustomerNode() +
                     string.Join("", 
@@ -44,7 +44,6 @@ namespace Velraren.Zalrivo.Service.Core
                                                          .Select(x => GetNodeGroupNode(x, operatingSystemsLookup))
                                                          .ToArray()) + 
                 "</Zalrivo>";
-            return result;
         }
 
         private string GetNodeGroupNode(NodeGroup group, Dictionary<Guid, OperatingSystem> operatingSystemsLookup)

@@ -81,8 +81,7 @@ namespace Velraren.Zalrivo.Service.Core
         {
             lock (_engines)
             {
-                var result = _engines.ContainsKey(node) ? _engines[node].Engine : null;
-                return result;
+                return _engines.ContainsKey(node) ? _engines[node].Engine : null;
             }
         }
 
@@ -92,8 +91,7 @@ namespace Velraren.Zalrivo.Service.Core
             {
                 // FindEngineForNode takes the same lock again, which Monitor allows on the owning
                 // thread.
-                var result = nodes.Select(FindEngineForNode).Where(engine => engine != null).ToList();
-                return result;
+                return nodes.Select(FindEngineForNode).Where(engine => engine != null).ToList();
             }
         }
 
@@ -109,8 +107,7 @@ namespace Velraren.Zalrivo.Service.Core
                 var kvp = EngineForZalrivoContext(context).FirstOrDefault();
                 // When nothing matches, FirstOrDefault yields a default pair with a null key and
                 // value, so comparing with a fresh default pair detects "not found".
-                var result = kvp.Equals(new KeyValuePair<Node, EngineProxyContext>()) ? null : kvp.Key;
-                return result;
+                return kvp.Equals(new KeyValuePair<Node, EngineProxyContext>()) ? null : kvp.Key;
             }
         }
 
@@ -206,8 +203,7 @@ namespace Velraren.Zalrivo.Service.Core
             lock (_engines)
             {
                 var kvp = EngineForZalrivoContext(context).FirstOrDefault();
-                var result = kvp.Equals(new KeyValuePair<Node, EngineProxyContext>()) ? null : kvp.Value;
-                return result;
+                return kvp.Equals(new KeyValuePair<Node, EngineProxyContext>()) ? null : kvp.Value;
             }
         }
 
@@ -382,8 +378,7 @@ namespace Velraren.Zalrivo.Service.Core
             {
                 // SingleOrDefault returns null when no node has this name and throws
                 // InvalidOperationException when two registered nodes share it.
-                var result = _engines.Where(n => n.Key.FullName == fullName).Select(n => n.Key).SingleOrDefault();
-                return result;
+                return _engines.Where(n => n.Key.FullName == fullName).Select(n => n.Key).SingleOrDefault();
             }
         }
     }

@@ -126,15 +126,13 @@ namespace Velraren.Zalrivo.Service.Core
         {
             // Keys must match the GranularityId values the database returns, or the debug lookup
             // below fails.
-            IDictionary<Guid, DateTime> result = new Dictionary<Guid, DateTime>
+            return new Dictionary<Guid, DateTime>
             {
                 { Granularity.TodayId, utcNow.AddDays(-1) },
                 { Granularity.WeekId, utcNow.AddDays(-7) },
                 { Granularity.MonthId, utcNow.AddMonths(-1) },
                 { Granularity.YearId, utcNow.AddYears(-1)}
             };
-
-            return result;
         }
     }
 }

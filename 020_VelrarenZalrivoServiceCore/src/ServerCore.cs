@@ -1571,8 +1571,7 @@ namespace Velraren.Zalrivo.Service.Core
         public IEnumerable<string> AdminConfigurationGetClasses(string sessionId)
         {
             _log.Debug("AdminConfigurationGetClassesResponse called");
-            var ret = _configurations.Keys.OrderBy(x => x, StringComparer.InvariantCulture).ToList();
-            return ret;
+            return _configurations.Keys.OrderBy(x => x, StringComparer.InvariantCulture).ToList();
         }
 
         public Dictionary<string, string> AdminConfigurationGetClassData(string sessionId, string configurationClass)
@@ -1582,8 +1581,7 @@ namespace Velraren.Zalrivo.Service.Core
             {
                 return null;
             }
-            var ret = _configurations[configurationClass].Items(false);
-            return ret;
+            return _configurations[configurationClass].Items(false);
         }
 
         #endregion // scheduler

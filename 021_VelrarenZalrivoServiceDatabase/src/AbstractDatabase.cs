@@ -80,8 +80,7 @@ namespace Velraren.Zalrivo.Service.Database
         public IContextTransaction OpenTransaction()
         {
             var dc = new ZalrivoEntities(_entityConnectionString);
-            var txn = new ZalrivoDataContext(dc);
-            return txn;
+            return new ZalrivoDataContext(dc);
         }
 
         /// <summary>
@@ -90,8 +89,7 @@ namespace Velraren.Zalrivo.Service.Database
         public IContextTransaction OpenTransaction(IsolationLevel? isolationLevel)
         {
             var dc = new ZalrivoEntities(_entityConnectionString);
-            var txn = isolationLevel.HasValue ? new ZalrivoDataContext(dc, isolationLevel.Value) : new ZalrivoDataContext(dc);
-            return txn;
+            return isolationLevel.HasValue ? new ZalrivoDataContext(dc, isolationLevel.Value) : new ZalrivoDataContext(dc);
         }
     }
 }

@@ -666,9 +666,7 @@ namespace Velraren.Zalrivo.Service.Database
             {
                 var method = ctx.DataContext.GetType().GetMethod(@"CreateObjectSet", new Type[0]);
                 var generic = method.MakeGenericMethod(new[] { entityType });
-                var result = ((IEnumerable)generic.Invoke(ctx.DataContext, null)).Cast<object>().ToList();
-
-                return result;
+                return ((IEnumerable)generic.Invoke(ctx.DataContext, null)).Cast<object>().ToList();
             }
         }
 
@@ -692,7 +690,7 @@ namespace Velraren.Zalrivo.Service.Database
         /// </summary>
         protected virtual StructureUpdateOptions GenStructureUpdateOptions()
         {
-            var options = new StructureUpdateOptions
+            return new StructureUpdateOptions
                               {
                                   PerformCodeUpgrades = true,
                                   SpecialUpgradesAssembly = Assembly.GetExecutingAssembly(),
@@ -700,8 +698,6 @@ namespace Velraren.Zalrivo.Service.Database
                                   RemoveUpgradeBackup = DatabaseOwnership,
                                   DatabaseOwnership = DatabaseOwnership
                               };
-
-            return options;
         }
 
         public virtual int LongCommandTimeout

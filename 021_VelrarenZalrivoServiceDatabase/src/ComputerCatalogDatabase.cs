@@ -183,8 +183,7 @@ namespace Velraren.Zalrivo.Service.Database
 			{
 				var groups = ctx.DataContext.NodeGroups.Include("Shields")
 					.Where(group => !group.Deleted).OrderBy(g => g.Name);
-				var result = groups.ToList();
-				return result;
+				return groups.ToList();
 			}
 		}
 
@@ -207,8 +206,7 @@ namespace Velraren.Zalrivo.Service.Database
 		{
 			using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
 			{
-				var result = ctx.DataContext.Nodes.Where(x => !x.Deleted && nodeIds.Contains(x.NodeId)).ToList();
-				return result;
+				return ctx.DataContext.Nodes.Where(x => !x.Deleted && nodeIds.Contains(x.NodeId)).ToList();
 			}
 		}
 
@@ -221,8 +219,7 @@ namespace Velraren.Zalrivo.Service.Database
 					ObjectQuery<Node> query = ctx.CreateQuery<Node>("SELECT VALUE it FROM Nodes as it WHERE it.Deleted != true ORDER BY it.Name ASC")
 						.Include("OperatingSystem")
 						.Include("NodeGroup");
-					IList<Node> result = query.ToList<Node>();
-					return result;
+					return query.ToList<Node>();
 				}
 			}
 		}
@@ -394,10 +391,9 @@ namespace Velraren.Zalrivo.Service.Database
 		{
 			using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
 			{
-				var result = (from x in ctx.DataContext.Nodes
+				return (from x in ctx.DataContext.Nodes
 								where x.NodeId == id && !x.Deleted 
 								select x).SingleOrDefault();
-				return result;
 			}
 		}
 
@@ -433,11 +429,10 @@ namespace Velraren.Zalrivo.Service.Database
             using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
             {
                 // Unlike GetNodes, this includes soft-deleted nodes.
-                IEnumerable<Node> result = (
+                return (
                                               from x in ctx.DataContext.Nodes.Include("NodeGroup").Include("OperatingSystem")
                                               where ids.Contains( x.NodeId)
                                               select x).ToList();
-                return result;
             }
         }
 
@@ -472,9 +467,8 @@ namespace Velraren.Zalrivo.Service.Database
 		{
 			using (ZalrivoEntities ctx = new ZalrivoEntities(_entityConnectionString))
 			{
-				Node result = new ObjectQuery<Node>("SELECT VALUE n FROM Nodes AS n WHERE n.Name=@nameParam AND n.Deleted != true", ctx)
+				return new ObjectQuery<Node>("SELECT VALUE n FROM Nodes AS n WHERE n.Name=@nameParam AND n.Deleted != true", ctx)
 					{ Parameters = { new ObjectParameter("nameParam", computerName) } }.SingleOrDefault();
-				return result;
 			}
 		}
 
@@ -483,10 +477,8 @@ namespace Velraren.Zalrivo.Service.Database
 			using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
 			{
 				// Both sides are upper-cased so the lookup ignores case.
-				var result = new ObjectQuery<Node>("SELECT VALUE n FROM Nodes AS n WHERE ToUpper(n.FullName)=ToUpper(@nameParam) AND n.Deleted != true", ctx.DataContext)
+				return new ObjectQuery<Node>("SELECT VALUE n FROM Nodes AS n WHERE ToUpper(n.FullName)=ToUpper(@nameParam) AND n.Deleted != true", ctx.DataContext)
 							{Parameters = { new ObjectParameter("nameParam", fullName) }}.SingleOrDefault();
-
-				return result;
 			}
 		}
 
@@ -496,8 +488,7 @@ namespace Velraren.Zalrivo.Service.Database
 			{
                 // Contains turns into an IN list over the given names; this match is
                 // case-sensitive, unlike GetNodeByFullName.
-                var result = ctx.DataContext.Nodes.Where(x => fullNames.Contains(x.FullName) && !x.Deleted).ToList();
-				return result;
+                return ctx.DataContext.Nodes.Where(x => fullNames.Contains(x.FullName) && !x.Deleted).ToList();
 			}
 		}
 
@@ -505,8 +496,7 @@ namespace Velraren.Zalrivo.Service.Database
         {
             using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
             {
-                var result = ctx.DataContext.Nodes.Where(x => x.OwnerGroupId == groupId && !x.Deleted).ToList();
-                return result;
+                return ctx.DataContext.Nodes.Where(x => x.OwnerGroupId == groupId && !x.Deleted).ToList();
             }
         }
 
@@ -520,10 +510,8 @@ namespace Velraren.Zalrivo.Service.Database
 		{
 			using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
 			{
-				var result = new ObjectQuery<NodeGroup>("SELECT VALUE n FROM NodeGroups AS n WHERE n.NodeGroupId=@id", ctx.DataContext)
+				return new ObjectQuery<NodeGroup>("SELECT VALUE n FROM NodeGroups AS n WHERE n.NodeGroupId=@id", ctx.DataContext)
 							{ Parameters = { new ObjectParameter("id", ownerGroupId) } }.SingleOrDefault();
-
-				return result;
 			}
 		}
 
@@ -531,10 +519,9 @@ namespace Velraren.Zalrivo.Service.Database
 		{
 			using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
 			{
-				var result = ctx.DataContext.NodeGroups
+				return ctx.DataContext.NodeGroups
 					.Where(x => x.Name == name && !x.Deleted)
 					.SingleOrDefault();
-				return result;
 			}
 		}
 
@@ -615,10 +602,9 @@ namespace Velraren.Zalrivo.Service.Database
 			using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
 			{
 				// Predefined (system) groups are excluded.
-				IEnumerable<NodeGroup> result = (from x in ctx.DataContext.NodeGroups
+				return (from x in ctx.DataContext.NodeGroups
 												 where x.Deleted && !x.System
 												 select x).ToList<NodeGroup>();
-				return result;
 			}
 		}
 
@@ -626,10 +612,9 @@ namespace Velraren.Zalrivo.Service.Database
 		{
 			using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
 			{
-				IEnumerable<Node> result = (from x in ctx.DataContext.Nodes
+				return (from x in ctx.DataContext.Nodes
 											where x.Deleted
 											select x).ToList<Node>();
-				return result;
 			}
 		}
 
@@ -685,8 +670,7 @@ namespace Velraren.Zalrivo.Service.Database
             {
                 // SingleOrDefault throws if two requests share a full name when compared without
                 // case.
-                var result = ctx.DataContext.NodeLoginRequests.Where(x => x.FullName.ToUpper() == fullName.ToUpper()).SingleOrDefault();
-                return result;
+                return ctx.DataContext.NodeLoginRequests.Where(x => x.FullName.ToUpper() == fullName.ToUpper()).SingleOrDefault();
             }
         }
 
@@ -694,8 +678,7 @@ namespace Velraren.Zalrivo.Service.Database
         {
             using (var ctx = new DataContextWrapper(_entityConnectionString, tx))
             {
-                var result = ctx.DataContext.NodeLoginRequests.OrderByDescending(x=> x.LastAttempt).ToList();
-                return result;
+                return ctx.DataContext.NodeLoginRequests.OrderByDescending(x=> x.LastAttempt).ToList();
             }
         }
 

@@ -64,8 +64,7 @@ namespace Velraren.Zalrivo.Service.Database
                     foreach (var condition in conditions)
                         query = query.Where(condition);
                 }
-                NativeProperty res = query.SingleOrDefault();
-                return res;
+                return query.SingleOrDefault();
             }
         }
 
@@ -397,9 +396,7 @@ namespace Velraren.Zalrivo.Service.Database
 									}
 								};
 
-						var globalProps = props.ToArray();
-
-						return globalProps;
+						return props.ToArray();
 					}
 					
 					var paramPath = string.Format("avastcfg://{0}", wildcard);
@@ -413,9 +410,7 @@ namespace Velraren.Zalrivo.Service.Database
 									new ObjectParameter("groupId", comp.OwnerGroupId)
 								}
 						};
-					var nodeTreeConfig = nodeTreeConfigQuery.ToArray();
-
-					return nodeTreeConfig;
+					return nodeTreeConfigQuery.ToArray();
 				}
 			}
 			catch (Exception e)
@@ -553,8 +548,7 @@ namespace Velraren.Zalrivo.Service.Database
 		private CommonConfiguration LoadCommonConfiguration()
 		{
             var configDAO = ConfigurationDAOFactory.Instance.GetConfigurationDAO<CommonConfiguration>();
-		    var config = configDAO.Load();
-            return config;
+		    return configDAO.Load();
 		}
 
 		private void SaveCommonConfiguration(CommonConfiguration configuration)

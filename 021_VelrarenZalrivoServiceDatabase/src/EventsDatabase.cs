@@ -946,14 +946,12 @@ namespace Velraren.Zalrivo.Service.Database
             {
                 // The query is returned without being run, so it executes later on the caller's
                 // context; any database error happens then, outside this try block.
-                var result = from s in contextTransaction.DataContext.ProviderStatus
+                return from s in contextTransaction.DataContext.ProviderStatus
                                where                                 
                                      s.GranularityId == granularityId &&
                                      s.TimeStamp >= startInterval &&
                                      s.TimeStamp < endInterval
                                select s;
-                
-                return result;
             }
             catch (Exception e)
             {
@@ -971,9 +969,7 @@ namespace Velraren.Zalrivo.Service.Database
         {
             using (var context = new ZalrivoEntities(_entityConnectionString))
             {
-                var vpsVersion = context.VpsVersions.FirstOrDefault(e => e.Version == versionString);
-
-                return vpsVersion;
+                return context.VpsVersions.FirstOrDefault(e => e.Version == versionString);
             }
         }
 
@@ -985,9 +981,7 @@ namespace Velraren.Zalrivo.Service.Database
         {
             using (var context = new ZalrivoEntities(_entityConnectionString))
             {
-                var lastVpsVersion = context.VpsVersions.OrderByDescending(e => e.DownloadTimestamp).FirstOrDefault();
-
-                return lastVpsVersion;
+                return context.VpsVersions.OrderByDescending(e => e.DownloadTimestamp).FirstOrDefault();
             }
         }
 
@@ -1000,9 +994,7 @@ namespace Velraren.Zalrivo.Service.Database
         {
             using (var context = new ZalrivoEntities(_entityConnectionString))
             {
-                var programVersion = context.ProgramVersions.FirstOrDefault(e => e.Version == versionString);
-
-                return programVersion;
+                return context.ProgramVersions.FirstOrDefault(e => e.Version == versionString);
             }
         }
 
@@ -1014,9 +1006,7 @@ namespace Velraren.Zalrivo.Service.Database
         {
             using (var context = new ZalrivoEntities(_entityConnectionString))
             {
-                var lastProgramVersion = context.ProgramVersions.OrderByDescending(e => e.DownloadTimestamp).FirstOrDefault();
-
-                return lastProgramVersion;
+                return context.ProgramVersions.OrderByDescending(e => e.DownloadTimestamp).FirstOrDefault();
             }
         }
 

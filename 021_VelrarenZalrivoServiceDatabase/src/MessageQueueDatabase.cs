@@ -34,8 +34,7 @@ namespace Velraren.Zalrivo.Service.Database
             {
                 using (DataContextWrapper ctx = new DataContextWrapper (_entityConnectionString, tx))
                 {
-                    QueuedMessage res = _findQuery (ctx.DataContext, messageId);
-                    return res;
+                    return _findQuery (ctx.DataContext, messageId);
                 }
             }
             catch (Exception ex)
@@ -90,8 +89,7 @@ namespace Velraren.Zalrivo.Service.Database
                     DateTime lastSendThreshold = Clock.Instance.UtcNow.Subtract(lastSendAttempt);
                     q = q.Where(m => m.LastSendAttempt < lastSendThreshold);
                     q = q.OrderBy(m => m.FirstSendAttempt);
-                    IEnumerable<QueuedMessage> res = q.ToList();
-                    return res;
+                    return q.ToList();
                 }
             }
             catch (Exception ex)
@@ -161,8 +159,7 @@ namespace Velraren.Zalrivo.Service.Database
             {
                 using (DataContextWrapper ctx = new DataContextWrapper(_entityConnectionString, tx))
                 {
-                    QueuedMessage msg = _loadByCorrelationIdQuery(ctx.DataContext, targetNode, correlationId);
-                    return msg;
+                    return _loadByCorrelationIdQuery(ctx.DataContext, targetNode, correlationId);
                 }
             }
             catch (Exception ex)
@@ -224,8 +221,7 @@ namespace Velraren.Zalrivo.Service.Database
             {
                 using (DataContextWrapper ctx = new DataContextWrapper(_entityConnectionString, tx))
                 {
-                    int count = ctx.DataContext.QueuedMessages.Count();
-                    return count;
+                    return ctx.DataContext.QueuedMessages.Count();
                 }
             }
             catch (Exception ex)

@@ -43,8 +43,7 @@ namespace Velraren.Zalrivo.Service.Database
                 Provider = "System.Data.SqlServerCe.4.0",
                 ProviderConnectionString = _connectionString
             };
-            var result = entityBuilder.ToString();
-            return result;
+            return entityBuilder.ToString();
         }
 
         protected override void CloseInternal()

@@ -379,12 +379,10 @@ namespace Velraren.Zalrivo.Service.Database
         public IDictionary<string, string> GetDatabaseProperties(IDbConnection connection)
         {
             var builder = new DatabaseTroubleshootingPackageBuilder();
-            var databaseProperties = builder.BuildDatabasePackage(connection,
+            return builder.BuildDatabasePackage(connection,
                 "SELECT name FROM sys.tables",
                 "SELECT COUNT(*) AS cnt FROM {0}",
                 GetDBSize(connection));
-
-            return databaseProperties;
         } // GetDatabaseProperties()
 
         /// <summary>

@@ -63,8 +63,7 @@ using Microsoft.Win32;
                 return null;
             }
 
-            string backupDir = (string) backupSubKey.GetValue("BackupDirectory");
-            return backupDir;
+            return (string) backupSubKey.GetValue("BackupDirectory");
         }
     }
 }

@@ -47,9 +47,7 @@ namespace Velraren.Zalrivo.Service.Database
                 ProviderConnectionString = _connectionString
             };
 
-            string entityConnectionString = builder.ToString();
-
-            return entityConnectionString;
+            return builder.ToString();
         }
 
         protected override void CloseInternal()
@@ -122,8 +120,7 @@ namespace Velraren.Zalrivo.Service.Database
             }
             // Compares case-sensitively with the server's physical NetBIOS name; the value is null
             // when the query returns nothing, so the result is then false.
-            bool ret = Environment.MachineName.Equals(serverName);
-            return ret;
+            return Environment.MachineName.Equals(serverName);
         }
 
         public override long DefaultMaxDBSize

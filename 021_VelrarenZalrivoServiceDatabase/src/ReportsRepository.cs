@@ -143,8 +143,7 @@ namespace Velraren.Zalrivo.Service.Database
             {
                 try
                 {
-                    Report report = dcw.DataContext.Reports.Include("ReportFiles").Where(x => x.ReportId == reportId).SingleOrDefault();
-                    return report;
+                    return dcw.DataContext.Reports.Include("ReportFiles").Where(x => x.ReportId == reportId).SingleOrDefault();
                 }
                 finally
                 {

@@ -509,9 +509,8 @@ namespace Velraren.Zalrivo.Service.Database
             {
                 // Only the first job that matches is returned, so if several jobs of this type
                 // target the group, the one picked is not defined. nodeGroup must not be null.
-                var matchedJob = ctx.Jobs.Include("TargetNodeGroups").Where(x => x.TaskTypeId == taskTypeId)
+                return ctx.Jobs.Include("TargetNodeGroups").Where(x => x.TaskTypeId == taskTypeId)
                            .FirstOrDefault(j => j.TargetNodeGroups.Where(tng => tng.NodeGroupId == nodeGroup.NodeGroupId).Count() > 0);
-                return matchedJob;
             }
         }
 

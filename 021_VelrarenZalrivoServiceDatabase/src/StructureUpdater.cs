@@ -441,8 +441,7 @@ namespace Velraren.Zalrivo.Service.Database
         public IEnumerable<int> GetDefinedVersions()
         {
             XmlNodeList nodes = _options.StructureDocument.SelectNodes( "/upgrades/upgrade/@version" );
-            IList<int> versions = nodes.Cast<XmlNode>().Select( n => int.Parse( n.Value ) ).ToList();
-            return versions;
+            return nodes.Cast<XmlNode>().Select( n => int.Parse( n.Value ) ).ToList();
         }
 
         private IDictionary<int, AbstractUpgrade> GetUpgradesLookup()

@@ -34,9 +34,7 @@ namespace Velraren.Zalrivo.Util
 
         public static string ToBitString(this int value)
         {
-            string str = Convert.ToString(value, 2);
-
-            return str;
+            return Convert.ToString(value, 2);
         }
 
         /// <summary>

@@ -43,10 +43,7 @@ namespace Velraren.Zalrivo.Util
             args.Add("-c restart");
             args.Add(_configuration.BuildCommandLine());
 
-            string commandLine =
-                string.Join(" ", args.Where(x => !string.IsNullOrEmpty(x)).ToArray());
-
-            return commandLine;
+            return string.Join(" ", args.Where(x => !string.IsNullOrEmpty(x)).ToArray());
         }
 
         private void StartExternalRestart(string commandLine)
@@ -96,10 +93,7 @@ namespace Velraren.Zalrivo.Util
                 args.Add(string.Format("--max-retrials {0}", MaxRetrials));
                 args.Add(string.Format("--service-name \"{0}\"", ServiceName));
 
-            string commandLine =
-                string.Join(" ", args.Where(x => !string.IsNullOrEmpty(x)).ToArray());
-
-            return commandLine;
+            return string.Join(" ", args.Where(x => !string.IsNullOrEmpty(x)).ToArray());
         }
     }
 }

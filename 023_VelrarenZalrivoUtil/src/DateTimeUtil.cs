@@ -25,8 +25,7 @@ namespace Velraren.Zalrivo.Util
             // SpecifyKind relabels the ticks without shifting them, so any input, even one marked
             // Local, is read as server UTC.
             DateTime utcDate = DateTime.SpecifyKind(date, DateTimeKind.Utc);
-            DateTime converted = TimeZoneInfo.ConvertTime(utcDate, TimeZoneInfo.Local);
-            return converted;
+            return TimeZoneInfo.ConvertTime(utcDate, TimeZoneInfo.Local);
         }
 
         /// <summary>
@@ -38,8 +37,7 @@ namespace Velraren.Zalrivo.Util
         {
             // Any input is relabelled as local time before conversion, whatever its Kind was.
             DateTime localDate = DateTime.SpecifyKind(date, DateTimeKind.Local);
-            DateTime converted = TimeZoneInfo.ConvertTime(localDate, TimeZoneInfo.Utc);
-            return converted;
+            return TimeZoneInfo.ConvertTime(localDate, TimeZoneInfo.Utc);
         }
 
         /// <summary>
@@ -63,8 +61,7 @@ namespace Velraren.Zalrivo.Util
             // The custom "hh\:mm" format never writes a sign, so it is prepended here; -5h30m
             // gives "-05:30".
             string sign = input.CompareTo(TimeSpan.Zero) < 0 ? "-" : "+";
-            string result = sign + input.ToString("hh\\:mm");
-            return result;
+            return sign + input.ToString("hh\\:mm");
         }
     }
 }

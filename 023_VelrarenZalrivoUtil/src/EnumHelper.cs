@@ -46,12 +46,10 @@ namespace Velraren.Zalrivo.Util
 
 			var assembly = enumType.GetFields().AsQueryable();
 			var assemblyFields = assembly.Where(x => x.IsLiteral);
-			var fieldValues =
+			return
 				assemblyFields.Select
 					(x => x.GetValue(enumType))
 					.Cast<T>().ToArray();
-
-			return fieldValues;
 		}
 
         /// <summary>

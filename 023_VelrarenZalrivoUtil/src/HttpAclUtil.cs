@@ -345,8 +345,7 @@ namespace Velraren.Zalrivo.Util
         /// </summary>
         internal static Exception GetException(string fcn, int errorCode)
         {
-            Exception ret = new Exception($"{fcn} failed: {GetWin32ErrorMessage(errorCode)}");
-            return ret;
+            return new Exception($"{fcn} failed: {GetWin32ErrorMessage(errorCode)}");
         }
 
         internal static string GetWin32ErrorMessage(int errorCode)

@@ -10,8 +10,7 @@ namespace Velraren.Zalrivo.Util
         /// </summary>
         public static T GetValue<T>(this IDictionary source, object key)
         {
-            var item = (T)source[key];
-            return item;
+            return (T)source[key];
         }
     }
 }

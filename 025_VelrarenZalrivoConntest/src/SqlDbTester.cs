@@ -32,10 +32,8 @@ namespace Velraren.Zalrivo.Conntest
             var existingPermissions = dbImpl.GetDBPermissions(_connection);
 
             // Keeps the order of the required list; an empty result means nothing is missing.
-            var missingPermissionList = requiredPermissions.Where(permission => !existingPermissions.Contains(permission))
+            return requiredPermissions.Where(permission => !existingPermissions.Contains(permission))
                 .ToList();
-
-            return missingPermissionList;
         }
 
         public override bool CheckDatabaseExistence(string databaseName)

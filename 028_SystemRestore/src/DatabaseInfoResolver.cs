@@ -49,8 +49,7 @@ namespace SystemRestore
             // Loaded by simple name, so the service assembly must be resolvable from this process,
             // for example from the application folder or the GAC.
             var assemblyName = new AssemblyName("Velraren.Zalrivo.Service");
-            var assembly = Assembly.Load(assemblyName);
-            return assembly;
+            return Assembly.Load(assemblyName);
         }
 
         /// <summary>
@@ -60,13 +59,11 @@ namespace SystemRestore
         public static DatabaseInfo ParseString(string connectionString)
         {
             var sqlConnectionStringBuilder = new SqlConnectionStringBuilder(connectionString);
-            var result = new DatabaseInfo()
+            return new DatabaseInfo()
                 {
                     ConnectionString = connectionString,
                     DatabaseName = sqlConnectionStringBuilder.InitialCatalog,
                 };
-
-            return result;
         }
     }
 

@@ -32,8 +32,7 @@ namespace Velraren.Zalrivo.Model.Queries
 
         public EditableExpression GetRemoteExpression()
         {
-            var e = EditableExpression.CreateEditableExpression(Expression);
-            return e;
+            return EditableExpression.CreateEditableExpression(Expression);
         }
 
         public IEnumerator<T> GetEnumerator()

@@ -150,8 +150,7 @@ namespace Velraren.Zalrivo.Scheduler.Core.Helper
                 // progress update.
                 if (_forceStopped) return true; // if force stopped, we are complete
                 if (_executionTimer.Elapsed > _executionSpan) return true; // if time span is exceeded, we are complete
-                bool completed = Progress >= 100;
-                return completed;
+                return Progress >= 100;
             }
         }
 
@@ -191,8 +190,7 @@ namespace Velraren.Zalrivo.Scheduler.Core.Helper
                 IEnumerable<int> values = _job.LastSession.JobNodeSessions.Select(n => n.Progress ?? 0);
                 // The total is the plain mean over node sessions, and nodes that have not reported
                 // count as 0. Example: sessions at 100, 50 and none give 50.
-                int returnPercent = values.Count() > 0 ? Convert.ToInt32(values.Average()) : 0;
-                return returnPercent;
+                return values.Count() > 0 ? Convert.ToInt32(values.Average()) : 0;
             }
         }
     }

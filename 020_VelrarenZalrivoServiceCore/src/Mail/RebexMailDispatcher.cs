@@ -63,7 +63,7 @@ namespace Velraren.Zalrivo.Service.Core.Mail
 
         private static SmtpConfiguration Configure(EmailsConfiguration emailsConfiguration)
         {
-            var resultConfiguration = new SmtpConfiguration()
+            return new SmtpConfiguration()
                 {
                     UserName = emailsConfiguration.CredentialsLogin,
                     Password = emailsConfiguration.CredentialsPassword,
@@ -72,8 +72,6 @@ namespace Velraren.Zalrivo.Service.Core.Mail
                     Security = DetectSecurity(emailsConfiguration),
                     AuthenticationMethod = SmtpAuthentication.Auto,
                 };
-
-            return resultConfiguration;
         }
 
         private RebexMailMessage WrapMessage(MailMessageData messageData)

@@ -410,9 +410,7 @@ namespace Velraren.Zalrivo.UpdateEngine.Iface
                 return fqdn;
             }
 
-            string fqip = _targetNodes.Where(tn => tn.LastSeenIp == computer).Select(tn => tn.Name).Distinct().SingleOrDefault();
-
-            return fqip;
+            return _targetNodes.Where(tn => tn.LastSeenIp == computer).Select(tn => tn.Name).Distinct().SingleOrDefault();
         }
 
         #endregion

@@ -32,9 +32,7 @@ namespace Velraren.Zalrivo.Util.Converters
             {
                 string list = (string)value;
                 string[] components = list.Split(new[] { SEPARATOR }, StringSplitOptions.None);
-                string[] convList = components.Select(x => x.Trim()).ToArray();
-
-                return convList;
+                return components.Select(x => x.Trim()).ToArray();
             }
 
             throw new NotSupportedException("Conversion not supported!");

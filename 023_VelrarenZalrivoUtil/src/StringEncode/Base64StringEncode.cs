@@ -14,8 +14,7 @@ namespace Velraren.Zalrivo.Util.StringEncode
         {
             byte[] inputString = new byte[encode.Length + EncodePrefix.Length];
             inputString = Encoding.UTF8.GetBytes(EncodePrefix + encode);
-            string base64EncodedString = Convert.ToBase64String(inputString);
-            return base64EncodedString;
+            return Convert.ToBase64String(inputString);
         }
 
         /// <summary>

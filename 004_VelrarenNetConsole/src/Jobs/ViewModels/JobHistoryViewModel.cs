@@ -42,9 +42,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 		{
 			get
 			{
-				var filters = new ObservableCollection<FilterViewModel> { JobResultFilter };
-
-				return filters;
+				return new ObservableCollection<FilterViewModel> { JobResultFilter };
 			}
 		}
 

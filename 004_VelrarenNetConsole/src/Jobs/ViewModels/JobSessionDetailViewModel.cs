@@ -65,8 +65,7 @@ namespace Velraren.Net.Console.Jobs.ViewModels
 		{
 			get
 			{
-				var filters = new ObservableCollection<FilterViewModel>{ NodeNameFilter, NodeSessionResultFilter};
-				return filters;
+				return new ObservableCollection<FilterViewModel>{ NodeNameFilter, NodeSessionResultFilter};
 			}
 		}
 

@@ -63,58 +63,58 @@ namespace Velraren.Zalrivo.ScanPlugin.Iface
         /// </summary>
         public IEnumerable<NativeProperty> GetDefaultProperties()
         {
-            var structDoesNotWorkThis = new List<NativeProperty>();
+            var defaultProperties = new List<NativeProperty>();
             
             // Each entry gets its own Guid.NewGuid(), so two calls never return the same
             // PropertyIds; the list is a fresh set per call, not a shared template.
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ActionOnPackedFile", PropertyValue = "onlyfile" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ActionOnPackedFile", PropertyValue = "onlyfile" });
             // All values are strings, with on/off switches written as "0" or "1", not as booleans.
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/AutomaticallyApplyActionsDuringScan", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/AutomaticallyApplyActionsDuringScan", PropertyValue = "0" });
             // Several settings default to string.Empty rather than being left out, so the key
             // still exists for a new task.
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Comment", PropertyValue = string.Empty });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ConsultUsn", PropertyValue = "1" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/DefaultTask", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Deleted", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Job", PropertyValue = "Scan" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Label", PropertyValue = "????" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/LastScanPath", PropertyValue = string.Empty });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/LocalizedLabel", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/NetAlert", PropertyValue = string.Empty });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/OverwriteReport", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/PerformActionOnStartup", PropertyValue = "1" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/PopulateUsn", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Priority", PropertyValue = "1" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/PUPAction", PropertyValue = string.Empty });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Report", PropertyValue = "None" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ReportName", PropertyValue = "*" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Comment", PropertyValue = string.Empty });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ConsultUsn", PropertyValue = "1" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/DefaultTask", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Deleted", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Job", PropertyValue = "Scan" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Label", PropertyValue = "????" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/LastScanPath", PropertyValue = string.Empty });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/LocalizedLabel", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/NetAlert", PropertyValue = string.Empty });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/OverwriteReport", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/PerformActionOnStartup", PropertyValue = "1" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/PopulateUsn", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Priority", PropertyValue = "1" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/PUPAction", PropertyValue = string.Empty });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/Report", PropertyValue = "None" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ReportName", PropertyValue = "*" });
             // List-valued settings join their items with ';', for example
             // "Start;Stop;Infected;HardErrors" is four report record kinds.
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ReportRecords", PropertyValue = "Start;Stop;Infected;HardErrors" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanAreas", PropertyValue = "AllHarddisks" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanExclusions", PropertyValue = string.Empty });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanFor", PropertyValue = "Standard;Polymorphic;Macro" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanFullFiles", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanIgnoreTargeting", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanLinks", PropertyValue = "1" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanPackers", PropertyValue = "EXE;WinExec;Streams;Drop" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanPUP", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanResults", PropertyValue = "Infected;HardErrors;Excluded" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanType", PropertyValue = "Content" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanTypes", PropertyValue = "Default" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ShutDownMachine", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/SpecialTask", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/StoreLastScannedItem", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/StoreResults", PropertyValue = "1" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/SuspiciousAction", PropertyValue = string.Empty });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/TaskImage", PropertyValue = "custom" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ReportRecords", PropertyValue = "Start;Stop;Infected;HardErrors" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanAreas", PropertyValue = "AllHarddisks" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanExclusions", PropertyValue = string.Empty });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanFor", PropertyValue = "Standard;Polymorphic;Macro" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanFullFiles", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanIgnoreTargeting", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanLinks", PropertyValue = "1" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanPackers", PropertyValue = "EXE;WinExec;Streams;Drop" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanPUP", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanResults", PropertyValue = "Infected;HardErrors;Excluded" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanType", PropertyValue = "Content" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ScanTypes", PropertyValue = "Default" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/ShutDownMachine", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/SpecialTask", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/StoreLastScannedItem", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/StoreResults", PropertyValue = "1" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/SuspiciousAction", PropertyValue = string.Empty });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/TaskImage", PropertyValue = "custom" });
             // Kept as the string "80", not a number, like every other value here.
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/TaskSensitivity", PropertyValue = "80" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/TemporaryTask", PropertyValue = "0" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/UseCodeEmulation", PropertyValue = "1" });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/VirusAction", PropertyValue = string.Empty });
-            structDoesNotWorkThis.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/WakeUpMachine", PropertyValue = "0" });
-            return structDoesNotWorkThis;
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/TaskSensitivity", PropertyValue = "80" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/TemporaryTask", PropertyValue = "0" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/UseCodeEmulation", PropertyValue = "1" });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/VirusAction", PropertyValue = string.Empty });
+            defaultProperties.Add(new NativeProperty { PropertyId = Guid.NewGuid(), PropertyPath = "avastcfg://velraren5/***TaskGUID***/WakeUpMachine", PropertyValue = "0" });
+            return defaultProperties;
         }
 
     }

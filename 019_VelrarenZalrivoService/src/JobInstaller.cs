@@ -711,12 +711,12 @@ namespace Velraren.Zalrivo.Service
             if (job.ScheduleItems.Any(i => i.Deleted != true))
                 return;
 
-            const int minute = 60;
+            const int secondsPerMinute = 60;
             int elapsedMinutes = 0;
             // The span is one second shorter than the interval, so a window closes just before the
             // next one opens. For example, an interval of 15 gives 15 * 60 - 1 = 899 seconds,
             // which is 14:59.
-            var span = TimeSpan.FromSeconds(rescheduleInterval * minute - 1);
+            var span = TimeSpan.FromSeconds(rescheduleInterval * secondsPerMinute - 1);
             // All offsets are taken from one captured instant, so the items stay evenly spaced
             // even if the loop takes time to run.
             var top = DateTime.UtcNow;

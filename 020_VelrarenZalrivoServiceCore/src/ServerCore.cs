@@ -930,10 +930,10 @@ namespace Velraren.Zalrivo.Service.Core
                 _log.Debug("Creating new manager service client");
                 lock (_serviceClientSyncRoot)
                 {
-                    var nettpBinding = new NetNamedPipeBinding(NetNamedPipeSecurityMode.Transport);
-                    nettpBinding.Namespace = "http://vendor.example/AC/ManagerService/";
+                    var namedPipeBinding = new NetNamedPipeBinding(NetNamedPipeSecurityMode.Transport);
+                    namedPipeBinding.Namespace = "http://vendor.example/AC/ManagerService/";
                     var ea = new EndpointAddress(_commonConfiguration.ManagerServiceAddress);
-                    _managerServiceClient = new Velraren.Zalrivo.Service.Core.ManagerService.ManagerServiceClient(nettpBinding, ea);
+                    _managerServiceClient = new Velraren.Zalrivo.Service.Core.ManagerService.ManagerServiceClient(namedPipeBinding, ea);
                 }
             }
             catch (Exception ex)

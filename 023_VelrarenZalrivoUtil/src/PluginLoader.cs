@@ -43,18 +43,18 @@ namespace Velraren.Zalrivo.Util
                     
                     // o.BaseType is null for interfaces only, and those are already filtered out
                     // by IsClass.
-                    IEnumerable<Type> foundType = assembly.GetTypes().Where(o => o.IsClass && !o.IsAbstract
+                    IEnumerable<Type> implementingTypes = assembly.GetTypes().Where(o => o.IsClass && !o.IsAbstract
                                                                         &&
                                                                         (o.GetInterfaces().Contains(typeof (T)) ||
                                                                          (o.BaseType.GetInterfaces().Contains(
                                                                              typeof (T)))));
 
-                    if (foundType.Count() > 0)
+                    if (implementingTypes.Count() > 0)
                     {
-                        foreach (Type gg in foundType)
+                        foreach (Type pluginType in implementingTypes)
                         {
-                            _log.Debug("Found interface implementation in " + gg.Name + ", file " + fileName);
-                            _foundTypes.Add(gg);
+                            _log.Debug("Found interface implementation in " + pluginType.Name + ", file " + fileName);
+                            _foundTypes.Add(pluginType);
                         }
                     }
                 }

@@ -159,13 +159,13 @@ namespace SystemRestore
                         }
                         // Connects through master, because the target database cannot be restored
                         // while this connection is using it.
-                        string studyDbConnectionString = ChangeDatabaseName(databaseInfo.ConnectionString);
+                        string masterConnectionString = ToMasterConnectionString(databaseInfo.ConnectionString);
 
-                        _log.DebugFormat("Connecting to the DB server {0}", new SqlConnectionStringBuilder(studyDbConnectionString).DataSource);
-                        using (IDbConnection velrarenStudyDbInstance = new SqlConnection(studyDbConnectionString))
+                        _log.DebugFormat("Connecting to the DB server {0}", new SqlConnectionStringBuilder(masterConnectionString).DataSource);
+                        using (IDbConnection masterConnection = new SqlConnection(masterConnectionString))
                         {
-                            velrarenStudyDbInstance.Open();
-                            msSqlDatabase.Restore(velrarenStudyDbInstance, databaseInfo.DatabaseName, restoreDbFile.FullName, progressMonitor);
+                            masterConnection.Open();
+                            msSqlDatabase.Restore(masterConnection, databaseInfo.DatabaseName, restoreDbFile.FullName, progressMonitor);
                         }
                     }
                 }
@@ -228,7 +228,7 @@ namespace SystemRestore
         /// Keeps server and credentials and swaps only the catalog. Example: "Server=s;Initial
         /// Catalog=zalrivo" becomes "Data Source=s;Initial Catalog=master".
         /// </summary>
-        private static string ChangeDatabaseName(string connectionString)
+        private static string ToMasterConnectionString(string connectionString)
         {
             var sqlConnectionStringBuilder = new SqlConnectionStringBuilder(connectionString) { InitialCatalog = "master" };
             return sqlConnectionStringBuilder.ConnectionString;

@@ -34,11 +34,11 @@ namespace Velraren.Zalrivo.Service.Core.ProviderStatusAggregate
 
         public DoubleEnumerationMatchingVisitor(
             IEnumerable<AggregatedProviderStatus> aggregatedNewData,
-            IEnumerable<ProviderStatus> aggergateResults,
+            IEnumerable<ProviderStatus> aggregateResults,
             IProviderStatusRecordFactory factory)
         {
             this._aggregatedNewData = aggregatedNewData;
-            this._aggregateResults = aggergateResults;
+            this._aggregateResults = aggregateResults;
             this._factory = factory;
         }
 
@@ -48,44 +48,44 @@ namespace Velraren.Zalrivo.Service.Core.ProviderStatusAggregate
         /// </summary>
         public void Visit()
         {
-            using (var ourator = _aggregatedNewData.GetEnumerator())
-            using (var dbrator = _aggregateResults.GetEnumerator())
+            using (var newDataEnumerator = _aggregatedNewData.GetEnumerator())
+            using (var storedEnumerator = _aggregateResults.GetEnumerator())
             {
                 // Moves the stored sequence to its first record. If it is empty, Current stays
                 // null and a new record is created.
-                dbrator.MoveNext();
+                storedEnumerator.MoveNext();
 
-                while (ourator.MoveNext())
+                while (newDataEnumerator.MoveNext())
                 {
                     bool isDbData = false;
-                    ProviderStatus ps = dbrator.Current ?? _factory.CreateNewProviderStatus(ourator.Current.TimeStamp);
-                    if (ps.TimeStamp > ourator.Current.TimeStamp)
+                    ProviderStatus ps = storedEnumerator.Current ?? _factory.CreateNewProviderStatus(newDataEnumerator.Current.TimeStamp);
+                    if (ps.TimeStamp > newDataEnumerator.Current.TimeStamp)
                     {
-                        ps = _factory.CreateNewProviderStatus(ourator.Current.TimeStamp);
+                        ps = _factory.CreateNewProviderStatus(newDataEnumerator.Current.TimeStamp);
                     }
-                    else if (ps.TimeStamp == ourator.Current.TimeStamp)
+                    else if (ps.TimeStamp == newDataEnumerator.Current.TimeStamp)
                     {
                         isDbData = true;
                         // Move past the matched stored record so it is not matched again.
-                        dbrator.MoveNext();
+                        storedEnumerator.MoveNext();
                     }
                     else
                     {
                         // Skips stored records older than the new timestamp. If no later match
                         // exists, the stored sequence is used up.
                         ps = null;
-                        while (dbrator.MoveNext())
+                        while (storedEnumerator.MoveNext())
                         {
-                            if (dbrator.Current.TimeStamp == ourator.Current.TimeStamp)
+                            if (storedEnumerator.Current.TimeStamp == newDataEnumerator.Current.TimeStamp)
                             {
-                                ps = dbrator.Current;
+                                ps = storedEnumerator.Current;
                                 isDbData = true;
-                                dbrator.MoveNext();
+                                storedEnumerator.MoveNext();
                                 break;
                             }
-                            else if (dbrator.Current.TimeStamp > ourator.Current.TimeStamp)
+                            else if (storedEnumerator.Current.TimeStamp > newDataEnumerator.Current.TimeStamp)
                             {
-                                ps = _factory.CreateNewProviderStatus(ourator.Current.TimeStamp);
+                                ps = _factory.CreateNewProviderStatus(newDataEnumerator.Current.TimeStamp);
                                 break;
                             }
                         }
@@ -93,12 +93,12 @@ namespace Velraren.Zalrivo.Service.Core.ProviderStatusAggregate
                         // ps is null here only if the stored sequence ran out without a match.
                         if (ps == null)
                         {
-                            ps = _factory.CreateNewProviderStatus(ourator.Current.TimeStamp);
+                            ps = _factory.CreateNewProviderStatus(newDataEnumerator.Current.TimeStamp);
                         }
                     }
 
-                    ps.Infected += ourator.Current.Infected;
-                    ps.Scanned += ourator.Current.Scanned;
+                    ps.Infected += newDataEnumerator.Current.Infected;
+                    ps.Scanned += newDataEnumerator.Current.Scanned;
 
                     // Only a matched stored record gets AcceptChanges here. New records are
                     // handled when the factory flushes.

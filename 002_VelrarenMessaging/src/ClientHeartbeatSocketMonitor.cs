@@ -417,7 +417,7 @@ namespace Velraren.Messaging
             var ifc = new ClientForIZalrivoEngine(new SocketSendBuffer(socket), ChecksumProviderFactory.Create(_configuration.ChecksumAlgorithm));
             var channel = new SocketMessagingChannel<IContextZalrivoEngine, IContextZalrivoEngineConnectionPoint>(socket
                                                                                 , _configuration.PrimaryRetryCount);
-            channel.SetClientServer((IContextZalrivoEngine)ifc, new ServerForIZalrivoEngineConnectionPoint(_zalrivoEngineConnectionPoint, (IContextZalrivoEngine)ifc));
+            channel.SetClientServer(ifc, new ServerForIZalrivoEngineConnectionPoint(_zalrivoEngineConnectionPoint, ifc));
             _socketGenerationObserver.RegisterSocket(socket);
             return channel;
         }

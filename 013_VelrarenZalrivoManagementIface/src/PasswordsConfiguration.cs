@@ -1,3 +1,5 @@
+using Velraren.Zalrivo.Util;
+
 namespace Velraren.Zalrivo.Management.Iface
 {
     /// <summary>
@@ -10,7 +12,7 @@ namespace Velraren.Zalrivo.Management.Iface
         /// A password shorter than six characters is below the default minimum.
         /// </summary>
         [ConfigurationItem("Minimum Length")]
-        public int MinLength = 6;
+        public int MinLength = PasswordDefaultSettings.MinLength;
 
         [ConfigurationItem("Use non alpha-numeric characters")]
         public bool UseNonAlphanumeric = false;

@@ -409,11 +409,10 @@ namespace Velraren.Zalrivo.Model
             }
             if (ChangeTracker.ChangeTrackingEnabled)
             {
-                // The cast makes this a reference comparison. When the reference returns to its
-                // recorded original, the entry is removed so the association no longer counts as
-                // changed. Otherwise the previous Node is recorded.
+                // When the reference returns to its recorded original, the entry is removed so the
+                // association no longer counts as changed. Otherwise the previous Node is recorded.
                 if (ChangeTracker.OriginalValues.ContainsKey("Node")
-                    && ChangeTracker.OriginalValues["Node"] == (Node)this.Node)
+                    && ChangeTracker.OriginalValues["Node"] == this.Node)
                 {
                     ChangeTracker.OriginalValues.Remove("Node");
                 }
@@ -456,7 +455,7 @@ namespace Velraren.Zalrivo.Model
             if (ChangeTracker.ChangeTrackingEnabled)
             {
                 if (ChangeTracker.OriginalValues.ContainsKey("Path")
-                    && ChangeTracker.OriginalValues["Path"] == (Path)this.Path)
+                    && ChangeTracker.OriginalValues["Path"] == this.Path)
                 {
                     ChangeTracker.OriginalValues.Remove("Path");
                 }
@@ -497,7 +496,7 @@ namespace Velraren.Zalrivo.Model
             if (ChangeTracker.ChangeTrackingEnabled)
             {
                 if (ChangeTracker.OriginalValues.ContainsKey("Shield")
-                    && ChangeTracker.OriginalValues["Shield"] == (Shield)this.Shield)
+                    && ChangeTracker.OriginalValues["Shield"] == this.Shield)
                 {
                     ChangeTracker.OriginalValues.Remove("Shield");
                 }

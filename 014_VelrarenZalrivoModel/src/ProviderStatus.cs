@@ -390,10 +390,10 @@ namespace Velraren.Zalrivo.Model
             }
             if (ChangeTracker.ChangeTrackingEnabled)
             {
-                // The cast makes this a reference comparison. Restoring the recorded original
-                // removes the entry, and any other change records the previous Granularity.
+                // Restoring the recorded original removes the entry, and any other change records
+                // the previous Granularity.
                 if (ChangeTracker.OriginalValues.ContainsKey("Granularity")
-                    && ChangeTracker.OriginalValues["Granularity"] == (Granularity)this.Granularity)
+                    && ChangeTracker.OriginalValues["Granularity"] == this.Granularity)
                 {
                     ChangeTracker.OriginalValues.Remove("Granularity");
                 }
@@ -436,7 +436,7 @@ namespace Velraren.Zalrivo.Model
             if (ChangeTracker.ChangeTrackingEnabled)
             {
                 if (ChangeTracker.OriginalValues.ContainsKey("Node")
-                    && ChangeTracker.OriginalValues["Node"] == (Node)this.Node)
+                    && ChangeTracker.OriginalValues["Node"] == this.Node)
                 {
                     ChangeTracker.OriginalValues.Remove("Node");
                 }
@@ -478,7 +478,7 @@ namespace Velraren.Zalrivo.Model
             if (ChangeTracker.ChangeTrackingEnabled)
             {
                 if (ChangeTracker.OriginalValues.ContainsKey("Shield")
-                    && ChangeTracker.OriginalValues["Shield"] == (Shield)this.Shield)
+                    && ChangeTracker.OriginalValues["Shield"] == this.Shield)
                 {
                     ChangeTracker.OriginalValues.Remove("Shield");
                 }

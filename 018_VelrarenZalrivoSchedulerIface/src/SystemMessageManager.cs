@@ -103,10 +103,7 @@ namespace Velraren.Zalrivo.Scheduler.Iface
                     foreach (var arg in args)
                     {
                         var coll = similarMessage.SystemMessageArguments;
-                        // The local copy makes the lambda capture this iteration's value, since C#
-                        // 4 shares the foreach variable across iterations.
-                        var argument = arg;
-                        var result = coll.Where(a => Equals(a.ArgumentValue, SystemMessageArgument.ConvertValue(argument)));
+                        var result = coll.Where(a => Equals(a.ArgumentValue, SystemMessageArgument.ConvertValue(arg)));
                         if (result.Count() <= 0)
                             match = false;
                     }

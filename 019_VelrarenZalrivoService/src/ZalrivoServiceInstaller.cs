@@ -282,13 +282,13 @@ namespace Velraren.Zalrivo.Service
                 _log.Info("Creating firewall exceptions.");
 
                 var fwWrapper = new FirewallWrapper();
-                // The web server port is opened to all scopes, while the messaging port and 2075
-                // are limited to the local subnet.
+                // The web server port is opened to all scopes, while the messaging port and the
+                // engines' UDP port are limited to the local subnet.
                 fwWrapper.AddPort(Int16.Parse(_data.ServerPort), VelrarenZalrivo, NetFwTypeLib.NET_FW_SCOPE_.NET_FW_SCOPE_ALL);
 
                 fwWrapper.AddPort(messagingConfiguration.PrimaryServerPort, VelrarenZalrivo,
                                   NetFwTypeLib.NET_FW_SCOPE_.NET_FW_SCOPE_LOCAL_SUBNET);
-                fwWrapper.AddPort(2075, VelrarenZalrivo, NetFwTypeLib.NET_FW_SCOPE_.NET_FW_SCOPE_LOCAL_SUBNET);
+                fwWrapper.AddPort(Velraren.Messaging.ClientHeartbeatSocketMonitor.UdpListenPort, VelrarenZalrivo, NetFwTypeLib.NET_FW_SCOPE_.NET_FW_SCOPE_LOCAL_SUBNET);
                 
                 // Runs after the firewall rules and before the sub-installers; it also rewrites
                 // the WCF section of this assembly's .config file.

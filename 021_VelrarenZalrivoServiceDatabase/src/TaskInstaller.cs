@@ -172,11 +172,9 @@ namespace Velraren.Zalrivo.Service.Database
 
                                 foreach (NativeProperty property in defPropProvider.GetDefaultProperties())
                                 {
-                                    // it sucks but it seems I have to
-                                    NativeProperty property1 = property;
                                     // SingleOrDefault throws if two stored properties share a
                                     // path, which makes this task fail.
-                                    NativeProperty dbProperty = newTaskType.NativeProperties.Where(p => p.PropertyPath == property1.PropertyPath).SingleOrDefault();
+                                    NativeProperty dbProperty = newTaskType.NativeProperties.Where(p => p.PropertyPath == property.PropertyPath).SingleOrDefault();
 
                                     if (dbProperty == null)
                                     {

@@ -143,7 +143,7 @@ namespace Velraren.Zalrivo.Util
 
             if (handler != null)
             {
-                handler(this, new ProgressEventArgs((int) progress));
+                handler(this, new ProgressEventArgs(progress));
             }
 
             _lastReportedProgress = progress;

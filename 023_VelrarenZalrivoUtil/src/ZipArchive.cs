@@ -95,7 +95,7 @@ namespace Velraren.Zalrivo.Util
                                                    // file boundaries also produce events.
                                                    if (progress - progressThreshold >= _progressStep)
                                                    {
-                                                       pm.NotifyProgress((int)progress);
+                                                       pm.NotifyProgress(progress);
                                                        progressThreshold += ProgressStep;
                                                    }
                                                };

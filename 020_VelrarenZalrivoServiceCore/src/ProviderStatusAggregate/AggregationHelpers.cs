@@ -161,7 +161,7 @@ namespace Velraren.Zalrivo.Service.Core.ProviderStatusAggregate
                 }
 
                 // Example: 13:20 falls to 12:00.
-                return initialHour + TimeSpan.FromHours(2 * (int)(criteriaTime.Hour / 2));
+                return initialHour + TimeSpan.FromHours(2 * (criteriaTime.Hour / 2));
             }
             else if (granularityId == Granularity.YearId)
             {

@@ -157,7 +157,7 @@ namespace Velraren.Net.Console.Reports.ViewModels
 
                     // The expression tree is turned into an editable form so it can be serialized
                     // over WCF together with the paging info.
-                    var remoteQuery = new RemoteQuery { PagingInfo = pagingInfo, EditableExpression = ((IQueryable)query).Expression.ToEditableExpression() };
+                    var remoteQuery = new RemoteQuery { PagingInfo = pagingInfo, EditableExpression = query.Expression.ToEditableExpression() };
                     ZalrivoApplication.ZalrivoConnectionPoint.GetProviderResultsAsync(remoteQuery);
                 };
         }

@@ -277,7 +277,7 @@ namespace Velraren.Net.Console.Reports.ViewModels
             var formattedMessages = ZalrivoApplication.Current.MultiTemplateFormatter.Format(
                 new[] { message.MessageSubject, message.MessageText },
                 System.Threading.Thread.CurrentThread.CurrentUICulture,
-                message.SystemMessageArguments.Select(x => (object)x.ArgumentValue).ToArray());
+                message.SystemMessageArguments.Select(x => x.ArgumentValue).ToArray());
 
             // The formatter must return exactly one string per input template, subject then text.
             if (formattedMessages.Length != 2)

@@ -169,7 +169,7 @@ namespace Velraren.Net.Console.Reports.ViewModels
 				var remoteQuery = new RemoteQuery
 				{
 					PagingInfo = pagingInfo,
-					EditableExpression = ((IQueryable)query).Expression.ToEditableExpression()
+					EditableExpression = query.Expression.ToEditableExpression()
 				};
 
 				ZalrivoApplication.ZalrivoConnectionPoint.GetAllSystemMessageExtAsync(remoteQuery);

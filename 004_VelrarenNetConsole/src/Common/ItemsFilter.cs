@@ -139,10 +139,7 @@ namespace Velraren.Net.Console.Common
 				var aggregatedExpression = PredicateBuilder.False< TExpression >();
 				foreach( var item in selectedItems )
 				{
-					// Each item gets its own local variable so that each expression holds its own
-					// item rather than the shared loop variable.
-					var itemCopy = item;
-					aggregatedExpression = aggregatedExpression.Or( ItemEqualExpression( itemCopy ) );
+					aggregatedExpression = aggregatedExpression.Or( ItemEqualExpression( item ) );
 				}
 
 				return aggregatedExpression;
@@ -154,8 +151,7 @@ namespace Velraren.Net.Console.Common
 				var aggregatedExpression = PredicateBuilder.True< TExpression >();
 				foreach( var item in selectedItems )
 				{
-					var itemCopy = item;
-					aggregatedExpression = aggregatedExpression.And( ItemNotEqualExpression( itemCopy ) );
+					aggregatedExpression = aggregatedExpression.And( ItemNotEqualExpression( item ) );
 				}
 				return aggregatedExpression;
 			}

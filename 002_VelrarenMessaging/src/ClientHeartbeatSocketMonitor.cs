@@ -802,7 +802,7 @@ namespace Velraren.Messaging
                         break;
                     }
 
-                    IList<ISocket> wantReits, wantErrors;
+                    IList<ISocket> wantReads, wantErrors;
                     bool someoneAlerted;
                     lock (_socketChannels)
                     {
@@ -810,18 +810,18 @@ namespace Velraren.Messaging
                         if (_socketChannels.Count == 0)
                             continue;
 
-                        wantReits = new List<ISocket>(_socketChannels.Keys);
+                        wantReads = new List<ISocket>(_socketChannels.Keys);
                         wantErrors = new List<ISocket>(_socketChannels.Keys);
                     }
                     
                     // With a zero timeout Select only polls. It trims each list down to the
                     // sockets that are ready.
-                    ISocketHelper.Select(wantReits, null, wantErrors, 0);
+                    ISocketHelper.Select(wantReads, null, wantErrors, 0);
 
                     someoneAlerted = false;
                     lock (_readSockets)
                     {
-                        foreach (var socket in wantReits)
+                        foreach (var socket in wantReads)
                         {
                             // A socket already queued is not added again, so it is never processed
                             // twice concurrently from the queue.

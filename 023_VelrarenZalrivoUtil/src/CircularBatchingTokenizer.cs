@@ -12,14 +12,14 @@ namespace Velraren.Zalrivo.Util
     public class CircularBatchingTokenizer<T>
     {
         private readonly IEnumerable<T> _internalCollection;
-        private readonly int _bathSize;
+        private readonly int _batchSize;
 
         private int _currentIndex;
 
-        public CircularBatchingTokenizer(IEnumerable<T> internalCollection, int bathSize)
+        public CircularBatchingTokenizer(IEnumerable<T> internalCollection, int batchSize)
         {
             _internalCollection = internalCollection;
-            _bathSize = bathSize;
+            _batchSize = batchSize;
             _currentIndex = 0;
         }
 
@@ -31,7 +31,7 @@ namespace Velraren.Zalrivo.Util
             // The source is re-enumerated on every call; an empty source yields an empty batch.
             if (_internalCollection.Count() > 0)
             {
-                for (int i = 0; i < _bathSize; i++)
+                for (int i = 0; i < _batchSize; i++)
                 {
                     if (_currentIndex > _internalCollection.Count() - 1)
                     {

@@ -193,8 +193,8 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
                             {
                                 var computerRecord = new ComputerRecord(result.Properties);
 
-                                // Entries lacking both cn and dNSHostName are dropped, because they cannot
-                                // be matched against catalog nodes.
+                                // Entries lacking both cn and dNSHostName are dropped, because
+                                // they cannot be matched against catalog nodes.
                                 if (computerRecord.UniqueName != null)
                                 {
                                     computers.Add(computerRecord);

@@ -137,7 +137,7 @@ namespace Velraren.Zalrivo.Service.Core
             //send report by email
             // The expression holds one empty entry when no address is given.
             var emails = data.Emails.Where(recipient => recipient.Trim().Length > 0).ToList();
-            if (emails.Count() > 0)
+            if (emails.Count > 0)
             {
                 CultureInfo ci = CultureInfo.GetCultureInfo(data.Language);
                 string activity = Strings.ResourceManager.GetString("L0821", ci);

@@ -33,7 +33,8 @@ namespace Velraren.Zalrivo.Service.Database
             string built = toBuild.Replace( "%%%SERVER%%%", _server );
             built = built.Replace( "%%%DATABASE%%%", _database );
 
-            // Splits only on "GO" batch-separator lines; empty pieces are dropped but whitespace-only ones remain.
+            // Splits only on "GO" batch-separator lines; empty pieces are dropped but
+            // whitespace-only ones remain.
             return Regex.Split( built, @"^[ \t]*GO[ \t]*\r?$", RegexOptions.Multiline )
                 .Where( part => part.Length > 0 )
                 .ToArray();

@@ -844,7 +844,8 @@ namespace Velraren.Net.Console.Network.ViewModels
         {
             // A node is shown only if it passes every filter; the search text is trimmed, so
             // leading or trailing spaces never affect matching. The shields and operating systems
-            // filters are set only after their server answers arrive; until then they pass every node.
+            // filters are set only after their server answers arrive; until then they pass every
+            // node.
             return _filter.ByNodeGroups(item, NodeGroupsFilter.SelectedItems, NodeGroupsFilter.FilterOption) &&
                    (OperatingSystemsFilter == null || _filter.ByOperatingSystems(item, OperatingSystemsFilter.SelectedItems, OperatingSystemsFilter.FilterOption)) &&
                    _filter.BySearchPattern(item, SearchPatternFilter.TextPattern.Trim(), SearchPatternFilter.MatchCase) &&

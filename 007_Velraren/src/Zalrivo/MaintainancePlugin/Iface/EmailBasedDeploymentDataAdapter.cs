@@ -40,7 +40,8 @@ namespace Velraren.Zalrivo.MaintainancePlugin.Iface
             {
                 if (_recipientsExpressionProperty == null)
                 {
-                    // Lazy lookup; the setter resolves this property the same way if no read came first.
+                    // Lazy lookup; the setter resolves this property the same way if no read came
+                    // first.
                     _recipientsExpressionProperty = _adapter.FindProperty("avastcfg://zalrivo/deployment/email/Recipients");
                 }
 

@@ -50,7 +50,8 @@ namespace Velraren.Zalrivo.Service.Database.Upgrades.MsSql._1450
                                 sb.Append("] ");
                                 sb.Append(reader.GetString(1));
 
-                                // ntext and text take no length, so the size clause is left out for them.
+                                // ntext and text take no length, so the size clause is left out
+                                // for them.
                                 if ((string)reader[1] != NTEXT && (string)reader[1] != "text")
                                 {
                                     sb.Append("(");

@@ -133,7 +133,7 @@ namespace Velraren.Zalrivo.Tests
             new StringDictionaryStream(written).Write(writer);
 
             var read = new Dictionary<string, string>();
-            new StringDictionaryStream(read).Read(new StringReader("# comment\n" + writer));
+            new StringDictionaryStream(read).Read(new StringReader("# comment\n\n" + writer));
 
             Assert.Equal(written, read);
             Assert.Throws<FileFormatException>(() => new StringDictionaryStream(read).Read(new StringReader("a=2")));

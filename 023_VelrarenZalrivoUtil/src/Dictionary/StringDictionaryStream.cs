@@ -53,8 +53,9 @@ namespace Velraren.Zalrivo.Util.Dictionary
 
         private void ParseLine(string line)
         {
-            // A line whose first non-blank character is a comment character is ignored.
-            if (_options.CommentDenoteCharacters.Contains(line.Trim()[0]))
+            // A blank line, or one whose first non-blank character is a comment character, is
+            // ignored.
+            if (line.Trim().Length == 0 || _options.CommentDenoteCharacters.Contains(line.Trim()[0]))
             {
                 return;
             }

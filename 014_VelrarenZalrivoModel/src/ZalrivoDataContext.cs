@@ -52,14 +52,14 @@ namespace Velraren.Zalrivo.Model
         public void Commit()
         {
             ChedkDisposedState();
-            // Entities are accepted only after SaveChanges succeeds, so a failed save leaves their
-            // tracked changes in place.
+            // Entities are accepted only after the commit succeeds, so a failed save or commit
+            // leaves their tracked changes in place.
             DataContext.SaveChanges();
+            _transaction.Commit();
 
             foreach (var entity in _acceptedEntities)
                 entity.AcceptAllChanges();
 
-            _transaction.Commit();
             _state = TxState.Committed;
         }
 

@@ -38,10 +38,10 @@ namespace Velraren.Zalrivo.Service.Core
                 {
                     _messageQueues[nodeId] = new MessageQueue(nodeId, _messageQueueDb);
                 }
-            }
 
-            // Read outside the lock; entries are only ever added, never removed.
-            return _messageQueues[nodeId];
+                // Read inside the lock too, as another node's queue may be added meanwhile.
+                return _messageQueues[nodeId];
+            }
         }
 
         public void FlushQueues(IContextTransaction tx)

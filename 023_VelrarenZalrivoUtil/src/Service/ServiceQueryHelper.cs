@@ -181,8 +181,7 @@ namespace Velraren.Zalrivo.Util.Service
                                          System.Runtime.InteropServices.Marshal.PtrToStructure(pQueryServiceConfig,
                                              typeof(QueryServiceConfigStruct));
 
-            System.Runtime.InteropServices.Marshal.FreeCoTaskMem(pQueryServiceConfig);
-
+            // The struct's strings point into the buffer, so it is freed once they are read.
             ServiceInfo oServiceInfo = new ServiceInfo
             {
                 binaryPathName = System.Runtime.InteropServices.Marshal.PtrToStringAuto(oQueryServiceConfigStruct.binaryPathName),
@@ -204,6 +203,7 @@ namespace Velraren.Zalrivo.Util.Service
                 startType = oQueryServiceConfigStruct.startType,
                 tagID = oQueryServiceConfigStruct.tagID
             };
+            System.Runtime.InteropServices.Marshal.FreeCoTaskMem(pQueryServiceConfig);
 
             return oServiceInfo;
 

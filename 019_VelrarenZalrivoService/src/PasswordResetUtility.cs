@@ -65,18 +65,24 @@ namespace Velraren.Zalrivo.Service
 
                 // UpdatePassword
                 IUsersDatabase users = db.UsersDatabase;
-                UpdatePassword(users, password);
-
                 try
                 {
-                    if (isStarted)
-                    {
-                        serviceController.Start();
-                    }
+                    UpdatePassword(users, password);
                 }
-                catch (Exception)
+                finally
                 {
-                    _log.ErrorFormat("Unable to start {0} service", SERVICE_NAME);
+                    // A stopped service is started again even when the update fails.
+                    try
+                    {
+                        if (isStarted)
+                        {
+                            serviceController.Start();
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        _log.ErrorFormat("Unable to start {0} service", SERVICE_NAME);
+                    }
                 }
             }
             finally

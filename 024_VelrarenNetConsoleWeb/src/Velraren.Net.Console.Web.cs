@@ -130,8 +130,10 @@ namespace Velraren.Net.Console.Web
                 }
                 config.Save();
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                // A failed save reaches the page instead of being dropped.
+                throw new ConfigurationErrorsException("The settings could not be saved.", e);
             }
         }
 

@@ -133,11 +133,11 @@ namespace Velraren.Net.Console.Controls
 			bool check = false;
 			foreach (ToggleButton button in _buttons)
 			{
-				button.IsChecked = check;
 				if (button == selectedButton)
 				{
 					check = true;
 				}
+				button.IsChecked = check;
 			}
 
 			InvokeValueChanged();

@@ -270,6 +270,9 @@ namespace Velraren.Net.Console.Network.ViewModels
             // Subscribes before Show, so a change notification that arrives while the dialog is
             // open is not missed.
             _connectionPoint.CatalogNodeGroupChangedReceived += OnNodeGroupChangedRecieved;
+            // The new group's id is known before it is saved, and the server may announce the
+            // group before the dialog closes.
+            _groupToSelect = dialog.NodeGroupId;
 
             dialog.Show();
 
@@ -291,9 +294,11 @@ namespace Velraren.Net.Console.Network.ViewModels
 
         private void OnNodeGroupChangedRecieved(object sender, CatalogNodeGroupChangedReceivedEventArgs e)
         {
-            // Only additions count, and only after the dialog closed with success. Any added group
-            // is appended to the list, but only the one with the matching id is selected.
-            if (_chooseGroup && e.changeType == Zalrivo.Model.ComputerCatalogChange.NodeGroupAdded)
+            // Only additions count: the new group's own, even while the dialog is still open, or
+            // any once it closed with success. Any added group that counts is appended to the
+            // list, but only the one with the matching id is selected.
+            if (e.changeType == Zalrivo.Model.ComputerCatalogChange.NodeGroupAdded
+                && (_chooseGroup || _groupToSelect == e.updatedNodeGroup.NodeGroupId))
             {
                 var newNodeGroup = e.updatedNodeGroup;
                 NodeGroups.Add(newNodeGroup);

@@ -43,10 +43,10 @@ namespace Velraren.Zalrivo.Model
             int count = 0;
             do
             {
-                // After Saturday comes Sunday; every other day shifts one bit to the next day.
-                if (current == DaysOfWeek.Saturday)
+                // After Sunday comes Monday; every other day shifts one bit to the next day.
+                if (current == DaysOfWeek.Sunday)
                 {
-                    current = DaysOfWeek.Sunday;
+                    current = DaysOfWeek.Monday;
                 }
                 else
                 {

@@ -55,7 +55,7 @@ namespace Velraren.Zalrivo.Util.Dictionary
         {
             // A blank line, or one whose first non-blank character is a comment character, is
             // ignored.
-            if (line.Trim().Length == 0 || _options.CommentDenoteCharacters.Contains(line.Trim()[0]))
+            if (string.IsNullOrWhiteSpace(line) || _options.CommentDenoteCharacters.Contains(line.Trim()[0]))
             {
                 return;
             }
